@@ -1,0 +1,14 @@
+public enum Directions
+{
+	UP,
+	DOWN,
+	LEFT,
+	RIGHT,
+}
+
+public enum Status
+{
+	perfect,
+	miss,
+	lose,
+}

@@ -1,0 +1,7 @@
+namespace Game.Logic
+{
+	public interface IEDialogTrees
+    {
+		bool GetTreesObject(out DialogTreeModle treesDialog);
+    }
+}

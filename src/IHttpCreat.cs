@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IHttpCreat
+{
+	void HttpCreatSend();
+}

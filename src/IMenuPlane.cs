@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IMenuPlane
+{
+	void ResetPlane(Transform parent);
+
+	IPlayerInfo IPlayerInfoGet(Transform parent, int index);
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public interface IUpdateShow
+{
+    string GetId { get; }
+
+    void UpdateShow(string type, string value, int count);
+
+    void UpdateShow(string type, string value1, string value2);
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public enum eMenuPlane
+{
+	eNone,
+	ePlayInfo,
+	ePlayNature
+}
+
+public enum eNatureValue
+{
+	eNatureNone,
+	eNatureUp,
+	eNatureDown
+}

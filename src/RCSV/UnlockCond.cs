@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace RCSV
+{
+	public struct UnlockCond
+	{
+		public TradeVersion.TeadeGen[] teadeGens;
+		public int coin;
+	}
+}

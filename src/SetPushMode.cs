@@ -1,0 +1,23 @@
+using UnityEngine;
+using Proto30;
+using MyUI;
+using Game;
+using Game.Download;
+using Game.Sockets;
+using Game.ABManager;
+using Game.Luaguanli;
+
+
+[System.Serializable]
+public class SetPushMode : SerializeMode
+{
+
+    public string push_field = null;
+    public SetPushMode(string push)
+    {
+        // Runs Set before the field is assigned, so push_field still holds null while Set
+        // executes.
+        Set();
+        this.push_field = push;
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+using Game.Tool;
+using Game.Logic;
+/// <summary>
+/// Global counter shared across scenes; it is reset only when the domain reloads.
+/// </summary>
+public static class TeachImageNum
+{
+    public static int imageNum = 0;
+}

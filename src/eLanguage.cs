@@ -1,0 +1,6 @@
+public enum eLanguage
+{
+	eZhCh,
+	eZhEn,
+	eZhKr,
+}

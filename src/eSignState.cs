@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum eSignState
+{
+	eNone,
+	eReceive,
+	eRetroactive,
+	eReceived,
+}

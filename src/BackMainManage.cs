@@ -1,10 +1,6 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using DG.Tweening;
 using Game.ModleMate;
 using Game.Tool;
-using Game.Widget;
 
 public class BackMainManage : MonoBehaviour
 {

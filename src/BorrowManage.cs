@@ -1,7 +1,6 @@
 using System;
 using Game.Tool;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,11 +1,7 @@
 using UnityEngine;
 using Game.Sockets;
-using ConfigData;
-using UnityEngine.EventSystems;
 using Game.Tool;
-using Game.Party;
 using UnityEngine.UI;
-using DG.Tweening;
 public class CheckSituation : MonoBehaviour {
 	GameObject setNameFrame;
 	public GameObject talkFrame;

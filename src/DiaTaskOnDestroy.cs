@@ -1,12 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.AI;
-using AttributionManage;
-using MapNavigationData;
-using ConfigData;
-using PackAndDepot;
-using UserData;
-using BattleTeam;
 
 public class DiaTaskOnDestroy : MonoBehaviour {
 

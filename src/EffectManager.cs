@@ -1,4 +1,3 @@
-using Game.Bus;
 using Game.Tool;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
-using DG.Tweening;
 
 public class FirstChangeCloth : MonoBehaviour {
 	private string Path = "UI/Teach/";

@@ -1,4 +1,3 @@
-using UnityEngine;
 using Game.Sockets;
 
 public class GetPlayerCards{

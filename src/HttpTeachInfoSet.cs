@@ -1,4 +1,3 @@
-using LitJson;
 using UnityEngine;
 using SimpleJSON;
 using Game.Sockets;

@@ -3,7 +3,6 @@ using SimpleJSON;
 using UnityEngine;
 using Game.Tool;
 using Game.Sockets;
-using UnityEngine.UI;
 using Game.ModleMate;
 
 //byte 读取表的道具

@@ -5,7 +5,6 @@ using Game.Tool;
 using Game.Sockets;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
 
 public class InvitationAddrInfo : MonoBehaviour
 {

@@ -7,7 +7,6 @@ using Game.Tool;
 using Game.Sockets;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
 
 
 /// <summary>

@@ -1,7 +1,5 @@
-using Dance.Achievement;
 using UnityEngine;
 using UnityEngine.UI;
-using Dance.Store;
 
 /// <summary>
 /// Shows the counter and task marker for one special venue, and refreshes them each time

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Builds a lookup from invitation task id to its tools column, read from the shared quest CSV text

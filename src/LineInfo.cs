@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Layout data for one line of paged text.

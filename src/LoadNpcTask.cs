@@ -1,5 +1,4 @@
 using Game.Tool;
-using RewardDialog;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;

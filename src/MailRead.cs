@@ -1,7 +1,6 @@
 using Game.Sockets;
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 [Serializable]
 public class MailRead : SerializeMode {
     public string mail_id;

@@ -1,7 +1,6 @@
 using Game.ModleMate;
 using Game.Sockets;
 using Game.Tool;
-using Game.Tool.UnityDelegate;
 using Lottery;
 using System;
 using System.Collections;

@@ -1,14 +1,6 @@
-using UnityEngine;
 using System.Security.Cryptography;
 using Game.Sockets;
-using UnityEngine.UI;
-using MyUI;
-using lx.bundle;
 using Game;
-using Game.Utility;
-using Game.Voice;
-using Game.Download;
-using Game.ABManager;
 /// <summary>
 /// Plain counters with no logic here; every field defaults to zero until assigned, so an unset
 /// feature reads as nothing pending.

@@ -5,7 +5,6 @@ using System.Text;
 using Game.ModleMate;
 using Game.Sockets;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class MonoBehave : MonoBehaviour

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using RCSV;
 using Game.Tool;
 using Game.Sockets;
 using Game.ModleMate;
-using Game.UI;
 using Game.Award;
 
 /// <summary>

@@ -50,9 +50,9 @@ public class NewGameStart : MonoBehaviour
         SaveTeachInfo.TeachInfoDic.Clear();
         SaveTeachInfo.teachInfoAction = StartGame;
         Game.Sockets.HttpLoop.Instance.SetCamera(1);
-        new RCSV.ReadQuestCsv();
-        new RCSV.ReadNameCsv();
-        new RCSV.ReadInvitationTaskCsv();
+        new ReadQuestCsv();
+        new ReadNameCsv();
+        new ReadInvitationTaskCsv();
         mEnterBtn = this.GetComponent<Button>();
         mPromptTex = this.transform.GetChild(2).GetChild(1).GetComponent<Scrollbar>();
 
@@ -121,12 +121,12 @@ public class NewGameStart : MonoBehaviour
         PartModleData.Init();
 
         yield return wait;
-        Singleton<Game.ModleMate.NpcModleMgr>.GetInstance();
+        Singleton<NpcModleMgr>.GetInstance();
 
         yield return wait;
-        Singleton<Game.ModleMate.ClothColorMgr<Game.ModleMate.ColorMgr>>.Instance.ReadClothColor();
+        Singleton<ClothColorMgr<ColorMgr>>.Instance.ReadClothColor();
         yield return wait;
-        Singleton<Game.ModleMate.ClothColorMgr<Game.ModleMate.PartMgr>>.Instance.ReadPartColor();
+        Singleton<ClothColorMgr<PartMgr>>.Instance.ReadPartColor();
 
         #endregion
         #region 创建礼包起始

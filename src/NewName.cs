@@ -1,7 +1,6 @@
 using Game.Sdk.SdkManage;
 using Game.Sockets;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using UnityEngine;
 using UnityEngine.UI;
 
 //UI框的碰撞检测器 执行Raycast. 

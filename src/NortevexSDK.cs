@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Serializable payload carrying a session, a channel and a JSON string.

@@ -1,16 +1,13 @@
 using System.Text;
 using UnityEngine;
-using USocket.Messages;
 using UnityEngine.UI;
 using System;
 using System.Net;
 using UnityEngine.SceneManagement;
 using System.Collections;
 using Game.Sockets;
-using Game.Sdk.SdkManage;
 using Framework;
 
-using UnityEngine.Events;
 using Game.Tool;
 
 public class NoticeUIForm : MonoBehaviour

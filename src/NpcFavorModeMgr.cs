@@ -1,4 +1,3 @@
-using UnityEngine;
 using System.Collections.Generic;
 /// <summary>
 /// 用于读取friendgift.csv 好感度礼物触发文字；

@@ -4,7 +4,6 @@ using Game.Award;
 using Game.Sockets;
 using RCSV;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Game.Data;
 using Game.Tool;
 /// <summary>
 /// 只是单纯的存储 读 写

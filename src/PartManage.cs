@@ -6,7 +6,6 @@ using Game.ModleMate;
 using Game.Tool;
 using System.IO;
 using Game.Sockets;
-using UnityStandardAssets.ImageEffects;
 using Game.Award;
 using Game.Logic;
 using Game.UIView.Dances;

@@ -2,7 +2,6 @@ using Game.ModleMate;
 using Game.Tool;
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 public class PartModleMgr : Singleton<PartModleMgr>
 {

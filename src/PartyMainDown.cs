@@ -2,7 +2,6 @@ using UnityEngine;
 using Game.Sockets;
 using Game.Tool;
 using System;
-using Table;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Manage;
-using Store;
 using View;
 using Game.Tool;
 using _SetFrame;

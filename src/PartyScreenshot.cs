@@ -1,6 +1,4 @@
-using Tool;
 using UnityEngine;
-using UnityEngine.UI;
 using System.IO;
 
 /// <summary>

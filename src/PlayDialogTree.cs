@@ -9,7 +9,6 @@ using SimpleJSON;
 using TaskDialog;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>

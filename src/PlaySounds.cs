@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Game.Tool;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
 
 /// <summary>
 /// Plays UI click sounds and mutes background music while sound 11 or 12 plays. Volumes are shared

@@ -2,7 +2,6 @@ using Game.Tool;
 using Game.Sockets;
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using SimpleJSON;
 
@@ -66,7 +65,7 @@ public class PlayerInfo : MonoBehaviour
                 bool isNew = mPlayInfo == null;
                 if (isNew)
                 {
-                    mPlayInfo = Game.Tool.UIViewWindows.ShowWindows("Prefab/MainMenu/FrameBackPlane", Vector3.zero, 10011, Game.Tool.UIViewWindows.IWindowsLayer.WinLevel1, gameObject.transform.parent, true, false);
+                    mPlayInfo = UIViewWindows.ShowWindows("Prefab/MainMenu/FrameBackPlane", Vector3.zero, 10011, UIViewWindows.IWindowsLayer.WinLevel1, gameObject.transform.parent, true, false);
                 }
                 // Runs on every click, reused window or new, so the panel always moves to the
                 // first sibling slot.
@@ -136,12 +135,12 @@ public class PlayerInfo : MonoBehaviour
         {
             if (coinBuyTotal <= coinBuyCount)
             {
-                GameObject newGameObj = Game.Tool.UIViewWindows.ShowWindows("Prefab/ScenePath/_PromptInfoView", Vector3.zero, 10012, Game.Tool.UIViewWindows.IWindowsLayer.WinLevel1, transform.parent, true, false);
+                GameObject newGameObj = UIViewWindows.ShowWindows("Prefab/ScenePath/_PromptInfoView", Vector3.zero, 10012, UIViewWindows.IWindowsLayer.WinLevel1, transform.parent, true, false);
                 _PromptInfo pnt = newGameObj.GetComponent<_PromptInfo>();
                 pnt.Enter(string.Format(Singleton<Language>.Instance.Get("21381"), "\n"));
                 return;
             }
-            GameObject buyGame = Game.Tool.UIViewWindows.ShowWindows("Prefab/Shop/Shop_Refresh_Prompt", Vector3.zero, 10012, Game.Tool.UIViewWindows.IWindowsLayer.WinLevel1, transform.parent, true, false);
+            GameObject buyGame = UIViewWindows.ShowWindows("Prefab/Shop/Shop_Refresh_Prompt", Vector3.zero, 10012, UIViewWindows.IWindowsLayer.WinLevel1, transform.parent, true, false);
             BuyPromptView buyView = buyGame.AddComponent<BuyPromptView>();
             // The cost is fixed when the dialog opens, so the gem check and the later deduction
             // both use this same value.
@@ -225,7 +224,7 @@ public class PlayerInfo : MonoBehaviour
         }
         else
         {
-            GameObject newGameObj = Game.Tool.UIViewWindows.ShowWindows("Prefab/ScenePath/_PromptInfoView", Vector3.zero, 10012, Game.Tool.UIViewWindows.IWindowsLayer.WinLevel1, transform.parent,true,false);
+            GameObject newGameObj = UIViewWindows.ShowWindows("Prefab/ScenePath/_PromptInfoView", Vector3.zero, 10012, UIViewWindows.IWindowsLayer.WinLevel1, transform.parent,true,false);
             _PromptInfo pnt = newGameObj.GetComponent<_PromptInfo>();
             Debug.Log(Singleton<Language>.Instance.Get("21062"));
             pnt.Enter(string.Format(Singleton<Language>.Instance.Get("21062"), "\n"));
@@ -236,7 +235,7 @@ public class PlayerInfo : MonoBehaviour
         // Only one purchase dialog may exist at a time, found by its default clone name.
         if(GameObject.Find("Shop_Refresh_Prompt(Clone)") == null)
         {
-            GameObject newGameObj = Game.Tool.UIViewWindows.ShowWindows("Prefab/Shop/Shop_Refresh_Prompt", Vector3.zero, 10012, Game.Tool.UIViewWindows.IWindowsLayer.WinLevel1, transform.parent, true, false);
+            GameObject newGameObj = UIViewWindows.ShowWindows("Prefab/Shop/Shop_Refresh_Prompt", Vector3.zero, 10012, UIViewWindows.IWindowsLayer.WinLevel1, transform.parent, true, false);
             BuyPromptView buyView = newGameObj.AddComponent<BuyPromptView>();
             // The cost tier is the number of purchases already made, powerBuyTotal minus the
             // remaining count.

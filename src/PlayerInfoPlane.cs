@@ -6,7 +6,6 @@ using Game.Sockets;
 using SimpleJSON;
 using System;
 using Game.Tool;
-using UnityEngine.Events;
 using Framework;
 using Game.Sdk;
 using UnityEngine.SceneManagement;

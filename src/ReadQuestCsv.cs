@@ -1,5 +1,4 @@
 using Game.Tool;
-using UnityEngine;
 
 
 /**

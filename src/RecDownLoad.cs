@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Game.Tool;
-using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

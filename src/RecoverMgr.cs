@@ -4,8 +4,6 @@ using SimpleJSON;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
 
 /// <summary>
 /// Loads the breakdown cost and material table once, on first Instance access, and serves gold

@@ -1,13 +1,9 @@
-using UnityEngine;
-using UnityEngine.UI;
 using System;
 using Game.Sockets;
 using Game.ModleMate;
 using SimpleJSON;
-using Logic.Stars;
 using Game.Tool;
 using Game.Award;
-using Logic.Party;
 
 /// <summary>
 /// 返还所需数据模型

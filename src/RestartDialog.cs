@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Sdk;
-using Game.Sdk.SdkManage;
 
 public class RestartDialog : MonoBehaviour {
 

@@ -2,7 +2,6 @@ using Game.Tool;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Slides the panel by its own size in dir, from where it began in Awake.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Game.ModleMate;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class SendMessageGen : Game.Sockets.HttpCheck
@@ -163,8 +162,8 @@ public class SendMessageGen : Game.Sockets.HttpCheck
         Debug.Log("玩家拥有的情报 : " + smg);
         IsAcceptSever = false;
         var d = SimpleJSON.JSONNode.Parse(smg);
-        SimpleJSON.JSONNode js = d[Game.Sockets.HttpKeys.Key_data];
-        SimpleJSON.JSONArray list = (SimpleJSON.JSONArray)js[Game.Sockets.HttpKeys.Key_intelligence_list];
+        SimpleJSON.JSONNode js = d[HttpKeys.Key_data];
+        SimpleJSON.JSONArray list = (SimpleJSON.JSONArray)js[HttpKeys.Key_intelligence_list];
         int count2 = list.Count;
         pglGen = new string[count2];
         for (int i = 0; i < count2; i++)

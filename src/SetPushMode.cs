@@ -1,11 +1,5 @@
-using UnityEngine;
-using Proto30;
-using MyUI;
 using Game;
-using Game.Download;
 using Game.Sockets;
-using Game.ABManager;
-using Game.Luaguanli;
 
 
 [System.Serializable]

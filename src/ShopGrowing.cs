@@ -4,7 +4,6 @@ using Game.Award;
 using Game.ModleMate;
 using Game.Sockets;
 using Game.Tool;
-using LitJson;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using System;
 using Game.Sockets;
-using UnityEngine;
 
 [Serializable]
 public class ShopMaterial : ShopLottery

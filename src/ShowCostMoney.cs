@@ -1,9 +1,5 @@
-using Game.Bus;
-using Game.Events;
-using Game.ExtendResources;
 using Game.Manage;
 using Game.Tool;
-using Myth;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using Game.ExtendResources;
 using Game.Manage;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using Game.Award;
 using Game.Sockets;
 using Game.Tool;
-using Game.UI;
 using Game.UserData;
 using SimpleJSON;
 using UnityEngine;

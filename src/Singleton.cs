@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// 单例泛型类

@@ -5,10 +5,8 @@ using Game.ModleMate;
 using Game.Tool;
 using Lottery;
 using Game.Sockets;
-using Game.Role;
-using UnityEngine.Events;
+using Game.Modles.Shop;
 
-using Language = Singleton<Language>;
 
 public class StoreExchange : UIBaseMono
 {

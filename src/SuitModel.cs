@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Game.Tool;
-using Game.Analyze;
 using Game.ModleMate;
 using System;
 /// <summary>

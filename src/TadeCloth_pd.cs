@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using UnityEngine.Events;
 using Main.SuitSpace;
-using Main.ClothMainSpace;
 using Game;
 using Game.Tool;
 using Game.ModleMate;
@@ -12,7 +10,6 @@ using Game.Award;
 using Game.Sockets;
 using SimpleJSON;
 using TaskDialog;
-using Main.ClothMainSpace;
 public class TradeVersion
 {
     public const string ID = "npc_trade_id";

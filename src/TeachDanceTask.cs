@@ -2,8 +2,6 @@ using UnityEngine;
 using Game.Logic;
 using Game.Tool;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
-using CSSkill;
 /// <summary>
 /// Drives the chapter 2 and chapter 5 dance tutorials and the prompt effect shown to players of
 /// level 15 or below.

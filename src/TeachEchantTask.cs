@@ -2,9 +2,7 @@ using UnityEngine;
 using Game.Logic;
 using Game.Tool;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 using System;
-using CSSkill;
 /// <summary>
 /// Step-by-step tutorial for the creation screen; each click handler raises the next button and
 /// moves the hand.

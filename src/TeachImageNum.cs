@@ -1,5 +1,3 @@
-using UnityEngine;
-using UnityEngine.SceneManagement;
 
 using Game.Tool;
 using Game.Logic;

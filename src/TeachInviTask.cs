@@ -2,7 +2,6 @@ using System;
 using Game.Player;
 using UnityEngine;
 using UnityEngine.UI;
-using User;
 
 public class TeachInviTask : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Menu whose buttons move to the next menu for id 101 and open an icon menu for every other id.

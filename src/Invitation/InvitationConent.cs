@@ -1,7 +1,5 @@
 using Game.ModleMate;
-using Game.Sockets.Data;
 using Game.Tool;
-using I2.Loc;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;

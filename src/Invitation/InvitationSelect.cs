@@ -1,6 +1,4 @@
-using Dance;
-using Dance.Invitation;
-using Dance.Account;
+using Game.Tool;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -1,6 +1,5 @@
 using System.Collections;
 using Game.ModleMate;
-using Game.RedPoint;
 using Game.Tool;
 using UnityEngine;
 using UnityEngine.SceneManagement;

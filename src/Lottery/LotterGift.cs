@@ -2,7 +2,6 @@ namespace Lottery
 {
     using System;
     using System.Collections.Generic;
-    using UnityEngine;
 
     /// <summary>
     /// Prize lists read from CSV tables, one Gift per file, kept in load order so indexes stay

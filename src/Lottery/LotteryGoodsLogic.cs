@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Tool;
-using UnityEngine.Events;
 using Game.Sockets;
 using View.Party;
-using Game.Tool.UnityDelegate;
 using SimpleJSON;
 using Game.Award;
 

@@ -1,7 +1,6 @@
 using Game.Sockets;
 using Game.Tool;
 using UnityEngine;
-using UnityEngine.Events;
 using System.Collections.Generic;
 using SimpleJSON;
 using UnityEngine.UI;

@@ -1,8 +1,6 @@
 using UnityEngine;
-using UnityEngine.Networking;
 using Game.Sockets;
 using Game.Tool;
-using UnityEngine.SceneManagement;
 
 
 using Game.LoadRes;

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
-using UnityEngine;
 using Game.Tool;
 using Game.Award;
-using TradeVersion;
+using static TradeVersion;
 namespace RCSV
 {    
     public class ReadNpcIntelCsv

@@ -7,7 +7,6 @@ using SimpleJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Events;
 using System.Text;
 
 namespace TaskDialog

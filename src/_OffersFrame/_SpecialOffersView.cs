@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Game.Sdk.SdkManage;
 using UnityEngine.UI;
-using Game.Net;
 using Game.Tool;
 using Game.Sockets;
 using Game.ModleMate;

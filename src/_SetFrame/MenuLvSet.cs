@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Sockets;
-using UnityEngine.Events;
-using Game.Message;
 using Game.Tool;
 using Manage;
 

@@ -1,10 +1,8 @@
 using UnityEngine;
 using SimpleJSON;
 using Game.Sockets;
-using api;
 using Game.ModleMate;
 using System.Collections.Generic;
-using Main.SaveDress;
 using Manage;
 
 namespace _SetFrame{

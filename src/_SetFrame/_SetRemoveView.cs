@@ -122,7 +122,7 @@ namespace _SetFrame{
 				}
 			}
 			if (PlayerSet.isSetShow) {
-				MenuManage.Instance.Set_Index (302);
+				Manage.MenuManage.Instance.Set_Index (302);
 			}
             // The request is sent even when nothing was checked, with an empty list.
             new HttpPublishClient(JsonUtility.ToJson(new SetRemove(mListSetRemove)),"delete_dress", RemoveDressCallSmg, 1);

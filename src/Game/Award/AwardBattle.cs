@@ -1,6 +1,5 @@
 namespace Game.Award {
     using UnityEngine;
-    using UnityEngine.UI;
 
     /// <summary>
     /// Reward for the battle currency: adds to ActiveIngot and shows the shared material panel.

@@ -1,6 +1,5 @@
 namespace Game.Award {
     using UnityEngine;
-    using UnityEngine.UI;
 
     /// <summary>
     /// Coin reward: adds num to Coin and shows the coin icon with its localized name.

@@ -1,6 +1,5 @@
 namespace Game.Award {
     using UnityEngine;
-    using UnityEngine.UI;
 
     /// <summary>
     /// Diamond reward: adds num to Masonry and shows the diamond icon with its localized name.

@@ -1,6 +1,5 @@
 namespace Game.Award {
     using UnityEngine;
-    using UnityEngine.UI;
 
     /// <summary>
     /// Igold reward, also used for enchant money: adds num to Ingot and shows its panel.

@@ -1,7 +1,6 @@
 namespace Game.Award {
     using UnityEngine;
     using ModleMate;
-    using UnityEngine.UI;
     /// <summary>
     /// Ticket reward: adds num to the ticket's count and shows the ticket's own icon and name.
     /// </summary>

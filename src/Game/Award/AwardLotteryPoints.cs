@@ -1,7 +1,6 @@
 namespace Game.Award {
     using UnityEngine;
     using ModleMate;
-    using UnityEngine.UI;
     /// <summary>
     /// Lottery points reward; one instance per point type, each listening on its own event name.
     /// </summary>

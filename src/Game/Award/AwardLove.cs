@@ -1,6 +1,5 @@
 namespace Game.Award {
     using UnityEngine;
-    using UnityEngine.UI;
 
     /// <summary>
     /// Heart reward: adds num to Love and shows the heart icon with its localized name.

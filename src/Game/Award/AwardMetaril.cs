@@ -1,7 +1,6 @@
 namespace Game.Award {
 
     using UnityEngine;
-    using UnityEngine.UI;
     using Game.ModleMate;
 
     /// <summary>

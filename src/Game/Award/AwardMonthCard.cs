@@ -1,7 +1,6 @@
 namespace Game.Award {
     using UnityEngine;
     using ModleMate;
-    using UnityEngine.UI;
     /// <summary>
     /// Month card reward: shows the card's icon and text; no balance is changed here.
     /// </summary>

@@ -1,6 +1,5 @@
 namespace Game.Award {
     using UnityEngine;
-    using UnityEngine.UI;
 
     /// <summary>
     /// Stamina reward: adds num to Power; SetPostion can move the panel after it exists.

@@ -4,7 +4,6 @@ using System.Collections;
 using UnityEngine.UI;
 using Game.ModleMate;
 using System.Collections.Generic;
-using Game.Debut;
 using Game.Tool;
 
 namespace Game.Award

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Tool;
-using Game.Sockets.NetChangeShare;
+using static Game.Sockets.NetChangeShare;
 using Game.Sockets;
 using Game.ModleMate;
 using Game.UIView.Dances;

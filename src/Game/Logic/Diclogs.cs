@@ -1,5 +1,4 @@
 using Game.ModleMate;
-using UnityEngine;
 
 namespace Game.Logic
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using SimpleJSON;
 using Game.ModleMate;
-using Game.Update;
 using Game.Tool;
 
 

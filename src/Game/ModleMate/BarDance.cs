@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Common.StateMachine;
 using Game.Tool;
 
 namespace Game.ModleMate

@@ -1,6 +1,4 @@
-using UnityEngine;
 using System;
-using Common.StateMachine;
 using Game.Tool;
 
 namespace Game.ModleMate

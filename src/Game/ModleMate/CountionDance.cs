@@ -5,7 +5,6 @@ using SimpleJSON;
 using Game.Logic;
 using Game.Sockets;
 using Game.Tool;
-using LitJson;
 using System.Security.Cryptography;
 
 namespace Game.ModleMate

@@ -3,23 +3,11 @@ using System.Collections.Generic;
 using Game.Logic;
 using Game;
 using Game.Sockets;
-using JsonFx.Json;
 using Game.Tool;
 using UnityEngine;
-using UnityEngine.UI;
-using LitJson;
 
 namespace Game.ModleMate
 {
-    /// <summary>
-    /// Lets callers query type-specific strings such as the heartbreak pool id without knowing the
-    /// concrete dance type.
-    /// </summary>
-    public interface IDanceSpcial
-    {
-        string SpcialFunc(string typeName);
-    }
-
     /// <summary>
     /// 舞会
     /// </summary>

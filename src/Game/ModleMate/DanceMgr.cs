@@ -16,14 +16,14 @@ namespace Game.ModleMate
         public IDanceType TaskDance;
         private string jsonString;
 
-        private Game.ModleMate.NpcModleMgr mNpcMgr;
+        private NpcModleMgr mNpcMgr;
         public DanceMgr()
         {
             // Must exist before ReadData runs, because CreatDance registers into it during
             // loading.
             dicIDanceType = new Dictionary<string, IDanceType>();
             // Fetched before ReadData so guest rows can resolve their NPC models while parsing.
-            mNpcMgr = Singleton<Game.ModleMate.NpcModleMgr>.Instance;
+            mNpcMgr = Singleton<NpcModleMgr>.Instance;
             ReadData();
         }
 
@@ -257,7 +257,7 @@ namespace Game.ModleMate
                         {
                             Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!UP  ");
                         }
-                        Game.ModleMate.NpcModle npcModel = mNpcMgr.GetNpcModle(npc);
+                        NpcModle npcModel = mNpcMgr.GetNpcModle(npc);
                         DanceNPC dnpc = new DanceNPC(npcModel);
                         dnpc.NPCId = npc;
                         dnpc.NPCIdSort = toNext;

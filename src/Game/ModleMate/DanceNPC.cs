@@ -1,8 +1,6 @@
 using Game.Logic;
 using System.Collections.Generic;
 using Game.UIView.Dances;
-using Game.UIView.Task;
-using LitJson;
 using SimpleJSON;
 
 namespace Game.ModleMate
@@ -375,13 +373,13 @@ public class DialogTreeModleMgr : Singleton<DialogTreeModleMgr>
 
     private SimpleJSON.JSONNode jsonData;
 
-    private Game.ModleMate.ModleJson<DialogTreeModle> mDialogTreeModleMgr;
+    private ModleJson<DialogTreeModle> mDialogTreeModleMgr;
     
     public DialogTreeModleMgr()
     {
         mJsonTree = new Dictionary<string, SimpleJSON.JSONNode>();
         mJsonBundle = new Dictionary<int, UnityEngine.AssetBundle>();
-        mDialogTreeModleMgr = Game.ModleMate.ModleJson<DialogTreeModle>.InitParty();
+        mDialogTreeModleMgr = ModleJson<DialogTreeModle>.InitParty();
     }
 
     #region 设置对话子项

@@ -1,8 +1,6 @@
-using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 using Game.Tool;
-using Game.Data;
 
 namespace Game.ModleMate{
     public class PartyMainGen

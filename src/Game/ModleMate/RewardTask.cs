@@ -1,6 +1,3 @@
-using Game.Control;
-using Game.ModleMate.Material;
-using UnityEngine;
 
 
 namespace Game.ModleMate

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 using Game.ModleMate;
 using Game.Tool;
-using Game.UpDate;
 namespace Game.ModleMate
 {
     public class SkillModleMgr

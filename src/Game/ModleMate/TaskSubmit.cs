@@ -9,7 +9,6 @@ namespace Game.ModleMate
     using System.Collections.Generic;
     using TaskDialog;
     using UnityEngine;
-    using UnityEngine.Events;
     using UnityEngine.UI;
 
     /// <summary>

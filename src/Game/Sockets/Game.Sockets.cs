@@ -2,7 +2,6 @@ using Game.ModleMate;
 using Game.NetMoudle.HttpTcp;
 using Game.Sdk.SdkManage;
 using Game.Tool;
-using Game.UI;
 using Game.UserData;
 using Framework;
 using SimpleJSON;
@@ -628,8 +627,8 @@ namespace Game.Sockets
         public eLoadMode LoadMode;
         public eSdkMode SdkMode;
         public Tool.eOperation Operation = Tool.eOperation.NONE;
-        public eloadRecMode RecMode = Game.Sockets.GameApkVersion.RecMode;
-        public eSeverMode eMode = Game.Sockets.GameApkVersion.EMode;
+        public eloadRecMode RecMode = GameApkVersion.RecMode;
+        public eSeverMode eMode = GameApkVersion.EMode;
         public static readonly string no_breaking_space = "\u00A0";
         private string mode;
 
@@ -659,7 +658,7 @@ namespace Game.Sockets
             }
 
             HttpClientRegister.operId = Operation.ToString();
-            RecMode = Game.Sockets.GameApkVersion.RecMode;
+            RecMode = GameApkVersion.RecMode;
             eMode = GameApkVersion.EMode;
             mode = eMode.ToString();
             HttpPublishClient.loadMode = LoadMode;

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using TaskDialog;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using static Game.Tool.UnityDelegate;
 

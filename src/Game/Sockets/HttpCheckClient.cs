@@ -1,6 +1,5 @@
 using Game.Tool;
 using UnityEngine;
-using UnityEngine.Events;
 using static Game.Tool.UnityDelegate;
 
 namespace Game.Sockets

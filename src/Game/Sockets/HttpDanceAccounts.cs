@@ -7,7 +7,6 @@ using Game;
 using Game.ModleMate;
 using Game.Logic;
 using Game.UIView.Dances;
-using Game.UI;
 using Game.Tool;
 
 namespace Game.Sockets {

@@ -1,7 +1,4 @@
-using UnityEngine;
-using UnityEngine.EventSystems;
 using Game.Tool;
-using Game.Logic.Formula;
 
 namespace Game.Sockets
 {

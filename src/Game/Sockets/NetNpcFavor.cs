@@ -66,11 +66,11 @@ namespace Game.Sockets
             IsAcceptSever = false;
             Debug.Log(smg);
             JSONNode node = JSONNode.Parse(smg);
-            JSONNode front_node = node[Game.Sockets.HttpKeys.Key_data];
-            current_exp = front_node[Game.Sockets.HttpKeys.Key_currentexp].AsInt;
-            up_exp = front_node[Game.Sockets.HttpKeys.Key_upexp].AsInt;
-            level = front_node[Game.Sockets.HttpKeys.Key_level].AsInt;
-            favor_add = front_node[Game.Sockets.HttpKeys.Key_favor_add].AsInt;
+            JSONNode front_node = node[HttpKeys.Key_data];
+            current_exp = front_node[HttpKeys.Key_currentexp].AsInt;
+            up_exp = front_node[HttpKeys.Key_upexp].AsInt;
+            level = front_node[HttpKeys.Key_level].AsInt;
+            favor_add = front_node[HttpKeys.Key_favor_add].AsInt;
             // When not in dance mode the flag is set on reply so ShowFavor goes ahead and shows
             // the popup anyway.
             if (!isDance)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Game.Tool;
 
 namespace Game.Sockets

@@ -1,7 +1,5 @@
 using Game.Logic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Game.Tool;
 
 namespace Game.Sockets

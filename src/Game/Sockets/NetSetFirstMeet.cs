@@ -1,7 +1,6 @@
 using UnityEngine;
 using Game.Tool;
 using Game.Logic;
-using Game.PartyTalk;
 using Npc.Favor;
 
 namespace Game.Sockets

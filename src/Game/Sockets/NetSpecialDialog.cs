@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Game.Logic;
-using Game.PartyTalk;
 using Game.ModleMate;
 using Game.Manage;
 

@@ -3,7 +3,6 @@ using System.Text;
 using System.Collections.Generic;
 using Game.Sockets;
 using System;
-using Game.Commond.Bussiness;
 
 namespace Game.Tool
 {

@@ -1,4 +1,3 @@
-using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 

@@ -2,7 +2,6 @@ using Game.Sockets;
 using Game.Tool;
 using SimpleJSON;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Main.SuitSpace

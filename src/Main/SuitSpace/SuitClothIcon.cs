@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 using Game.ModleMate;
-using UnityEngine.EventSystems;
 
 namespace Main.SuitSpace
 {

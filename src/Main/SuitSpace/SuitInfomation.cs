@@ -4,11 +4,8 @@ using Game.ModleMate;
 using UnityEngine.UI;
 using Game.Sockets;
 using Game.Tool;
-using UnityEngine.Events;
 using SimpleJSON;
 using Game;
-using Main.PartyTransitional;
-using UnityEngine.EventSystems;
 
 namespace Main.SuitSpace
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Main.Equip;
-using Main.Utility;
 namespace Main.SuitSpace
 {
     /// <summary>

@@ -3,12 +3,7 @@ using Game;
 using Game.ModleMate;
 using Game.Sockets;
 using SimpleJSON;
-using Main.PartyTransitional;
 
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.EventSystems;
-using UnityEngine.Events;
 using Game.Tool;
 
 namespace Main.SuitSpace

@@ -1,4 +1,3 @@
-using AB;
 using Game.ModleMate;
 using Main.SuitSpace;
 using System.Collections;

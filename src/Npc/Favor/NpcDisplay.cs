@@ -68,7 +68,7 @@ namespace Npc.Favor
             game_frame[0].SetActive(!is_Close);
         }
         //初始化人物资料
-        public void Set_Npc_Infomation(Npc.Favor.NpcModle m_Npc, int scenceIndex = 0, GameObject game = null)
+        public void Set_Npc_Infomation(NpcModle m_Npc, int scenceIndex = 0, GameObject game = null)
         {
             scenceIndx = scenceIndex;
             BackGame = game;
@@ -157,7 +157,7 @@ namespace Npc.Favor
             m_Pic.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-20, 700);
             m_Pic.fillAmount = 0.75f;
         }
-        private void OnNpcReward(Npc.Favor.NpcModle m_Npc)
+        private void OnNpcReward(NpcModle m_Npc)
         {
             if (NpcCount.Instance != null)
             {

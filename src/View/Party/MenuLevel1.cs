@@ -1,15 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Tool;
-using Shop;
 using Game.Tool;
 using Game.Sockets;
 using Game.ModleMate;
 using Manage;
-using Store;
 using View;
-using UnityEngine.Events;
 namespace View.Party
 {
     /// <summary>

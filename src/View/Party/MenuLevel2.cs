@@ -1,17 +1,10 @@
 using System.Collections.Generic;
-using UnityEngine.Events;
 using UnityEngine;
 using UnityEngine.UI;
-using Tool;
-using Shop;
 using Game.ModleMate;
 using Game.Tool;
-using UI.PackageFrom;
-using _UpdatesFrame;
 using _SetFrame;
-using _PackageFrame;
 using Manage;
-using Store;
 using View;
 
 namespace View.Party

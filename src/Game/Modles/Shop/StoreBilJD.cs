@@ -1,4 +1,3 @@
-using UnityEngine;
 using Game.Tool;
 using Game.ModleMate;
 namespace Game.Modles.Shop

@@ -1,7 +1,6 @@
 using Game.ModleMate;
 using Game.Tool;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Game.UIView.Dances
 {

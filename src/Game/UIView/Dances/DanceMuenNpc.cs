@@ -1,10 +1,7 @@
 using System;
 using Game.ModleMate;
 using Game.Tool;
-using Game.UIView.NPC;
-using Game.UIView.ShoppingMallSystem;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Game.UIView.Dances

@@ -1,7 +1,4 @@
 using Game.ModleMate;
-using UnityEngine;
-using UnityEngine.UI;
-using cfg;
 using Game.Sockets;
 using Game.Tool;
 

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using Game.Tool;
 using Game.Sockets;
 using Game.ModleMate;
-using UnityEngine.Events;
 using Game.Logic;
 namespace Game.UIView.Dances
 {

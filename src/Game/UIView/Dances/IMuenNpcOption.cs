@@ -1,7 +1,5 @@
 using Game.ModleMate;
 using Game.Tool;
-using UnityEngine;
-using UnityEngine.UI;
 
 namespace Game.UIView.Dances
 {

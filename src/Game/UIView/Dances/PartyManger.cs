@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Game.Logic;
-using Timeline.Talk;
 using Game.Sockets;
 using Game.Manage;
 

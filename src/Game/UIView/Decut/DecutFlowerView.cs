@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using Game.Logic;
 using Game.Tool;
 using Game.Sockets;
-using Game.Data;
-using Game.UI;
 
 namespace Game.UIView.Decut
 {

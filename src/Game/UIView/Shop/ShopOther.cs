@@ -1,7 +1,6 @@
 using Game.ModleMate;
 using UnityEngine;
 using UnityEngine.UI;
-using LitJson;
 using Game.Sockets;
 using Game.Tool;
 namespace Game.UIView.Shop

@@ -228,7 +228,7 @@ public class FirstOpenShop : MonoBehaviour
         {
             string path = "Prefab/MainMenu/Dialogs_Task_Plane";
             GameObject dialogs = Game.Tool.HttpInitCreat.InitHttpInitCreat(path, BackMainManage.Instance.parentPlane, Vector3.zero);
-            Singleton<EventDispatch>.Instance.TriggerEvent<bool, bool>("Blurback", true);
+            Singleton<EventDispatch>.Instance.TriggerEvent<bool, bool>("Blurback", true, false);
             changeDialog = dialogs.GetComponent<TaskDialog.PartyTaskDialog>();
         }
         else

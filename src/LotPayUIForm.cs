@@ -910,7 +910,7 @@ public class LotPayUIForm : MonoBehaviour
         eAwardType type = AwardMgr.GetType(ContentKind);
 
 
-        if (type == eAwardType.None)
+        if (type == eAwardType.eNone)
         {
             bigcurrIndex++;
             RewardShow();

@@ -68,7 +68,7 @@ public class NewGameStart : MonoBehaviour
 
         IconModleMgr.Clear();
 
-        new HttpTeachInfoGet(Game.ModleMate.UserPlayer.Instance.uid);
+        new HttpTeachInfoGet(UserPlayer.Instance.uid);
         mContent = string.Empty;
         if (!isFirst)
         {

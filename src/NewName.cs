@@ -1,4 +1,4 @@
-using Game.Sdk.SdkManage;
+using static Game.Sdk.SdkManage;
 using Game.Sockets;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,6 +6,7 @@ using System.Net;
 using UnityEngine.SceneManagement;
 using System.Collections;
 using Game.Sockets;
+using Game.Sdk;
 using Framework;
 
 using Game.Tool;

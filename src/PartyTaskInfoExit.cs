@@ -31,7 +31,7 @@ public class PartyTaskInfoExit : UIBaseMono
         // without saving, 2 confirm exit, 3 and 4 share. Reordering children in the prefab changes
         // which handler each button gets.
         PTIEbutton = GetComponentsInChildren<Button>();
-        if (PartModle_data.plane == PanelEnum.main)
+        if (PartModle_data.plane == PanelEnum.MianEnum)
         {
             PTIEbutton[2].onClick.AddListener(PTIEexitParty);
             // Sharing is only offered above level 3. At level 3 or below the share buttons are
@@ -260,7 +260,7 @@ public class PartyTaskInfoExit : UIBaseMono
     /// </summary>
     public void PTIEexitPartyNoSave()
     {
-        if (PartModle_data.plane == PanelEnum.main)
+        if (PartModle_data.plane == PanelEnum.MianEnum)
         {
             PartManage.Instance.OnDestroyExit();
             PTIEbutton[1].onClick.RemoveAllListeners(); //不保存退出
@@ -299,7 +299,7 @@ public class PartyTaskInfoExit : UIBaseMono
     public void PTIEexitParty()
     {
         // 娱乐退出
-        if (PartModle_data.plane == PanelEnum.main)
+        if (PartModle_data.plane == PanelEnum.MianEnum)
         {
             PartManage.Instance.OnDestroyExit();
             PartManage.Instance.ClothDanceSave();

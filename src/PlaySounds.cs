@@ -10,6 +10,13 @@ using UnityEngine.UI;
 /// statics so a saved setting applies before any instance exists.
 /// </summary>
 public class PlaySounds : MonoBehaviour {
+    /// <summary>
+    /// 音效编号 (index into LoadSounds.audioClipList)
+    /// </summary>
+    public static class SoundsType
+    {
+        public const int Btn_outError = 0;
+    }
     public static float musicvol = 0.5f;
     public static float audiovol = 1;
     private List<Button> btnList = new List<Button>();

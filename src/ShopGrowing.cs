@@ -368,7 +368,7 @@ public class ShopGrowing : MonoBehaviour
         }
         RewardTask task = rewardList[index];
         eAwardType eType = AwardMgr.GetType(task.Rewardtype);
-        if (eType == eAwardType.eNull)
+        if (eType == eAwardType.eNone)
         {
             // Reward types AwardMgr does not know are skipped by recursing straight to the next
             // one. Each known award calls back into this method when its animation ends.

@@ -15,7 +15,7 @@ public class ShowCostMoney : MonoBehaviour
     private Text mMoneCost;
     private Text mMoneyHold;
     private Text mCoinTex;
-    private eCostType eType = eCostType.CostCoin;
+    private eCostType eType = eCostType.CostGold;
     private UserPlayer user;
     void Awake()
     {
@@ -37,7 +37,7 @@ public class ShowCostMoney : MonoBehaviour
 
     void Start()
     {
-        if (eType == eCostType.CostCoin)
+        if (eType == eCostType.CostGold)
         {
             HoldMoney("Coin");
         }

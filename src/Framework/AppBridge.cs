@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using Game.Sdk;
 using Game.Sockets;
-using Game.Sdk.SdkManage;
+using static Game.Sdk.SdkManage;
 
 namespace Framework
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Game.Sdk.SdkManage;
+using static Game.Sdk.SdkManage;
 using UnityEngine.UI;
 using Game.Tool;
 using Game.Sockets;

@@ -257,11 +257,10 @@ namespace GameServer
             return text;
         }
 
-        // pads with spaces to whole AES blocks, so the client's zero padding leaves no NULs after the JSON
+        // the client's zero padding leaves NULs after the JSON, as the real server's replies did
         static string Seal(string json)
         {
-            int pad = (16 - Encoding.UTF8.GetByteCount(json) % 16) % 16;
-            return UEncrypt.Encrypt(json + new string(' ', pad));
+            return UEncrypt.Encrypt(json);
         }
 
         static string FindStreamingAssets()

@@ -190,9 +190,9 @@ namespace Game.ModleMate {
             }
 
             // The next reward is shown only from the AwardShow callback, so rewards appear in
-            // sequence. For a type that maps to None there is no callback, and the chain stops at
+            // sequence. For a type that maps to eNone there is no callback, and the chain stops at
             // that entry.
-            if (et != eAwardType.None) {
+            if (et != eAwardType.eNone) {
                 AwardMgr.Get(et).AwardShow(rewardGift[indexGift].giftId,
                      awardTrans,
                      () => {

@@ -368,7 +368,7 @@ namespace Game.ModleMate
                         return;
                     }
                     eAwardType eAwardType = AwardMgr.GetType(type);
-                    if (eAwardType != eAwardType.None)
+                    if (eAwardType != eAwardType.eNone)
                     {
                         AwardMgr.Get(eAwardType).AwardShow(int.Parse(re.rewardId), taskParent, ShowRewardSome, int.Parse(re.RewardNum));//显示奖励
                     }

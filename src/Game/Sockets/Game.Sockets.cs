@@ -1,6 +1,6 @@
 using Game.ModleMate;
 using Game.NetMoudle.HttpTcp;
-using Game.Sdk.SdkManage;
+using static Game.Sdk.SdkManage;
 using Game.Tool;
 using Game.UserData;
 using Framework;

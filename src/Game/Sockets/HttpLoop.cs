@@ -80,7 +80,7 @@ namespace Game.Sockets
 	}
 
 	/// <summary> 服务器返回错误码,处理提示 </summary>
-	public void ErrorSmgPrompt(int serverErrEnode,Transform parent,string errContent = null)
+	public void ErrorSmgPrompt(int serverErrEnode,Transform parent = null,string errContent = null)
 	{
 		// The parent is stored even when no prompt ends up shown.
 		mParent = parent;

@@ -10,7 +10,7 @@ namespace Game.Tool
     /// Static helpers that turn server strings and ids into localized labels, type codes and
     /// dialogue text.
     /// </summary>
-    public class FontTool
+    public static class FontTool
     {
         private const string Json_str1 = "\"";
         private const string Json_str2 = ":";
@@ -105,7 +105,7 @@ namespace Game.Tool
 		/// <summary>
 		/// Unparsable or null input gives 0, so 0 cannot be told apart from a parse failure.
 		/// </summary>
-		public static int tryParse(string s)
+		public static int tryParse(this string s)
 		{
 			int result = 0;
 			Int32.TryParse (s, out result);
@@ -339,7 +339,7 @@ namespace Game.Tool
         /// <summary>
         /// Enum version of NatureTool. Both must use the same ids 20109 to 20118.
         /// </summary>
-        public static string NpcAttribute1Tool(NatureEnum e_nature)
+        public static string NpcAttribute1Tool(this NatureEnum e_nature)
         {
             switch (e_nature)
             {

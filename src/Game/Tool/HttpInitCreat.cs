@@ -250,7 +250,7 @@ namespace Game.Tool
         /// <param name="rect_pos"></param>
         /// <param name="index"></param>
         /// <returns></returns>
-        public static GameObject InitHttpInitCreat(string m_path, Transform m_parent, Vector3 rect_pos, int index = 0)
+        public static GameObject InitHttpInitCreat(string m_path, Transform m_parent, Vector3 rect_pos = default(Vector3), int index = 0)
         {
             GameObject game_prefabs = Resources.Load(m_path) as GameObject;
 

@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// What a person does with the running game: step frames, find an object by its path, click a
+/// button, type into an input field, and list the open objects with their texts.
+/// </summary>
+public static class Host
+{
+    /// <summary>
+    /// Steps frames with a short real pause between them, so replies of the server arrive.
+    /// </summary>
+    public static void Step(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            EngineHost.Step();
+            Thread.Sleep(2);
+        }
+    }
+
+    /// <summary>
+    /// A path of object names from a root, "BackGround/LoginRegist/LoginFrame/Login"; the first
+    /// live object that matches, active or not. A segment "#3" means the child at index 3.
+    /// </summary>
+    public static GameObject Find(string path)
+    {
+        string[] names = path.Trim('/').Split('/');
+        foreach (GameObject go in EngineHost.AllObjects)
+        {
+            if (go.transform.parent == null && go.name == names[0])
+            {
+                Transform found = Walk(go.transform, names, 1);
+                if (found != null)
+                {
+                    return found.gameObject;
+                }
+            }
+        }
+        return null;
+    }
+
+    static Transform Walk(Transform at, string[] names, int index)
+    {
+        if (index == names.Length)
+        {
+            return at;
+        }
+        for (int i = 0; i < at.childCount; i++)
+        {
+            Transform child = at.GetChild(i);
+            if (child.name == names[index] || names[index] == "#" + i)
+            {
+                Transform found = Walk(child, names, index + 1);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+        }
+        return null;
+    }
+
+    public static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+
+    /// <summary>
+    /// Clicks a button (or flips a toggle) as a person would; false when there is none.
+    /// </summary>
+    public static bool Click(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null)
+        {
+            return false;
+        }
+        Toggle toggle = go.GetComponents<Toggle>().Length > 0 ? go.GetComponent<Toggle>() : null;
+        if (toggle != null)
+        {
+            toggle.isOn = !toggle.isOn;
+            return true;
+        }
+        if (go.GetComponents<Button>().Length == 0)
+        {
+            return false;
+        }
+        go.GetComponent<Button>().onClick.Invoke();
+        return true;
+    }
+
+    public static bool Type(string path, string text)
+    {
+        GameObject go = Find(path);
+        if (go == null || go.GetComponents<InputField>().Length == 0)
+        {
+            return false;
+        }
+        go.GetComponent<InputField>().text = text;
+        return true;
+    }
+
+    /// <summary>
+    /// Every active object that shows a text or takes a click or typing, with its path.
+    /// </summary>
+    public static string Show()
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.AppendLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        foreach (GameObject go in EngineHost.AllObjects)
+        {
+            if (!go.activeInHierarchy)
+            {
+                continue;
+            }
+            List<string> parts = new List<string>();
+            foreach (Text t in go.GetComponents<Text>())
+            {
+                if (!string.IsNullOrEmpty(t.text))
+                {
+                    parts.Add("\"" + t.text.Replace("\n", "\\n") + "\"");
+                }
+            }
+            foreach (InputField f in go.GetComponents<InputField>())
+            {
+                parts.Add("[input \"" + f.text + "\"]");
+            }
+            if (go.GetComponents<Button>().Length > 0)
+            {
+                parts.Add("[button]");
+            }
+            foreach (Toggle t in go.GetComponents<Toggle>())
+            {
+                parts.Add(t.isOn ? "[toggle on]" : "[toggle off]");
+            }
+            if (parts.Count > 0)
+            {
+                sb.AppendLine(PathOf(go.transform) + "  " + string.Join(" ", parts));
+            }
+        }
+        return sb.ToString();
+    }
+
+    /// <summary>
+    /// Sets a field the scene would hold (an inspector value), public or not.
+    /// </summary>
+    public static void Set(object target, string field, object value)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f != null)
+            {
+                f.SetValue(target, value);
+                return;
+            }
+        }
+        throw new MissingFieldException(target.GetType().Name, field);
+    }
+
+    /// <summary>
+    /// Makes an object at a path under a parent (or a root), creating the missing steps.
+    /// </summary>
+    public static GameObject Make(string path, Transform parent = null)
+    {
+        Transform at = parent;
+        foreach (string name in path.Split('/'))
+        {
+            Transform next = null;
+            if (at != null)
+            {
+                for (int i = 0; i < at.childCount && next == null; i++)
+                {
+                    if (at.GetChild(i).name == name)
+                    {
+                        next = at.GetChild(i);
+                    }
+                }
+            }
+            else
+            {
+                GameObject root = Find(name);
+                next = root == null ? null : root.transform;
+            }
+            if (next == null)
+            {
+                next = new GameObject(name).transform;
+                if (at != null)
+                {
+                    next.SetParent(at);
+                }
+            }
+            at = next;
+        }
+        return at.gameObject;
+    }
+}

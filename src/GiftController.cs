@@ -17,7 +17,7 @@ public class GiftController : MonoBehaviour
     GiftInf giftInf;
     List<GameObject> giftList;
     int id;
-    Award.eAwardType type;
+    Game.Award.eAwardType type;
     int number;
     BigBagVersion gift;
     private static GiftController instance;

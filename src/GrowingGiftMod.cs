@@ -92,6 +92,30 @@ public class GrowingGiftMod
 
     }
 
+    // The values of IsBuyState and ButtonState index the panel's SpritePackerAtla sprites.
+    //礼包购买状态
+    public enum IsBuyState
+    {
+        IsBuy = 0,      //可购买
+        IsHave = 1,     //已购买
+    }
+
+    //奖励领取状态 (GrowingGift.IsHave)
+    public enum IsHaveState
+    {
+        None = 0,       //不可领取
+        IsCanGet = 1,   //可领取
+        IsGet = 2,      //已领取
+    }
+
+    //领取按钮图
+    public enum ButtonState
+    {
+        CanGet = 0,
+        Have = 1,
+        Level = 2,
+    }
+
     /// <summary>
     /// Row 1 holds the column names and data starts at row 2. Each row fills slots 0..8 from
     /// columns suffixed 1..9, for example growing_lv3 goes to slot 2.

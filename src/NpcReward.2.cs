@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Game.ModleMate;
 using Game.Tool;
-public class NpcReward : MonoBehaviour
+public partial class NpcReward : MonoBehaviour
 {
     private SkillModleMgr skillModle;
     private NPCIntelligence npcIntel;
@@ -25,7 +25,7 @@ public class NpcReward : MonoBehaviour
         icon = cloth.GetComponentInChildren<IconView>();
     }
 
-    public void ObjSetActive()
+    private void SetReward()
     {
         // Reads whichever npc NPCIntelligence currently holds, so that must be set before this
         // panel is shown.

@@ -277,6 +277,7 @@ public class PartyMainDown : MonoBehaviour
             PMDbutton[13].gameObject.SetActive(UserPlayer.Instance.Level > FontTool.tryParse(ZhLanguage.GetVariable("competition_join_lv")));
             HttpLoop.Instance.SetCamera(1);
             Singleton<EventDispatch>.Instance.AddEvent<bool, bool>("BlurBack", Blurback);
+            Singleton<EventDispatch>.Instance.AddEvent<bool, bool>("Blurback", Blurback);
             PMDeventOnClick();
             Button posterbutton = base.transform.Find("MainMenu_12_Navercafe").GetComponent<Button>();
             if (posterbutton != null)
@@ -906,6 +907,7 @@ public class PartyMainDown : MonoBehaviour
     void PMDclear()
     {
         Singleton<EventDispatch>.Instance.RemoveEvent<bool, bool>("BlurBack", Blurback);
+        Singleton<EventDispatch>.Instance.RemoveEvent<bool, bool>("Blurback", Blurback);
         int len = PMDbutton.Length;
         for (int i = 0; i < len; i++)
         {

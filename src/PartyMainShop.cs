@@ -104,7 +104,7 @@ public class PartyMainShop : MonoBehaviour {
 		Select[0].gameObject.SetActive(true);
 		Select[1].gameObject.SetActive(true);
 		shopSelect.GetComponentInChildren<PartyDialogPlayer>().Facial_Name_Stand(null, Singleton<Language>.Instance.Get("21374"), "4000050");
-		shopSelect.GetComponentInChildren<TalkWord>().SetWord(Singleton<Language>.Instance.Get("21375"));
+		shopSelect.GetComponentInChildren<TalkWord>().SetWord(Singleton<Language>.Instance.Get("21375"), 1);
 		Select[1].GetComponentInChildren<Text>().text = Singleton<Language>.Instance.Get("20238");
 		Select[2].GetComponentInChildren<Text>().text = Singleton<Language>.Instance.Get("21376");
 		// Option 0 is turned on above and then straight off, so this character only shows options
@@ -135,7 +135,7 @@ public class PartyMainShop : MonoBehaviour {
 		Select[0].gameObject.SetActive(true);
 		Select[1].gameObject.SetActive(true);
 		shopSelect.GetComponentInChildren<PartyDialogPlayer>().Facial_Name_Stand(null, Singleton<Language>.Instance.Get("21377"), "4000057");
-		shopSelect.GetComponentInChildren<TalkWord>().SetWord(Singleton<Language>.Instance.Get("21375"));
+		shopSelect.GetComponentInChildren<TalkWord>().SetWord(Singleton<Language>.Instance.Get("21375"), 1);
 		Select[1].GetComponentInChildren<Text>().text = Singleton<Language>.Instance.Get("21378");
 		Select[2].GetComponentInChildren<Text>().text = Singleton<Language>.Instance.Get("21379");
 		Select[0].gameObject.SetActive(false);
@@ -170,7 +170,7 @@ public class PartyMainShop : MonoBehaviour {
 		Select[0].gameObject.SetActive(true);
 		Select[1].gameObject.SetActive(true);
 		shopSelect.GetComponentInChildren<PartyDialogPlayer>().Facial_Name_Stand(null, Singleton<Language>.Instance.Get("21377"), "4000038");
-		shopSelect.GetComponentInChildren<TalkWord>().SetWord(Singleton<Language>.Instance.Get("21375"));
+		shopSelect.GetComponentInChildren<TalkWord>().SetWord(Singleton<Language>.Instance.Get("21375"), 1);
 		Select[0].GetComponentInChildren<Text>().text = Singleton<Language>.Instance.Get("20238");
 		Select[1].GetComponentInChildren<Text>().text = Singleton<Language>.Instance.Get("20239");
 		Select[2].GetComponentInChildren<Text>().text = Singleton<Language>.Instance.Get("20240");
@@ -205,7 +205,7 @@ public class PartyMainShop : MonoBehaviour {
 		}
         shopSelect.SetActive(true);
 		shopSelect.GetComponentInChildren<PartyDialogPlayer>().Facial_Name_Stand(null, Singleton<Language>.Instance.Get("21380"),"4000049");
-		shopSelect.GetComponentInChildren<TalkWord>().SetWord(Singleton<Language>.Instance.Get("21375"));
+		shopSelect.GetComponentInChildren<TalkWord>().SetWord(Singleton<Language>.Instance.Get("21375"), 1);
 		// This character shows only option 2, which opens the item shop.
 		Select[0].gameObject.SetActive(false);
 		Select[1].gameObject.SetActive(false);

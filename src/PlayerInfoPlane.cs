@@ -296,7 +296,7 @@ public class PlayerInfoPlane : PlayerInfoBase, IPlayerInfo
             int headIndex = 0;
             int.TryParse(strNum, out headIndex);
             Debug.Log(headIndex);
-            new HttpPublishClient(JsonUtility.ToJson(new HeadName(headIndex)), "change_portrait");
+            new HttpPublishClient(JsonUtility.ToJson(new HeadName(headIndex)), "change_portrait", null);
             selectHead.SetActive(false);
             // A new info popup is created on each confirmation, and its close button destroys it.
             GameObject gameContent = HttpInitCreat.InitHttpInitCreat(InfoPath + "PlayerInfoTopInfo", game.transform);

@@ -5,7 +5,7 @@ public class PointInf : PointCreat
 {
     private const int pointCounts = 10;
 
-    private RawLine rawLine;
+    private OldLineController rawLine;
 
     private void Awake()
     {
@@ -13,7 +13,7 @@ public class PointInf : PointCreat
         dancePoints = new DancePoint[pointCounts];
         dancePointlist = new List<DancePoint>();
        
-        rawLine = this.GetComponent<RawLine>();
+        rawLine = this.GetComponent<OldLineController>();
         readCsvP = new RCSV.ReadCsvPoint();
         readCsvP.ReadCsvP();
         CreatDancePoint();
@@ -37,7 +37,7 @@ public class PointInf : PointCreat
             DancePoint a = b; b = point;
             if (a != null)
             {
-              rawLine.SetPosition(a.Rect.anchoredPosition3D, b.Rect.anchoredPosition3D);
+              rawLine.DrawLines(a.Rect.anchoredPosition3D, b.Rect.anchoredPosition3D);
             }
             point.SendMessage("RightImage");
         }

@@ -3,7 +3,6 @@ using Game.Tool;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
-using Message = Game.Sdk.Message;
 
 /// <summary>
 /// Shows a purchase cost next to the balance it will be paid from; the panel starts in coin mode

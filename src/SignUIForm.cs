@@ -96,7 +96,7 @@ public class SignUIForm : MonoBehaviour
         // When check-in push is set to 1, opening the panel sends "set_push" with "checkin".
         if (PartyMainDown.Instance.pushInfo.checkin == 1)
         {
-            new HttpPublishClient(JsonUtility.ToJson(new SetPushMode("checkin")), "set_push");
+            new HttpPublishClient(JsonUtility.ToJson(new SetPushMode("checkin")), "set_push", null);
         }
     }
     private void OnDestroy()

@@ -73,7 +73,7 @@ public class TeachAddrTask : MonoBehaviour
         SetOrder(gameObject);
         SetPosition(gameObject.transform.position, Vector3.zero, string.Empty);
         // Reports step5 to the server once the invitation target is highlighted.
-        new HttpTeachInfoSet(UserPlayer.Instance.uid, "step5");
+        new HttpTeachInfoSet(UserPlayer.Instance.uid, "step5", 2);
     }
 
     private void SetOrder(GameObject obj)

@@ -62,7 +62,7 @@ namespace TaskDialog
             SingetonMono<TaskAccpet>.DestroyInstance();
         }
 
-        public void SendTaskAccpet(Action backCall)
+        public void SendTaskAccpet(Action backCall = null)
         {
             mHttpBackCall = backCall;
 

@@ -219,7 +219,7 @@ namespace _OffersFrame
                         if (active.Type == "center_ann")
                         {
                             game.GetChild(4).gameObject.SetActive(false);
-                            new Game.Sockets.HttpPublishClient(UnityEngine.JsonUtility.ToJson(new SetPushMode("active_ann")), "set_push");
+                            new Game.Sockets.HttpPublishClient(UnityEngine.JsonUtility.ToJson(new SetPushMode("active_ann")), "set_push", null);
                         }
                         PosterTextShow(active.Text, active.Name);
                     });

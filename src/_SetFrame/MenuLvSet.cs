@@ -28,7 +28,7 @@ namespace _SetFrame
                 Button btn = GetObject<Button>("Object_Enter_Button1", this.gameObject);
                 // Set display is reset each time this menu wakes.
                 PlayerSet.isSetShow = false;
-                if (PartModleData.instance.plane == PanelEnum.FreeClothEnum)
+                if (PartModleData.instance.plane == PanelEnum.MianEnum)
                 {
                     bSet.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 552, 0);
                     btn.gameObject.SetActive(true);

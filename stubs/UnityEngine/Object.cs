@@ -181,6 +181,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(componentType)) return m_Transform;
             var c = (Component)Activator.CreateInstance(componentType, true);
+            Serial.Defaults(c);
             Attach(c);
             if (c is MonoBehaviour mb && !isAsset && activeInHierarchy) EngineHost.Wake(mb);
             return c;
@@ -460,6 +461,20 @@ namespace UnityEngine
             if (t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)) return false;
             if (t.Assembly == typeof(object).Assembly) return false;
             return t.IsDefined(typeof(SerializableAttribute), false) || (t.IsValueType && t.Assembly == typeof(Object).Assembly);
+        }
+
+        // As Unity's serializer does for a new script: serialized strings, arrays, lists and
+        // [Serializable] objects left null by the script's code start empty.
+        internal static void Defaults(Component c)
+        {
+            foreach (FieldInfo f in Fields(c.GetType()))
+            {
+                if (f.DeclaringType.Assembly == typeof(Object).Assembly || f.GetValue(c) != null) continue;
+                Type t = f.FieldType;
+                if (t == typeof(string)) f.SetValue(c, "");
+                else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (!typeof(Object).IsAssignableFrom(t) && !t.IsValueType && t.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(t));
+            }
         }
 
         internal static void CopyFields(Component src, Component dst, Dictionary<object, object> map)

@@ -370,7 +370,7 @@ namespace Game.Manage
                 currendGoodId = args;
                 Prompt.SetActive(value: true);
                 string[] product = sjopLogic.ShopGoodInfomation(args, shopId);
-                Prompt.GetComponentInChildren<GoodsItemView>().UpdataGoodsInfo(currendGoodId, product, 0, isSelet: true);
+                Prompt.GetComponentInChildren<GoodsItemView>().UpdataGoodsInfo(currendGoodId, product, 0, isPrompt: true);
             }
             else if (sender == "Buy")
             {
@@ -399,7 +399,7 @@ namespace Game.Manage
             ShopUpdateNameInfo();
             if (PartyMainDown.Instance != null)
             {
-                PartyMainDown.Instance.transform.parent.GetComponent<MoveMainMenu>().MovePosition();
+                PartyMainDown.Instance.transform.parent.GetComponent<MoveMainMenu>().MovePosition(true);
             }
             if (Isload)
             {
@@ -473,7 +473,7 @@ namespace Game.Manage
             string text = array[3];
             if (array[6] == "cloth")
             {
-                IconModleMgr.Intante.SetClothIconNum(FontTool.tryParse(array[0]));
+                IconModleMgr.Intante.SetClothIconNum(FontTool.tryParse(array[0]), 1, 2);
             }
             switch (text)
             {

@@ -41,7 +41,7 @@ namespace Game.ModleMate {
         /// sent. Resetting indexGift and isBackMsg here stops a previous reward sequence from
         /// leaking into this one.
         /// </summary>
-        public void Send(string smg, int taskType, int questType = 0) {
+        public void Send(string smg, int taskType = 0, int questType = 0) {
             taskId = smg;
             nTaskType = taskType;
             indexGift = isBackMsg = 0;

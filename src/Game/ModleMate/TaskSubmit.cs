@@ -71,7 +71,7 @@ namespace Game.ModleMate
 
             taskParent = trans;
             this.list = task;
-            SubmitMode task_gm = new SubmitMode(smg);
+            SubmitMode task_gm = new SubmitMode(smg, Singleton<TaskManager>.Instance.TaskInf(taskId).Type);
             string mg = JsonUtility.ToJson(task_gm);
             new HttpPublishClient(mg, "submit_task", ReceiveMessage);
         }
@@ -196,7 +196,7 @@ namespace Game.ModleMate
             Debug.Log(game.name);
             int jogen = 0;
             int.TryParse(str, out jogen);//string 转int
-            IconModleMgr.Intante.SetClothIconNum(jogen, 1);
+            IconModleMgr.Intante.SetClothIconNum(jogen, 1, 2);
             cloth.Cloth_Loots(str, 1);//加载品质边框，物品icon
         }
 

@@ -1,0 +1,107 @@
+using System;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the game in this process as the start program does: the server stand-in on 127.0.0.1:10080
+/// (where the client's first request goes), the first scene, then frames; tests drive it by object
+/// paths like a person at the start program.
+/// </summary>
+public static class Play
+{
+    public static Server Server;
+
+    /// <summary>
+    /// A fresh engine and server, then the first scene.
+    /// </summary>
+    public static void Start(params string[] accounts)
+    {
+        if (Server != null)
+        {
+            Server.Stop();
+        }
+        EngineHost.ShowLogs = false;
+        EngineHost.Reset();
+        Server = new Server(Server.DefaultPort, null, accounts);
+        Server.Start();
+        Scenes.Start();
+    }
+
+    public static bool Until(Func<bool> condition, double seconds = 10)
+    {
+        return EngineHost.RunUntil(condition, seconds);
+    }
+
+    public static void Frames(int n)
+    {
+        Host.Step(n);
+    }
+
+    public static bool Scene(string name, double seconds = 20)
+    {
+        return Until(() => SceneManager.GetActiveScene().name == name, seconds);
+    }
+
+    public static GameObject Find(string path)
+    {
+        return Host.Find(path);
+    }
+
+    public static bool Shown(string path)
+    {
+        GameObject go = Host.Find(path);
+        return go != null && go.activeInHierarchy;
+    }
+
+    /// <summary>
+    /// Clicks, then lets the frames run until the replies are in.
+    /// </summary>
+    public static void Click(string path, int frames = 30)
+    {
+        if (!Host.Click(path))
+        {
+            throw new InvalidOperationException("no button at " + path + "\n" + Host.Show());
+        }
+        Host.Step(frames);
+    }
+
+    public static void Type(string path, string text)
+    {
+        if (!Host.Type(path, text))
+        {
+            throw new InvalidOperationException("no input field at " + path);
+        }
+    }
+
+    /// <summary>
+    /// The texts on screen, one object a line, as the start program's "show" prints them.
+    /// </summary>
+    public static string Screen()
+    {
+        return Host.Show();
+    }
+
+    public static bool Says(string text, double seconds = 5)
+    {
+        return Until(() => Host.Show().Contains(text), seconds);
+    }
+
+    /// <summary>
+    /// The only player the server holds.
+    /// </summary>
+    public static Player Player
+    {
+        get
+        {
+            lock (Server.Sync)
+            {
+                return Server.Players.Values.Single();
+            }
+        }
+    }
+}

@@ -95,6 +95,19 @@ public static class Host
         return true;
     }
 
+    /// <summary>
+    /// Shows a hidden object and its parents, as one would in the editor.
+    /// </summary>
+    public static bool Open(string path)
+    {
+        GameObject go = Find(path);
+        for (Transform t = go == null ? null : go.transform; t != null; t = t.parent)
+        {
+            t.gameObject.SetActive(true);
+        }
+        return go != null;
+    }
+
     public static bool Type(string path, string text)
     {
         GameObject go = Find(path);
@@ -124,7 +137,7 @@ public static class Host
             {
                 if (!string.IsNullOrEmpty(t.text))
                 {
-                    parts.Add("\"" + t.text.Replace("\n", "\\n") + "\"");
+                    parts.Add("\"" + t.text.Replace("\n", "\\n").Replace("\u00A0", " ") + "\"");
                 }
             }
             foreach (InputField f in go.GetComponents<InputField>())

@@ -14,6 +14,8 @@ public static class Program
         "  click <path>        click the button (or flip the toggle) at an object path\n" +
         "  type <path> <text>  type a text into the input field at an object path\n" +
         "  show                list the open objects with their texts, buttons and inputs\n" +
+        "  open <path>         show a hidden object, as in the editor (the dev login panel:\n" +
+        "                      open Canvas/BackGround/LoginRegist)\n" +
         "  quit";
 
     public static int Main(string[] args)
@@ -61,6 +63,9 @@ public static class Program
                     break;
                 case "type":
                     Console.WriteLine(parts.Length > 1 && Host.Type(parts[1], parts.Length > 2 ? parts[2] : "") ? "typed" : "no input field there");
+                    break;
+                case "open":
+                    Console.WriteLine(parts.Length > 1 && Host.Open(parts[1]) ? "opened" : "nothing there");
                     break;
                 case "show":
                     Console.Write(Host.Show());

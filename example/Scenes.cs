@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Framework;
 using Game.Sdk;
 using Game.Sockets;
@@ -11,17 +12,36 @@ using UnityEngine.UI;
 /// scene gets the game's own scripts it holds, on objects named and placed as the code looks them
 /// up, with the inspector values the scripts read. Nothing else of a scene (art, layout) is made.
 /// </summary>
-public static class Scenes
+public static partial class Scenes
 {
     /// <summary>
     /// Build index to scene name; index 0 is the first scene.
     /// </summary>
     public static readonly string[] Build = { "GameLogin", "GameStart" };
 
-    static readonly Dictionary<string, Action> Table = new Dictionary<string, Action>
+    /// <summary>
+    /// Marks the method that fills a scene; each part of the game keeps its scenes in its own file.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public class SceneAttribute : Attribute
     {
-        { "GameLogin", GameLogin },
-    };
+        public readonly string Name;
+        public SceneAttribute(string name) { Name = name; }
+    }
+
+    static readonly Dictionary<string, Action> Table = new Dictionary<string, Action>();
+
+    static Scenes()
+    {
+        foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+        {
+            SceneAttribute a = m.GetCustomAttribute<SceneAttribute>();
+            if (a != null)
+            {
+                Table.Add(a.Name, (Action)Delegate.CreateDelegate(typeof(Action), m));
+            }
+        }
+    }
 
     /// <summary>
     /// What Unity does at start: the engine is told how to fill each scene, then the first scene
@@ -33,6 +53,7 @@ public static class Scenes
         EngineHost.BuildScenes.Clear();
         EngineHost.BuildScenes.AddRange(Build);
         EngineHost.SceneLoading = Fill;
+        EngineHost.PrefabMade = Prefabs.Made;
         UnityEngine.SceneManagement.SceneManager.LoadScene(0);
         EngineHost.Step();
     }
@@ -53,6 +74,7 @@ public static class Scenes
     /// <summary>
     /// Server discovery, version check, notice and sign-in (jobs.md 0.2).
     /// </summary>
+    [Scene("GameLogin")]
     static void GameLogin()
     {
         // The persistent root: UI layers, the request loop, server time, sounds, the back key.

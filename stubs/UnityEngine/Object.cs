@@ -187,6 +187,19 @@ namespace UnityEngine
             return c;
         }
 
+        // A live object put under a prefab becomes part of that prefab.
+        internal void MakeAsset()
+        {
+            isAsset = true;
+            EngineHost.objects.Remove(this);
+            foreach (Component c in components)
+            {
+                c.isAsset = true;
+                if (c is MonoBehaviour mb) EngineHost.behaviours.Remove(mb);
+            }
+            foreach (Transform child in m_Transform.children) child.m_GameObject.MakeAsset();
+        }
+
         internal void Attach(Component c)
         {
             c.m_GameObject = this;
@@ -355,6 +368,7 @@ namespace UnityEngine
             Vector3 world = position;
             Link(p);
             if (worldPositionStays) position = world;
+            if ((object)p != null && p.m_GameObject.isAsset && !go.isAsset) go.MakeAsset();
             if (go.isAsset || go.destroyed) return;
             bool now = go.activeInHierarchy;
             if (!was && now) EngineHost.Activate(go);

@@ -25,11 +25,25 @@ public static class Play
         {
             Server.Stop();
         }
-        EngineHost.ShowLogs = false;
+        EngineHost.ShowLogs = System.Environment.GetEnvironmentVariable("GAME_LOGS") == "1";
         EngineHost.Reset();
         Server = new Server(Server.DefaultPort, null, accounts);
         Server.Start();
         Scenes.Start();
+    }
+
+    /// <summary>
+    /// Closes the notice, which signs in through the SDK; the player the server made for it.
+    /// </summary>
+    public static Player SignIn()
+    {
+        Sees("This is the local game server stand-in.");
+        Click("Canvas/BackGround/NoticeUIForm(Clone)/Notice/Close");
+        if (!Until(() => Server.Players.Count == 1 && Server.Players.Values.Single().token == Game.Sockets.HttpPublishClient.Token))
+        {
+            throw new Xunit.Sdk.XunitException("no sign-in:\n" + string.Join("\n", EngineHost.Errors));
+        }
+        return Player;
     }
 
     public static bool Until(Func<bool> condition, double seconds = 10)
@@ -59,10 +73,12 @@ public static class Play
     }
 
     /// <summary>
-    /// Clicks, then lets the frames run until the replies are in.
+    /// Clicks (a frame after what is on screen appeared, as a person would), then lets the frames
+    /// run until the replies are in.
     /// </summary>
     public static void Click(string path, int frames = 30)
     {
+        Host.Step(1);
         if (!Host.Click(path))
         {
             throw new InvalidOperationException("no button at " + path + "\n" + Host.Show());
@@ -86,9 +102,15 @@ public static class Play
         return Host.Show();
     }
 
-    public static bool Says(string text, double seconds = 5)
+    /// <summary>
+    /// Waits until the text is on screen; fails with what the screen shows.
+    /// </summary>
+    public static void Sees(string text, double seconds = 5)
     {
-        return Until(() => Host.Show().Contains(text), seconds);
+        if (!Until(() => Host.Show().Contains(text), seconds))
+        {
+            throw new Xunit.Sdk.XunitException("\"" + text + "\" is not on screen:\n" + Host.Show() + string.Join("\n", EngineHost.Errors));
+        }
     }
 
     /// <summary>

@@ -20,6 +20,24 @@ public class StartTests
         Assert.Equal("http://127.0.0.1:10080/", HttpPublishClient.URL);
     }
 
+    /// <summary>
+    /// A failed request reaches HttpServerIp through EventDispatch ("ErrorWebRequest"): it shows the
+    /// network error (its text comes before the language is loaded, so only the code shows) and asks
+    /// again until the server answers.
+    /// </summary>
+    [Fact]
+    public void WithoutAServerTheNetworkErrorShowsAndTheClientAsksAgain()
+    {
+        Play.Start();
+        Play.Server.Stop();
+        EngineHost.Reset();
+        Scenes.Start();
+        Play.Sees("(016)");
+        Play.Server = new GameServer.Server();
+        Play.Server.Start();
+        Play.Sees("This is the local game server stand-in.", 10);
+    }
+
     [Fact]
     public void SdkSignInGivesATokenAndStartLoadsGameStart()
     {

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Builds a lookup from invitation task id to its tools column, read from the shared quest CSV text
-/// at Awake.
+/// Builds a lookup from invitation task id to its tools column, read from the invitation task table
+/// text (TaskInvi.csv) at Awake.
 /// </summary>
 public class InvitationTask : MonoBehaviour
 {
@@ -17,7 +17,7 @@ public class InvitationTask : MonoBehaviour
     //读取邀请任务表
     public void ReadInvitationCsv()
     {
-        content = QuestCsvSave.content;
+        content = QuestCsvSave.invitationcontent;
         // Row 1 holds the column titles; row 0 and the last row are never read as data.
         string title = content[1];
         string[] titleArray = title.Split(',');

@@ -75,8 +75,9 @@ namespace Game.Sockets
                     GameInvitation.PIaddDance(danceId, 0);
                 }
 
-                // A null value gives the dance an empty task name.
-                if (normallist[n] != null)
+                // A value naming no task (null arrives as -1, see ChangeSmgTool) gives the dance an
+                // empty task name.
+                if (Singleton<TaskManager>.Instance.TaskInf(normallist[n]) != null)
                 {
                     GameInvitation.AddTaskName(danceId, Singleton<TaskManager>.Instance.TaskInf(normallist[n]).Name);
                 }

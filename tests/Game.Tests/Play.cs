@@ -46,6 +46,58 @@ public static class Play
         return Player;
     }
 
+    /// <summary>
+    /// From the start to "GameMain" as a returning player: signs in, gives the server's player a
+    /// name and a finished tutorial (and what the test's own setup gives it), and presses start.
+    /// </summary>
+    public static Player ToMain(Action<Player> setup = null)
+    {
+        Player player = SignIn();
+        lock (Server.Sync)
+        {
+            player.nickname = "Ann";
+            for (int i = 0; i < player.greenhand.Length; i++)
+            {
+                player.greenhand[i] = 1;
+            }
+            if (setup != null)
+            {
+                setup(player);
+            }
+        }
+        Click("Canvas/BackGround/StartGame");
+        if (!Scene("GameMain"))
+        {
+            throw new Xunit.Sdk.XunitException("not in GameMain:\n" + Host.Show() + string.Join("\n", EngineHost.Errors));
+        }
+        return player;
+    }
+
+    /// <summary>
+    /// From the start as a new player: the intro plays ("GameNewName") until the first-name panel
+    /// shows.
+    /// </summary>
+    public static Player ToNewName()
+    {
+        Player player = SignIn();
+        Click("Canvas/BackGround/StartGame");
+        Intro();
+        return player;
+    }
+
+    /// <summary>
+    /// Clicks through the new player's intro until the first-name panel shows.
+    /// </summary>
+    public static void Intro()
+    {
+        const string next = "Canvas/Dialogs_Task_Plane(Clone)/Words/Next";
+        while (Until(() => Shown(next) || Shown("Canvas/FirstChangeUserName(Clone)"), 20) && !Shown("Canvas/FirstChangeUserName(Clone)"))
+        {
+            Click(next);
+        }
+        Sees("Hello there. What's your name?");
+    }
+
     public static bool Until(Func<bool> condition, double seconds = 10)
     {
         return EngineHost.RunUntil(condition, seconds);

@@ -35,6 +35,11 @@ namespace Game.Sockets
             // frames.
             DontDestroyOnLoad(this.gameObject);
         }
+
+        void Start()
+        {
+            StartCoroutine(IReadJSON());
+        }
         // 读取 
         IEnumerator IReadJSON()
         {

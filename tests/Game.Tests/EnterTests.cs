@@ -52,8 +52,8 @@ public class EnterTests
     }
 
     /// <summary>
-    /// After the intro the new player names herself: an empty name and a banned word (pbz.txt) are
-    /// refused on the spot; a good name is the server's, and the guide greets her by it.
+    /// After the intro the new player names herself: an empty name, one longer than 14 and a banned
+    /// word (pbz.txt) are refused on the spot; a good name is the server's, and the guide greets her by it.
     /// </summary>
     [Fact]
     public void NewPlayerChoosesAFirstName()
@@ -62,6 +62,9 @@ public class EnterTests
         Play.ToNewName();
         Play.Click(Name + "Confirm");
         Play.Sees("Please enter a name.");
+        Play.Type(Name + "Name", "Anastasia Rosewood");
+        Play.Click(Name + "Confirm");
+        Play.Sees("That name is too long.");
         Play.Type(Name + "Name", "my admin");
         Play.Click(Name + "Confirm");
         Play.Sees("That text contains a word that can't be used.");

@@ -415,14 +415,14 @@ namespace GameServer
         }
 
         // {uid, chapter_id, npc_id, cloth_id_list} → npc_feeling_level: a right answer raises the NPC's
-        // feeling by how it likes the outfit; every 2 feeling is a level, up to 3 (the hearts shown)
+        // feeling by how it likes the outfit; a level for every 2 feeling begun, up to 3 (the hearts)
         public JsonNode choice_dialog_type_correct(Request r)
         {
             Chapter c = PartyNow(r);
             string npcId = r.Str("npc_id");
             ChapterNpc n = PartyNpc(c, npcId);
             n.feeling += PartyLike(npcId, PartyClothes(r));
-            n.feeling_level = Math.Min(3, n.feeling / 2);
+            n.feeling_level = Math.Min(3, (n.feeling + 1) / 2);
             return new JsonObject { ["npc_feeling_level"] = n.feeling_level };
         }
 

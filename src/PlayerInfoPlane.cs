@@ -219,9 +219,9 @@ public class PlayerInfoPlane : PlayerInfoBase, IPlayerInfo
             HttpLoop.Instance.ErrorSmgPrompt(error, game.transform.parent);
             return;
         }
-        // On success the client deducts the fixed amount, and the displayed and stored nick are
-        // both taken from the server's "text" field.
-        UserPlayer.Instance.Masonry -= 500;
+        // On success the client deducts the cost the popup showed (Variable name_change), and the
+        // displayed and stored nick are both taken from the server's "text" field.
+        UserPlayer.Instance.Masonry -= FontTool.tryParse(ZhLanguage.GetVariable("name_change"));
         JSONNode json = JSONNode.Parse(smg)[HttpKeys.Key_data];
         string str = json["text"];
         game.transform.GetChild(0).GetChild(3).GetComponentInChildren<Text>().text = UserPlayer.Instance.Nick = str;

@@ -78,6 +78,7 @@ namespace Game.Sockets
 
         public static void OpenForumWidget()
         {
+            Debug.Log("AndroidSDKBridge: forum widget opened (no forum here)");
         }
 
         public static void RateUs()

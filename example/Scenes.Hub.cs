@@ -1,0 +1,129 @@
+using TaskDialog;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The main menu hub ("GameMain"): its buttons, the top bar of the player, the task giver and the
+/// tutorial that opens the buttons.
+/// </summary>
+public static partial class Scenes
+{
+    /// <summary>
+    /// ForeCanvas: child 0 the layer of posters and task views; PartyMainBack (BackMainManage) with
+    /// MainMenu_Panle where panels open and Player_Infomation with the top bar (PlayerInfo);
+    /// UI_MainMenu_View_Foreground (MoveMainMenu): 0 the menu (PartyMainDown), 1 the dialog body,
+    /// 2-5 the menu effects, 6 the task giver (TaskAccpet: 0 the giver's portrait, shown when a task
+    /// waits, its details hidden); NewPlayerTeachObject (TeachMainTask).
+    /// </summary>
+    [Scene("GameMain")]
+    static void GameMain()
+    {
+        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        camera.AddComponent<Camera>();
+        camera.AddComponent<RapidBlurEffect>();
+
+        GameObject fore = Host.Make("ForeCanvas");
+        Host.Make("ForeLayer/TaskLayer", fore.transform);
+
+        GameObject back = Host.Make("PartyMainBack", fore.transform);
+        BackMainManage backManage = back.AddComponent<BackMainManage>();
+        backManage.parentPlane = Host.Make("MainMenu_Panle", back.transform).transform;
+        backManage.playerInfomation = Host.Make("Player_Infomation", back.transform).transform;
+        Host.Set(backManage, "foreEffect", Host.Make("ForeEffect", back.transform));
+        TopBar(Host.Make("PlayerInfo", backManage.playerInfomation));
+
+        GameObject foreground = Host.Make("UI_MainMenu_View_Foreground", fore.transform);
+        GameObject menu = Host.Make("MainMenu", foreground.transform);
+        GameObject dialog = Host.Make("Dialog", foreground.transform);
+        GameObject[] effects = new GameObject[4];
+        for (int i = 0; i < effects.Length; i++)
+        {
+            effects[i] = Host.Make("Effect" + i, foreground.transform);
+        }
+        GameObject task = Host.Make("TaskAccpet", foreground.transform);
+        GameObject push = Host.Make("TaskPush", task.transform);
+        Image npc = Host.Make("Npc", push.transform).AddComponent<Image>();
+        push.SetActive(false);
+        GameObject details = Host.Make("Details", task.transform);
+        Button accept = Host.Make("Accept", details.transform).AddComponent<Button>();
+        Button complete = Host.Make("Complete", details.transform).AddComponent<Button>();
+        details.SetActive(false);
+        Host.Set(task.AddComponent<TaskAccpet>(), "taskPushImage", npc);
+        MoveMainMenu move = foreground.AddComponent<MoveMainMenu>();
+        move.MoveAddChild(menu);
+        move.MoveAddChild(task);
+
+        MainMenu(menu);
+        PartyMainDown main = menu.AddComponent<PartyMainDown>();
+        main.effect = effects;
+        Host.Set(main, "bobyGame", Host.Make("BobyGame", dialog.transform).GetComponent<RectTransform>());
+
+        // inactive while the inspector values are set, so Awake finds them
+        GameObject teachObject = new GameObject("NewPlayerTeachObject");
+        teachObject.SetActive(false);
+        TeachMainTask teach = teachObject.AddComponent<TeachMainTask>();
+        teach.mainMenu = menu;
+        teach.Mother = push.AddComponent<Button>();
+        teach.Accept = accept;
+        teach.Complete = complete;
+        teach.TaskRedPoint = Host.Make("RedPoint", push.transform);
+        teachObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// The menu buttons in PartyMainDown's order, each with its label (child 0) and red dot (child 1):
+    /// 0 activity, 1 friends, 2 mall, 3 materials, 4 mail, 5 tasks, 6 outing, 7 the event drawer
+    /// (its parent shows the event's pictures), 8 intel, 9 shop, 10 offers, 11 check-in, 12 forum
+    /// (MainMenu_12_Navercafe), 13 dance floor; 14 the month cards, with no label.
+    /// </summary>
+    static void MainMenu(GameObject menu)
+    {
+        string[] names = { "Activity", "Friend", "Mall", "Materia", "Mail", "Task", "Outing", "Event", "Gen", "Shop", "Offers", "Checkin", "Navercafe", "Match", "MonthCard" };
+        for (int i = 0; i < names.Length; i++)
+        {
+            GameObject button = Host.Make("MainMenu_12_" + names[i], menu.transform);
+            if (i == 7)
+            {
+                button.AddComponent<Image>();
+                Host.Make("Drawer", button.transform).AddComponent<Image>();
+                button = Host.Make("Open", button.transform);
+            }
+            button.AddComponent<Button>();
+            GameObject label = Host.Make("Label", button.transform);
+            if (i != 14)
+            {
+                label.AddComponent<Text>();
+            }
+            Host.Make("RedPoint", button.transform).SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// PlayerInfo's texts in order name, level, coins, diamonds, power (its parent's child 0 the
+    /// bar), VIP (its parent hidden at VIP 0); buttons: the name plate, add coins, add diamonds,
+    /// add power, the head (player info); child 5 the effect, child 6 the head picture.
+    /// </summary>
+    static void TopBar(GameObject bar)
+    {
+        GameObject name = Host.Make("Name", bar.transform);
+        name.AddComponent<Text>();
+        name.AddComponent<Button>();
+        Host.Make("Level", bar.transform).AddComponent<Text>();
+        foreach (string money in new[] { "Coin", "Diamond" })
+        {
+            GameObject counter = Host.Make(money, bar.transform);
+            counter.AddComponent<Text>();
+            Host.Make("Add", counter.transform).AddComponent<Button>();
+        }
+        GameObject power = Host.Make("Power", bar.transform);
+        Host.Make("Fill", power.transform).AddComponent<Image>();
+        Host.Make("Value", power.transform).AddComponent<Text>();
+        Host.Make("Add", power.transform).AddComponent<Button>();
+        Host.Make("Effect", bar.transform);
+        GameObject head = Host.Make("Head", bar.transform);
+        head.AddComponent<Image>();
+        head.AddComponent<Button>();
+        Host.Make("Vip/Value", bar.transform).AddComponent<Text>();
+        bar.AddComponent<PlayerInfo>();
+    }
+}

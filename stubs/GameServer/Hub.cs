@@ -109,6 +109,14 @@ namespace GameServer
             return null;
         }
 
+        /// <summary>a month card bought (the shop's delivery of RMB 4050011-4050014): moon_card_days more</summary>
+        public void AddMonthCard(Player p, string card)
+        {
+            Table t = server.Table("MoonCard.csv");
+            DateTime from = DaysLeft(p, card) > 0 ? p.card_end[card] : DateTime.Today;
+            p.card_end[card] = from.AddDays(int.Parse(t.Cell(t.Row(card), "moon_card_days")));
+        }
+
         static int DaysLeft(Player p, string card)
         {
             return p.card_end.TryGetValue(card, out DateTime end) && end > DateTime.Today ? (end - DateTime.Today).Days : 0;

@@ -162,16 +162,25 @@ public class ProfileTests
     }
 
     [Fact]
-    public void PowerIsBoughtForDiamonds()
+    public void PowerIsBoughtForDiamondsAsOftenAsTheVipLevelAllows()
     {
-        Player p = HubTests.ToHub();
+        Player p = HubTests.ToHub(p => p.diamond = 1000);
         Play.Click(Bar + "Power/Add");
         Play.Sees("Restore 50 power");
         Play.Click(Yes());
         Play.Sees("x 50");
         Assert.Equal(150, p.power);
-        Assert.Equal(80, p.diamond);
+        Assert.Equal(980, p.diamond);
         Play.Sees(Bar + "Power/Value  \"150/100\"");
+        for (int i = 0; i < 2; i++)
+        {
+            Play.Click(Bar + "Power/Add");
+            Play.Click(Yes());
+        }
+        Assert.True(Play.Until(() => p.power == 250));
+        Assert.Equal(1000 - 20 - 40 - 60, p.diamond);
+        Play.Click(Bar + "Power/Add");
+        Play.Sees("No power purchases left today.");
     }
 
     [Fact]

@@ -64,6 +64,20 @@ public class HubTests
         Assert.True(Play.Scene("GameActive"));
     }
 
+    /// <summary>
+    /// The desk posters (ActiveCenter.csv "tabletop") the server lists for the player pop up on the
+    /// first entry to the hub of a run; a click goes where the poster leads.
+    /// </summary>
+    [Fact]
+    public void DeskPosterShowsOnceAndLeadsToTheEvent()
+    {
+        QuestCsvSave.isPost = false; // as a new run of the game starts
+        ToHub(p => p.poster_list.Add(3006101));
+        Assert.True(Play.Shown("ForeCanvas/ForeLayer/ActiveClothImage(Clone)"));
+        Play.Click("ForeCanvas/ForeLayer/ActiveClothImage(Clone)/Poster");
+        Assert.True(Play.Scene("GameActive"));
+    }
+
     [Fact]
     public void SupportGiftIsClaimedOnTheTeamsLastPage()
     {

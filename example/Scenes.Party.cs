@@ -14,8 +14,9 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     /// <summary>
-    /// Canvas (ParentTransform, where the NPC list opens), BackUI (MoveMainMenu, moved by the NPC
-    /// details), Invitation (InvitationConent, HttpDanceParty): 0 back, 1 map, 2 the frame, 3 enter
+    /// ForeCanvas (where the low-power hint goes); Canvas (ParentTransform, where the NPC list
+    /// opens), BackUI (MoveMainMenu, moved by the NPC details), Player_Background (the hub's top bar,
+    /// PlayerInfo), Invitation (InvitationConent, HttpDanceParty): 0 back, 1 map, 2 the frame, 3 enter
     /// (shown once the list is in), 4 next, 5 last, 6 the page label, 7 the guests, 8 the "no
     /// invitations" prompt, 9 the card.
     /// </summary>
@@ -25,9 +26,11 @@ public static partial class Scenes
         GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
         camera.AddComponent<RapidBlurEffect>();
+        Host.Make("ForeCanvas");
         GameObject canvas = Host.Make("Canvas");
         canvas.AddComponent<ParentTransform>();
         Host.Make("BackUI", canvas.transform).AddComponent<MoveMainMenu>();
+        TopBar(Host.Make("Player_Background", canvas.transform));
 
         // inactive while the inspector values are set, so Awake finds them
         GameObject invi = Host.Make("Invitation", canvas.transform);

@@ -61,6 +61,7 @@ namespace Game.Manage
             Part<NetRivalNature>().RivalNatureEvent += RivalNature;
             View<PartyManger>().danceManage = this;
             View<NpcMainUI>().EventNpcOption += NpcOption;
+            View<DanceSpecialGirl>().EventNpcOption += NpcOption;
             View<DanceDiclog>().EventDiclog += Diclog;
             TalkWord word = View<TalkWord>();
             word.danceManage = this;

@@ -59,7 +59,11 @@ namespace UnityEngine
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject clone = GameObject.CloneTree(go, parent, map);
             foreach (KeyValuePair<object, object> pair in map)
-                if (pair.Key is Component c) Serial.CopyFields(c, (Component)pair.Value, map);
+                if (pair.Key is Component c)
+                {
+                    Serial.CopyFields(c, (Component)pair.Value, map);
+                    if (c.isAsset) Serial.CopyPersistentCalls(c, (Component)pair.Value, map);
+                }
             clone.name = go.name + "(Clone)";
             if (clone.activeInHierarchy) EngineHost.Activate(clone);
             return (Object)map[original];
@@ -99,6 +103,12 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject m_GameObject;
+        // attached by GetComponent because the object had none (there are no prefabs to hold it)
+        internal bool supplied;
+
+        // A supplied Button, Toggle... is not listed by the component lists: code that probes every
+        // object with GetComponent<Button>() != null would otherwise make every object a button.
+        internal bool Listed { get { return !(supplied && this is UI.Selectable); } }
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
@@ -208,14 +218,20 @@ namespace UnityEngine
             if (c is MonoBehaviour mb && !isAsset) EngineHost.behaviours.Add(mb);
         }
 
-        /// With no such component here, a new T is attached (there are no prefabs to hold it).
+        /// With no such component here, a new T of the engine's own (Text, Image, Button...) is attached:
+        /// no art is made, so nothing else holds it. Scripts come only from the scenes and prefabs the
+        /// host fills and from AddComponent; for a missing one this gives null, as in Unity.
         public T GetComponent<T>()
         {
             foreach (Component c in components)
+                if (c is T found && c.Listed) return found;
+            foreach (Component c in components)
                 if (c is T found) return found;
             Type type = typeof(T);
-            if (destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return default(T);
-            return (T)(object)AddComponent(type);
+            if (destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || type.Assembly != typeof(Component).Assembly) return default(T);
+            Component supplied = AddComponent(type);
+            supplied.supplied = true;
+            return (T)(object)supplied;
         }
 
         public T GetComponentInChildren<T>()
@@ -229,7 +245,7 @@ namespace UnityEngine
         {
             if (!includeInactive && !go.activeInHierarchy) return default(T);
             foreach (Component c in go.components)
-                if (c is T found) return found;
+                if (c is T found && c.Listed) return found;
             foreach (Transform child in go.m_Transform.children)
             {
                 T found = FindInChildren<T>(child.m_GameObject, includeInactive);
@@ -251,7 +267,7 @@ namespace UnityEngine
         {
             if (!includeInactive && !go.activeInHierarchy) return;
             foreach (Component c in go.components)
-                if (c is T found) list.Add(found);
+                if (c is T found && c.Listed) list.Add(found);
             foreach (Transform child in go.m_Transform.children)
                 Collect(child.m_GameObject, list, includeInactive);
         }
@@ -260,7 +276,7 @@ namespace UnityEngine
         {
             var list = new List<T>();
             foreach (Component c in components)
-                if (c is T found) list.Add(found);
+                if (c is T found && c.Listed) list.Add(found);
             return list.ToArray();
         }
 
@@ -317,6 +333,7 @@ namespace UnityEngine
             {
                 if (c is Transform) continue;
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                copy.supplied = c.supplied;
                 go.Attach(copy);
                 map[c] = copy;
             }
@@ -489,6 +506,14 @@ namespace UnityEngine
                 else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
                 else if (!typeof(Object).IsAssignableFrom(t) && !t.IsValueType && t.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(t));
             }
+        }
+
+        // The UnityEvents of a prefab's script (Button.onClick...) bring their persistent calls along.
+        internal static void CopyPersistentCalls(Component src, Component dst, Dictionary<object, object> map)
+        {
+            foreach (FieldInfo f in src.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(src) is Events.UnityEventBase from && f.GetValue(dst) is Events.UnityEventBase to)
+                    from.CopyPersistent(to, o => map.TryGetValue(o, out object copy) ? copy : null);
         }
 
         internal static void CopyFields(Component src, Component dst, Dictionary<object, object> map)

@@ -12,6 +12,19 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         public abstract void RemoveAllListeners();
+
+        // A prefab's listeners are its persistent calls (set in the inspector): a copy of the prefab gets
+        // those whose target is a script of the copied tree, pointed at the copy of that script.
+        internal abstract void CopyPersistent(UnityEventBase to, Func<object, object> copyOf);
+
+        internal static void CopyCalls<D>(List<D> from, List<D> to, Func<object, object> copyOf) where D : Delegate
+        {
+            foreach (D call in from)
+            {
+                object target = call.Target is Component ? copyOf(call.Target) : null;
+                if (target != null) to.Add((D)Delegate.CreateDelegate(typeof(D), target, call.Method));
+            }
+        }
     }
 
     public class UnityEvent : UnityEventBase
@@ -26,6 +39,8 @@ namespace UnityEngine.Events
         {
             foreach (UnityAction call in listeners.ToArray()) call();
         }
+
+        internal override void CopyPersistent(UnityEventBase to, Func<object, object> copyOf) { CopyCalls(listeners, ((UnityEvent)to).listeners, copyOf); }
     }
 
     public abstract class UnityEvent<T0> : UnityEventBase
@@ -40,6 +55,8 @@ namespace UnityEngine.Events
         {
             foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
         }
+
+        internal override void CopyPersistent(UnityEventBase to, Func<object, object> copyOf) { CopyCalls(listeners, ((UnityEvent<T0>)to).listeners, copyOf); }
     }
 }
 

@@ -1,0 +1,637 @@
+using Game.Manage;
+using Game.Sockets;
+using Game.UIView.Dances;
+using Game.UIView.Shop;
+using Lottery;
+using Game.Award;
+using Main.SuitSpace;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The prefabs of the shops, the mall, the paid packs and the lottery (jobs J39-J50).
+/// </summary>
+public static partial class Prefabs
+{
+    static Button Btn(string path, Transform parent)
+    {
+        return Host.Make(path, parent).AddComponent<Button>();
+    }
+
+    static Text Txt(string path, Transform parent)
+    {
+        return Host.Make(path, parent).AddComponent<Text>();
+    }
+
+    /// <summary>
+    /// A button with its label under it (the label is what GetComponentsInChildren finds).
+    /// </summary>
+    static Button LabelBtn(string path, Transform parent)
+    {
+        Button b = Btn(path, parent);
+        Txt("Text", b.transform);
+        return b;
+    }
+
+    /// <summary>
+    /// The shop hub: buttons 0-3 the shopkeepers Yann, Lisette, Jean, Zoe, then exit; child 4 the
+    /// choice dialog (its back at 1/1, the talking NPC, three options under child 3).
+    /// </summary>
+    [Prefab("Prefab/MainMenu/Shop")]
+    static void Shop(GameObject go)
+    {
+        foreach (string npc in new[] { "Yann", "Lisette", "Jean", "Zoe" })
+        {
+            Host.Make("Portrait", Btn(npc, go.transform).transform).AddComponent<Image>();
+        }
+        GameObject select = Host.Make("Select", go.transform);
+        Host.Make("Mask", select.transform);
+        GameObject dialog = Host.Make("Dialog", select.transform);
+        Host.Make("Name", dialog.transform);
+        Host.Make("Back", dialog.transform);
+        PartyDialogPlayer player = dialog.AddComponent<PartyDialogPlayer>();
+        Host.Set(player, "dialog_player", Host.Make("Stand", dialog.transform).AddComponent<Image>());
+        Host.Set(player, "dialog_player_facial", Host.Make("Stand/Face", dialog.transform).AddComponent<Image>());
+        Host.Set(player, "dialog_player_name", Txt("Name/Text", dialog.transform));
+        GameObject talk = Host.Make("Talk", select.transform);
+        TalkWord word = talk.AddComponent<TalkWord>();
+        word.NpcWord = Txt("Word", talk.transform);
+        word.WordNext = Host.Make("Next", talk.transform);
+        word.Wordword = Btn("Page", talk.transform);
+        GameObject options = Host.Make("Options", select.transform);
+        for (int i = 0; i < 3; i++)
+        {
+            LabelBtn("Option" + i, options.transform);
+        }
+        Btn("Exit", go.transform);
+        go.AddComponent<PartyMainShop>();
+    }
+
+    [Prefab("Prefab/System/ShopSystem")]
+    static void ShopSystem(GameObject go)
+    {
+        go.AddComponent<ShopManage>();
+    }
+
+    /// <summary>
+    /// The goods panel, shared with the party's talk screens: the scripts those use (ShopManage
+    /// removes them), then child 0 with the exit button first, the goods grid and at 4 the shop's text.
+    /// </summary>
+    [Prefab("Prefab/Talk/Shop_Goods")]
+    static void ShopGoods(GameObject go)
+    {
+        GameObject panel = Host.Make("Panel", go.transform);
+        Btn("Exit", panel.transform);
+        Host.Make("Title", panel.transform);
+        Host.Make("Back", panel.transform);
+        Host.Make("Goods", panel.transform).AddComponent<GridLayoutGroup>();
+        Txt("Info", panel.transform);
+        GameObject find = Host.Make("Find", go.transform);
+        TalkLookOption look = go.AddComponent<TalkLookOption>();
+        look.TLOscrBar = Host.Make("Scrollbar", find.transform).AddComponent<Scrollbar>();
+        look.TLOgridRect = (RectTransform)Host.Make("View/Grid", find.transform).transform;
+        go.AddComponent<NetDanceListNpc>();
+        go.AddComponent<HttpTalkWithNpc>();
+    }
+
+    /// <summary>
+    /// The shop's top bar: 0 its name, 1 the paid refresh (price at 2), 2/1 the countdown, 4 the
+    /// refresh info, 5 coins, 6 diamonds.
+    /// </summary>
+    [Prefab("Prefab/Shop/Shop_Time")]
+    static void ShopTime(GameObject go)
+    {
+        Txt("Name", go.transform);
+        Button refresh = Btn("Refresh", go.transform);
+        Host.Make("Back", refresh.transform);
+        Host.Make("Icon", refresh.transform);
+        Txt("Price", refresh.transform);
+        GameObject timer = Host.Make("Timer", go.transform);
+        Host.Make("Icon", timer.transform);
+        Txt("Time", timer.transform);
+        Host.Make("Back", go.transform);
+        Btn("Info", go.transform);
+        LabelBtn("Coin", go.transform);
+        LabelBtn("Diamond", go.transform);
+    }
+
+    /// <summary>
+    /// One goods cell: child 1 the button with the icon (its child the blueprint mark), price,
+    /// name, currency, sold-out mark, count (6) and stars (7).
+    /// </summary>
+    [Prefab("Prefab/Shop/Shop_GoodsItem")]
+    static void ShopGoodsItem(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        Transform goods = Btn("Goods", go.transform).transform;
+        Host.Make("Icon/Blueprint", goods).transform.parent.gameObject.AddComponent<Image>();
+        Txt("Price", goods);
+        Txt("Name", goods);
+        Host.Make("Coin", goods).AddComponent<Image>();
+        Host.Make("SoldOut", goods);
+        Host.Make("Frame", goods);
+        Txt("Num", goods);
+        Host.Make("Stars", goods);
+    }
+
+    /// <summary>
+    /// The shop's buy confirmation: child 1 holds buy and close.
+    /// </summary>
+    [Prefab("Prefab/Shop/Shop_Buy_Prompt")]
+    static void ShopBuyPrompt(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        GameObject buttons = Host.Make("Buttons", go.transform);
+        Btn("Buy", buttons.transform);
+        Btn("Close", buttons.transform);
+        go.AddComponent<ShopPrompt>();
+    }
+
+    /// <summary>
+    /// The shared yes/no prompt. Texts in order: title, content, price, yes, no (the optional count
+    /// line at 1/6 starts hidden); child 0/1 an icon, 1/0-1/1 the price's back and icon.
+    /// </summary>
+    [Prefab("Prefab/Shop/Shop_Refresh_Prompt")]
+    static void ShopRefreshPrompt(GameObject go)
+    {
+        GameObject head = Host.Make("Head", go.transform);
+        Txt("Title", head.transform);
+        Host.Make("Icon", head.transform).AddComponent<Image>();
+        Txt("Content", head.transform);
+        GameObject body = Host.Make("Body", go.transform);
+        Host.Make("Back", body.transform);
+        Host.Make("Icon", body.transform).AddComponent<Image>();
+        Txt("Price", body.transform);
+        LabelBtn("Yes", body.transform);
+        LabelBtn("No", body.transform);
+        Host.Make("Line", body.transform);
+        Txt("Count", body.transform).gameObject.SetActive(false);
+    }
+
+    static Image Img(string path, Transform parent)
+    {
+        return Host.Make(path, parent).AddComponent<Image>();
+    }
+
+    /// <summary>
+    /// The window frame of the lottery (LotteryManage) and of the player info (PalyerMenuPlane).
+    /// Images in order: back, frame, tab bar, three tabs, then the title (child 3); buttons: the three
+    /// tabs (UguiButtonChange), then the exit (child 4).
+    /// </summary>
+    [Prefab("Prefab/MainMenu/FrameBackPlane")]
+    static void FrameBackPlane(GameObject go)
+    {
+        Img("Back", go.transform);
+        Img("Frame", go.transform);
+        Image tabs = Img("Tabs", go.transform);
+        for (int i = 0; i < 3; i++)
+        {
+            Button tab = LabelBtn("Tab" + i, tabs.transform);
+            tab.gameObject.AddComponent<Image>();
+        }
+        tabs.gameObject.AddComponent<UguiButtonChange>();
+        Img("Title", go.transform);
+        Btn("Exit", go.transform);
+    }
+
+    /// <summary>
+    /// The draw tab: 0/2 the hearts held (the first text), 1/0 where the pool cards go.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/LotteryGoods")]
+    static void LotteryGoods(GameObject go)
+    {
+        GameObject top = Host.Make("Top", go.transform);
+        Host.Make("Icon", top.transform);
+        Host.Make("Back", top.transform);
+        Txt("Hearts", top.transform);
+        Host.Make("List/Cards", go.transform);
+    }
+
+    /// <summary>
+    /// A pool card (LotteryLoveMasonry reads its parts by order). Buttons: ten draws, odds, prize
+    /// list, free draw, one draw. Images: 2 the box, 6 the points bar, 7 the one-draw sign. Texts:
+    /// ten-draw price, the two prompts, the points cap, the points, the countdown, two labels, the
+    /// one-draw price. Child 3 is the countdown.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/LoveMasonryLottery")]
+    static void LoveMasonryLottery(GameObject go)
+    {
+        Button ten = Btn("Ten", go.transform);
+        ten.gameObject.AddComponent<Image>();
+        Txt("Price", ten.transform);
+        Btn("Odds", go.transform).gameObject.AddComponent<Image>();
+        Image box = Img("Box", go.transform);
+        Txt("FreePrompt", box.transform);
+        Host.Make("Effect", Txt("Prompt", box.transform).transform);
+        Txt("Max", box.transform);
+        Txt("Points", box.transform);
+        Btn("Prizes", box.transform).gameObject.AddComponent<Image>();
+        GameObject sign = Host.Make("TenSign", box.transform);
+        sign.AddComponent<NonDrawingGraphic>();
+        Img("Tip", sign.transform);
+        Img("Label", sign.transform);
+        Img("Bar/Fill", box.transform);
+        Img("OneSign", box.transform);
+        GameObject timer = Host.Make("Timer", go.transform);
+        Txt("Time", timer.transform);
+        Txt("Label", timer.transform);
+        Button free = Btn("Free", timer.transform);
+        Host.Make("Effect", free.transform);
+        Txt("Text", free.transform);
+        Button one = Btn("One", go.transform);
+        one.gameObject.AddComponent<Image>();
+        Img("Icon", one.transform);
+        Txt("Price", one.transform);
+    }
+
+    /// <summary>
+    /// The egg of a diamond draw: 1 the open egg (its animator), 2 the tap text, 3 the closed egg,
+    /// 5 the tap button.
+    /// </summary>
+    [Prefab("Prefab/Shop/LotteryAnim")]
+    static void LotteryAnim(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        Host.Make("OpenEgg/Egg", go.transform).AddComponent<Animator>();
+        Txt("TapText", go.transform);
+        Host.Make("Closed", go.transform);
+        Host.Make("Light", go.transform);
+        Btn("Tap", go.transform);
+        go.AddComponent<LotteryEgg>();
+    }
+
+    /// <summary>
+    /// The egg of a heart draw: a tap on it opens it (OnceLotteryEgg.OpenEgg, set in the inspector).
+    /// </summary>
+    [Prefab("Prefab/Shop/OnceLotteryAnim")]
+    static void OnceLotteryAnim(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        Host.Make("Closed", go.transform);
+        Host.Make("Tap", go.transform);
+        Host.Make("Open", go.transform).SetActive(false);
+        Host.Make("Light", go.transform).SetActive(false);
+        OnceLotteryEgg egg = go.AddComponent<OnceLotteryEgg>();
+        go.AddComponent<Button>().onClick.AddListener(egg.OpenEgg);
+    }
+
+    /// <summary>
+    /// The ten draws' clothes and materials: the close button, and at 1 where the icons go.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/LotteryJumpTen")]
+    static void LotteryJumpTen(GameObject go)
+    {
+        Btn("Close", go.transform);
+        Img("Clothes", go.transform);
+    }
+
+    /// <summary>
+    /// A cloth icon (IconView): icon, frame, name, button, stars; the shared icon prefabs take
+    /// this shape.
+    /// </summary>
+    static T Icon<T>(GameObject go) where T : IconView
+    {
+        T view = go.AddComponent<T>();
+        view.iconFrame = Img("Frame", go.transform);
+        view.iconImage = Img("Icon", go.transform);
+        view.iconbtn = Btn("Button", go.transform);
+        view.nameText = Txt("Name", go.transform);
+        view.wearImage = Img("Worn", go.transform);
+        view.rarityTran = Host.Make("Stars", go.transform).transform;
+        view.rarityGo = Host.Make("Star", go.transform);
+        view.rarityGo.SetActive(false);
+        return view;
+    }
+
+    [Prefab("Prefab/Award/LotteryClothShow")]
+    static void LotteryClothShow(GameObject go)
+    {
+        Icon<IconView>(go).iconbtn.gameObject.AddComponent<Logic.Party.IconOnPress>();
+    }
+
+    /// <summary>
+    /// The odds of a pool: its close button and the grid of rows.
+    /// </summary>
+    [Prefab("Prefab/Shop/LotterySpeedShow")]
+    static void LotterySpeedShow(GameObject go)
+    {
+        Btn("Close", go.transform);
+        Host.Make("List", go.transform).AddComponent<GridLayoutGroup>();
+    }
+
+    [Prefab("Prefab/Shop/LotterySpeedItem")]
+    static void LotterySpeedItem(GameObject go)
+    {
+        Txt("Prize", go.transform);
+        Txt("Odds", go.transform);
+    }
+
+    /// <summary>
+    /// The tickets tab: the grid of tickets (LotteryTicketShow) and its "none" prompt two levels up.
+    /// </summary>
+    [Prefab("Prefab/Shop/LottertTicketList")]
+    static void LottertTicketList(GameObject go)
+    {
+        Host.Make("View/Grid", go.transform).AddComponent<GridLayoutGroup>();
+        Host.Make("Prompt", go.transform);
+    }
+
+    /// <summary>
+    /// A ticket: texts name, brief, count; 1 its picture; the use button.
+    /// </summary>
+    [Prefab("Prefab/Shop/TicketItem")]
+    static void TicketItem(GameObject go)
+    {
+        Txt("Name", go.transform);
+        Img("Picture", go.transform);
+        Txt("Brief", go.transform);
+        Txt("Num", go.transform);
+        Btn("Use", go.transform);
+    }
+
+    /// <summary>
+    /// A scroll list (NpcManage) whose first cell is the one copied: View/List/Cell.
+    /// </summary>
+    static GameObject ScrollList(string name, Transform parent)
+    {
+        GameObject scroll = Host.Make(name, parent);
+        scroll.AddComponent<ScrollRect>();
+        GameObject list = Host.Make("View/List", scroll.transform);
+        list.AddComponent<NpcManage>();
+        return Host.Make("Cell", list.transform);
+    }
+
+    /// <summary>
+    /// A material cell (MateriaItem and its kin): raw images back and icon; texts count, name, held,
+    /// given.
+    /// </summary>
+    static void MateriaCell(GameObject cell)
+    {
+        cell.AddComponent<RawImage>();
+        Host.Make("Icon", cell.transform).AddComponent<RawImage>();
+        Txt("Num", cell.transform);
+        Txt("Name", cell.transform);
+        Txt("Held", cell.transform);
+        Txt("Given", cell.transform);
+    }
+
+    /// <summary>
+    /// A cloth cell of a prize or exchange list (LotteryIconItem): the icon, its button at 2, the
+    /// selection mark at 4, how many the list gives and how many are held.
+    /// </summary>
+    static LotteryIconItem ClothCell(GameObject cell)
+    {
+        LotteryIconItem item = Icon<LotteryIconItem>(cell);
+        item.selectNum = Txt("Given", cell.transform);
+        item.CanUsingNum = Txt("Held", cell.transform);
+        return item;
+    }
+
+    /// <summary>
+    /// A pool's prize list to exchange points for (LotteryGoodsLogic): 1 the kinds (nine buttons, the
+    /// first with the selection mark), scroll lists 3 clothes and 4 materials, 5 close and 6 claim
+    /// (its count at 6/1), 7 the cloth shown on the body, 8 a material's icon, 9-11 sort and filter.
+    /// </summary>
+    [Prefab("Prefab/Shop/MusicLotteryCloth")]
+    static void MusicLotteryCloth(GameObject go)
+    {
+        go.AddComponent<Canvas>();
+        GameObject back = Host.Make("Back", go.transform);
+        back.AddComponent<Image>();
+        back.AddComponent<Canvas>();
+        GameObject kinds = Host.Make("KindScroll", go.transform);
+        kinds.AddComponent<ScrollRect>();
+        GameObject kindList = Host.Make("Kinds", kinds.transform);
+        kindList.AddComponent<VerticalLayoutGroup>();
+        foreach (string kind in new[] { "Hair", "Dress", "Coat", "Shirt", "Trousers", "Socks", "Shoes", "Others", "Materials" })
+        {
+            LabelBtn(kind, kindList.transform);
+        }
+        Host.Make("Mark", kindList.transform.GetChild(0));
+        Host.Make("Top", go.transform);
+        ClothCell(ScrollList("Clothes", go.transform));
+        MateriaCell(ScrollList("Materials", go.transform));
+        Button close = Btn("Close", go.transform);
+        close.gameObject.AddComponent<Image>();
+        close.gameObject.AddComponent<UGUIButton>();
+        Button claim = Btn("Claim", go.transform);
+        claim.gameObject.AddComponent<Image>();
+        claim.gameObject.AddComponent<UGUIButton>();
+        Host.Make("Back", claim.transform);
+        Txt("Count", claim.transform);
+        GameObject body = Host.Make("Body", go.transform);
+        for (int i = 0; i < 4; i++)
+        {
+            Host.Make("Layer" + i, body.transform).AddComponent<Canvas>();
+        }
+        Txt("Name", body.transform);
+        Host.Make("Stand", body.transform);
+        body.AddComponent<ShowClothBody>();
+        Host.Make("Icon", go.transform).AddComponent<RawImage>();
+        Btn("Tag", go.transform);
+        Btn("Rarity", go.transform);
+        Btn("Filter", go.transform);
+    }
+
+    /// <summary>
+    /// The selection frame of a material cell.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/Gen_Select")]
+    static void GenSelect(GameObject go)
+    {
+        go.AddComponent<Image>();
+    }
+
+    /// <summary>
+    /// The mall tab (LotShopUIForm, and LotPayUIForm below it): 0/0 the scrolling content (its 0/0
+    /// sized too, 2 the mall's items, 3 the recharge title, 4 the recharge items); 1 an item's text
+    /// (a tap closes it); 2 a big bag's contents (GiftController, its close button Exit_Button).
+    /// </summary>
+    [Prefab("Prefab/Shop/GoolsUIForm")]
+    static void GoolsUIForm(GameObject go)
+    {
+        GameObject content = Host.Make("Scroll/Content", go.transform);
+        Host.Make("Back/Size", content.transform);
+        Host.Make("Title", content.transform);
+        Host.Make("Items", content.transform);
+        Host.Make("RechargeTitle", content.transform);
+        Host.Make("Recharge", content.transform);
+        Button info = Btn("Info", go.transform);
+        Host.Make("Back", info.transform);
+        Txt("Text", info.transform);
+        info.gameObject.SetActive(false);
+        GameObject bag = Host.Make("Bag", go.transform);
+        Host.Make("Back", bag.transform);
+        Txt("Text", bag.transform);
+        Host.Make("Frame/Scroll/View/Gifts", bag.transform).AddComponent<GiftController>();
+        Btn("Frame/Exit_Button", bag.transform);
+        bag.SetActive(false);
+    }
+
+    /// <summary>
+    /// A mall or recharge item: 4 its text button, 5 buy (the first two buttons); 2/11 the purchases
+    /// left, 3/12 sale or time left, 7 its picture, 8 price, 9 the bonus gift, 10 name, 13 the
+    /// discount mark.
+    /// </summary>
+    [Prefab("Prefab/Shop/LotShopItem")]
+    static void LotShopItem(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        Host.Make("Frame", go.transform);
+        Host.Make("LimitBack", go.transform);
+        Host.Make("SaleBack", go.transform);
+        Btn("Info", go.transform);
+        Btn("Buy", go.transform);
+        Host.Make("Mark", go.transform);
+        Img("Picture", go.transform);
+        Txt("Price", go.transform);
+        Txt("Gift/Text", go.transform);
+        Txt("Name", go.transform);
+        Txt("Limit", go.transform);
+        Txt("Time", go.transform);
+        Host.Make("Discount", go.transform);
+    }
+
+    /// <summary>
+    /// One reward of a big bag (GiftInf): the cloth and blueprint icons; the others are found by name.
+    /// </summary>
+    [Prefab("Prefab/Shop/GiftContainer")]
+    static void GiftContainer(GameObject go)
+    {
+        Icon<IconView>(Host.Make("Cloth/Icon", go.transform));
+        Icon<IconView>(Host.Make("Blueprint/Icon", go.transform));
+        foreach (string child in new[] { "Cloth", "Blueprint", "GiftItem", "Gen", "MonthCard" })
+        {
+            Host.Make(child, go.transform).SetActive(false);
+        }
+        go.AddComponent<GiftInf>();
+    }
+
+    /// <summary>
+    /// The reward popup of a material, coins, diamonds... (MateriaReward): a tap closes it; 1/0 the
+    /// title, texts name and count, 1/2 the icon, 2 "next draw".
+    /// </summary>
+    [Prefab("Prefab/Award/Loots_Materia")]
+    static void LootsMateria(GameObject go)
+    {
+        go.AddComponent<Button>();
+        Host.Make("Back", go.transform);
+        GameObject panel = Host.Make("Panel", go.transform);
+        Img("Title", panel.transform);
+        Txt("Name", panel.transform);
+        Img("Icon", panel.transform);
+        Txt("Num", panel.transform);
+        Btn("Next", go.transform);
+    }
+
+    /// <summary>
+    /// The reward popup of a cloth (TaskClothReward): a tap closes it; 0-2 rarity effects, 3 the
+    /// lottery mark, 4 "next draw"; the parts it fills.
+    /// </summary>
+    [Prefab("Prefab/Award/Loots_Cloth")]
+    static void LootsCloth(GameObject go)
+    {
+        go.AddComponent<Button>();
+        for (int i = 1; i <= 3; i++)
+        {
+            Host.Make("Effect" + i, go.transform).SetActive(false);
+        }
+        Host.Make("Lottery", go.transform).SetActive(false);
+        Btn("Next", go.transform);
+        GameObject panel = Host.Make("Panel", go.transform);
+        TaskClothReward reward = go.AddComponent<TaskClothReward>();
+        GameObject colors = Host.Make("Colors", panel.transform);
+        for (int i = 0; i < 3; i++)
+        {
+            Txt("Color" + i + "/Text", colors.transform);
+        }
+        GameObject natures = Host.Make("Natures", panel.transform);
+        for (int i = 0; i < 3; i++)
+        {
+            Txt("Nature" + i, natures.transform);
+        }
+        Host.Set(reward, "GameArray", new GameObject[]
+        {
+            Host.Make("Back", panel.transform),
+            Txt("Rarity", panel.transform).gameObject,
+            Img("Icon", panel.transform).gameObject,
+            Img("Frame", panel.transform).gameObject,
+            Txt("Name", panel.transform).gameObject,
+            Host.Make("Stars", panel.transform),
+            colors,
+            natures
+        });
+        reward.tClothTex = Txt("Num", panel.transform);
+        reward.rectChanceSize = (RectTransform)Host.Make("Chance", panel.transform).transform;
+        reward.gameNewCloth = Host.Make("New", panel.transform);
+    }
+
+    /// <summary>
+    /// The coins or diamonds of a draw (LootsIcon): a tap closes it.
+    /// </summary>
+    [Prefab("Prefab/Award/Loots_diamond_coin")]
+    static void LootsDiamondCoin(GameObject go)
+    {
+        go.AddComponent<Button>();
+        Host.Make("Anim", go.transform).AddComponent<Animator>();
+        LootsIcon icon = go.AddComponent<LootsIcon>();
+        icon.su_icon_img = Img("Icon", go.transform);
+        icon.su_icon = Txt("Num", go.transform);
+    }
+
+    /// <summary>
+    /// The suits and materials window (MateriaList): tabs suits/materials, the title, and at 4 the
+    /// materials page (NetMateria) with its grid.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/MateriaSuit")]
+    static void MateriaSuit(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        GameObject tabs = Host.Make("Tabs", go.transform);
+        LabelBtn("Suits", tabs.transform);
+        LabelBtn("Materials", tabs.transform);
+        tabs.AddComponent<UguiButtonChange>();
+        Image title = Img("Title", go.transform);
+        Button exit = Btn("Exit", go.transform);
+        GameObject page = Host.Make("Materials", go.transform);
+        page.AddComponent<NetMateria>();
+        GridLayoutGroup grid = Host.Make("Scroll/Grid", page.transform).AddComponent<GridLayoutGroup>();
+        page.SetActive(false);
+        MateriaList list = go.AddComponent<MateriaList>();
+        Host.Set(list, "mGirdLayoutGroud", grid);
+        Host.Set(list, "mTilte", title);
+        exit.onClick.AddListener(list.OnClickExit);
+    }
+
+    [Prefab("Prefab/MainMenu/MateriaItem")]
+    static void MateriaItem(GameObject go)
+    {
+        MateriaCell(go);
+        go.AddComponent<MateriaItem>();
+    }
+
+    /// <summary>
+    /// A cloth's details (PanleInfoView): texts name, brief, a label, natures 1 and 2, nature 3 in its
+    /// group; where the stars go; the tags; where it comes from.
+    /// </summary>
+    [Prefab("Prefab/Party/PartyClothInfomation")]
+    static void PartyClothInfomation(GameObject go)
+    {
+        Txt("Name", go.transform);
+        Txt("Brief", go.transform);
+        Txt("NatureLabel", go.transform);
+        Txt("Nature1", go.transform);
+        Txt("Nature2", go.transform);
+        GameObject nature = Host.Make("Nature3", go.transform);
+        Txt("Text", nature.transform);
+        GameObject star = Host.Make("Stars/First", go.transform);
+        GameObject tags = Host.Make("Tags", go.transform);
+        Text from = Txt("From/Text", go.transform);
+        from.transform.parent.gameObject.SetActive(false);
+        PanleInfoView view = go.AddComponent<PanleInfoView>();
+        Host.Set(view, "starPos", star);
+        Host.Set(view, "Nature", nature);
+        Host.Set(view, "tag", tags);
+        view.TextGetCloth = from;
+    }
+}

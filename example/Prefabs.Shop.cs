@@ -74,8 +74,8 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// The goods panel, shared with the party's talk screens: the scripts those use (ShopManage
-    /// removes them), then child 0 with the exit button first, the goods grid and at 4 the shop's text.
+    /// The goods panel: child 0 with the exit button first, the goods grid and at 4 the shop's text.
+    /// (The talk screens' scripts ShopManage removes are not on it.)
     /// </summary>
     [Prefab("Prefab/Talk/Shop_Goods")]
     static void ShopGoods(GameObject go)
@@ -86,12 +86,6 @@ public static partial class Prefabs
         Host.Make("Back", panel.transform);
         Host.Make("Goods", panel.transform).AddComponent<GridLayoutGroup>();
         Txt("Info", panel.transform);
-        GameObject find = Host.Make("Find", go.transform);
-        TalkLookOption look = go.AddComponent<TalkLookOption>();
-        look.TLOscrBar = Host.Make("Scrollbar", find.transform).AddComponent<Scrollbar>();
-        look.TLOgridRect = (RectTransform)Host.Make("View/Grid", find.transform).transform;
-        go.AddComponent<NetDanceListNpc>();
-        go.AddComponent<HttpTalkWithNpc>();
     }
 
     /// <summary>
@@ -306,7 +300,7 @@ public static partial class Prefabs
     [Prefab("Prefab/Award/LotteryClothShow")]
     static void LotteryClothShow(GameObject go)
     {
-        Icon<IconView>(go).iconbtn.gameObject.AddComponent<Logic.Party.IconOnPress>();
+        Icon<IconView>(go);
     }
 
     /// <summary>
@@ -607,7 +601,6 @@ public static partial class Prefabs
     static void MateriaItem(GameObject go)
     {
         MateriaCell(go);
-        go.AddComponent<MateriaItem>();
     }
 
     /// <summary>
@@ -633,5 +626,150 @@ public static partial class Prefabs
         Host.Set(view, "Nature", nature);
         Host.Set(view, "tag", tags);
         view.TextGetCloth = from;
+    }
+
+    /// <summary>
+    /// The special offers window (_SpecialOffersView opens it from its main-menu button): 1 the offers
+    /// page (1/0/0 where the offers go, _SpecialOffersContent), 5 and 6 the events and offers tabs, 7 the
+    /// events page, MateriaExit.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/_SpecialOffersView")]
+    static void SpecialOffersView(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        Host.Make("Offers/Scroll/_SpecialOffersContent", go.transform);
+        Host.Make("Title", go.transform);
+        Btn("MateriaExit", go.transform);
+        Host.Make("Frame", go.transform);
+        LabelBtn("EventsTab", go.transform);
+        LabelBtn("OffersTab", go.transform);
+        Host.Make("Events", go.transform);
+    }
+
+    [Prefab("Prefab/MainMenu/_SpecialOffersItem")]
+    static void SpecialOffersItem(GameObject go)
+    {
+        Img("_SpecialOffersTur", go.transform);
+        Txt("_SpecialOffersOne", go.transform);
+        Txt("_SpecialOffersTime", go.transform);
+        Btn("_SpecialOffersOneBtn", go.transform).gameObject.AddComponent<Image>();
+    }
+
+    [Prefab("Prefab/MainMenu/_SpecialOffersBannerView")]
+    static void SpecialOffersBannerView(GameObject go)
+    {
+        Img("_SpecialOffersBannerTur", go.transform);
+        Txt("_SpecialOffersBannerTimer", go.transform);
+        Btn("_SpecialOffersBannerCheck", go.transform);
+        Btn("_SpecialOffersBannerExit", go.transform);
+    }
+
+    /// <summary>
+    /// A growth pack (ShopGrowing): 0 its sale time, 1 its nine rewards (each 0/1 icon, 0/2 claim
+    /// button, 0/3 text), 3 buy, 4 and 5 the packs before and after, 7 close; the button sprites by
+    /// state (SpritePackerAtla).
+    /// </summary>
+    [Prefab("Prefab/MainMenu/ShopGrowingPlan")]
+    static void ShopGrowingPlan(GameObject go)
+    {
+        Txt("Time/Text", go.transform);
+        GameObject rewards = Host.Make("Rewards", go.transform);
+        for (int i = 0; i < 9; i++)
+        {
+            GameObject reward = Host.Make("Reward" + i + "/Slot", rewards.transform);
+            Host.Make("Back", reward.transform);
+            Img("Icon", reward.transform);
+            Button claim = LabelBtn("Claim", reward.transform);
+            claim.gameObject.AddComponent<Image>();
+            Txt("Text", reward.transform);
+        }
+        Host.Make("Title", go.transform);
+        Btn("Buy", go.transform).gameObject.AddComponent<Image>();
+        LabelBtn("Last", go.transform);
+        LabelBtn("Next", go.transform);
+        Host.Make("Frame", go.transform);
+        Btn("Close", go.transform);
+        go.AddComponent<SpritePackerAtla>().Packer = new[]
+        {
+            Resources.Load<Sprite>("UI/UIPartyMain/Growing/button_0"),
+            Resources.Load<Sprite>("UI/UIPartyMain/Growing/button_1"),
+            Resources.Load<Sprite>("UI/UIPartyMain/Growing/button_2")
+        };
+    }
+
+    /// <summary>
+    /// Yann's exchange (StoreExchange): 0/7 the cloth's body (ShowStoreClothBody), 1/1 the contest coins,
+    /// Kind_view's nine kinds (clothes 0-7, materials 8), the cloth and material lists, the coin and
+    /// diamond counts on their buy buttons, the exchange and exit buttons, a material's icon.
+    /// </summary>
+    [Prefab("Prefab/System/StoreExchange")]
+    static void StoreExchange(GameObject go)
+    {
+        GameObject panel = Host.Make("Panel", go.transform);
+        for (int i = 0; i < 7; i++)
+        {
+            Host.Make("Part" + i, panel.transform);
+        }
+        GameObject body = Host.Make("Body", panel.transform);
+        for (int i = 0; i < 4; i++)
+        {
+            Host.Make("Layer" + i, body.transform).AddComponent<Canvas>();
+        }
+        Txt("Name", body.transform);
+        Host.Make("Stand", body.transform);
+        body.AddComponent<ShowStoreClothBody>();
+        GameObject match = Host.Make("Match", go.transform);
+        Host.Make("Icon", match.transform);
+        Txt("Num", match.transform);
+        GameObject kinds = Host.Make("Kind_view", go.transform);
+        kinds.AddComponent<VerticalLayoutGroup>();
+        foreach (string kind in new[] { "Hair", "Dress", "Coat", "Shirt", "Trousers", "Socks", "Shoes", "Others", "Materials" })
+        {
+            LabelBtn(kind, kinds.transform);
+        }
+        GameObject lists = Host.Make("MusicLotteryCloth", go.transform);
+        Img("Image", lists.transform);
+        GameObject cell = Host.Make("ExchangeClothIcon/Colth_View/Cell", lists.transform);
+        cell.transform.parent.gameObject.AddComponent<NpcManage>();
+        LotteryIconItem item = cell.AddComponent<LotteryIconItem>();
+        item.iconFrame = Img("Frame", cell.transform);
+        item.iconImage = Img("Icon", cell.transform);
+        item.iconbtn = Btn("Button", cell.transform);
+        item.nameText = Txt("Name", cell.transform);
+        Host.Make("Selected", cell.transform).SetActive(false);
+        item.rarityTran = Host.Make("Stars", cell.transform).transform;
+        item.rarityGo = Host.Make("Star", cell.transform);
+        item.rarityGo.SetActive(false);
+        item.selectNum = Txt("Given", cell.transform);
+        GameObject price = Host.Make("MatchCoin (1)", cell.transform);
+        Img("MatchCoinIcon", price.transform);
+        Txt("MatchCoinTex", price.transform);
+        item.CanUsingNum = Txt("Held", cell.transform);
+        GameObject materia = Host.Make("ExchangeMateriaList/Materia_View/Cell", lists.transform);
+        materia.transform.parent.gameObject.AddComponent<NpcManage>();
+        MateriaCell(materia);
+        Img("MatchCoin/MatchCoinIcon", materia.transform);
+        Txt("MatchCoin/MatchCoinTex", materia.transform);
+        Btn("ExchangeCloth", lists.transform);
+        StoreExchange exchange = go.AddComponent<StoreExchange>();
+        exchange.coinTex = Txt("Coin/Text", go.transform);
+        exchange.coinTex.transform.parent.gameObject.AddComponent<Button>();
+        exchange.matTex = Txt("Diamond/Text", go.transform);
+        exchange.matTex.transform.parent.gameObject.AddComponent<Button>();
+        Btn("ExchangeExit", go.transform);
+        Host.Make("RawImage", go.transform).AddComponent<RawImage>();
+    }
+
+    /// <summary>
+    /// The exchange's buy confirmation (StorePrompt): child 1 holds buy and close.
+    /// </summary>
+    [Prefab("Prefab/Shop/Store_Buy_Prompt")]
+    static void StoreBuyPrompt(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        GameObject buttons = Host.Make("Buttons", go.transform);
+        Btn("Buy", buttons.transform);
+        Btn("Close", buttons.transform);
+        go.AddComponent<StorePrompt>();
     }
 }

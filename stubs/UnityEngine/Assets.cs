@@ -154,6 +154,7 @@ namespace UnityEngine
     {
         public string text { get; internal set; }
         internal TextAsset() { }
+        public override string ToString() { return text; }
     }
 
     /// What Resources gives: blank prefabs and placeholders named after the path (one per path and type),
@@ -202,8 +203,7 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1 }; }
     }
 
-    /// No bundles are built or shipped here (they hold the art): every bundle opens as a blank one, whose
-    /// assets are the blank placeholders of Resources.
+    /// No bundles are built here: like Resources, every bundle path opens a blank bundle whose assets are blank ones.
     public sealed class AssetBundle : Object
     {
         public static AssetBundle LoadFromFile(string path)
@@ -213,8 +213,8 @@ namespace UnityEngine
 
         public T LoadAsset<T>(string name) where T : Object { return Resources.Load<T>(this.name + "/" + name); }
 
-        /// Of an asset of unknown type nothing is known here.
-        public Object LoadAsset(string name) { return null; }
+        /// An asset of unknown type is a text one when its file is shipped (Resources/<bundle>/<asset>, as the typed loads).
+        public Object LoadAsset(string name) { return Resources.Load<TextAsset>(this.name + "/" + Path.GetFileNameWithoutExtension(name)); }
 
         public void Unload(bool unloadAllLoadedObjects) { }
     }

@@ -228,7 +228,7 @@ namespace UnityEngine
             foreach (Component c in components)
                 if (c is T found) return found;
             Type type = typeof(T);
-            if (destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || type.Assembly != typeof(Component).Assembly) return default(T);
+            if (destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || type.Assembly != typeof(GameObject).Assembly) return default(T);
             Component supplied = AddComponent(type);
             supplied.supplied = true;
             return (T)(object)supplied;

@@ -185,11 +185,11 @@ namespace GameServer
                 int id = int.Parse(list.Cell(row, "gift_list_item_id"));
                 if (type == "cloth")
                 {
-                    cloth[id.ToString()] = new JsonObject { ["num"] = Player.Count(p.clothes, id) };
+                    cloth[id.ToString()] = new JsonObject { ["num"] = p.cloth.TryGetValue(id, out OwnedCloth held) ? held.num : 0 };
                 }
                 else if (type == "material")
                 {
-                    material[id.ToString()] = new JsonObject { ["num"] = Player.Count(p.materials, id) };
+                    material[id.ToString()] = new JsonObject { ["num"] = Player.Count(p.material, id) };
                 }
             }
             r.Top["type"] = 1;
@@ -219,7 +219,7 @@ namespace GameServer
         public JsonNode get_material_list(Request r)
         {
             JsonObject material = new JsonObject();
-            foreach (KeyValuePair<int, int> m in r.Player.materials)
+            foreach (KeyValuePair<int, int> m in r.Player.material)
             {
                 material[m.Key.ToString()] = new JsonObject { ["num"] = m.Value };
             }

@@ -12,9 +12,8 @@ namespace GameServer
     public partial class Player
     {
         public int heart = 0;
-        // 衣服 / 材料 / 抽奖券: id → count
-        public Dictionary<int, int> clothes = new Dictionary<int, int>();
-        public Dictionary<int, int> materials = new Dictionary<int, int>();
+        // 材料 (Materia.csv) / 抽奖券 (ticket.csv): id → count held
+        public Dictionary<int, int> material = new Dictionary<int, int>();
         public Dictionary<int, int> tickets = new Dictionary<int, int>();
         // NPC shops: store id → goods on offer
         public Dictionary<int, Store> stores = new Dictionary<int, Store>();
@@ -70,8 +69,14 @@ namespace GameServer
                 case "diamond": diamond += num; break;
                 case "heart": heart += num; break;
                 case "power": power += num; break;
-                case "cloth": Add(clothes, id, num); break;
-                case "material": Add(materials, id, num); break;
+                case "cloth":
+                    if (!cloth.TryGetValue(id, out OwnedCloth held))
+                    {
+                        cloth[id] = held = new OwnedCloth { num = 0 };
+                    }
+                    held.num += num;
+                    break;
+                case "material": Add(material, id, num); break;
                 case "ticket": Add(tickets, id, num); break;
                 case "lottery_points_heart": points_heart += num; break;
                 case "lottery_points_diamond": points_diamond += num; break;

@@ -88,6 +88,8 @@ public static partial class Scenes
         dialog.SetActive(false);
         Host.Set(root.AddComponent<AndroidBackButtonController>(), "_dialog", dialog);
         root.AddComponent<GameObjectDont>();
+        // what the code asks to show by name (InitCreat: the loading mark, the lottery's egg...)
+        root.AddComponent<Game.Tool.HttpInitCreat>();
 
         // The native bridges; SDKBridge renames its object "sdkBridge" for the native callbacks.
         GameObject bridge = new GameObject("AppBridge");

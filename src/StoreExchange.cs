@@ -294,8 +294,8 @@ public class StoreExchange : UIBaseMono
                 mateList = storeBilLBEl.MateList();
             }
             exchangeBody.gameObject.SetActive(false);
-            verMateria.SetAmount(mateList.Count);
             intList = storeBilLBEl.IntList(_Xindex);
+            verMateria.SetAmount(mateList.Count);
         }
         else
         {

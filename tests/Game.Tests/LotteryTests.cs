@@ -1,0 +1,132 @@
+using System.Linq;
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// The lottery (jobs J46-J50): its pools, draws once and ten times, tickets, the points exchange and
+/// the material inventory.
+/// </summary>
+public class LotteryTests
+{
+    const string Menu = "ForeCanvas/UI_MainMenu_View_Foreground/MainMenu/MainMenu_12_";
+    const string Panels = "ForeCanvas/PartyMainBack/MainMenu_Panle/";
+    const string Frame = Panels + "FrameBackPlane(Clone)/";
+    // the diamond pool's card is made first, the heart pool's second
+    const string Diamond = Frame + "LotteryGoods(Clone)/List/Cards/#0/";
+    const string Heart = Frame + "LotteryGoods(Clone)/List/Cards/#1/";
+
+    static int Prizes(Player p)
+    {
+        lock (Play.Server.Sync)
+        {
+            return p.cloth.Values.Sum(c => c.num) + p.material.Values.Sum();
+        }
+    }
+
+    /// <summary>
+    /// Taps the egg open, then each prize popup, as they come.
+    /// </summary>
+    static void OpenTheEgg(string egg)
+    {
+        Play.Click(Frame + egg);
+        for (int i = 0; i < 12 && Play.Until(() => Play.Shown(Panels + "Loots_Materia(Clone)") || Play.Shown(Panels + "Loots_Cloth(Clone)"), 3); i++)
+        {
+            Play.Click(Panels + (Play.Shown(Panels + "Loots_Cloth(Clone)") ? "Loots_Cloth(Clone)" : "Loots_Materia(Clone)"), 40);
+        }
+    }
+
+    [Fact]
+    public void LotteryShowsItsPoolsPricesAndFreeDraws()
+    {
+        Play.Start();
+        Player p = Play.ToMain(q => q.freeDraw[2060001] = System.DateTime.Now.AddHours(5));
+        Play.Click(Menu + "Shop");
+        Play.Sees("\"90\"");
+        Assert.True(Play.Shown(Diamond + "Timer/Free"));
+        Assert.False(Play.Shown(Heart + "Timer/Free"));
+        Play.Sees("04:59");
+        Play.Sees("Fill the heart bar to earn a free draw");
+    }
+
+    /// <summary>
+    /// 100 diamonds: the free draw, ten draws for 90, one for 10, then one more is refused.
+    /// </summary>
+    [Fact]
+    public void DiamondDrawsFreeThenTenThenOneAndTooFewAreRefused()
+    {
+        Play.Start();
+        Player p = Play.ToMain();
+        Play.Click(Menu + "Shop");
+        int held = Prizes(p);
+        Play.Click(Diamond + "Timer/Free");
+        OpenTheEgg("LotteryAnim(Clone)/Tap");
+        Assert.Equal(held + 1, Prizes(p));
+        Assert.Equal(100, p.diamond);
+        Play.Click(Diamond + "Ten");
+        OpenTheEgg("LotteryAnim(Clone)/Tap");
+        Assert.Equal(held + 11, Prizes(p));
+        Assert.Equal(10, p.diamond);
+        Assert.True(Play.Shown(Panels + "LotteryJumpTen(Clone)"));
+        Play.Click(Panels + "LotteryJumpTen(Clone)/Close");
+        Play.Click(Diamond + "One");
+        OpenTheEgg("LotteryAnim(Clone)/Tap");
+        Assert.Equal(0, p.diamond);
+        Assert.Equal(120, p.points_diamond);
+        Play.Click(Diamond + "One");
+        Play.Sees("Not enough diamonds.");
+        Assert.Equal(held + 12, Prizes(p));
+    }
+
+    [Fact]
+    public void TicketDrawsFromItsPool()
+    {
+        Play.Start();
+        Player p = Play.ToMain(q => q.tickets[4090001] = 1);
+        Play.Click(Menu + "Shop");
+        Play.Click(Frame + "Tabs/Tab2");
+        Play.Sees("Diamond Ticket");
+        int held = Prizes(p);
+        Play.Click(Frame + "LottertTicketList(Clone)/View/Grid/TicketItem(Clone)/Use");
+        OpenTheEgg("LotteryAnim(Clone)/Tap");
+        Assert.Equal(0, p.tickets[4090001]);
+        Assert.Equal(held + 1, Prizes(p));
+        Assert.Equal(100, p.diamond);
+    }
+
+    /// <summary>
+    /// 100 diamond-pool points buy the parasol of the pool's prize list; then the points are short.
+    /// </summary>
+    [Fact]
+    public void PointsAreExchangedForAPrizeUntilTheyRunShort()
+    {
+        const string List = Frame + "MusicLotteryCloth(Clone)/";
+        Play.Start();
+        Player p = Play.ToMain(q => q.points_diamond = 150);
+        Play.Click(Menu + "Shop");
+        Play.Click(Diamond + "Box/Prizes");
+        Play.Sees("Bonus draws: 1");
+        Play.Click(List + "KindScroll/Kinds/Others");
+        Play.Sees("Parasol");
+        Play.Click(List + "Clothes/View/List/#0/Button");
+        Play.Click(List + "Claim");
+        Play.Sees("Bonus draws: 0");
+        Assert.Equal(50, p.points_diamond);
+        Assert.Equal(1, (p.cloth.TryGetValue(1000301, out OwnedCloth c1000301) ? c1000301.num : 0));
+        Play.Click(List + "Clothes/View/List/#0/Button");
+        Play.Click(List + "Claim");
+        Play.Sees("Fill the bar to 100 to claim the reward.");
+        Assert.Equal(50, p.points_diamond);
+    }
+
+    [Fact]
+    public void MaterialListShowsWhatIsHeld()
+    {
+        Play.Start();
+        Player p = Play.ToMain(q => { q.material[4003001] = 3; q.material[4003003] = 1; });
+        Play.Click(Menu + "Materia");
+        Play.Click("ForeCanvas/PartyMainBack/MainMenu_Panle/MateriaSuit(Clone)/Tabs/Materials");
+        Play.Sees("Silk Thread");
+        Play.Sees("Pearl");
+        Play.Sees("\"3\"");
+    }
+}

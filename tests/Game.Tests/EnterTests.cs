@@ -35,7 +35,7 @@ public class EnterTests
     /// continue_chapter reports the party left unfinished: the start asks to continue it or give it
     /// up; giving up tells the server (abandon_chapter) and goes on into the game.
     /// </summary>
-    [Fact(Skip = "LEAD: waits for the shop branch's prompt prefab")]
+    [Fact]
     public void UnfinishedPartyCanBeGivenUp()
     {
         Play.Start();

@@ -502,65 +502,6 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// The reward popup of a material, coins, diamonds... (MateriaReward): a tap closes it; 1/0 the
-    /// title, texts name and count, 1/2 the icon, 2 "next draw".
-    /// </summary>
-    [Prefab("Prefab/Award/Loots_Materia")]
-    static void LootsMateria(GameObject go)
-    {
-        go.AddComponent<Button>();
-        Host.Make("Back", go.transform);
-        GameObject panel = Host.Make("Panel", go.transform);
-        Img("Title", panel.transform);
-        Txt("Name", panel.transform);
-        Img("Icon", panel.transform);
-        Txt("Num", panel.transform);
-        Btn("Next", go.transform);
-    }
-
-    /// <summary>
-    /// The reward popup of a cloth (TaskClothReward): a tap closes it; 0-2 rarity effects, 3 the
-    /// lottery mark, 4 "next draw"; the parts it fills.
-    /// </summary>
-    [Prefab("Prefab/Award/Loots_Cloth")]
-    static void LootsCloth(GameObject go)
-    {
-        go.AddComponent<Button>();
-        for (int i = 1; i <= 3; i++)
-        {
-            Host.Make("Effect" + i, go.transform).SetActive(false);
-        }
-        Host.Make("Lottery", go.transform).SetActive(false);
-        Btn("Next", go.transform);
-        GameObject panel = Host.Make("Panel", go.transform);
-        TaskClothReward reward = go.AddComponent<TaskClothReward>();
-        GameObject colors = Host.Make("Colors", panel.transform);
-        for (int i = 0; i < 3; i++)
-        {
-            Txt("Color" + i + "/Text", colors.transform);
-        }
-        GameObject natures = Host.Make("Natures", panel.transform);
-        for (int i = 0; i < 3; i++)
-        {
-            Txt("Nature" + i, natures.transform);
-        }
-        Host.Set(reward, "GameArray", new GameObject[]
-        {
-            Host.Make("Back", panel.transform),
-            Txt("Rarity", panel.transform).gameObject,
-            Img("Icon", panel.transform).gameObject,
-            Img("Frame", panel.transform).gameObject,
-            Txt("Name", panel.transform).gameObject,
-            Host.Make("Stars", panel.transform),
-            colors,
-            natures
-        });
-        reward.tClothTex = Txt("Num", panel.transform);
-        reward.rectChanceSize = (RectTransform)Host.Make("Chance", panel.transform).transform;
-        reward.gameNewCloth = Host.Make("New", panel.transform);
-    }
-
-    /// <summary>
     /// The coins or diamonds of a draw (LootsIcon): a tap closes it.
     /// </summary>
     [Prefab("Prefab/Award/Loots_diamond_coin")]

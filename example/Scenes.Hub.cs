@@ -74,11 +74,12 @@ public static partial class Scenes
     /// The menu buttons in PartyMainDown's order, each with its label (child 0) and red dot (child 1):
     /// 0 activity, 1 friends, 2 mall, 3 materials, 4 mail, 5 tasks, 6 outing, 7 the event drawer
     /// (its parent shows the event's pictures), 8 intel, 9 shop, 10 offers, 11 check-in, 12 forum
-    /// (MainMenu_12_Navercafe), 13 dance floor; 14 the month cards, with no label.
+    /// (MainMenu_12_Navercafe), 13 dance floor; 14 the month cards and 15 the growth pack (ShopGrowing),
+    /// with no label. The offers button holds _SpecialOffersView.
     /// </summary>
     static void MainMenu(GameObject menu)
     {
-        string[] names = { "Activity", "Friend", "Mall", "Materia", "Mail", "Task", "Outing", "Event", "Gen", "Shop", "Offers", "Checkin", "Navercafe", "Match", "MonthCard" };
+        string[] names = { "Activity", "Friend", "Mall", "Materia", "Mail", "Task", "Outing", "Event", "Gen", "Shop", "Offers", "Checkin", "Navercafe", "Match", "MonthCard", "Growing" };
         for (int i = 0; i < names.Length; i++)
         {
             GameObject button = Host.Make("MainMenu_12_" + names[i], menu.transform);
@@ -90,12 +91,14 @@ public static partial class Scenes
             }
             button.AddComponent<Button>();
             GameObject label = Host.Make("Label", button.transform);
-            if (i != 14)
+            if (i < 14)
             {
                 label.AddComponent<Text>();
             }
             Host.Make("RedPoint", button.transform).SetActive(false);
         }
+        menu.transform.Find("MainMenu_12_Offers").gameObject.AddComponent<_OffersFrame._SpecialOffersView>();
+        menu.transform.Find("MainMenu_12_Growing").gameObject.AddComponent<ShopGrowing>();
     }
 
     /// <summary>

@@ -398,6 +398,10 @@ namespace GameServer
             {
                 p.growing[itemId] = new List<int>();
             }
+            else if (type == "month_card")
+            {
+                AddMonthCard(p, itemId.ToString());
+            }
             else
             {
                 p.Give(server, type, itemId, int.Parse(rmb.Cell(row, "RMB_item_num")));

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// 列表单元管理: the cells are this object's children, child 0 being the one copied when more are
-/// needed. SetAmount hides every cell and asks the owner to fill cells 0..amount-1, so it also
-/// redraws a list whose count did not change.
+/// needed (a new cell wakes as one made from the prefab would). SetAmount shows cells 0..amount-1,
+/// hides the rest and asks the owner to fill the shown ones, so it also redraws a list whose count
+/// did not change.
 /// </summary>
 public class NpcManage : MonoBehaviour
 {
@@ -17,13 +18,13 @@ public class NpcManage : MonoBehaviour
             GameObject cell = transform.GetChild(0).gameObject;
             while (transform.childCount < amount)
             {
-                Instantiate(cell, transform);
+                Instantiate(cell, transform).SetActive(true);
             }
         }
         for (int i = 0; i < transform.childCount; i++)
         {
             Transform trans = transform.GetChild(i);
-            trans.gameObject.SetActive(false);
+            trans.gameObject.SetActive(i < amount);
             if (i < amount && updateChildrenCallback != null)
             {
                 updateChildrenCallback(i, trans);

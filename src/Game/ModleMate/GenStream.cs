@@ -13,7 +13,7 @@ namespace Game.ModleMate
         private Dictionary<string, string> dicGen = new Dictionary<string, string>();
 
         /// <summary>
-        /// 读取情报表
+        /// 读取情报表, then lists its gens for the player (SendMessageGen)
         /// </summary>
         public void Path(ref string path)
         {
@@ -32,6 +32,8 @@ namespace Game.ModleMate
                 }
                 dicGen[line.Split(',')[0]] = line;
             }
+            // 玩家情报表: one entry per gen of the table, counts filled by get_intelligence_list
+            SendMessageGen.ResetGen();
         }
 
         /// <summary>

@@ -8,52 +8,27 @@ using System.Text.Json.Nodes;
 
 namespace GameServer
 {
-    /// <summary>the player's relation with one NPC</summary>
-    public class NpcFavor
-    {
-        public int favor;          // all favor ever gained
-        public int favor_level;    // 0 not met yet, 1-10 stars
-        public int current_exp;    // favor gained within the level
-        public int level_up_exp;   // favor the level needs (0 at the top level)
-        public int[] intel_unlock = new int[4];
-        public bool intel_award;   // the award for all four intel is taken
-
-        /// <summary>{level_up_exp, current_exp, favor_level, favor}: the shape of get_player_data's data.npc entries</summary>
-        public JsonObject Json()
-        {
-            return new JsonObject
-            {
-                ["level_up_exp"] = level_up_exp,
-                ["current_exp"] = current_exp,
-                ["favor_level"] = favor_level,
-                ["favor"] = favor
-            };
-        }
-    }
-
     public partial class Player
     {
-        // NPC favor state by npc id, read by get_npc_list and by get_player_data (data.npc); an NPC
-        // not in it is not met yet
-        public Dictionary<string, NpcFavor> npc = new Dictionary<string, NpcFavor>();
         // gens (intel items) owned: gen id → count; a new player starts with a few
         public Dictionary<string, int> intelligence = new Dictionary<string, int> { ["4005001"] = 2, ["4005005"] = 2, ["4005008"] = 1 };
+        // intel of an NPC unlocked (is_unlock_1..4) and its award taken, by npc id; the favor itself is
+        // Player.npc (also sent by get_player_data)
+        public Dictionary<int, int[]> npc_intel = new Dictionary<int, int[]>();
+        public HashSet<int> npc_intel_award = new HashSet<int>();
         // the NPC trade on offer: its id, whether it is done, the day it was given
         public string trade_id;
         public bool trade_finish;
         public DateTime trade_day;
-        // clothes and materials owned: id → count
-        public Dictionary<string, int> cloth = new Dictionary<string, int>();
-        public Dictionary<string, int> material = new Dictionary<string, int>();
 
-        public NpcFavor Npc(string id)
+        public int[] NpcIntel(int id)
         {
-            if (!npc.TryGetValue(id, out NpcFavor f))
+            if (!npc_intel.TryGetValue(id, out int[] unlock))
             {
-                f = new NpcFavor();
-                npc[id] = f;
+                unlock = new int[4];
+                npc_intel[id] = unlock;
             }
-            return f;
+            return unlock;
         }
     }
 
@@ -65,11 +40,15 @@ namespace GameServer
         /// Adds favor to an NPC: the first favor meets it (level 1), then every lvN_exp of friendgift.csv
         /// gathered raises the level, up to 10.
         /// </summary>
-        public NpcFavor AddFavor(Player p, string npcId, int num)
+        public NpcFavor AddFavor(Player p, int npcId, int num)
         {
-            NpcFavor f = p.Npc(npcId);
+            if (!p.npc.TryGetValue(npcId, out NpcFavor f))
+            {
+                f = new NpcFavor();
+                p.npc[npcId] = f;
+            }
             Table t = server.Table("friendgift.csv");
-            string[] row = t.Row(npcId);
+            string[] row = t.Row(npcId.ToString());
             if (f.favor_level == 0)
             {
                 f.favor_level = 1;
@@ -100,6 +79,16 @@ namespace GameServer
             return exp;
         }
 
+        /// <summary>an NPC of Npc.csv by the request's npc_id, else 90005</summary>
+        int NpcId(Request r)
+        {
+            if (!int.TryParse(r.Str("npc_id"), out int id) || server.Table("Npc.csv").Row(id.ToString()) == null)
+            {
+                throw new ServerError(Request.ErrParams);
+            }
+            return id;
+        }
+
         // {uid} → {npcId:{level_up_exp, current_exp, favor_level, favor, intel_unlock{is_unlock_1..4}}}, every NPC of Npc.csv
         public JsonNode get_npc_list(Request r)
         {
@@ -108,16 +97,22 @@ namespace GameServer
             Table npcs = server.Table("Npc.csv");
             foreach (string[] row in npcs.Rows)
             {
-                string id = npcs.Cell(row, "npc_id");
-                p.npc.TryGetValue(id, out NpcFavor f);
-                JsonObject one = (f ?? new NpcFavor()).Json();
+                int id = int.Parse(npcs.Cell(row, "npc_id"));
+                NpcFavor f = p.npc.TryGetValue(id, out NpcFavor met) ? met : new NpcFavor();
+                int[] intel = p.NpcIntel(id);
                 JsonObject unlock = new JsonObject();
                 for (int i = 0; i < 4; i++)
                 {
-                    unlock["is_unlock_" + (i + 1)] = f == null ? 0 : f.intel_unlock[i];
+                    unlock["is_unlock_" + (i + 1)] = intel[i];
                 }
-                one["intel_unlock"] = unlock;
-                data[id] = one;
+                data[id.ToString()] = new JsonObject
+                {
+                    ["level_up_exp"] = f.level_up_exp,
+                    ["current_exp"] = f.current_exp,
+                    ["favor_level"] = f.favor_level,
+                    ["favor"] = f.favor,
+                    ["intel_unlock"] = unlock
+                };
             }
             return data;
         }
@@ -126,9 +121,9 @@ namespace GameServer
         public JsonNode change_npc_favor(Request r)
         {
             Player p = r.Player;
-            string id = r.Str("npc_id");
+            int id = NpcId(r);
             int num = r.Int("num");
-            if (server.Table("Npc.csv").Row(id) == null || num < 0)
+            if (num < 0)
             {
                 throw new ServerError(Request.ErrParams);
             }
@@ -136,20 +131,20 @@ namespace GameServer
             return new JsonObject { ["current_exp"] = f.current_exp, ["level_up_exp"] = f.level_up_exp, ["level"] = f.favor_level, ["change_num"] = num };
         }
 
-        // {uid, npc_id, npc_intel_num 1-4}: takes the gens and coins of that intel's block of NpcIntelUnlock.csv
+        // {uid, npc_id, npc_intel_num 1-4}: an NPC met; takes the gens and coins of that intel's block of NpcIntelUnlock.csv
         public JsonNode buy_npc_intel(Request r)
         {
             Player p = r.Player;
-            string id = r.Str("npc_id");
+            int id = NpcId(r);
             int n = r.Int("npc_intel_num");
             Table t = server.Table("NpcIntelUnlock.csv");
-            string[] row = t.Row(id);
+            string[] row = t.Row(id.ToString());
             if (row == null || n < 1 || n > 4)
             {
                 throw new ServerError(Request.ErrParams);
             }
-            NpcFavor f = p.Npc(id);
-            if (f.favor_level == 0 || f.intel_unlock[n - 1] == 1)
+            int[] intel = p.NpcIntel(id);
+            if (!p.npc.TryGetValue(id, out NpcFavor f) || f.favor_level == 0 || intel[n - 1] == 1)
             {
                 throw new ServerError(ErrShort);
             }
@@ -163,9 +158,8 @@ namespace GameServer
                     cost.Add((type, int.Parse(t.Cell(row, k + "gen" + g + "_rate")), int.Parse(t.Cell(row, k + "gen" + g + "_num"))));
                 }
             }
-            int coin = int.Parse(t.Cell(row, k + "coin"));
-            TakeGens(p, cost, coin);
-            f.intel_unlock[n - 1] = 1;
+            TakeGens(p, cost, int.Parse(t.Cell(row, k + "coin")));
+            intel[n - 1] = 1;
             return null;
         }
 
@@ -173,19 +167,17 @@ namespace GameServer
         public JsonNode get_npc_intel_complete_award(Request r)
         {
             Player p = r.Player;
-            string id = r.Str("npc_id");
+            int id = NpcId(r);
             Table t = server.Table("NpcIntelUnlock.csv");
-            string[] row = t.Row(id);
+            string[] row = t.Row(id.ToString());
             if (row == null)
             {
                 throw new ServerError(Request.ErrParams);
             }
-            NpcFavor f = p.Npc(id);
-            if (f.intel_unlock.Sum() < 4 || f.intel_award)
+            if (p.NpcIntel(id).Sum() < 4 || !p.npc_intel_award.Add(id))
             {
                 throw new ServerError(ErrShort);
             }
-            f.intel_award = true;
             if (t.Cell(row, "award_type") == "cloth")
             {
                 GiveItem(p, t.Cell(row, "award_id"));
@@ -273,15 +265,23 @@ namespace GameServer
         }
 
         /// <summary>a cloth of Cloth.csv or a material of Materia.csv, one unit</summary>
-        void GiveItem(Player p, string id)
+        void GiveItem(Player p, string item)
         {
-            if (server.Table("Cloth.csv").Row(id) != null)
+            int id = int.Parse(item);
+            if (server.Table("Cloth.csv").Row(item) != null)
             {
-                p.cloth[id] = p.cloth.TryGetValue(id, out int n) ? n + 1 : 1;
+                if (p.cloth.TryGetValue(id, out OwnedCloth held))
+                {
+                    held.num++;
+                }
+                else
+                {
+                    p.cloth[id] = new OwnedCloth();
+                }
             }
-            else if (server.Table("Materia.csv").Row(id) != null)
+            else if (server.Table("Materia.csv").Row(item) != null)
             {
-                p.material[id] = p.material.TryGetValue(id, out int n) ? n + 1 : 1;
+                p.material[id] = p.material.GetValueOrDefault(id) + 1;
             }
         }
 

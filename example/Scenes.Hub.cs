@@ -73,15 +73,25 @@ public static partial class Scenes
     /// <summary>
     /// The menu buttons in PartyMainDown's order, each with its label (child 0) and red dot (child 1):
     /// 0 activity, 1 friends, 2 mall, 3 materials, 4 mail, 5 tasks, 6 outing, 7 the event drawer
-    /// (its parent shows the event's pictures), 8 intel, 9 shop, 10 offers, 11 check-in, 12 forum
-    /// (MainMenu_12_Navercafe), 13 dance floor; 14 the month cards, with no label.
+    /// (its parent shows the event's pictures), 8 intel, 9 shop, 10 offers, 11 check-in, 12 the NPC
+    /// trade (ChangeUIForm: 0 the NPC, 2 the time left, its text unlabelled), 13 dance floor; 14 the
+    /// month cards and the forum (MainMenu_12_Navercafe, found by name), with no label.
     /// </summary>
     static void MainMenu(GameObject menu)
     {
-        string[] names = { "Activity", "Friend", "Mall", "Materia", "Mail", "Task", "Outing", "Event", "Gen", "Shop", "Offers", "Checkin", "Navercafe", "Match", "MonthCard" };
+        string[] names = { "Activity", "Friend", "Mall", "Materia", "Mail", "Task", "Outing", "Event", "Gen", "Shop", "Offers", "Checkin", "Trade", "Match", "MonthCard", "Navercafe" };
         for (int i = 0; i < names.Length; i++)
         {
             GameObject button = Host.Make("MainMenu_12_" + names[i], menu.transform);
+            if (i == 12)
+            {
+                button.AddComponent<Button>();
+                Host.Make("Npc", button.transform).AddComponent<Image>();
+                Host.Make("RedPoint", button.transform).SetActive(false);
+                Host.Make("Time", button.transform).AddComponent<Text>();
+                button.AddComponent<ChangeUIForm>();
+                continue;
+            }
             if (i == 7)
             {
                 button.AddComponent<Image>();
@@ -90,7 +100,7 @@ public static partial class Scenes
             }
             button.AddComponent<Button>();
             GameObject label = Host.Make("Label", button.transform);
-            if (i != 14)
+            if (i < 14)
             {
                 label.AddComponent<Text>();
             }

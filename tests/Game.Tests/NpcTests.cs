@@ -36,6 +36,8 @@ public class NpcTests
         Play.Click(Plane + "Npc_List(Clone)/Npc_Grid/Npc_Item/Npc_Btn");
         Play.Sees("Julian Ashford");
         Play.Sees("Heir of an old house who loves to dance.");
+        Play.Click(Page + "Infomation/Mother");
+        Play.Sees("Julian asked about you twice this week. He pretends he did not.");
         // favor level 3: three stars, the levels 2 and 3 reached
         Assert.True(Play.Shown(Page + "Infomation/Stars/Star2"));
         Assert.False(Play.Shown(Page + "Infomation/Stars/Star3"));

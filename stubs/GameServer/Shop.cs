@@ -127,7 +127,6 @@ namespace GameServer
     public partial class Commands
     {
         public const int ErrNoDiamond = 20002;  // 钻石不足 (the client shows it for short diamonds)
-        public const int ErrShort = 90009;      // 需求不达标: too few coins, hearts or points
         public const int ErrBuy = 80001;        // 购买信息错误: sold out, over the limit, not on sale
         public const int ErrNoOrder = 80010;    // 订单不存在
         public const int ErrVerified = 80011;   // 订单已经验证

@@ -12,6 +12,12 @@ public class PartyTests
 {
     const string Invi = "Canvas/Invitation/";
     const string Addr = "Canvas/Addr/";
+    const string UI = "Canvas/UI_Root/UI_Interface/";
+    const string Main = "Dance_Party_Main/";
+    const string Npc = Main + "Npc_Main_Windows/";
+    // the party's dialogs: its own (PartyTaskDialog) and the talks with its guests (DanceDiclog)
+    const string Story = Main + "Dialogs_Task_Plane(Clone)/Words";
+    const string Talk = Main + "Dance_Diclog/Words";
 
     /// <summary>
     /// From the hub's outing button to the invitations.
@@ -27,6 +33,100 @@ public class PartyTests
     static string Text(string path)
     {
         return Play.Find(path).GetComponent<Text>().text;
+    }
+
+    /// <summary>
+    /// The invitation of that name.
+    /// </summary>
+    static void Card(string name)
+    {
+        for (int i = 0; i < 6 && Text(Invi + "Card/Name") != name; i++)
+        {
+            Play.Click(Invi + "Next");
+        }
+        Assert.Equal(name, Text(Invi + "Card/Name"));
+    }
+
+#if WARDROBE
+    /// <summary>
+    /// Dresses in a cloth of the dressing room's dress list.
+    /// </summary>
+    static void Dress(string cloth)
+    {
+        Play.Click(UI + "Menu/Level1/Dress");
+        WardrobeTests.ClickCell(UI + "Icons/Grid", cloth, "Frame");
+        Play.Click(UI + "Icons/Back");
+    }
+
+    /// <summary>
+    /// From the hub to the Spring Debut in the Rose Gown (Floral, its dress code), past the debut.
+    /// </summary>
+    static void ToParty(Action<Player> setup = null)
+    {
+        Outing(p =>
+        {
+            p.AddCloth(1000131, 1);
+            setup?.Invoke(p);
+        });
+        Card("Spring Debut");
+        Play.Click(Invi + "Enter");
+        Assert.True(Play.Scene("GameCloth"));
+        Dress("Rose Gown");
+        Play.Click(UI + "Enter");
+        Assert.True(Play.Scene("GameDebut"));
+        Play.Click(Main + "Debut_DanceCanvas/Score/Continue");
+        Words(Story);
+        Assert.True(Play.Until(() => Play.Shown(Main + "Player_Main_Windows/Stroll")));
+        Play.Click(Main + "TargetUIForm(Clone)/Close");
+    }
+
+#endif
+    /// <summary>
+    /// Reads a dialog to its end: each word shown whole, then the arrow.
+    /// </summary>
+    static void Words(string words)
+    {
+        while (Play.Until(() => Play.Shown(words), 2))
+        {
+            Play.Click(words, 5);
+            if (!Play.Until(() => Play.Shown(words + "/Next") || !Play.Shown(words), 3) || !Play.Shown(words))
+            {
+                return;
+            }
+            Play.Click(words + "/Next", 10);
+        }
+    }
+
+    /// <summary>
+    /// One of the three chat topics: the guest's hobby (Art or Fashion for Julian) or another.
+    /// </summary>
+    static void Topic(bool hobby)
+    {
+        Play.Until(() => Play.Shown(Main + "Object_Option"));
+        for (int i = 0; i < 3; i++)
+        {
+            string topic = Text(Main + "Object_Option/Topic" + i + "/Text");
+            if ((topic == "Art" || topic == "Fashion") == hobby)
+            {
+                Play.Click(Main + "Object_Option/Topic" + i);
+                return;
+            }
+        }
+        throw new InvalidOperationException("no such topic");
+    }
+
+    /// <summary>
+    /// A stroll meets the next guest not met (Julian first); chatting with him: his greeting, its
+    /// choice, then the topic.
+    /// </summary>
+    static void Chat(int choice, bool hobby)
+    {
+        Play.Click(Npc + "Chat");
+        Play.Until(() => Play.Shown(Main + "Dance_Diclog/Choices/#" + choice));
+        Play.Click(Main + "Dance_Diclog/Choices/#" + choice);
+        Words(Talk);
+        Topic(hobby);
+        Words(Talk);
     }
 
     /// <summary>
@@ -94,4 +194,155 @@ public class PartyTests
         Assert.True(Play.Scene("GameCloth"));
         Assert.Equal("3000201", Game.Logic.DanceLogic.Instance.mCurrDanceId);
     }
+
+#if WARDROBE
+    /// <summary>
+    /// is_can_enter_chapter: the outfit worn must carry the party's theme (the dress code prompt
+    /// says which) and the power the party costs must be there (the power prompt); then the power
+    /// is taken and the party begins: the debut counts the outfit's natures in flowers.
+    /// </summary>
+    [Fact]
+    public void EnterAPartyInTheOutfitWorn()
+    {
+        Outing(p => p.AddCloth(1000131, 1));
+        Card("Spring Debut");
+        Play.Click(Invi + "Enter");
+        Assert.True(Play.Scene("GameCloth"));
+        Play.Click(UI + "Enter");
+        Play.Sees("Dress code:Floral");
+        Play.Click("Object_To_Dance(Clone)/OK");
+        Dress("Rose Gown");
+        lock (Play.Server.Sync)
+        {
+            Play.Player.power = 3;
+        }
+        Play.Click(UI + "Enter");
+        Play.Sees("Purchase");
+        Assert.Null(Play.Player.chapter);
+        lock (Play.Server.Sync)
+        {
+            Play.Player.power = 100;
+        }
+        Play.Click(UI + "Enter");
+        Assert.True(Play.Scene("GameDebut"));
+        Assert.Equal(95, Play.Player.power);
+        Assert.Equal("3000005", Play.Player.chapter.chapter_id);
+        Assert.Contains(1000131, Play.Player.chapter.cloth_list);
+        Play.Sees("Continue");
+    }
+
+    /// <summary>
+    /// A stroll meets Julian: how he likes the outfit (npc_like_dress), his first-meeting dialog
+    /// (has_special_dialog, set_first_meet); a chat: his greeting's choices, a topic not his
+    /// hobby bores him, his hobby wins his heart (choice_dialog_type_correct): a heart for the party
+    /// and his menu offers more.
+    /// </summary>
+    [Fact]
+    public void TalkWithAGuest()
+    {
+        ToParty();
+        Play.Click(Main + "Player_Main_Windows/Stroll");
+        Play.Sees("Julian Ashford");
+        Play.Click(Npc + "Special");
+        Play.Sees("I don't believe we have met.");
+        Words(Story);
+        Assert.Contains("4000001", Play.Player.first_meet);
+        Chat(0, false);
+        Assert.Equal(0, Play.Player.chapter.npc[4000001].feeling_level);
+        Chat(0, true);
+        Play.Sees("\"1\"");
+        Assert.Equal("1", Text(Main + "Party_Top/Party/Hearts"));
+        Assert.Equal(1, Play.Player.chapter.npc[4000001].feeling_level);
+        Assert.True(Play.Until(() => Play.Shown(Npc + "Secret") || Play.Shown(Npc + "Favor") || Play.Shown(Npc + "Dance")));
+    }
+
+    /// <summary>
+    /// The counters NetChange sends, shown and kept in the party: a stroll and a topic take time,
+    /// a word of a talk gives duel money, a topic not liked costs a flower, the hobby gives two and
+    /// coins; time run out, the rest of the party is bought and the menu comes back.
+    /// </summary>
+    [Fact]
+    public void PartyCounters()
+    {
+        const string top = Main + "Party_Top/Party/";
+        ToParty();
+        int flowers = int.Parse(Text(top + "Flowers/Number"));
+        Assert.Equal(flowers, Play.Player.chapter.party_flower);
+        Assert.Equal("6", Text(top + "Time/Number"));
+        Play.Click(Main + "Player_Main_Windows/Stroll");
+        Play.Sees("Julian Ashford");
+        Assert.Equal("5", Text(top + "Time/Number"));
+        Chat(1, false);
+        Assert.Equal(1, Play.Player.money_duel);
+        Assert.True(Play.Until(() => Text(top + "Flowers/Number") == (flowers - 1).ToString()));
+        Chat(0, true);
+        Assert.True(Play.Until(() => Text(top + "Flowers/Number") == (flowers + 1).ToString()));
+        Assert.Equal(flowers + 1, Play.Player.chapter.party_flower);
+        Assert.Equal(5020, Play.Player.coin);
+        Assert.Equal("3", Text(top + "Time/Number"));
+        while (!Play.Shown(Main + "Party_Top/EndDancePrompt(Clone)"))
+        {
+            if (Play.Shown(Npc + "Leave"))
+            {
+                Play.Click(Npc + "Leave");
+            }
+            Play.Click(Main + "Player_Main_Windows/Stroll");
+        }
+        Assert.Equal(0, Play.Player.chapter.party_time);
+        Play.Click(Main + "Party_Top/EndDancePrompt(Clone)");
+        Play.Click(Main + "TalkBuyTimer(Clone)/Panel/Buy");
+        Assert.True(Play.Until(() => Play.Shown(Main + "Player_Main_Windows/Stroll")));
+        Assert.Equal("6", Text(top + "Time/Number"));
+        Assert.Equal(6, Play.Player.chapter.party_time);
+    }
+
+    /// <summary>
+    /// A word of a talk names a loot group (get_loots): its exp and diamonds are given and shown.
+    /// </summary>
+    [Fact]
+    public void CollectLoot()
+    {
+        ToParty();
+        Play.Click(Main + "Player_Main_Windows/Stroll");
+        Play.Sees("Julian Ashford");
+        Chat(0, true);
+        Play.Sees("Next level in: 90");
+        Play.Sees("x5");
+        Assert.Equal(10, Play.Player.exp);
+        Assert.Equal(105, Play.Player.diamond);
+    }
+
+    /// <summary>
+    /// Time run out and not bought: the party's closing dialog, then the results (get_target_info,
+    /// leave_chapter): exp for the party's star and flowers, hearts for the targets reached
+    /// (flowers kept, two guests met); the party closed, back to the hub.
+    /// </summary>
+    [Fact]
+    public void FinishAPartyAndSeeTheResults()
+    {
+        ToParty();
+        while (!Play.Shown(Main + "Party_Top/EndDancePrompt(Clone)"))
+        {
+            if (Play.Shown(Npc + "Leave"))
+            {
+                Play.Click(Npc + "Leave");
+            }
+            Play.Click(Main + "Player_Main_Windows/Stroll");
+            Words(Story);
+        }
+        int flowers = Play.Player.chapter.party_flower;
+        Play.Click(Main + "Party_Top/EndDancePrompt(Clone)");
+        Play.Click(Main + "TalkBuyTimer(Clone)/Panel/Leave");
+        Play.Sees("The music is over. You did well tonight!");
+        Words(Story);
+        Assert.True(Play.Until(() => Play.Find("Dance_Party_Main/DanceSettleAccounts(Clone)/Exit").GetComponent<Button>().interactable));
+        Play.Sees("\"+" + (10 + flowers) + "\"");
+        Play.Sees("\"+8\"");
+        Assert.Null(Play.Player.chapter);
+        Assert.Equal(10 + flowers, Play.Player.exp);
+        Assert.Equal(8, Play.Player.heart);
+        Play.Click(Main + "DanceSettleAccounts(Clone)/Exit");
+        Assert.True(Play.Scene("GameMain"));
+    }
+#endif
 }

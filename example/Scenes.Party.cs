@@ -1,4 +1,3 @@
-using Game.Logic;
 using Game.Manage;
 using Game.Sockets;
 using Game.UIView.Dances;

@@ -38,7 +38,7 @@ namespace GameServer
         // of its type it is modelled on
         class PartyInfo
         {
-            public string id, type, row;
+            public string id, type;
             public int level, time, power;
             public string theme, attribute, faction, background, difficulty;
             public List<string> npcs = new List<string>();

@@ -202,12 +202,12 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1 }; }
     }
 
-    /// No bundles are built here: a bundle opens only from an existing file, and its assets are blank ones.
+    /// No bundles are built here: like Resources, every bundle path opens a blank bundle whose assets are blank ones.
     public sealed class AssetBundle : Object
     {
         public static AssetBundle LoadFromFile(string path)
         {
-            return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null;
+            return new AssetBundle { name = Path.GetFileName(path) };
         }
 
         public T LoadAsset<T>(string name) where T : Object { return Resources.Load<T>(this.name + "/" + name); }

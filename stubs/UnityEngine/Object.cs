@@ -208,13 +208,14 @@ namespace UnityEngine
             if (c is MonoBehaviour mb && !isAsset) EngineHost.behaviours.Add(mb);
         }
 
-        /// With no such component here, a new T is attached (there are no prefabs to hold it).
+        /// With no such engine component here, a new T is attached (there is no art to hold it); a game's
+        /// script is only where a scene or prefab put it, as in Unity (code that adds it when missing relies on that).
         public T GetComponent<T>()
         {
             foreach (Component c in components)
                 if (c is T found) return found;
             Type type = typeof(T);
-            if (destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return default(T);
+            if (destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || type.Assembly != typeof(GameObject).Assembly) return default(T);
             return (T)(object)AddComponent(type);
         }
 

@@ -1,0 +1,184 @@
+using System.Collections.Generic;
+using Game.Match;
+using Logic.Party;
+using Manage;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using View.Party;
+
+/// <summary>
+/// The dressing room ("GameCloth"), the workshop ("GameEnchant") and the dress contest ("GameMatch",
+/// "GameVoted"). Each scene is built inactive and shown at the end, so the scripts wake with their
+/// inspector values set, parents before children.
+/// </summary>
+public static partial class Scenes
+{
+    /// <summary>
+    /// The body and its camera (UI_Root, kept into a party), the menus of clothing types, the icon
+    /// grid and the exit/share bar (PartyTaskInfoExit).
+    /// </summary>
+    [Scene("GameCloth")]
+    static void GameCloth()
+    {
+        GameObject canvas = new GameObject("Canvas");
+        canvas.SetActive(false);
+        Host.Make("ForeCanvas/Teach", canvas.transform);
+
+        // UI_Root: 0 the camera, 1 the player (its child 3 the cloth effects), the interface.
+        GameObject root = Host.Make("UI_Root", canvas.transform);
+        GameObject cam = Host.Make("GameCamera", root.transform);
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        cam.AddComponent<RapidBlurEffect>();
+        cam.AddComponent<PartyScreenshot>();
+        GameObject player = Host.Make("Player", root.transform);
+        Image back = Host.Make("Back", player.transform).AddComponent<Image>();
+        GameObject body = Host.Make("Body", player.transform);
+        RectTransform prompt = Host.Make("Prompt", player.transform).AddComponent<RectTransform>();
+        GameObject effect = Host.Make("Effect", player.transform);
+        PartyPlayerDont dont = root.AddComponent<PartyPlayerDont>();
+        Host.Set(dont, "mCamera", cam.GetComponent<Camera>());
+        Host.Set(dont, "mPlayerGame", body.GetComponent<RectTransform>());
+
+        // The interface: 0 the exit bar, 1 the fore layer, 2 the suit button and the share view,
+        // 3 the clothing menus, 4 the icon grid, 5 the cover panel.
+        GameObject ui = Host.Make("UI_Interface", root.transform);
+        EffectCloth effects = ui.AddComponent<EffectCloth>();
+        effects.ECtrans = effect.transform;
+        GameObject exit = Host.Make("AllGroundExit", ui.transform);
+        Host.Make("Change/Label", exit.transform).AddComponent<Text>();
+        exit.transform.Find("Change").gameObject.AddComponent<Button>();
+        foreach (string name in new[] { "ExitNoSave", "Exit", "ShareFB", "ShareKK" })
+        {
+            Host.Make(name, exit.transform).AddComponent<Button>();
+        }
+        exit.AddComponent<PartyTaskInfoExit>();
+        Host.Make("Fore", ui.transform);
+        GameObject uiObject = Host.Make("UI_Object", ui.transform);
+        Button suits = Host.Make("Suits", uiObject.transform).AddComponent<Button>();
+        GameObject share = Host.Make("ShareBack", uiObject.transform);
+        Button shareExit = Host.Make("Exit", share.transform).AddComponent<Button>();
+        share.SetActive(false);
+
+        GameObject menu = Host.Make("Menu", ui.transform);
+        GameObject level1 = MenuButtons("Level1", menu.transform, "Hair", "Face", "Dress", "Coat", "Shirt", "Trousers", "Socks", "Shoes", "More", "Outfits", "Background", "Perfume", "Underwear");
+        level1.AddComponent<MenuLevel1>();
+        GameObject level2 = MenuButtons("Level2", menu.transform, "Hats", "Earrings", "Scarves", "Gloves", "Holds", "Belts", "Waist", "Partner", "PetFront", "PetBack");
+        level2.AddComponent<MenuLevel2>();
+        GameObject level3 = Host.Make("Level3", menu.transform);
+        Button bSet = Host.Make("Set", level3.transform).AddComponent<Button>();
+        Host.Make("Object_Enter_Button1/Text", level3.transform).AddComponent<Text>();
+        level3.transform.Find("Object_Enter_Button1").gameObject.AddComponent<Button>();
+        Host.Make("Task_Info/Text", level3.transform).AddComponent<Text>();
+        level3.transform.Find("Task_Info").gameObject.AddComponent<Button>();
+        level3.AddComponent<_SetFrame.MenuLvSet>().bSet = bSet;
+        MenuManage menus = menu.AddComponent<MenuManage>();
+        menus.menu_levle1 = level1;
+        menus.menu_levle2 = level2;
+        menus.menu_Level3 = level3;
+        foreach (GameObject level in new[] { level2, level3 })
+        {
+            Host.Make("Back", level.transform).AddComponent<Button>().onClick.AddListener(menus.Ret_Index);
+            level.SetActive(false);
+        }
+
+        GameObject icons = Host.Make("Icons", ui.transform);
+        IconCell(Host.Make("Grid", icons.transform).AddComponent<NpcManage>().transform);
+        Host.Make("Back", icons.transform).AddComponent<Button>().onClick.AddListener(menus.Ret_Index);
+        icons.AddComponent<IconManger>();
+        GameObject icons2 = Host.Make("Icons2", ui.transform);
+        icons2.SetActive(false);
+        menus.menu_icon2 = icons2;
+
+        GameObject tag = Host.Make("ClothTag", ui.transform);
+        ClothTag clothTag = tag.AddComponent<ClothTag>();
+        Host.Set(clothTag, "parent", tag.transform);
+
+        // The body, drawn from the worn clothes; its parts are made by PartManage.
+        // TitleRate: the theme match rate, its info (animator 0) and rate (animator 1) animations.
+        GameObject rate = Host.Make("TitleRate", ui.transform);
+        Host.Make("Info", rate.transform).AddComponent<Animator>();
+        Host.Make("Rate/Theme", rate.transform).AddComponent<Text>();
+        rate.transform.Find("Rate").gameObject.AddComponent<Animator>();
+        Title title = rate.AddComponent<Title>();
+        title.tit = Host.Make("Value", rate.transform).AddComponent<Text>();
+        Button enter = Host.Make("Enter", ui.transform).AddComponent<Button>();
+        GameObject friendImage = Host.Make("FriendClothImage", ui.transform);
+        friendImage.SetActive(false);
+        body.AddComponent<RectTransform>();
+        body.AddComponent<PinchZoom>().UMeffect = effect;
+        PartManage manage = body.AddComponent<PartManage>();
+        manage.interfaces = ui;
+        manage.ui_Root = root;
+        manage.title = title;
+        manage.FriendClothImage = friendImage;
+        manage.FriendSuit = Host.Make("FriendSuit", ui.transform);
+        manage.FriendSuitBody = Host.Make("FriendSuitBody", manage.FriendSuit.transform);
+        manage.friendpush = Host.Make("FriendPush", ui.transform);
+        Host.Set(manage, "m_enter", enter);
+        Host.Set(manage, "m_back", back);
+        Host.Set(manage, "prompt", prompt);
+        Host.Set(manage, "PMPCeffect", effects);
+        shareExit.onClick.AddListener(manage.OcClickShareExit);
+
+        // The first change of clothes of a new player (the tutorial's own scripts).
+        canvas.AddComponent<FirstChangeCloth>();
+        NewChangeCloth first = canvas.AddComponent<NewChangeCloth>();
+        first.dress = level1.transform.Find("Dress").GetComponent<Button>();
+        first.shoes = level1.transform.Find("Shoes").GetComponent<Button>();
+        first.hair = level1.transform.Find("Hair").GetComponent<Button>();
+        first.sockets = level1.transform.Find("Socks").GetComponent<Button>();
+        first.iconDress = first.dress;
+        first.iconShoes = first.shoes;
+        first.back = icons.transform.Find("Back").gameObject;
+        first.menumag = menus;
+        first.menuCloth = menu.transform;
+        first.saveExit = exit.transform.Find("Exit").GetComponent<Button>();
+        first.exit = exit.transform.Find("ExitNoSave").GetComponent<Button>();
+        first.Enter = enter;
+        first.unusualEnter = enter;
+        first.ui_Root = root;
+        first.tielerate = title.GetComponent<Button>();
+        canvas.SetActive(true);
+    }
+
+    /// <summary>
+    /// A menu of buttons in order, each with its "new" badge as child 0.
+    /// </summary>
+    static GameObject MenuButtons(string name, Transform parent, params string[] buttons)
+    {
+        GameObject level = Host.Make(name, parent);
+        foreach (string b in buttons)
+        {
+            GameObject button = Host.Make(b, level.transform);
+            Host.Make("New", button.transform).SetActive(false);
+            button.AddComponent<Button>();
+        }
+        return level;
+    }
+
+    /// <summary>
+    /// The icon cell an NpcManage copies (IconView): 0 icon, 1 frame (the button), 2 name, 3 worn
+    /// mark, 4 stars, 5 star, 6 enchanted / new mark, 7 count.
+    /// </summary>
+    public static IconView IconCell(Transform grid)
+    {
+        GameObject cell = Host.Make("Cell", grid);
+        IconView view = cell.AddComponent<IconView>();
+        view.iconImage = Host.Make("Icon", cell.transform).AddComponent<Image>();
+        view.iconFrame = Host.Make("Frame", cell.transform).AddComponent<Image>();
+        view.iconFrame.gameObject.AddComponent<Button>();
+        view.iconFrame.gameObject.AddComponent<IconOnPress>();
+        view.nameText = Host.Make("Name", cell.transform).AddComponent<Text>();
+        view.wearImage = Host.Make("Worn", cell.transform).AddComponent<Image>();
+        view.rarityTran = Host.Make("Stars", cell.transform).transform;
+        view.rarityGo = Host.Make("Star", cell.transform);
+        view.rarityGo.SetActive(false);
+        Host.Make("Mark", cell.transform).AddComponent<Image>().gameObject.SetActive(false);
+        Host.Make("Count/Num", cell.transform).AddComponent<Text>();
+        cell.transform.Find("Count").gameObject.SetActive(false);
+        cell.SetActive(false);
+        return view;
+    }
+}

@@ -1,0 +1,133 @@
+// Part of the game server stand-in (not the real server): what a player holds that several features read and
+// change: clothes (sent by get_player_data as "cloth", issue 5), materials (get_material_list, issue 12) and
+// enchant money (get_player_data "money_enchant"). Kept here in one place for the wardrobe, workshop and contest;
+// the other features use these fields rather than their own.
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class Player
+    {
+        // 服装库存: cloth id → count held and enchanted mark
+        public Dictionary<int, HeldCloth> cloth = new Dictionary<int, HeldCloth>();
+        // 素材: material id (Materia.csv) → count held
+        public Dictionary<int, int> material = new Dictionary<int, int>();
+        // 附魔币
+        public int money_enchant = 0;
+
+        public int ClothNum(int id)
+        {
+            return cloth.TryGetValue(id, out HeldCloth held) ? held.num : 0;
+        }
+
+        /// <summary>adds (or with a negative n takes) clothes; a cloth held no more is dropped</summary>
+        public void AddCloth(int id, int n)
+        {
+            if (!cloth.TryGetValue(id, out HeldCloth held))
+            {
+                held = new HeldCloth();
+                cloth[id] = held;
+            }
+            held.num += n;
+            if (held.num <= 0)
+            {
+                cloth.Remove(id);
+            }
+        }
+
+        public int MaterialNum(int id)
+        {
+            return material.TryGetValue(id, out int n) ? n : 0;
+        }
+
+        public void AddMaterial(int id, int n)
+        {
+            material[id] = MaterialNum(id) + n;
+            if (material[id] <= 0)
+            {
+                material.Remove(id);
+            }
+        }
+
+        /// <summary>true when the coins and every material (id → count) are held</summary>
+        public bool CanPay(int coins, List<KeyValuePair<int, int>> items)
+        {
+            foreach (KeyValuePair<int, int> item in items)
+            {
+                if (MaterialNum(item.Key) < item.Value)
+                {
+                    return false;
+                }
+            }
+            return coin >= coins;
+        }
+
+        public void Pay(int coins, List<KeyValuePair<int, int>> items)
+        {
+            foreach (KeyValuePair<int, int> item in items)
+            {
+                AddMaterial(item.Key, -item.Value);
+            }
+            coin -= coins;
+        }
+    }
+
+    public class HeldCloth
+    {
+        public int num;
+        public bool is_enchanted;
+    }
+
+    public partial class Commands
+    {
+        // {uid} → material{id:{num}}
+        public JsonNode get_material_list(Request r)
+        {
+            JsonObject list = new JsonObject();
+            foreach (KeyValuePair<int, int> m in r.Player.material)
+            {
+                list[m.Key.ToString()] = new JsonObject { ["num"] = m.Value };
+            }
+            return new JsonObject { ["material"] = list };
+        }
+
+        /// <summary>the materials of a recipe row: columns prefix1..prefix6 with prefix1_num..prefix6_num (blank = none)</summary>
+        static List<KeyValuePair<int, int>> Items(Table t, string[] row, string prefix)
+        {
+            List<KeyValuePair<int, int>> items = new List<KeyValuePair<int, int>>();
+            for (int i = 1; i <= 6; i++)
+            {
+                if (int.TryParse(t.Cell(row, prefix + i), out int id) && id != 0 && int.TryParse(t.Cell(row, prefix + i + "_num"), out int num))
+                {
+                    items.Add(new KeyValuePair<int, int>(id, num));
+                }
+            }
+            return items;
+        }
+
+        /// <summary>a body field that is a list of numbers; missing or not a list answers 90005</summary>
+        static List<int> Ints(Request r, string key)
+        {
+            if (!(r.Body[key] is JsonArray array))
+            {
+                throw new ServerError(Request.ErrParams);
+            }
+            List<int> list = new List<int>();
+            foreach (JsonNode n in array)
+            {
+                if (n == null || !int.TryParse(n.ToString(), out int v))
+                {
+                    throw new ServerError(Request.ErrParams);
+                }
+                list.Add(v);
+            }
+            return list;
+        }
+
+        static int Num(string cell)
+        {
+            return int.TryParse(cell, out int n) ? n : 0;
+        }
+    }
+}

@@ -63,4 +63,24 @@ public static partial class Prefabs
         reward.tClothTex = Host.Make("Count", go.transform).AddComponent<Text>();
         reward.gameNewCloth = isNew;
     }
+
+    /// <summary>
+    /// The yes/no prompt of refreshes and purchases: 0 / 2 the question; 1 / 0-2 the price
+    /// (1 its coin icon, 2 the amount), 1 / 3 yes, 1 / 4 no.
+    /// </summary>
+    [Prefab("Prefab/Shop/Shop_Refresh_Prompt")]
+    static void ShopRefreshPrompt(GameObject go)
+    {
+        GameObject text = Host.Make("Text", go.transform);
+        Host.Make("Title", text.transform);
+        Host.Make("Line", text.transform);
+        Host.Make("RefreshPrompt_ConstValue_Font2", text.transform).AddComponent<Text>();
+        GameObject change = Host.Make("Change", go.transform);
+        Host.Make("Price", change.transform);
+        Host.Make("CoinIcon", change.transform).AddComponent<Image>();
+        Host.Make("RefreshPrompt_ChangeValue_CoinNum", change.transform).AddComponent<Text>();
+        Host.Make("RefreshPrompt_ChangeValue_Buy/Text", change.transform).AddComponent<Text>();
+        change.transform.Find("RefreshPrompt_ChangeValue_Buy").gameObject.AddComponent<Button>();
+        Host.Make("RefreshPrompt_ChangeValue_Exit", change.transform).AddComponent<Button>();
+    }
 }

@@ -85,4 +85,130 @@ public static partial class Prefabs
         go.AddComponent<Toggle>();
         Host.Make("Label", go.transform).AddComponent<Text>();
     }
+
+    /// <summary>
+    /// The blueprint panel (CreatDesignHave): 0 "owned" with its count, 1 recolour mark, 2 restyle mark.
+    /// </summary>
+    [Prefab("Prefab/Creat/CreatClothDesign")]
+    static void CreatClothDesign(GameObject go)
+    {
+        Host.Make("Owned/Num", go.transform).AddComponent<Text>();
+        go.transform.Find("Owned").gameObject.AddComponent<Text>();
+        Host.Make("ChangeColor", go.transform);
+        Host.Make("ClothMake", go.transform);
+        go.AddComponent<CreatDesignHave>();
+    }
+
+    /// <summary>
+    /// Five nature rows (ShowClothStar 0-4): five stars, the up/down arrow, the nature's name.
+    /// </summary>
+    [Prefab("Prefab/Creat/ShowClothStar")]
+    static void ShowClothStar(GameObject go)
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            GameObject row = Host.Make("Nature" + i, go.transform);
+            for (int j = 0; j < 6; j++)
+            {
+                Host.Make(j < 5 ? "Star" + j : "Arrow", row.transform).AddComponent<Image>();
+            }
+            Host.Make("Name", row.transform).AddComponent<Text>();
+            row.AddComponent<ShowClothStar>().mSelfId = i;
+        }
+    }
+
+    /// <summary>
+    /// The colours or styles of the chosen cloth's team (CreatMakeDesign 0-3): the select button,
+    /// the name, the count held.
+    /// </summary>
+    [Prefab("Prefab/Creat/CreatClothMakeDisign")]
+    static void CreatClothMakeDisign(GameObject go)
+    {
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject item = Host.Make("Design" + i, go.transform);
+            Button select = Host.Make("Select", item.transform).AddComponent<Button>();
+            Host.Make("Type", item.transform).AddComponent<Text>();
+            Host.Make("Have", item.transform).AddComponent<Text>();
+            CreatMakeDesign design = item.AddComponent<CreatMakeDesign>();
+            design.mSelfId = i;
+            select.onClick.AddListener(design.OnClick);
+        }
+    }
+
+    /// <summary>
+    /// The enchant effect switch (CreatEnchant): 0 the button, 1 the knob, 2 and 3 its labels.
+    /// </summary>
+    [Prefab("Prefab/Creat/CreatEnchantEftOpen")]
+    static void CreatEnchantEftOpen(GameObject go)
+    {
+        Button button = Host.Make("Switch", go.transform).AddComponent<Button>();
+        Host.Make("Knob", go.transform);
+        Host.Make("Off", go.transform).AddComponent<Text>();
+        Host.Make("On", go.transform).AddComponent<Text>();
+        button.onClick.AddListener(go.AddComponent<CreatEnchant>().OnClick);
+    }
+
+    /// <summary>
+    /// The workshop NPC: 0 the picture, 1 the box with (1 / 0) what she says.
+    /// </summary>
+    [Prefab("Prefab/Creat/CreatEnchantDialog")]
+    static void CreatEnchantDialog(GameObject go)
+    {
+        Host.Make("Pic", go.transform).AddComponent<Image>();
+        GameObject box = Host.Make("Box", go.transform);
+        Host.Make("Name", box.transform);
+        Host.Make("Talk/Text", box.transform).AddComponent<Text>();
+    }
+
+    /// <summary>
+    /// Taking apart: 0 take apart all spares, 1 show the materials, 4 the spare count, 5 the cost.
+    /// </summary>
+    [Prefab("Prefab/Creat/CreatRevover")]
+    static void CreatRevover(GameObject go)
+    {
+        Host.Make("All", go.transform).AddComponent<Button>();
+        Host.Make("Materials", go.transform).AddComponent<Button>();
+        Host.Make("Back", go.transform);
+        Host.Make("Line", go.transform);
+        Host.Make("Spares", go.transform).AddComponent<Text>();
+        Host.Make("AllCost", go.transform).AddComponent<Text>();
+    }
+
+    /// <summary>
+    /// The materials got (RecoverGetUIForm): child 0 / 3 closes it; the list's rows show 1 the
+    /// icon, 2 the count, 3 the name.
+    /// </summary>
+    [Prefab("Prefab/Creat/RecoverGetUIForm")]
+    static void RecoverGetUIForm(GameObject go)
+    {
+        GameObject frame = Host.Make("Frame", go.transform);
+        MaterialList(Host.Make("List", frame.transform));
+        Host.Make("Title", frame.transform);
+        Host.Make("Line", frame.transform);
+        Host.Make("Close", frame.transform).AddComponent<Button>();
+    }
+
+    /// <summary>
+    /// The materials a part may give (RecoverUIForm): child 3 closes it.
+    /// </summary>
+    [Prefab("Prefab/Creat/RecoverUIForm")]
+    static void RecoverUIForm(GameObject go)
+    {
+        MaterialList(Host.Make("List", go.transform));
+        Host.Make("Title", go.transform);
+        Host.Make("Line", go.transform);
+        Host.Make("Close", go.transform).AddComponent<Button>();
+    }
+
+    static void MaterialList(GameObject list)
+    {
+        GameObject row = Host.Make("Row", list.transform);
+        Host.Make("Back", row.transform);
+        Host.Make("Icon", row.transform).AddComponent<RawImage>();
+        Host.Make("Num", row.transform).AddComponent<Text>();
+        Host.Make("Name", row.transform).AddComponent<Text>();
+        row.SetActive(false);
+        list.AddComponent<NpcManage>();
+    }
 }

@@ -144,6 +144,93 @@ public static partial class Scenes
     }
 
     /// <summary>
+    /// The workshop: CreatChangeMgr adds the screen of CreatLogic's type (craft, recolour/restyle,
+    /// enchant, take apart) to its object, whose children are 0 exit, 1 the action button, 2 the
+    /// title, 3 the colour/style switch, 4 the cloth menu, 5 the cost; the screen's panels are made
+    /// under "Instantiate".
+    /// </summary>
+    [Scene("GameEnchant")]
+    static void GameEnchant()
+    {
+        GameObject canvas = new GameObject("Canvas");
+        canvas.SetActive(false);
+        GameObject creat = Host.Make("Creat", canvas.transform);
+        Host.Make("Exit", creat.transform).AddComponent<Button>();
+        GameObject make = Host.Make("Make", creat.transform);
+        make.AddComponent<Image>();
+        make.AddComponent<Button>();
+        Host.Make("Title", creat.transform).AddComponent<Image>();
+        Host.Make("Switch/Image", creat.transform).AddComponent<Image>();
+        creat.transform.Find("Switch").gameObject.AddComponent<Button>();
+
+        // The cloth menu: 0 the button that opens it, 1 the menu (kind tabs, the icon grid of
+        // twelve cells, the close button).
+        GameObject menu = Host.Make("ClothMenu", creat.transform);
+        GameObject open = Host.Make("Open", menu.transform);
+        GameObject icons = Host.Make("Menu", menu.transform);
+        GameObject tabs = Host.Make("Tabs", icons.transform);
+        foreach (string kind in new[] { "Hair", "Dress", "Coat", "Shirt", "Trousers", "Socks", "Shoes", "Others" })
+        {
+            Host.Make(kind, tabs.transform).AddComponent<Button>();
+        }
+        Host.Set(tabs.AddComponent<ShowClothType>(), "mSelIconRect", Host.Make("Selected", icons.transform).GetComponent<RectTransform>());
+        GameObject part = Host.Make("Part", icons.transform);
+        Transform grid = Host.Make("Grid", part.transform).AddComponent<NpcManage>().transform;
+        for (int i = 0; i < 12; i++)
+        {
+            IconCell(grid).name = "Cell" + i;
+        }
+        part.AddComponent<CreatClothPart>();
+        CreatIconMgr iconMgr = menu.AddComponent<CreatIconMgr>();
+        Host.Set(iconMgr, "mTitalImg", Host.Make("MenuTitle", menu.transform).AddComponent<Image>());
+        open.AddComponent<Button>().onClick.AddListener(iconMgr.OpenSelMenu);
+        Host.Make("Close", icons.transform).AddComponent<Button>().onClick.AddListener(iconMgr.CloseSelMenu);
+        icons.SetActive(false);
+
+        // The cost: 0 the balance, 1 the cost, 2 its icon, 3 the label, 4 the diamonds, 5 the buy
+        // buttons.
+        GameObject cost = Host.Make("Cost", creat.transform);
+        Host.Make("Hold", cost.transform).AddComponent<Text>();
+        Host.Make("Cost", cost.transform).AddComponent<Text>();
+        Host.Make("Icon", cost.transform).AddComponent<Image>();
+        Host.Make("Label", cost.transform).AddComponent<Text>();
+        Host.Make("Diamond/Num", cost.transform).AddComponent<Text>();
+        Host.Make("Buy", cost.transform);
+        cost.AddComponent<Button>();
+        cost.AddComponent<ShowCostMoney>();
+
+        // Up to six materials of the recipe: name, held/needed and the icon that buys more.
+        GameObject materials = Host.Make("Materials", creat.transform);
+        for (int i = 0; i < 6; i++)
+        {
+            GameObject m = Host.Make("Materia" + i, materials.transform);
+            Host.Make("Name", m.transform).AddComponent<Text>();
+            Host.Make("Num", m.transform).AddComponent<Text>();
+            Host.Make("Icon", m.transform).AddComponent<RawImage>().gameObject.AddComponent<Button>();
+            Host.Set(m.AddComponent<ShowCostMateril>(), "nShowId", i);
+        }
+
+        // The chosen cloth: four layers, its name, and the partner's stand (child 5).
+        GameObject show = Host.Make("ShowCloth", creat.transform);
+        foreach (string layer in new[] { "Base", "Master", "Annex", "Annex2" })
+        {
+            GameObject l = Host.Make(layer, show.transform);
+            l.AddComponent<Canvas>();
+            l.AddComponent<Image>();
+        }
+        Host.Make("Name", show.transform).AddComponent<Text>();
+        Host.Make("Stand/Image0", show.transform).AddComponent<Image>();
+        Host.Make("Stand/Image1", show.transform).AddComponent<Image>();
+        show.AddComponent<ShowClothBody>();
+
+        GameObject fore = Host.Make("Fore", canvas.transform);
+        CreatChangeMgr mgr = creat.AddComponent<CreatChangeMgr>();
+        Host.Set(mgr, "mTransParent", Host.Make("Instantiate", canvas.transform).transform);
+        Host.Set(mgr, "mGameFore", fore);
+        canvas.SetActive(true);
+    }
+
+    /// <summary>
     /// A menu of buttons in order, each with its "new" badge as child 0.
     /// </summary>
     static GameObject MenuButtons(string name, Transform parent, params string[] buttons)

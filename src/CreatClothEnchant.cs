@@ -243,7 +243,7 @@ public class CreatClothEnchant : MonoBehaviour, IHttpCreat {
 
         IconModle mIconModle = null;
 
-        List<int> lisColorId = mEnchantMgr.DicEnchant;
+        List<int> lisColorId = UserPlayer.Instance.ClothPlayerList;
 
         for (int i = 0, count = lisColorId.Count; i < count; i++)
         {

@@ -10,7 +10,7 @@ namespace GameServer
     public partial class Player
     {
         // 服装库存: cloth id → count held and enchanted mark
-        public Dictionary<int, HeldCloth> cloth = new Dictionary<int, HeldCloth>();
+        public Dictionary<int, OwnedCloth> cloth = new Dictionary<int, OwnedCloth>();
         // 素材: material id (Materia.csv) → count held
         public Dictionary<int, int> material = new Dictionary<int, int>();
         // 附魔币
@@ -18,15 +18,15 @@ namespace GameServer
 
         public int ClothNum(int id)
         {
-            return cloth.TryGetValue(id, out HeldCloth held) ? held.num : 0;
+            return cloth.TryGetValue(id, out OwnedCloth held) ? held.num : 0;
         }
 
         /// <summary>adds (or with a negative n takes) clothes; a cloth held no more is dropped</summary>
         public void AddCloth(int id, int n)
         {
-            if (!cloth.TryGetValue(id, out HeldCloth held))
+            if (!cloth.TryGetValue(id, out OwnedCloth held))
             {
-                held = new HeldCloth();
+                held = new OwnedCloth { num = 0 };
                 cloth[id] = held;
             }
             held.num += n;
@@ -73,10 +73,10 @@ namespace GameServer
         }
     }
 
-    public class HeldCloth
+    public class OwnedCloth
     {
-        public int num;
-        public bool is_enchanted;
+        public int num = 1;
+        public int is_enchanted = 0;
     }
 
     public partial class Commands

@@ -8,17 +8,13 @@ namespace GameServer
 {
     public partial class Player
     {
-        // 搭配: 0 the outfit worn outside parties (get_player_data "dress"), 1-20 the named outfits
-        public Dictionary<int, Dress> dress = new Dictionary<int, Dress>();
-        // day of the last paid share; sharing pays once a day (get_player_data refresh.share_clothing_is_refresh)
+        // 搭配: "0" the outfit worn outside parties (get_player_data "dress"), "1"-"20" the named outfits
+        public Dictionary<string, Dress> dress = new Dictionary<string, Dress> { ["0"] = new Dress() };
+        // 1 while sharing pays (get_player_data refresh.share_clothing_is_refresh); it comes back each day
+        public int share_clothing_is_refresh = 1;
         public DateTime share_clothing_day = DateTime.MinValue;
         // suits whose collection award was taken
         public HashSet<int> suit_award = new HashSet<int>();
-
-        public int share_clothing_is_refresh
-        {
-            get { return share_clothing_day == DateTime.Today ? 0 : 1; }
-        }
     }
 
     public class Dress
@@ -45,7 +41,7 @@ namespace GameServer
                     throw new ServerError(ErrNotMet);
                 }
             }
-            p.dress[0] = new Dress { cloth_list = ids };
+            p.dress["0"] = new Dress { cloth_list = ids };
             return null;
         }
 
@@ -67,7 +63,7 @@ namespace GameServer
                     throw new ServerError(ErrNotMet);
                 }
             }
-            p.dress[num] = new Dress { name = name, icon = r.Str("icon"), cloth_list = ids };
+            p.dress[num.ToString()] = new Dress { name = name, icon = r.Str("icon"), cloth_list = ids };
             return null;
         }
 
@@ -75,9 +71,9 @@ namespace GameServer
         public JsonNode get_all_dress(Request r)
         {
             JsonObject data = new JsonObject();
-            foreach (KeyValuePair<int, Dress> d in r.Player.dress)
+            foreach (KeyValuePair<string, Dress> d in r.Player.dress)
             {
-                if (d.Key == 0)
+                if (d.Key == "0")
                 {
                     continue;
                 }
@@ -86,7 +82,7 @@ namespace GameServer
                 {
                     list[id.ToString()] = 1;
                 }
-                data[d.Key.ToString()] = new JsonObject { ["name"] = d.Value.name, ["icon"] = d.Value.icon, ["cloth_list"] = list };
+                data[d.Key] = new JsonObject { ["name"] = d.Value.name, ["icon"] = d.Value.icon, ["cloth_list"] = list };
             }
             return data;
         }
@@ -99,7 +95,7 @@ namespace GameServer
             {
                 if (num > 0)
                 {
-                    p.dress.Remove(num);
+                    p.dress.Remove(num.ToString());
                 }
             }
             return null;
@@ -109,10 +105,15 @@ namespace GameServer
         public JsonNode share_clothing(Request r)
         {
             Player p = r.Player;
+            if (p.share_clothing_day != DateTime.Today)
+            {
+                p.share_clothing_is_refresh = 1;
+            }
             if (p.share_clothing_is_refresh == 0)
             {
                 return new JsonObject { ["success"] = 0 };
             }
+            p.share_clothing_is_refresh = 0;
             p.share_clothing_day = DateTime.Today;
             p.diamond += Num(server.Variable("share_clothing_diamond"));
             return new JsonObject { ["success"] = 1 };

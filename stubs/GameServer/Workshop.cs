@@ -112,12 +112,12 @@ namespace GameServer
                 throw new ServerError(Request.ErrParams);
             }
             int price = Num(t.Cell(row, "enchant_price"));
-            if (p.ClothNum(id) <= 0 || p.cloth[id].is_enchanted || p.money_enchant < price)
+            if (p.ClothNum(id) <= 0 || p.cloth[id].is_enchanted == 1 || p.money_enchant < price)
             {
                 throw new ServerError(ErrNotMet);
             }
             p.money_enchant -= price;
-            p.cloth[id].is_enchanted = true;
+            p.cloth[id].is_enchanted = 1;
             return null;
         }
 
@@ -156,7 +156,7 @@ namespace GameServer
             Table t = server.Table("TakeApart.csv");
             List<KeyValuePair<int, int>> spares = new List<KeyValuePair<int, int>>();
             int coins = 0;
-            foreach (KeyValuePair<int, HeldCloth> c in p.cloth)
+            foreach (KeyValuePair<int, OwnedCloth> c in p.cloth)
             {
                 string[] row = TakeApartRow(c.Key);
                 if (c.Value.num > 1 && row != null && TeamHeld(p, c.Key, "TransformColor.csv", "color_team") && TeamHeld(p, c.Key, "TransformStyle.csv", "transform_team"))

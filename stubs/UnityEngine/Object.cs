@@ -496,6 +496,11 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Fields(src.GetType()))
                 f.SetValue(dst, CopyValue(f.GetValue(src), map));
+            for (Type t = src.GetType(); t != null && t != typeof(Object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+                        && f.GetValue(src) is Events.UnityEventBase from && f.GetValue(dst) is Events.UnityEventBase to)
+                        to.CopyPersistent(from, o => map.TryGetValue(o, out object c) ? c : o);
         }
 
         // References into the copied tree point at the copies; arrays and lists are copied one level.

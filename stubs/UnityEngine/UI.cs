@@ -12,6 +12,19 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         public abstract void RemoveAllListeners();
+
+        // Instantiate copies the calls wired in a prefab (a script's method in the copied tree) onto
+        // the copy, calling the copied script, as Unity does with an event's persistent calls.
+        internal abstract void CopyPersistent(UnityEventBase from, Func<object, object> map);
+
+        internal static List<D> Persistent<D>(List<D> calls, Func<object, object> map) where D : Delegate
+        {
+            var copies = new List<D>();
+            foreach (D call in calls)
+                if (call.Target is Object && map(call.Target) is object target && target != call.Target)
+                    copies.Add((D)Delegate.CreateDelegate(typeof(D), target, call.Method));
+            return copies;
+        }
     }
 
     public class UnityEvent : UnityEventBase
@@ -21,6 +34,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public override void RemoveAllListeners() { listeners.Clear(); }
+        internal override void CopyPersistent(UnityEventBase from, Func<object, object> map) { listeners.AddRange(Persistent(((UnityEvent)from).listeners, map)); }
 
         public void Invoke()
         {
@@ -35,6 +49,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
         public override void RemoveAllListeners() { listeners.Clear(); }
+        internal override void CopyPersistent(UnityEventBase from, Func<object, object> map) { listeners.AddRange(Persistent(((UnityEvent<T0>)from).listeners, map)); }
 
         public void Invoke(T0 arg0)
         {

@@ -83,4 +83,16 @@ public static partial class Prefabs
         change.transform.Find("RefreshPrompt_ChangeValue_Buy").gameObject.AddComponent<Button>();
         Host.Make("RefreshPrompt_ChangeValue_Exit", change.transform).AddComponent<Button>();
     }
+
+    /// <summary>
+    /// A message with its close button (_PromptInfo): 1 the text, 2 the button.
+    /// </summary>
+    [Prefab("Prefab/ScenePath/_PromptInfoView")]
+    static void PromptInfoView(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        Host.Make("_PromptInfo_Info", go.transform).AddComponent<Text>();
+        Host.Make("_PromptInfo_Btn", go.transform).AddComponent<Button>();
+        go.AddComponent<_PromptInfo>();
+    }
 }

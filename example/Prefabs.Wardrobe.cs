@@ -211,4 +211,168 @@ public static partial class Prefabs
         row.SetActive(false);
         list.AddComponent<NpcManage>();
     }
+
+    /// <summary>
+    /// A row of the contest friends / ranking list: the nickname, votes and rank texts, the crown
+    /// (child 3) for the first three.
+    /// </summary>
+    [Prefab("Prefab/Match/_RankTicketFriend")]
+    static void RankTicketFriend(GameObject go)
+    {
+        go.AddComponent<Image>();
+        go.AddComponent<Button>();
+        Host.Make("Nick", go.transform).AddComponent<Text>();
+        Host.Make("Votes", go.transform).AddComponent<Text>();
+        Host.Make("Rank", go.transform).AddComponent<Text>();
+        Host.Make("King", go.transform).AddComponent<Image>();
+    }
+
+    /// <summary>
+    /// The hub's suits and materials panel (MateriaList): 0 the title, 1 the two tabs, 2 exit, 4 the
+    /// materials (NetMateria and their grid). The suit list (SuitEntmy) is made by the panel.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/MateriaSuit")]
+    static void MateriaSuit(GameObject go)
+    {
+        Image title = Host.Make("Title", go.transform).AddComponent<Image>();
+        GameObject tabs = Host.Make("Tabs", go.transform);
+        Host.Make("Suits", tabs.transform).AddComponent<Button>();
+        Host.Make("Materials", tabs.transform).AddComponent<Button>();
+        tabs.AddComponent<UguiButtonChange>();
+        Button exit = Host.Make("Exit", go.transform).AddComponent<Button>();
+        Host.Make("Back", go.transform);
+        GameObject materials = Host.Make("Materia", go.transform);
+        GridLayoutGroup grid = Host.Make("Grid", materials.transform).AddComponent<GridLayoutGroup>();
+        materials.AddComponent<Game.Sockets.NetMateria>();
+        materials.SetActive(false);
+        Main.SuitSpace.MateriaList list = go.AddComponent<Main.SuitSpace.MateriaList>();
+        Host.Set(list, "mGirdLayoutGroud", grid);
+        Host.Set(list, "mTilte", title);
+        exit.onClick.AddListener(list.OnClickExit);
+    }
+
+    /// <summary>
+    /// A material held: its icon, name and count.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/MateriaItem")]
+    static void MateriaItem(GameObject go)
+    {
+        Host.Make("Icon", go.transform).AddComponent<RawImage>();
+        Host.Make("Name", go.transform).AddComponent<Text>();
+        Host.Make("Num", go.transform).AddComponent<Text>();
+    }
+
+    /// <summary>
+    /// The suit list (SuitList, added by the panel): 0-3 type filter, sort, search and clear, 4 the
+    /// search text, 5 the grid of suits (SuitItem), 6 the player's model in the worn outfit.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/SuitEntmy")]
+    static void SuitEntmy(GameObject go)
+    {
+        foreach (string b in new[] { "TypeLine", "TypeSort", "Easou", "EasouClear" })
+        {
+            Host.Make(b, go.transform).AddComponent<Button>();
+        }
+        Host.Make("Search", go.transform).AddComponent<InputField>();
+        GameObject grid = Host.Make("Scroll/Grid", go.transform);
+        grid.AddComponent<GridLayoutGroup>();
+        grid.AddComponent<NpcManage>();
+        GameObject item = Host.Make("Item", grid.transform);
+        item.AddComponent<Button>();
+        Host.Make("Name", item.transform).AddComponent<Text>();
+        Host.Make("Num", item.transform).AddComponent<Text>();
+        Host.Make("Back", item.transform);
+        Host.Make("Icon", item.transform).AddComponent<Image>();
+        Host.Make("Frame", item.transform).AddComponent<Image>();
+        Host.Make("Finish", item.transform);
+        Host.Make("Progress", item.transform).AddComponent<Slider>();
+        item.AddComponent<Main.SuitSpace.SuitItem>();
+        item.SetActive(false);
+        Model(Host.Make("Player", go.transform));
+    }
+
+    /// <summary>
+    /// A model to dress: 0 the body (BodyItem over its BodyCloth), 1 what shows while it loads.
+    /// </summary>
+    static void Model(GameObject model)
+    {
+        GameObject body = Host.Make("Body", model.transform);
+        GameObject part = Host.Make("Part", body.transform);
+        part.AddComponent<Image>();
+        body.AddComponent<BodyItem>().pv = part.AddComponent<BodyCloth>();
+        Host.Make("Loading", model.transform);
+    }
+
+    /// <summary>
+    /// A suit's details (SuitInfomation, added by the list): texts 0 name, 1 type, 2 pieces held,
+    /// 4 flavour; buttons 0 award (its badge as child 0), 1 exit, 2 pieces, 3 / 4 previous / next;
+    /// children 0 the back, 9 the loading wait, 11 the story; the model (SuitShow).
+    /// </summary>
+    [Prefab("Prefab/MainMenu/SuitInfoWindow")]
+    static void SuitInfoWindow(GameObject go)
+    {
+        Host.Make("Back", go.transform).AddComponent<Image>();
+        foreach (string t in new[] { "Name", "Type", "Pieces", "Note", "Flavor" })
+        {
+            Host.Make(t, go.transform).AddComponent<Text>();
+        }
+        GameObject award = Host.Make("Award", go.transform);
+        GameObject badge = Host.Make("Badge", award.transform);
+        Host.Make("Label", badge.transform).AddComponent<Text>();
+        Host.Make("Dot", badge.transform);
+        award.AddComponent<Button>();
+        Host.Make("Exit", go.transform).AddComponent<Button>();
+        Host.Make("Clothes", go.transform).AddComponent<Button>();
+        GameObject wait = Host.Make("Wait", go.transform);
+        Host.Make("Anim", wait.transform).AddComponent<LoadWaitAnim>().RectWait = wait.transform.Find("Anim").gameObject.AddComponent<Image>();
+        Host.Make("Arrows/Left", go.transform).AddComponent<Button>();
+        Host.Make("Arrows/Right", go.transform).AddComponent<Button>();
+        Host.Make("Story", go.transform).AddComponent<Button>();
+        Host.Make("Finish", go.transform).AddComponent<Slider>();
+        GameObject model = Host.Make("Model", go.transform);
+        Model(model);
+        model.AddComponent<SuitShow>();
+    }
+
+    /// <summary>
+    /// The suit's award (SuitAwardes): 1 exit, 2 the claim button, 3 the skill's name, 4 its text.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/SuitAward")]
+    static void SuitAward(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        Host.Make("Exit", go.transform).AddComponent<Button>();
+        Host.Make("Award/Text", go.transform).AddComponent<Text>();
+        go.transform.Find("Award").gameObject.AddComponent<Button>();
+        Host.Make("Name", go.transform).AddComponent<Text>();
+        Host.Make("Info", go.transform).AddComponent<Text>();
+        go.AddComponent<Main.SuitSpace.SuitAwardes>();
+    }
+
+    /// <summary>
+    /// The pieces of a suit (SuitShowPart, added by the list): the close button and their grid.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/SuitClothesWindows")]
+    static void SuitClothesWindows(GameObject go)
+    {
+        Host.Make("Close", go.transform).AddComponent<Button>();
+        Host.Make("Grid", go.transform).AddComponent<GridLayoutGroup>();
+    }
+
+    /// <summary>
+    /// A piece of a suit (SuitClothIcon, added by the code): images 1 icon, 2 frame, 4 shard,
+    /// 5 selected; texts name and count.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/SuitIconItem")]
+    static void SuitIconItem(GameObject go)
+    {
+        go.AddComponent<Image>();
+        foreach (string i in new[] { "Icon", "Frame", "Back", "Shard", "Selected" })
+        {
+            Host.Make(i, go.transform).AddComponent<Image>();
+        }
+        Host.Make("Name", go.transform).AddComponent<Text>();
+        Host.Make("Num", go.transform).AddComponent<Text>();
+        go.AddComponent<Button>();
+    }
 }

@@ -231,6 +231,181 @@ public static partial class Scenes
     }
 
     /// <summary>
+    /// The contest hub: the player's entry on its model (SuitShowBoby), votes, pushes and crown
+    /// coins (_MatchChangePair); the friends' and ranking list (_MatchChangeFreinds) and the contest
+    /// shop (_MatchExchange) open over it.
+    /// </summary>
+    [Scene("GameMatch")]
+    static void GameMatch()
+    {
+        GameObject canvas = new GameObject("Canvas");
+        canvas.SetActive(false);
+        ContestModel("SuitShowBoby", canvas.transform);
+        ContestModel("SuitShowBoby (1)", canvas.transform);
+        GameObject wait = Host.Make("LoadWait", canvas.transform);
+        Host.Make("Back", wait.transform);
+        WaitAnim(Host.Make("Anim1", wait.transform));
+        WaitAnim(Host.Make("Anim2", wait.transform));
+        wait.SetActive(false);
+
+        GameObject pair = Host.Make("_MatchChangePair", canvas.transform);
+        foreach (string b in new[] { "ChangeClothes", "TheJudges", "SupportFriends", "Exit", "ResetChangeClothes", "PartBig", "_MatchRank", "ExchangeReward", "MatchCoinIcon" })
+        {
+            Host.Make(b, pair.transform).AddComponent<Button>();
+        }
+        pair.transform.Find("ResetChangeClothes").gameObject.AddComponent<Image>();
+        pair.transform.Find("PartBig").gameObject.AddComponent<Image>();
+        Host.Make("PartSmall", pair.transform).AddComponent<Button>().gameObject.SetActive(false);
+        GameObject crystal = Host.Make("Crystal", pair.transform);
+        crystal.AddComponent<Image>();
+        for (int i = 0; i < 3; i++)
+        {
+            Host.Make("Crystal" + i, crystal.transform);
+        }
+        Host.Make("MatchChangeBg", pair.transform);
+        Host.Make("MatchingShow/ChangePushTex1", pair.transform).AddComponent<Text>();
+        Host.Make("MatchCoin/MatchCoinTex", pair.transform).AddComponent<Text>();
+        Host.Make("FreeChange", pair.transform).AddComponent<Image>();
+        Host.Make("BallotNumTex", pair.transform).AddComponent<Text>();
+        Host.Make("Scrollbar", pair.transform).AddComponent<Image>();
+        // Buying pushes (_MatchCrystal), opened by the crystals.
+        GameObject buy = Host.Make("MatchCrystal", pair.transform);
+        Button buyButton = Host.Make("MatchCrystalBuy", buy.transform).AddComponent<Button>();
+        Button buyExit = Host.Make("MatchCrystalExit", buy.transform).AddComponent<Button>();
+        _MatchCrystal crystals = buy.AddComponent<_MatchCrystal>();
+        buyButton.onClick.AddListener(crystals.MatchCrystalBuy);
+        buyExit.onClick.AddListener(crystals.Exit);
+        buy.SetActive(false);
+        crystal.AddComponent<Button>().onClick.AddListener(() => buy.SetActive(true));
+        pair.AddComponent<_MatchChangePair>();
+
+        // Friends' entries and the ranking: the player's own ticket, the rows, the chosen entry's
+        // clothes, the vote.
+        GameObject friends = Host.Make("_MatchChangeFreinds", canvas.transform);
+        foreach (string b in new[] { "Exit", "ChangeMatchFreinds" })
+        {
+            Host.Make(b, friends.transform).AddComponent<Button>();
+        }
+        Host.Make("MatchClothCheck", friends.transform).AddComponent<Image>().gameObject.AddComponent<Button>();
+        Host.Make("RankTicketSelect/Text", friends.transform).AddComponent<Text>();
+        Host.Make("Vote/ChangePushImg", friends.transform).AddComponent<Image>();
+        Host.Make("RankFreindsTitle", friends.transform).AddComponent<Image>();
+        Host.Make("PartClothName", friends.transform).AddComponent<Text>();
+        GameObject rows = Host.Make("FreindsListArray/FreindsList", friends.transform);
+        GameObject self = Host.Make("_RankTicketSelf", friends.transform);
+        self.AddComponent<Image>();
+        self.AddComponent<Button>();
+        foreach (string t in new[] { "Nick", "Votes", "Rank" })
+        {
+            Host.Make(t, self.transform).AddComponent<Text>();
+        }
+        Host.Make("ChangeMatchSelfNo", friends.transform).SetActive(false);
+        LotteryCell(Host.Make("ClothList/Scroll/Grid", friends.transform).AddComponent<NpcManage>().transform);
+        friends.AddComponent<_MatchChangeFreinds>().FreindsList = rows;
+        friends.SetActive(false);
+
+        // The contest shop: 0 the kinds, the goods, the exchange button (0 / 3) and the chosen
+        // one's view (0 / 7); 1 / 1 the crown coins; 2 exit.
+        GameObject shop = Host.Make("_MatchExchange", canvas.transform);
+        GameObject panel = Host.Make("Panel", shop.transform);
+        GameObject kinds = Host.Make("Kind_view", panel.transform);
+        kinds.AddComponent<VerticalLayoutGroup>();
+        foreach (string k in new[] { "Hair", "Dress", "Coat", "Shirt", "Trousers", "Socks", "Shoes", "Others", "Materials" })
+        {
+            Host.Make(k, kinds.transform).AddComponent<Button>();
+        }
+        LotteryCell(Host.Make("ClothScroll/Colth_View", panel.transform).AddComponent<NpcManage>().transform);
+        Host.Make("MateriaScroll/Materia_View", panel.transform).AddComponent<NpcManage>();
+        Host.Make("Exchange", panel.transform).AddComponent<Button>();
+        Host.Make("Line1", panel.transform);
+        Host.Make("Line2", panel.transform);
+        Host.Make("Line3", panel.transform);
+        Host.Make("ExchangeBody", panel.transform);
+        GameObject coin = Host.Make("Coin", shop.transform);
+        Host.Make("MatchCoinIcon", coin.transform).AddComponent<Button>();
+        Host.Make("MatchCoinTex", coin.transform).AddComponent<Text>();
+        Host.Make("Exit", shop.transform).AddComponent<Button>();
+        shop.AddComponent<_MatchExchange>();
+        shop.SetActive(false);
+        canvas.SetActive(true);
+    }
+
+    /// <summary>
+    /// Judging: two entries on their models, a vote for one of them, the tickets left.
+    /// </summary>
+    [Scene("GameVoted")]
+    static void GameVoted()
+    {
+        GameObject canvas = new GameObject("Canvas");
+        canvas.SetActive(false);
+        ContestModel("SuitShowBoby (1)", canvas.transform);
+        ContestModel("SuitShowBoby (2)", canvas.transform);
+        GameObject push = Host.Make("_MatchChangePush", canvas.transform);
+        Host.Make("ChangeFriendsVoted", push.transform).AddComponent<Button>();
+        Host.Make("ChangePush1/Image", push.transform).AddComponent<Image>();
+        push.transform.Find("ChangePush1").gameObject.AddComponent<Button>();
+        Host.Make("ChangePush2/Image", push.transform).AddComponent<Image>();
+        push.transform.Find("ChangePush2").gameObject.AddComponent<Button>();
+        Host.Make("Exit", push.transform).AddComponent<Button>();
+        Host.Make("RankTicketSurplus", push.transform).AddComponent<Text>();
+        WaitAnim(Host.Make("Wait1/Anim", push.transform));
+        WaitAnim(Host.Make("Wait2/Anim", push.transform));
+        for (int i = 1; i <= 2; i++)
+        {
+            GameObject select = Host.Make("RankTicketSelect" + i, push.transform);
+            Host.Make("ChangePushRicket" + i, select.transform).AddComponent<Text>();
+            Host.Make("Won", select.transform);
+            Host.Make("PushRicketSelect" + i, push.transform).AddComponent<Image>();
+            Host.Make("ChangePushTex" + i, push.transform).AddComponent<Text>();
+        }
+        push.AddComponent<_MatchChangePush>();
+        canvas.SetActive(true);
+    }
+
+    /// <summary>
+    /// A dressed model (DancePvp): 0 the body, 1 what shows while the clothes load.
+    /// </summary>
+    static void ContestModel(string name, Transform parent)
+    {
+        GameObject model = Host.Make(name, parent);
+        GameObject body = Host.Make("Body", model.transform);
+        GameObject part = Host.Make("Part", body.transform);
+        part.AddComponent<Image>();
+        body.AddComponent<BodyItem>().pv = part.AddComponent<BodyCloth>();
+        Host.Make("Loading", model.transform);
+        model.AddComponent<DancePvp>();
+    }
+
+    static void WaitAnim(GameObject go)
+    {
+        go.AddComponent<LoadWaitAnim>().RectWait = go.AddComponent<Image>();
+    }
+
+    /// <summary>
+    /// A cloth cell of the contest lists (LotteryIconItem): 0 icon, 1 frame, 2 choose button,
+    /// 3 name, 4 the chosen mark, 5 worn mark, 6 stars, 7 star, 8 / 1 the price.
+    /// </summary>
+    static void LotteryCell(Transform grid)
+    {
+        GameObject cell = Host.Make("Cell", grid);
+        Lottery.LotteryIconItem item = cell.AddComponent<Lottery.LotteryIconItem>();
+        item.iconImage = Host.Make("Icon", cell.transform).AddComponent<Image>();
+        item.iconFrame = Host.Make("Frame", cell.transform).AddComponent<Image>();
+        Host.Make("Choose", cell.transform).AddComponent<Button>();
+        item.nameText = Host.Make("Name", cell.transform).AddComponent<Text>();
+        Host.Make("Chosen", cell.transform).SetActive(false);
+        item.wearImage = Host.Make("Worn", cell.transform).AddComponent<Image>();
+        item.rarityTran = Host.Make("Stars", cell.transform).transform;
+        item.rarityGo = Host.Make("Star", cell.transform);
+        item.rarityGo.SetActive(false);
+        Host.Make("Price/Icon", cell.transform);
+        Host.Make("Price/Num", cell.transform).AddComponent<Text>();
+        item.selectNum = Host.Make("Select", cell.transform).AddComponent<Text>();
+        item.CanUsingNum = Host.Make("Owned", cell.transform).AddComponent<Text>();
+        cell.SetActive(false);
+    }
+
+    /// <summary>
     /// A menu of buttons in order, each with its "new" badge as child 0.
     /// </summary>
     static GameObject MenuButtons(string name, Transform parent, params string[] buttons)

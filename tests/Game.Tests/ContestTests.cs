@@ -1,0 +1,166 @@
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// The dress contest (jobs J72-J77): the hub, the contest outfit, judging, friends and ranking,
+/// pushes and the contest shop. The stand-in's own contest players are Amelie, Bianca and Colette.
+/// </summary>
+public class ContestTests
+{
+    const string Pair = "Canvas/_MatchChangePair/";
+    const string Push = "Canvas/_MatchChangePush/";
+    const string Friends = "Canvas/_MatchChangeFreinds/";
+
+    static void ToContest()
+    {
+        GameStartLogic.Instance.LoadScence("GameMatch");
+        GameStartLogic.Instance.loadOverDo();
+        Assert.True(Play.Scene("GameMatch"));
+        Play.Frames(10);
+    }
+
+    /// <summary>
+    /// A player whose contest entry is set.
+    /// </summary>
+    static Player Entered(System.Action<Player> setup = null)
+    {
+        return WardrobeTests.ToMain(p =>
+        {
+            p.competition = new ContestEntry { uid = p.uid, dress = new Dress { name = "Rose Day", cloth_list = { 1000131 } } };
+            setup?.Invoke(p);
+        }, 1000131);
+    }
+
+    [Fact]
+    public void ContestHubShowsTheEntryVotesAndCrownCoins()
+    {
+        Entered(p =>
+        {
+            p.money_competition = 40;
+            p.competition.voted_normal = 2;
+            p.competition.voted_friend = 1;
+        });
+        ToContest();
+        Play.Sees("Rose Day");
+        Assert.Equal("3", Play.Find(Pair + "BallotNumTex").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("40", Play.Find(Pair + "MatchCoin/MatchCoinTex").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(1, Game.Match.SetCompetitionDressSmg.Rank);
+    }
+
+    [Fact]
+    public void SetTheContestOutfitFromTheContestWardrobe()
+    {
+        Player p = WardrobeTests.ToMain();
+        ToContest();
+        Play.Click(Pair + "ChangeClothes");
+        Assert.True(Play.Scene("GameCloth"));
+        Play.Frames(10);
+        Play.Click("Canvas/UI_Root/UI_Interface/Menu/Level1/Dress");
+        int dress;
+        lock (Play.Server.Sync)
+        {
+            dress = p.competition_cloth.Find(id => Singleton<Game.ModleMate.ClothModleMgr>.Instance.ClothIdToClothModleGet(id).CCDType == 3);
+        }
+        Play.Sees(Singleton<Game.ModleMate.ClothModleMgr>.Instance.ClothIdToClothModleGet(dress).CCDname);
+        Play.Click("Canvas/UI_Root/UI_Interface/Icons/Grid/#0/Frame");
+        Play.Click("Canvas/UI_Root/UI_Interface/AllGroundExit/Exit");
+        Play.Type("Canvas/UI_Root/UI_Interface/_SetNameView(Clone)/Set_Input", "Evening Star");
+        Play.Click("Canvas/UI_Root/UI_Interface/_SetNameView(Clone)/Set_Save");
+        Assert.True(Play.Scene("GameMatch"));
+        Play.Sees("Evening Star");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal("Evening Star", p.competition.dress.name);
+            Assert.Equal(new[] { dress }, p.competition.dress.cloth_list);
+        }
+    }
+
+    [Fact]
+    public void VoteOnPairsUntilNoTicketsAreLeft()
+    {
+        Player p = Entered(q =>
+        {
+            q.competition_day = System.DateTime.Today;
+            q.ticket_used = 4;
+        });
+        ToContest();
+        Play.Click(Pair + "TheJudges");
+        Assert.True(Play.Scene("GameVoted"));
+        Play.Sees("Votes left: 1/5");
+        Play.Sees("Garden Party");
+        Play.Sees("Midnight Blue");
+        Play.Click(Push + "ChangePush1");
+        Play.Sees("1 votes");
+        Play.Sees("Votes left: 0/5");
+        Play.Sees("Spring Morning", 10);
+        Play.Click(Push + "ChangePush1");
+        Play.Sees("You have no votes left.");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(5, p.ticket_used);
+            // a vote for the entry that leads earns two pushes
+            Assert.Equal(2, p.push_remains);
+        }
+    }
+
+    [Fact]
+    public void FriendsEntriesRankingAndAVoteForAFriend()
+    {
+        Player p = Entered(q => q.competition.voted_normal = 5);
+        ToContest();
+        Play.Click(Pair + "_MatchRank");
+        Play.Sees("Amelie");
+        Assert.Equal(1, Game.Match.GetCompetitionFriend.CompetitionFriendList[0].Rank);
+        Assert.Equal(p.uid, Game.Match.GetCompetitionFriend.CompetitionFriendList[0].VotedId);
+        Play.Click(Friends + "Exit");
+        Play.Click(Pair + "SupportFriends");
+        Play.Sees("Bianca");
+        // rows by rank: the player, then Amelie, Bianca, Colette
+        Play.Click(Friends + "FreindsListArray/FreindsList/#2");
+        Play.Click(Friends + "ChangeMatchFreinds");
+        Play.Sees("1 votes");
+        Play.Click(Friends + "ChangeMatchFreinds");
+        lock (Play.Server.Sync)
+        {
+            Assert.Single(p.voted_friend);
+        }
+    }
+
+    [Fact]
+    public void BuyingPushesFillsThemForDiamonds()
+    {
+        Player p = Entered(q => q.push_remains = 30);
+        ToContest();
+        Play.Click(Pair + "Crystal");
+        Play.Click(Pair + "MatchCrystal/MatchCrystalBuy");
+        Assert.Equal(1f, Play.Find(Pair + "Scrollbar").GetComponent<UnityEngine.UI.Image>().fillAmount);
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(100, p.push_remains);
+            Assert.Equal(80, p.diamond);
+        }
+    }
+
+    [Fact]
+    public void ContestShopSellsForCrownCoins()
+    {
+        Player p = WardrobeTests.ToMain(q => q.money_competition = 40);
+        ToContest();
+        Play.Click(Pair + "ExchangeReward");
+        Play.Sees("Crown Curls");
+        Play.Click("Canvas/_MatchExchange/Panel/ClothScroll/Colth_View/#0/Choose");
+        Play.Click("Canvas/_MatchExchange/Panel/Exchange");
+        Play.Sees("Owned: 1");
+        Play.Sees("10");
+        Play.Click("Canvas/_MatchExchange/Panel/Kind_view/Dress");
+        Play.Click("Canvas/_MatchExchange/Panel/ClothScroll/Colth_View/#0/Choose");
+        Play.Click("Canvas/_MatchExchange/Panel/Exchange");
+        Play.Sees("Not enough crown coins.");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(1, p.ClothNum(1000801));
+            Assert.Equal(0, p.ClothNum(1000802));
+            Assert.Equal(10, p.money_competition);
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The dressing room and the suit collection (jobs J51-J54).
+/// </summary>
+public class WardrobeTests
+{
+    const string UI = "Canvas/UI_Root/UI_Interface/";
+    const string Level3 = UI + "Menu/Level3/";
+
+    /// <summary>
+    /// Signs in a player holding the given clothes and goes to the hub.
+    /// </summary>
+    public static Player ToMain(Action<Player> setup = null, params int[] clothes)
+    {
+        Play.Start();
+        Player p = Play.SignIn();
+        lock (Play.Server.Sync)
+        {
+            foreach (int id in clothes)
+            {
+                p.AddCloth(id, 1);
+            }
+            setup?.Invoke(p);
+        }
+        Play.Click("Canvas/BackGround/StartGame");
+        Assert.True(Play.Scene("GameMain", 30), string.Join("\n", EngineHost.Errors));
+        return p;
+    }
+
+    public static void ToDressingRoom()
+    {
+        GameStartLogic.Instance.LoadScence("GameCloth");
+        PartModleData.instance.plane = PanelEnum.MianEnum;
+        GameStartLogic.Instance.loadOverDo();
+        Assert.True(Play.Scene("GameCloth"));
+        Play.Frames(10);
+    }
+
+    /// <summary>
+    /// The kinds drawn on the body: its layers that show.
+    /// </summary>
+    static int[] Drawn()
+    {
+        Transform body = Play.Find("Canvas/UI_Root/Player/Body").transform;
+        return Enumerable.Range(0, body.childCount).Select(body.GetChild)
+            .Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<BodyItem>().pv.hierarchyId).ToArray();
+    }
+
+    [Fact]
+    public void ChangeClothesAndLeaveSavesTheWornOutfit()
+    {
+        Player p = ToMain(null, 1000131, 1000411);
+        ToDressingRoom();
+        Play.Click(UI + "Menu/Level1/Trousers");
+        Play.Sees("Pleated Skirt");
+        Play.Click(UI + "Icons/Grid/#0/Frame");
+        Assert.Contains(31, Drawn());
+        Play.Click(UI + "Icons/Back");
+        Play.Click(UI + "Menu/Level1/Dress");
+        Play.Sees("Rose Gown");
+        Play.Click(UI + "Icons/Grid/#0/Frame");
+        // the gown takes the skirt off (PartManage: a dress clears both kinds of trousers)
+        Assert.Contains(3, Drawn());
+        Assert.DoesNotContain(31, Drawn());
+        Play.Click(UI + "AllGroundExit/Exit");
+        Assert.True(Play.Scene("GameMain"));
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(new[] { 1000131 }, p.dress["0"].cloth_list);
+        }
+        ToDressingRoom();
+        Assert.Contains(3, Drawn());
+    }
+
+    [Fact]
+    public void SaveListAndDeleteNamedOutfits()
+    {
+        Player p = ToMain(null, 1000131);
+        ToDressingRoom();
+        Play.Click(UI + "Menu/Level1/Dress");
+        Play.Click(UI + "Icons/Grid/#0/Frame");
+        Play.Click(UI + "Icons/Back");
+        Play.Click(UI + "Menu/Level1/Outfits");
+        Play.Click(Level3 + "Object_Enter_Button1");
+        Play.Sees("Name this outfit");
+        Play.Type(Level3 + "_SetNameView(Clone)/Set_Input", "idiot");
+        Play.Click(Level3 + "_SetNameView(Clone)/Set_Save");
+        Play.Sees("That name contains a word that can't be used.");
+        Play.Type(Level3 + "_SetNameView(Clone)/Set_Input", "Rose Day");
+        Play.Click(Level3 + "_SetNameView(Clone)/Set_Save");
+        Play.Sees("Outfit saved.");
+        Play.Click(Level3 + "Set");
+        Play.Sees("Rose Day");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal("Rose Day", p.dress["1"].name);
+            Assert.Equal(new[] { 1000131 }, p.dress["1"].cloth_list);
+        }
+        Play.Click(UI + "Icons/Back");
+        Play.Click(UI + "Menu/Level1/Outfits");
+        Play.Click(Level3 + "Task_Info");
+        Play.Click(Level3 + "_SetRemoveView(Clone)/Set_Group/#0");
+        Play.Click(Level3 + "_SetRemoveView(Clone)/Set_Custom");
+        Play.Sees("Outfit deleted.");
+        lock (Play.Server.Sync)
+        {
+            Assert.False(p.dress.ContainsKey("1"));
+        }
+    }
+
+    [Fact]
+    public void SharingPaysDiamondsOnceADay()
+    {
+        Player p = ToMain(q => q.level = 4, 1000131);
+        ToDressingRoom();
+        Play.Click(UI + "AllGroundExit/ShareFB");
+        Play.Sees("x 20");
+        Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/ShareClothing.jpg"));
+        Play.Click(UI + "UI_Object/ShareBack/Exit");
+        Play.Click(UI + "AllGroundExit/ShareKK");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(120, p.diamond);
+            Assert.Equal(0, p.share_clothing_is_refresh);
+        }
+        Assert.Equal(120, UserPlayer.Instance.Masonry);
+    }
+}

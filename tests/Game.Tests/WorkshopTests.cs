@@ -1,0 +1,131 @@
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// The clothing workshop (jobs J55-J58): craft, recolour, enchant, take apart.
+/// </summary>
+public class WorkshopTests
+{
+    const string C = "Canvas/Creat/";
+    const string Menu = C + "ClothMenu/Menu/";
+
+    static void ToWorkshop(eCreatType type)
+    {
+        Singleton<CreatLogic>.Instance.CreatType = type;
+        GameStartLogic.Instance.LoadScence("GameEnchant");
+        GameStartLogic.Instance.loadOverDo();
+        Assert.True(Play.Scene("GameEnchant"));
+        Play.Frames(10);
+    }
+
+    /// <summary>
+    /// Opens the cloth menu on a kind's tab and picks its first cloth.
+    /// </summary>
+    static void Pick(string tab)
+    {
+        Play.Click(C + "ClothMenu/Open");
+        Play.Click(Menu + "Tabs/" + tab);
+        Play.Click(Menu + "Part/Grid/Cell0/Frame");
+    }
+
+    [Fact]
+    public void CraftFromABlueprintNeedsItsMaterials()
+    {
+        Player p = WardrobeTests.ToMain(q =>
+        {
+            q.blueprint[6000001] = 1;
+            q.material[4003001] = 3;
+            q.material[4003003] = 1;
+        });
+        ToWorkshop(eCreatType.CreatBlue);
+        Pick("Dress");
+        Play.Sees("Starlight Gown");
+        Play.Sees("1/2");
+        Play.Click(C + "Make");
+        Play.Sees("Not enough materials.");
+        lock (Play.Server.Sync)
+        {
+            p.material[4003003] = 2;
+        }
+        Play.Click(C + "Exit");
+        ToWorkshop(eCreatType.CreatBlue);
+        Pick("Dress");
+        Play.Click(C + "Make");
+        Play.Sees("Starlight Gown");
+        Play.Sees("4200");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(1, p.ClothNum(1000777));
+            Assert.Equal(0, p.blueprint[6000001]);
+            Assert.Equal(0, p.MaterialNum(4003001));
+            Assert.Equal(0, p.MaterialNum(4003003));
+            Assert.Equal(4200, p.coin);
+        }
+    }
+
+    [Fact]
+    public void RecolourAClothIntoAnotherOfItsTeam()
+    {
+        Player p = WardrobeTests.ToMain(q =>
+        {
+            q.material[4003004] = 2;
+            q.material[4003001] = 1;
+        }, 1000131);
+        ToWorkshop(eCreatType.CreatColor);
+        Pick("Dress");
+        Play.Sees("Azure");
+        Play.Click("Canvas/Instantiate/CreatClothMakeDisign(Clone)/Design1/Select");
+        Play.Click(C + "Make");
+        Play.Sees("Azure Gown");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(0, p.ClothNum(1000131));
+            Assert.Equal(1, p.ClothNum(1000132));
+            Assert.Equal(0, p.MaterialNum(4003004));
+            Assert.Equal(4700, p.coin);
+        }
+    }
+
+    [Fact]
+    public void EnchantAClothForEnchantMoney()
+    {
+        Player p = WardrobeTests.ToMain(q => q.money_enchant = 25, 1000161);
+        ToWorkshop(eCreatType.CreatEft);
+        Pick("Trousers");
+        Play.Click(C + "Make");
+        Play.Sees("Denim Trousers was enchanted.");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(1, p.cloth[1000161].is_enchanted);
+            Assert.Equal(5, p.money_enchant);
+        }
+        Assert.Equal(5, UserPlayer.Instance.Ingot);
+    }
+
+    [Fact]
+    public void TakeSpareClothesApartForMaterials()
+    {
+        Player p = WardrobeTests.ToMain(q => q.AddCloth(1000161, 2), 1000161);
+        ToWorkshop(eCreatType.CreatRecover);
+        Pick("Trousers");
+        Play.Click(C + "Make");
+        Play.Sees("Pearl");
+        Play.Sees("Dye");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(2, p.ClothNum(1000161));
+            Assert.Equal(1, p.MaterialNum(4003003));
+            Assert.Equal(1, p.MaterialNum(4003004));
+            Assert.Equal(4900, p.coin);
+        }
+        // the last spare, all at once; one copy is always kept
+        Play.Click("Canvas/Instantiate/CreatRevover(Clone)/All");
+        Play.Click(C + "Shop_Refresh_Prompt(Clone)/Change/RefreshPrompt_ChangeValue_Buy");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(1, p.ClothNum(1000161));
+            Assert.Equal(2, p.MaterialNum(4003004));
+            Assert.Equal(4800, p.coin);
+        }
+    }
+}

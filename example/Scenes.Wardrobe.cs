@@ -121,6 +121,8 @@ public static partial class Scenes
         Host.Set(manage, "prompt", prompt);
         Host.Set(manage, "PMPCeffect", effects);
         shareExit.onClick.AddListener(manage.OcClickShareExit);
+        // Going to the party (the dressing room opened for one).
+        enter.onClick.AddListener(() => manage.onClick(enter));
 
         // The first change of clothes of a new player (the tutorial's own scripts).
         canvas.AddComponent<FirstChangeCloth>();

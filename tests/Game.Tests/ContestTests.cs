@@ -34,17 +34,27 @@ public class ContestTests
     [Fact]
     public void ContestHubShowsTheEntryVotesAndCrownCoins()
     {
-        Entered(p =>
+        Player p = Entered(q =>
         {
-            p.money_competition = 40;
-            p.competition.voted_normal = 2;
-            p.competition.voted_friend = 1;
+            q.money_competition = 40;
+            q.competition.voted_normal = 2;
+            q.competition.voted_friend = 1;
         });
         ToContest();
         Play.Sees("Rose Day");
         Assert.Equal("3", Play.Find(Pair + "BallotNumTex").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal("40", Play.Find(Pair + "MatchCoin/MatchCoinTex").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(1, Game.Match.SetCompetitionDressSmg.Rank);
+        // a new contest wardrobe, for the first price of Variable competition_random_price
+        Play.Click(Pair + "ResetChangeClothes");
+        Play.Sees("Buy one more outfit change for the contest?");
+        Play.Click(Pair + "Shop_Refresh_Prompt(Clone)/Change/RefreshPrompt_ChangeValue_Buy");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(80, p.diamond);
+            Assert.Equal(1, p.random_cloth_times);
+        }
+        Assert.Equal(80, UserPlayer.Instance.Masonry);
     }
 
     [Fact]

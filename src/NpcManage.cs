@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// 列表单元管理: the cells are this object's children, child 0 being the one copied when more are
-/// needed. SetAmount hides every cell and asks the owner to fill cells 0..amount-1, so it also
+/// needed. SetAmount shows cells 0..amount-1, hides the rest and asks the owner to fill the shown
+/// ones (some owners fill without showing: the workshop's grid, the NPC favor list), so it also
 /// redraws a list whose count did not change.
 /// </summary>
 public class NpcManage : MonoBehaviour
@@ -23,7 +24,7 @@ public class NpcManage : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             Transform trans = transform.GetChild(i);
-            trans.gameObject.SetActive(false);
+            trans.gameObject.SetActive(i < amount);
             if (i < amount && updateChildrenCallback != null)
             {
                 updateChildrenCallback(i, trans);

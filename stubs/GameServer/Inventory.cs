@@ -1,7 +1,6 @@
-// Part of the game server stand-in (not the real server): what a player holds that several features read and
-// change: clothes (sent by get_player_data as "cloth", issue 5), materials (get_material_list, issue 12) and
-// enchant money (get_player_data "money_enchant"). Kept here in one place for the wardrobe, workshop and contest;
-// the other features use these fields rather than their own.
+// Part of the game server stand-in (not the real server): what a player holds, as the wardrobe, workshop and
+// contest take and give it: clothes (Player.cloth, Enter.cs), materials (get_material_list; the lottery gives
+// them too) and the coins and materials a recipe costs.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -9,12 +8,8 @@ namespace GameServer
 {
     public partial class Player
     {
-        // 服装库存: cloth id → count held and enchanted mark
-        public Dictionary<int, OwnedCloth> cloth = new Dictionary<int, OwnedCloth>();
         // 素材: material id (Materia.csv) → count held
         public Dictionary<int, int> material = new Dictionary<int, int>();
-        // 附魔币
-        public int money_enchant = 0;
 
         public int ClothNum(int id)
         {
@@ -71,12 +66,6 @@ namespace GameServer
             }
             coin -= coins;
         }
-    }
-
-    public class OwnedCloth
-    {
-        public int num = 1;
-        public int is_enchanted = 0;
     }
 
     public partial class Commands

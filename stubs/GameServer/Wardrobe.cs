@@ -1,5 +1,6 @@
 // Part of the game server stand-in (not the real server): the dressing room and the suit collection
-// (jobs.md J51-J54): the worn outfit, named outfits, sharing, suit collection awards.
+// (jobs.md J51-J54): the worn outfit (Player.dress "0"), the named outfits ("1"-"20"), sharing, suit
+// collection awards.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -8,25 +9,14 @@ namespace GameServer
 {
     public partial class Player
     {
-        // 搭配: "0" the outfit worn outside parties (get_player_data "dress"), "1"-"20" the named outfits
-        public Dictionary<string, Dress> dress = new Dictionary<string, Dress> { ["0"] = new Dress() };
-        // 1 while sharing pays (get_player_data refresh.share_clothing_is_refresh); it comes back each day
-        public int share_clothing_is_refresh = 1;
+        // the day sharing last paid: share_clothing_is_refresh (Enter.cs) comes back the next day
         public DateTime share_clothing_day = DateTime.MinValue;
         // suits whose collection award was taken
         public HashSet<int> suit_award = new HashSet<int>();
     }
 
-    public class Dress
-    {
-        public string name = "";
-        public string icon = "";
-        public List<int> cloth_list = new List<int>();
-    }
-
     public partial class Commands
     {
-        public const int ErrNotMet = 90009;   // 需求不达标 (not held, not enough)
         public const int ErrClaimed = 63005;  // 已经领取
 
         // {uid, cloth_id_list[]}: the outfit worn outside parties, only clothes the player holds

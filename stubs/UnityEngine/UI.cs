@@ -13,17 +13,17 @@ namespace UnityEngine.Events
     {
         public abstract void RemoveAllListeners();
 
-        // Instantiate copies the calls wired in a prefab (a script's method in the copied tree) onto
-        // the copy, calling the copied script, as Unity does with an event's persistent calls.
-        internal abstract void CopyPersistent(UnityEventBase from, Func<object, object> map);
+        // A prefab's listeners are its persistent calls (set in the inspector): a copy of the prefab gets
+        // those whose target is a script of the copied tree, pointed at the copy of that script.
+        internal abstract void CopyPersistent(UnityEventBase to, Func<object, object> copyOf);
 
-        internal static List<D> Persistent<D>(List<D> calls, Func<object, object> map) where D : Delegate
+        internal static void CopyCalls<D>(List<D> from, List<D> to, Func<object, object> copyOf) where D : Delegate
         {
-            var copies = new List<D>();
-            foreach (D call in calls)
-                if (call.Target is Object && map(call.Target) is object target && target != call.Target)
-                    copies.Add((D)Delegate.CreateDelegate(typeof(D), target, call.Method));
-            return copies;
+            foreach (D call in from)
+            {
+                object target = call.Target is Component ? copyOf(call.Target) : null;
+                if (target != null) to.Add((D)Delegate.CreateDelegate(typeof(D), target, call.Method));
+            }
         }
     }
 
@@ -34,12 +34,13 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public override void RemoveAllListeners() { listeners.Clear(); }
-        internal override void CopyPersistent(UnityEventBase from, Func<object, object> map) { listeners.AddRange(Persistent(((UnityEvent)from).listeners, map)); }
 
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray()) call();
         }
+
+        internal override void CopyPersistent(UnityEventBase to, Func<object, object> copyOf) { CopyCalls(listeners, ((UnityEvent)to).listeners, copyOf); }
     }
 
     public abstract class UnityEvent<T0> : UnityEventBase
@@ -49,12 +50,13 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
         public override void RemoveAllListeners() { listeners.Clear(); }
-        internal override void CopyPersistent(UnityEventBase from, Func<object, object> map) { listeners.AddRange(Persistent(((UnityEvent<T0>)from).listeners, map)); }
 
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
         }
+
+        internal override void CopyPersistent(UnityEventBase to, Func<object, object> copyOf) { CopyCalls(listeners, ((UnityEvent<T0>)to).listeners, copyOf); }
     }
 }
 

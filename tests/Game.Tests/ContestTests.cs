@@ -71,8 +71,7 @@ public class ContestTests
         {
             dress = p.competition_cloth.Find(id => Singleton<Game.ModleMate.ClothModleMgr>.Instance.ClothIdToClothModleGet(id).CCDType == 3);
         }
-        Play.Sees(Singleton<Game.ModleMate.ClothModleMgr>.Instance.ClothIdToClothModleGet(dress).CCDname);
-        Play.Click("Canvas/UI_Root/UI_Interface/Icons/Grid/#0/Frame");
+        WardrobeTests.ClickCell("Canvas/UI_Root/UI_Interface/Icons/Grid", Singleton<Game.ModleMate.ClothModleMgr>.Instance.ClothIdToClothModleGet(dress).CCDname, "Frame");
         Play.Click("Canvas/UI_Root/UI_Interface/AllGroundExit/Exit");
         Play.Type("Canvas/UI_Root/UI_Interface/_SetNameView(Clone)/Set_Input", "Evening Star");
         Play.Click("Canvas/UI_Root/UI_Interface/_SetNameView(Clone)/Set_Save");
@@ -157,13 +156,12 @@ public class ContestTests
         Player p = WardrobeTests.ToMain(q => q.money_competition = 40);
         ToContest();
         Play.Click(Pair + "ExchangeReward");
-        Play.Sees("Crown Curls");
-        Play.Click("Canvas/_MatchExchange/Panel/ClothScroll/Colth_View/#0/Choose");
+        WardrobeTests.ClickCell("Canvas/_MatchExchange/Panel/ClothScroll/Colth_View", "Crown Curls", "Choose");
         Play.Click("Canvas/_MatchExchange/Panel/Exchange");
         Play.Sees("Owned: 1");
         Play.Sees("10");
         Play.Click("Canvas/_MatchExchange/Panel/Kind_view/Dress");
-        Play.Click("Canvas/_MatchExchange/Panel/ClothScroll/Colth_View/#0/Choose");
+        WardrobeTests.ClickCell("Canvas/_MatchExchange/Panel/ClothScroll/Colth_View", "Champion Gown", "Choose");
         Play.Click("Canvas/_MatchExchange/Panel/Exchange");
         Play.Sees("Not enough crown coins.");
         lock (Play.Server.Sync)

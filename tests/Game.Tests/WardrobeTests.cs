@@ -14,23 +14,38 @@ public class WardrobeTests
     const string Level3 = UI + "Menu/Level3/";
 
     /// <summary>
-    /// Signs in a player holding the given clothes and goes to the hub.
+    /// From the start to the hub, for a player who also holds the given clothes.
     /// </summary>
     public static Player ToMain(Action<Player> setup = null, params int[] clothes)
     {
         Play.Start();
-        Player p = Play.SignIn();
-        lock (Play.Server.Sync)
+        return Play.ToMain(p =>
         {
             foreach (int id in clothes)
             {
                 p.AddCloth(id, 1);
             }
             setup?.Invoke(p);
+        });
+    }
+
+    /// <summary>
+    /// Clicks the button (child path) of the shown cell of a list whose Name text is name.
+    /// </summary>
+    public static void ClickCell(string list, string name, string button)
+    {
+        Play.Sees(name);
+        Transform cells = Play.Find(list).transform;
+        for (int i = 0; i < cells.childCount; i++)
+        {
+            Transform cell = cells.GetChild(i);
+            if (cell.gameObject.activeSelf && cell.Find("Name").GetComponent<Text>().text == name)
+            {
+                Play.Click(list + "/#" + i + "/" + button);
+                return;
+            }
         }
-        Play.Click("Canvas/BackGround/StartGame");
-        Assert.True(Play.Scene("GameMain", 30), string.Join("\n", EngineHost.Errors));
-        return p;
+        throw new InvalidOperationException("no " + name + " in " + list);
     }
 
     public static void ToDressingRoom()
@@ -58,13 +73,11 @@ public class WardrobeTests
         Player p = ToMain(null, 1000131, 1000411);
         ToDressingRoom();
         Play.Click(UI + "Menu/Level1/Trousers");
-        Play.Sees("Pleated Skirt");
-        Play.Click(UI + "Icons/Grid/#0/Frame");
+        ClickCell(UI + "Icons/Grid", "Pleated Skirt", "Frame");
         Assert.Contains(31, Drawn());
         Play.Click(UI + "Icons/Back");
         Play.Click(UI + "Menu/Level1/Dress");
-        Play.Sees("Rose Gown");
-        Play.Click(UI + "Icons/Grid/#0/Frame");
+        ClickCell(UI + "Icons/Grid", "Rose Gown", "Frame");
         // the gown takes the skirt off (PartManage: a dress clears both kinds of trousers)
         Assert.Contains(3, Drawn());
         Assert.DoesNotContain(31, Drawn());
@@ -72,7 +85,10 @@ public class WardrobeTests
         Assert.True(Play.Scene("GameMain"));
         lock (Play.Server.Sync)
         {
-            Assert.Equal(new[] { 1000131 }, p.dress["0"].cloth_list);
+            // the gown took the new player's cotton dress off
+            Assert.Contains(1000131, p.dress["0"].cloth_list);
+            Assert.DoesNotContain(1000041, p.dress["0"].cloth_list);
+            Assert.DoesNotContain(1000411, p.dress["0"].cloth_list);
         }
         ToDressingRoom();
         Assert.Contains(3, Drawn());
@@ -84,7 +100,7 @@ public class WardrobeTests
         Player p = ToMain(null, 1000131);
         ToDressingRoom();
         Play.Click(UI + "Menu/Level1/Dress");
-        Play.Click(UI + "Icons/Grid/#0/Frame");
+        ClickCell(UI + "Icons/Grid", "Rose Gown", "Frame");
         Play.Click(UI + "Icons/Back");
         Play.Click(UI + "Menu/Level1/Outfits");
         Play.Click(Level3 + "Object_Enter_Button1");
@@ -100,7 +116,7 @@ public class WardrobeTests
         lock (Play.Server.Sync)
         {
             Assert.Equal("Rose Day", p.dress["1"].name);
-            Assert.Equal(new[] { 1000131 }, p.dress["1"].cloth_list);
+            Assert.Contains(1000131, p.dress["1"].cloth_list);
         }
         Play.Click(UI + "Icons/Back");
         Play.Click(UI + "Menu/Level1/Outfits");

@@ -19,13 +19,13 @@ public class WorkshopTests
     }
 
     /// <summary>
-    /// Opens the cloth menu on a kind's tab and picks its first cloth.
+    /// Opens the cloth menu on a kind's tab and picks a cloth.
     /// </summary>
-    static void Pick(string tab)
+    static void Pick(string tab, string cloth)
     {
         Play.Click(C + "ClothMenu/Open");
         Play.Click(Menu + "Tabs/" + tab);
-        Play.Click(Menu + "Part/Grid/Cell0/Frame");
+        WardrobeTests.ClickCell(Menu + "Part/Grid", cloth, "Frame");
     }
 
     [Fact]
@@ -38,8 +38,7 @@ public class WorkshopTests
             q.material[4003003] = 1;
         });
         ToWorkshop(eCreatType.CreatBlue);
-        Pick("Dress");
-        Play.Sees("Starlight Gown");
+        Pick("Dress", "Starlight Gown");
         Play.Sees("1/2");
         Play.Click(C + "Make");
         Play.Sees("Not enough materials.");
@@ -49,7 +48,7 @@ public class WorkshopTests
         }
         Play.Click(C + "Exit");
         ToWorkshop(eCreatType.CreatBlue);
-        Pick("Dress");
+        Pick("Dress", "Starlight Gown");
         Play.Click(C + "Make");
         Play.Sees("Starlight Gown");
         Play.Sees("4200");
@@ -72,7 +71,7 @@ public class WorkshopTests
             q.material[4003001] = 1;
         }, 1000131);
         ToWorkshop(eCreatType.CreatColor);
-        Pick("Dress");
+        Pick("Dress", "Rose Gown");
         Play.Sees("Azure");
         Play.Click("Canvas/Instantiate/CreatClothMakeDisign(Clone)/Design1/Select");
         Play.Click(C + "Make");
@@ -91,7 +90,7 @@ public class WorkshopTests
     {
         Player p = WardrobeTests.ToMain(q => q.money_enchant = 25, 1000161);
         ToWorkshop(eCreatType.CreatEft);
-        Pick("Trousers");
+        Pick("Trousers", "Denim Trousers");
         Play.Click(C + "Make");
         Play.Sees("Denim Trousers was enchanted.");
         lock (Play.Server.Sync)
@@ -107,7 +106,7 @@ public class WorkshopTests
     {
         Player p = WardrobeTests.ToMain(q => q.AddCloth(1000161, 2), 1000161);
         ToWorkshop(eCreatType.CreatRecover);
-        Pick("Trousers");
+        Pick("Trousers", "Denim Trousers");
         Play.Click(C + "Make");
         Play.Sees("Pearl");
         Play.Sees("Dye");

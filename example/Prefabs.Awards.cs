@@ -65,34 +65,27 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// The yes/no prompt of refreshes and purchases: 0 / 2 the question; 1 / 0-2 the price
-    /// (1 its coin icon, 2 the amount), 1 / 3 yes, 1 / 4 no.
+    /// The yes/no prompt of refreshes and purchases: 0 the title, its icon and (2) the question;
+    /// 1 the coin icon (1), the price (2), yes (3), no (4) and the count left (6). BuyPromptView reads
+    /// the texts in this order: title, question, price, yes, no.
     /// </summary>
     [Prefab("Prefab/Shop/Shop_Refresh_Prompt")]
     static void ShopRefreshPrompt(GameObject go)
     {
-        GameObject text = Host.Make("Text", go.transform);
-        Host.Make("Title", text.transform);
-        Host.Make("Line", text.transform);
-        Host.Make("RefreshPrompt_ConstValue_Font2", text.transform).AddComponent<Text>();
-        GameObject change = Host.Make("Change", go.transform);
-        Host.Make("Price", change.transform);
-        Host.Make("CoinIcon", change.transform).AddComponent<Image>();
-        Host.Make("RefreshPrompt_ChangeValue_CoinNum", change.transform).AddComponent<Text>();
-        Host.Make("RefreshPrompt_ChangeValue_Buy/Text", change.transform).AddComponent<Text>();
-        change.transform.Find("RefreshPrompt_ChangeValue_Buy").gameObject.AddComponent<Button>();
-        Host.Make("RefreshPrompt_ChangeValue_Exit", change.transform).AddComponent<Button>();
-    }
-
-    /// <summary>
-    /// A message with its close button (_PromptInfo): 1 the text, 2 the button.
-    /// </summary>
-    [Prefab("Prefab/ScenePath/_PromptInfoView")]
-    static void PromptInfoView(GameObject go)
-    {
-        Host.Make("Back", go.transform);
-        Host.Make("_PromptInfo_Info", go.transform).AddComponent<Text>();
-        Host.Make("_PromptInfo_Btn", go.transform).AddComponent<Button>();
-        go.AddComponent<_PromptInfo>();
+        GameObject head = Host.Make("Head", go.transform);
+        Host.Make("Title", head.transform).AddComponent<Text>();
+        Host.Make("Icon", head.transform).AddComponent<Image>();
+        Host.Make("RefreshPrompt_ConstValue_Font2", head.transform).AddComponent<Text>();
+        GameObject body = Host.Make("Body", go.transform);
+        Host.Make("Back", body.transform);
+        Host.Make("Icon", body.transform).AddComponent<Image>();
+        Host.Make("RefreshPrompt_ChangeValue_CoinNum", body.transform).AddComponent<Text>();
+        foreach (string name in new[] { "RefreshPrompt_ChangeValue_Buy", "RefreshPrompt_ChangeValue_Exit" })
+        {
+            Host.Make(name + "/Text", body.transform).AddComponent<Text>();
+            body.transform.Find(name).gameObject.AddComponent<Button>();
+        }
+        Host.Make("Line", body.transform);
+        Host.Make("Count", body.transform).AddComponent<Text>().gameObject.SetActive(false);
     }
 }

@@ -48,7 +48,7 @@ public class ContestTests
         // a new contest wardrobe, for the first price of Variable competition_random_price
         Play.Click(Pair + "ResetChangeClothes");
         Play.Sees("Buy one more outfit change for the contest?");
-        Play.Click(Pair + "Shop_Refresh_Prompt(Clone)/Change/RefreshPrompt_ChangeValue_Buy");
+        Play.Click(Pair + "Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Buy");
         lock (Play.Server.Sync)
         {
             Assert.Equal(80, p.diamond);

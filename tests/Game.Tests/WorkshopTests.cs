@@ -119,7 +119,7 @@ public class WorkshopTests
         }
         // the last spare, all at once; one copy is always kept
         Play.Click("Canvas/Instantiate/CreatRevover(Clone)/All");
-        Play.Click(C + "Shop_Refresh_Prompt(Clone)/Change/RefreshPrompt_ChangeValue_Buy");
+        Play.Click(C + "Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Buy");
         lock (Play.Server.Sync)
         {
             Assert.Equal(1, p.ClothNum(1000161));

@@ -56,7 +56,10 @@ public static partial class Scenes
         MainMenu(menu);
         PartyMainDown main = menu.AddComponent<PartyMainDown>();
         main.effect = effects;
-        Host.Set(main, "bobyGame", Host.Make("BobyGame", dialog.transform).GetComponent<RectTransform>());
+        GameObject body = Host.Make("BobyGame", dialog.transform);
+        Host.Set(main, "bobyGame", body.GetComponent<RectTransform>());
+        // the dressed player: a tap opens the dressing room
+        body.AddComponent<Button>().onClick.AddListener(main.Load_Change_Scence);
 
         // inactive while the inspector values are set, so Awake finds them
         GameObject teachObject = new GameObject("NewPlayerTeachObject");

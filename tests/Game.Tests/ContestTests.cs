@@ -11,10 +11,12 @@ public class ContestTests
     const string Push = "Canvas/_MatchChangePush/";
     const string Friends = "Canvas/_MatchChangeFreinds/";
 
+    /// <summary>
+    /// The hub's dance floor button opens the contest.
+    /// </summary>
     static void ToContest()
     {
-        GameStartLogic.Instance.LoadScence("GameMatch");
-        GameStartLogic.Instance.loadOverDo();
+        Play.Click(HubTests.Menu + "Match");
         Assert.True(Play.Scene("GameMatch"));
         Play.Frames(10);
     }

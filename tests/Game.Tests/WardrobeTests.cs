@@ -18,8 +18,7 @@ public class WardrobeTests
     /// </summary>
     public static Player ToMain(Action<Player> setup = null, params int[] clothes)
     {
-        Play.Start();
-        return Play.ToMain(p =>
+        return HubTests.ToHub(p =>
         {
             foreach (int id in clothes)
             {
@@ -41,18 +40,19 @@ public class WardrobeTests
             Transform cell = cells.GetChild(i);
             if (cell.gameObject.activeSelf && cell.Find("Name").GetComponent<Text>().text == name)
             {
-                Play.Click(list + "/#" + i + "/" + button);
+                Play.Click(list + "/#" + i + (button.Length > 0 ? "/" + button : ""));
                 return;
             }
         }
         throw new InvalidOperationException("no " + name + " in " + list);
     }
 
+    /// <summary>
+    /// The hub's dressed player opens the dressing room.
+    /// </summary>
     public static void ToDressingRoom()
     {
-        GameStartLogic.Instance.LoadScence("GameCloth");
-        PartModleData.instance.plane = PanelEnum.MianEnum;
-        GameStartLogic.Instance.loadOverDo();
+        Play.Click("ForeCanvas/UI_MainMenu_View_Foreground/Dialog/BobyGame");
         Assert.True(Play.Scene("GameCloth"));
         Play.Frames(10);
     }
@@ -83,6 +83,7 @@ public class WardrobeTests
         Assert.DoesNotContain(31, Drawn());
         Play.Click(UI + "AllGroundExit/Exit");
         Assert.True(Play.Scene("GameMain"));
+        Play.Sees("Dance Floor");
         lock (Play.Server.Sync)
         {
             // the gown took the new player's cotton dress off
@@ -146,5 +147,37 @@ public class WardrobeTests
             Assert.Equal(0, p.share_clothing_is_refresh);
         }
         Assert.Equal(120, UserPlayer.Instance.Masonry);
+    }
+
+    /// <summary>
+    /// The hub's materials button opens the suit collection. Spring Waltz is held whole; its award
+    /// (the suit's skill) is taken once. Moonlit Knight lacks pieces: its award stays locked.
+    /// </summary>
+    [Fact]
+    public void SuitCollectionAwardsOnlyAWholeSuitOnce()
+    {
+        Player p = ToMain(null, 1000112, 1000133, 1000183, 1000212, 1000241, 1000271, 1000143);
+        Play.Click(HubTests.Menu + "Materia");
+        const string Suits = HubTests.Panels + "MateriaSuit(Clone)/SuitEntmy(Clone)/Scroll/Grid";
+        Play.Sees("6/6");
+        Play.Sees("1/5");
+        ClickCell(Suits, "Moonlit Knight", "");
+        const string Info = HubTests.Panels + "SuitInfoWindow(Clone)/";
+        Play.Sees("The night guard's finest uniform.");
+        Play.Click(Info + "Award");
+        Play.Sees("Locked");
+        Assert.False(Play.Find(Info + "SuitAward(Clone)/Award").GetComponent<Button>().interactable);
+        Play.Click(Info + "SuitAward(Clone)/Exit");
+        Play.Click(Info + "Exit");
+        ClickCell(Suits, "Spring Waltz", "");
+        Play.Sees("Made for the first waltz of spring.");
+        Play.Click(Info + "Award");
+        Play.Sees("Waltz Grace");
+        Play.Click(Info + "SuitAward(Clone)/Award");
+        Play.Sees("Claimed");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(new[] { 1100001 }, p.suit_award);
+        }
     }
 }

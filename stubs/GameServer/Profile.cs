@@ -105,7 +105,7 @@ namespace GameServer
             return new JsonObject
             {
                 ["coin"] = p.coin, ["diamond"] = p.diamond, ["power"] = p.power, ["power_max"] = p.power_max,
-                ["level"] = p.level, ["money_enchant"] = p.money_enchant,
+                ["level"] = p.level, ["heart"] = p.heart, ["money_enchant"] = p.money_enchant,
                 ["vip"] = new JsonObject { ["level"] = p.vip_level, ["exp"] = p.vip_exp }
             };
         }

@@ -228,41 +228,6 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// The hub's suits and materials panel (MateriaList): 0 the title, 1 the two tabs, 2 exit, 4 the
-    /// materials (NetMateria and their grid). The suit list (SuitEntmy) is made by the panel.
-    /// </summary>
-    [Prefab("Prefab/MainMenu/MateriaSuit")]
-    static void MateriaSuit(GameObject go)
-    {
-        Image title = Host.Make("Title", go.transform).AddComponent<Image>();
-        GameObject tabs = Host.Make("Tabs", go.transform);
-        Host.Make("Suits", tabs.transform).AddComponent<Button>();
-        Host.Make("Materials", tabs.transform).AddComponent<Button>();
-        tabs.AddComponent<UguiButtonChange>();
-        Button exit = Host.Make("Exit", go.transform).AddComponent<Button>();
-        Host.Make("Back", go.transform);
-        GameObject materials = Host.Make("Materia", go.transform);
-        GridLayoutGroup grid = Host.Make("Grid", materials.transform).AddComponent<GridLayoutGroup>();
-        materials.AddComponent<Game.Sockets.NetMateria>();
-        materials.SetActive(false);
-        Main.SuitSpace.MateriaList list = go.AddComponent<Main.SuitSpace.MateriaList>();
-        Host.Set(list, "mGirdLayoutGroud", grid);
-        Host.Set(list, "mTilte", title);
-        exit.onClick.AddListener(list.OnClickExit);
-    }
-
-    /// <summary>
-    /// A material held: its icon, name and count.
-    /// </summary>
-    [Prefab("Prefab/MainMenu/MateriaItem")]
-    static void MateriaItem(GameObject go)
-    {
-        Host.Make("Icon", go.transform).AddComponent<RawImage>();
-        Host.Make("Name", go.transform).AddComponent<Text>();
-        Host.Make("Num", go.transform).AddComponent<Text>();
-    }
-
-    /// <summary>
     /// The suit list (SuitList, added by the panel): 0-3 type filter, sort, search and clear, 4 the
     /// search text, 5 the grid of suits (SuitItem), 6 the player's model in the worn outfit.
     /// </summary>
@@ -357,22 +322,5 @@ public static partial class Prefabs
     {
         Host.Make("Close", go.transform).AddComponent<Button>();
         Host.Make("Grid", go.transform).AddComponent<GridLayoutGroup>();
-    }
-
-    /// <summary>
-    /// A piece of a suit (SuitClothIcon, added by the code): images 1 icon, 2 frame, 4 shard,
-    /// 5 selected; texts name and count.
-    /// </summary>
-    [Prefab("Prefab/MainMenu/SuitIconItem")]
-    static void SuitIconItem(GameObject go)
-    {
-        go.AddComponent<Image>();
-        foreach (string i in new[] { "Icon", "Frame", "Back", "Shard", "Selected" })
-        {
-            Host.Make(i, go.transform).AddComponent<Image>();
-        }
-        Host.Make("Name", go.transform).AddComponent<Text>();
-        Host.Make("Num", go.transform).AddComponent<Text>();
-        go.AddComponent<Button>();
     }
 }

@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// 列表单元管理: the cells are this object's children, child 0 being the one copied when more are
-/// needed. SetAmount shows cells 0..amount-1, hides the rest and asks the owner to fill the shown
-/// ones (some owners fill without showing: the workshop's grid, the NPC favor list), so it also
-/// redraws a list whose count did not change.
+/// needed (a new cell wakes as one made from the prefab would). SetAmount shows cells 0..amount-1,
+/// hides the rest and asks the owner to fill the shown ones, so it also redraws a list whose count
+/// did not change.
 /// </summary>
 public class NpcManage : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class NpcManage : MonoBehaviour
             GameObject cell = transform.GetChild(0).gameObject;
             while (transform.childCount < amount)
             {
-                Instantiate(cell, transform);
+                Instantiate(cell, transform).SetActive(true);
             }
         }
         for (int i = 0; i < transform.childCount; i++)

@@ -48,7 +48,6 @@ namespace GameServer
         static readonly string[] contestantNames = { "Amelie", "Bianca", "Colette" };
         static readonly string[] contestantDress = { "Garden Party", "Midnight Blue", "Spring Morning" };
         List<ContestEntry> contestants;
-        readonly Random random = new Random();
 
         // {uid} → the player's contest state (SetCompetitionDressSmg.CompetitionDressSmg)
         public JsonNode get_player_competition(Request r)

@@ -1,6 +1,6 @@
 // Part of the game server stand-in (not the real server): what a player holds, as the wardrobe, workshop and
-// contest take and give it: clothes (Player.cloth, Enter.cs), materials (get_material_list; the lottery gives
-// them too) and the coins and materials a recipe costs.
+// contest take and give it: clothes (Player.cloth, Enter.cs), materials (Player.material, Shop.cs) and the
+// coins and materials a recipe costs.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -8,9 +8,6 @@ namespace GameServer
 {
     public partial class Player
     {
-        // 素材: material id (Materia.csv) → count held
-        public Dictionary<int, int> material = new Dictionary<int, int>();
-
         public int ClothNum(int id)
         {
             return cloth.TryGetValue(id, out OwnedCloth held) ? held.num : 0;
@@ -70,17 +67,6 @@ namespace GameServer
 
     public partial class Commands
     {
-        // {uid} → material{id:{num}}
-        public JsonNode get_material_list(Request r)
-        {
-            JsonObject list = new JsonObject();
-            foreach (KeyValuePair<int, int> m in r.Player.material)
-            {
-                list[m.Key.ToString()] = new JsonObject { ["num"] = m.Value };
-            }
-            return new JsonObject { ["material"] = list };
-        }
-
         /// <summary>the materials of a recipe row: columns prefix1..prefix6 with prefix1_num..prefix6_num (blank = none)</summary>
         static List<KeyValuePair<int, int>> Items(Table t, string[] row, string prefix)
         {

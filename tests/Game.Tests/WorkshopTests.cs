@@ -9,11 +9,15 @@ public class WorkshopTests
     const string C = "Canvas/Creat/";
     const string Menu = C + "ClothMenu/Menu/";
 
-    static void ToWorkshop(eCreatType type)
+    /// <summary>
+    /// The hub's shops: a shopkeeper's option opens the workshop (Lisette 2 crafts, Yann 2
+    /// recolours, Zoe 1 enchants and 2 takes apart).
+    /// </summary>
+    static void ToWorkshop(string keeper, int option)
     {
-        Singleton<CreatLogic>.Instance.CreatType = type;
-        GameStartLogic.Instance.LoadScence("GameEnchant");
-        GameStartLogic.Instance.loadOverDo();
+        Play.Click(HubTests.Menu + "Mall");
+        Play.Click(HubTests.Panels + "Shop(Clone)/" + keeper);
+        Play.Click(HubTests.Panels + "Shop(Clone)/Select/Options/Option" + option);
         Assert.True(Play.Scene("GameEnchant"));
         Play.Frames(10);
     }
@@ -37,7 +41,7 @@ public class WorkshopTests
             q.material[4003001] = 3;
             q.material[4003003] = 1;
         });
-        ToWorkshop(eCreatType.CreatBlue);
+        ToWorkshop("Lisette", 2);
         Pick("Dress", "Starlight Gown");
         Play.Sees("1/2");
         Play.Click(C + "Make");
@@ -47,7 +51,9 @@ public class WorkshopTests
             p.material[4003003] = 2;
         }
         Play.Click(C + "Exit");
-        ToWorkshop(eCreatType.CreatBlue);
+        Assert.True(Play.Scene("GameMain"));
+        Play.Sees("Dance Floor");
+        ToWorkshop("Lisette", 2);
         Pick("Dress", "Starlight Gown");
         Play.Click(C + "Make");
         Play.Sees("Starlight Gown");
@@ -70,7 +76,7 @@ public class WorkshopTests
             q.material[4003004] = 2;
             q.material[4003001] = 1;
         }, 1000131);
-        ToWorkshop(eCreatType.CreatColor);
+        ToWorkshop("Yann", 2);
         Pick("Dress", "Rose Gown");
         Play.Sees("Azure");
         Play.Click("Canvas/Instantiate/CreatClothMakeDisign(Clone)/Design1/Select");
@@ -89,7 +95,7 @@ public class WorkshopTests
     public void EnchantAClothForEnchantMoney()
     {
         Player p = WardrobeTests.ToMain(q => q.money_enchant = 25, 1000161);
-        ToWorkshop(eCreatType.CreatEft);
+        ToWorkshop("Zoe", 1);
         Pick("Trousers", "Denim Trousers");
         Play.Click(C + "Make");
         Play.Sees("Denim Trousers was enchanted.");
@@ -105,7 +111,7 @@ public class WorkshopTests
     public void TakeSpareClothesApartForMaterials()
     {
         Player p = WardrobeTests.ToMain(q => q.AddCloth(1000161, 2), 1000161);
-        ToWorkshop(eCreatType.CreatRecover);
+        ToWorkshop("Zoe", 2);
         Pick("Trousers", "Denim Trousers");
         Play.Click(C + "Make");
         Play.Sees("Pearl");

@@ -1,9 +1,7 @@
-using System.Collections.Generic;
 using Game.Match;
 using Logic.Party;
 using Manage;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using View.Party;
 
@@ -42,7 +40,8 @@ public static partial class Scenes
         Host.Set(dont, "mPlayerGame", body.GetComponent<RectTransform>());
 
         // The interface: 0 the exit bar, 1 the fore layer, 2 the suit button and the share view,
-        // 3 the clothing menus, 4 the icon grid, 5 the cover panel.
+        // 3 the clothing menus, 4 the icon grid, 5 the cover panel, then the long-press info, the
+        // theme rate and the party's enter button.
         GameObject ui = Host.Make("UI_Interface", root.transform);
         EffectCloth effects = ui.AddComponent<EffectCloth>();
         effects.ECtrans = effect.transform;
@@ -56,7 +55,7 @@ public static partial class Scenes
         exit.AddComponent<PartyTaskInfoExit>();
         Host.Make("Fore", ui.transform);
         GameObject uiObject = Host.Make("UI_Object", ui.transform);
-        Button suits = Host.Make("Suits", uiObject.transform).AddComponent<Button>();
+        Host.Make("Suits", uiObject.transform).AddComponent<Button>();
         GameObject share = Host.Make("ShareBack", uiObject.transform);
         Button shareExit = Host.Make("Exit", share.transform).AddComponent<Button>();
         share.SetActive(false);
@@ -95,7 +94,6 @@ public static partial class Scenes
         ClothTag clothTag = tag.AddComponent<ClothTag>();
         Host.Set(clothTag, "parent", tag.transform);
 
-        // The body, drawn from the worn clothes; its parts are made by PartManage.
         // TitleRate: the theme match rate, its info (animator 0) and rate (animator 1) animations.
         GameObject rate = Host.Make("TitleRate", ui.transform);
         Host.Make("Info", rate.transform).AddComponent<Animator>();
@@ -106,6 +104,8 @@ public static partial class Scenes
         Button enter = Host.Make("Enter", ui.transform).AddComponent<Button>();
         GameObject friendImage = Host.Make("FriendClothImage", ui.transform);
         friendImage.SetActive(false);
+
+        // The body, drawn from the worn clothes; its parts are made by PartManage.
         body.AddComponent<RectTransform>();
         body.AddComponent<PinchZoom>().UMeffect = effect;
         PartManage manage = body.AddComponent<PartManage>();
@@ -119,7 +119,6 @@ public static partial class Scenes
         Host.Set(manage, "m_enter", enter);
         Host.Set(manage, "m_back", back);
         Host.Set(manage, "prompt", prompt);
-        Host.Set(manage, "PMPCeffect", effects);
         shareExit.onClick.AddListener(manage.OcClickShareExit);
         // Going to the party (the dressing room opened for one).
         enter.onClick.AddListener(() => manage.onClick(enter));

@@ -31,7 +31,7 @@ public class WardrobeTests
     /// <summary>
     /// Clicks the button (child path) of the shown cell of a list whose Name text is name.
     /// </summary>
-    public static void ClickCell(string list, string name, string button)
+    internal static void ClickCell(string list, string name, string button)
     {
         Play.Sees(name);
         Transform cells = Play.Find(list).transform;
@@ -50,7 +50,7 @@ public class WardrobeTests
     /// <summary>
     /// The hub's dressed player opens the dressing room.
     /// </summary>
-    public static void ToDressingRoom()
+    static void ToDressingRoom()
     {
         Play.Click("ForeCanvas/UI_MainMenu_View_Foreground/Dialog/BobyGame");
         Assert.True(Play.Scene("GameCloth"));

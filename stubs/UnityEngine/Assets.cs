@@ -154,6 +154,7 @@ namespace UnityEngine
     {
         public string text { get; internal set; }
         internal TextAsset() { }
+        public override string ToString() { return text; }
     }
 
     /// What Resources gives: blank prefabs and placeholders named after the path (one per path and type),
@@ -176,7 +177,7 @@ namespace UnityEngine
             string name = path.Substring(path.LastIndexOf('/') + 1);
             if (type == typeof(GameObject))
             {
-                var prefab = new GameObject(name, true);
+                var prefab = new GameObject(name, true) { blank = true };
                 cache[key] = prefab;
                 if (EngineHost.PrefabMade != null) EngineHost.PrefabMade(path, prefab);
                 return prefab;
@@ -202,18 +203,18 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1 }; }
     }
 
-    /// No bundles are built here: a bundle opens only from an existing file, and its assets are blank ones.
+    /// No bundles are built here: like Resources, every bundle path opens a blank bundle whose assets are blank ones.
     public sealed class AssetBundle : Object
     {
         public static AssetBundle LoadFromFile(string path)
         {
-            return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null;
+            return new AssetBundle { name = Path.GetFileName(path) };
         }
 
         public T LoadAsset<T>(string name) where T : Object { return Resources.Load<T>(this.name + "/" + name); }
 
-        /// Of an asset of unknown type nothing is known here.
-        public Object LoadAsset(string name) { return null; }
+        /// An asset of unknown type is a text one when its file is shipped (Resources/<bundle>/<asset>, as the typed loads).
+        public Object LoadAsset(string name) { return Resources.Load<TextAsset>(this.name + "/" + Path.GetFileNameWithoutExtension(name)); }
 
         public void Unload(bool unloadAllLoadedObjects) { }
     }

@@ -135,6 +135,9 @@ namespace UnityEngine
         internal readonly RectTransform m_Transform;
         internal bool m_Active = true;
         internal bool dontDestroy;
+        // made blank here (a child Find/GetChild made, a prefab no table filled): only such objects get
+        // the game's scripts GetComponent asks for; anywhere else a script is there only if placed
+        internal bool blank;
         public int layer;
         public string tag = "Untagged";
 
@@ -208,13 +211,15 @@ namespace UnityEngine
             if (c is MonoBehaviour mb && !isAsset) EngineHost.behaviours.Add(mb);
         }
 
-        /// With no such component here, a new T is attached (there are no prefabs to hold it).
+        /// With no such component here, a new T is attached (there are no prefabs to hold it); a game's
+        /// script only to an object made blank.
         public T GetComponent<T>()
         {
             foreach (Component c in components)
                 if (c is T found) return found;
             Type type = typeof(T);
             if (destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return default(T);
+            if (!blank && type.Assembly != typeof(Object).Assembly) return default(T);
             return (T)(object)AddComponent(type);
         }
 
@@ -310,6 +315,7 @@ namespace UnityEngine
             go.m_Active = src.m_Active;
             go.layer = src.layer;
             go.tag = src.tag;
+            go.blank = src.blank;
             map[src] = go;
             map[src.m_Transform] = go.m_Transform;
             if ((object)parent != null) go.m_Transform.Link(parent);
@@ -405,7 +411,7 @@ namespace UnityEngine
 
         static Transform NewChild(Transform parent, string name)
         {
-            var go = new GameObject(name, parent.isAsset);
+            var go = new GameObject(name, parent.isAsset) { blank = true };
             go.m_Transform.Link(parent);
             return go.m_Transform;
         }
@@ -495,6 +501,12 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Fields(src.GetType()))
                 f.SetValue(dst, CopyValue(f.GetValue(src), map));
+            // the inspector's calls of an event go with the copy, at the copied objects
+            for (Type t = src.GetType(); t != null && t != typeof(Object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (f.GetValue(src) is Events.UnityEventBase e && f.GetValue(dst) is Events.UnityEventBase d)
+                        foreach (object[] call in e.persistent)
+                            d.persistent.Add(new[] { CopyValue(call[0], map), call[1], CopyValue(call[2], map) });
         }
 
         // References into the copied tree point at the copies; arrays and lists are copied one level.

@@ -1,6 +1,7 @@
 // Part of the plain engine stand-in (not Unity): UI state (no drawing), UnityEvent, event-system interfaces, text measuring.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -11,7 +12,21 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
+        // Calls set in the inspector: {target object, method, fixed argument or null}. They run before the
+        // listeners code adds, stay on RemoveAllListeners, and a copied prefab's point at the copied objects.
+        internal readonly List<object[]> persistent = new List<object[]>();
+
         public abstract void RemoveAllListeners();
+
+        internal void InvokePersistent(object[] dynamicArgs)
+        {
+            foreach (object[] call in persistent.ToArray())
+            {
+                MethodInfo m = (MethodInfo)call[1];
+                if ((Object)call[0] != null)
+                    EngineHost.Call(call[0], m, m.GetParameters().Length == 0 ? null : call[2] != null ? new[] { call[2] } : dynamicArgs);
+            }
+        }
     }
 
     public class UnityEvent : UnityEventBase
@@ -24,6 +39,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent(null);
             foreach (UnityAction call in listeners.ToArray()) call();
         }
     }
@@ -38,7 +54,28 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(new object[] { arg0 });
             foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
+        }
+    }
+}
+
+namespace UnityEditor.Events
+{
+    using UnityEngine;
+
+    /// What the inspector does when a call is set on an event (the start program's prefab tables use it).
+    public static class UnityEventTools
+    {
+        public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) { Add(unityEvent, call, null); }
+
+        public static void AddObjectPersistentListener<T>(UnityEventBase unityEvent, UnityAction<T> call, T argument) where T : Object { Add(unityEvent, call, argument); }
+
+        public static void AddBoolPersistentListener(UnityEventBase unityEvent, UnityAction<bool> call, bool argument) { Add(unityEvent, call, argument); }
+
+        static void Add(UnityEventBase unityEvent, Delegate call, object argument)
+        {
+            unityEvent.persistent.Add(new object[] { call.Target, call.Method, argument });
         }
     }
 }

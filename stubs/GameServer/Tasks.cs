@@ -1,0 +1,313 @@
+// Part of the game server stand-in (not the real server): tasks (jobs.md J30-J36), read from Quest.csv.
+// A task held by the player keeps the counts of its three targets; it can be handed in once every target
+// with a goal (quest_target_num) is reached. Random tasks come back the day after they are handed in.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class Player
+    {
+        // 已接任务: quest id → counts of quest_target_num1..3
+        public Dictionary<string, int[]> tasks = new Dictionary<string, int[]>();
+        // 已完成任务: quest id → the day it was handed in
+        public Dictionary<string, DateTime> complete_tasks = new Dictionary<string, DateTime>();
+
+        // the hub's red dot: a held task whose targets are all reached
+        public bool FinishableTask(Server s)
+        {
+            foreach (KeyValuePair<string, int[]> t in tasks)
+            {
+                if (Commands.TaskDone(s, t.Key, t.Value))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+
+    public partial class Commands
+    {
+        public const int ErrTaskNone = 90008;      // 任务不存在
+        public const int ErrTaskNeed = 90009;      // 需求不达标 (level or previous task)
+        public const int ErrTaskHeld = 90010;      // 存在进行中的任务
+        public const int ErrTaskNotHeld = 90011;   // 不存在进行中的任务
+        public const int ErrTaskUnfinished = 90012;// 任务未完成
+        public const int ErrTaskFinished = 90013;  // 任务已完成
+
+        // {uid (+chapter_id)} → task_list{id:{status (1 = all targets reached), quest_target_num1..3, is_push}}
+        public JsonNode get_accepted_task_list(Request r)
+        {
+            Player p = r.Player;
+            JsonObject list = new JsonObject();
+            foreach (KeyValuePair<string, int[]> t in p.tasks)
+            {
+                string[] row = Quests.Row(t.Key);
+                list[t.Key] = new JsonObject
+                {
+                    ["status"] = TaskDone(server, t.Key, t.Value) ? 1 : 0,
+                    ["quest_target_num1"] = t.Value[0],
+                    ["quest_target_num2"] = t.Value[1],
+                    ["quest_target_num3"] = t.Value[2],
+                    // a task an NPC gives (story, friendship) is pushed: its first party is the "Go now" jump
+                    ["is_push"] = string.IsNullOrEmpty(Quests.Cell(row, "quest_push_npc")) ? 0 : 1
+                };
+            }
+            return new JsonObject { ["task_list"] = list };
+        }
+
+        // {uid} → random_quest[]: random tasks of the player's level not held and not handed in today
+        public JsonNode get_random_task_list(Request r)
+        {
+            Player p = r.Player;
+            JsonArray ids = new JsonArray();
+            foreach (string[] row in Quests.Rows)
+            {
+                if (Quests.Cell(row, "quest_type") == "random" && TaskLevel(row) <= p.level && !p.tasks.ContainsKey(row[0]) && !HandedIn(p, row))
+                {
+                    ids.Add(row[0]);
+                }
+            }
+            return new JsonObject { ["random_quest"] = ids };
+        }
+
+        // {uid} → random_quest[]: the random tasks the player can plan for, above its level
+        public JsonNode get_can_scheme_task(Request r)
+        {
+            Player p = r.Player;
+            JsonArray ids = new JsonArray();
+            foreach (string[] row in Quests.Rows)
+            {
+                if (Quests.Cell(row, "quest_type") == "random" && TaskLevel(row) > p.level)
+                {
+                    ids.Add(row[0]);
+                }
+            }
+            return new JsonObject { ["random_quest"] = ids };
+        }
+
+        // {uid} → task_item{task_id (the first offered), story_task_list[{task_id, is_reach_level}],
+        // friendship_npc_id[task ids]}: the story and friendship tasks whose previous task is handed in
+        public JsonNode get_can_accept_task(Request r)
+        {
+            Player p = r.Player;
+            JsonArray story = new JsonArray();
+            JsonArray friendship = new JsonArray();
+            string first = null;
+            foreach (string[] row in Quests.Rows)
+            {
+                string type = Quests.Cell(row, "quest_type");
+                if (type != "story" && type != "friendship" || p.tasks.ContainsKey(row[0]) || HandedIn(p, row) || !PreDone(p, row))
+                {
+                    continue;
+                }
+                if (type == "story")
+                {
+                    story.Add(new JsonObject { ["task_id"] = row[0], ["is_reach_level"] = TaskLevel(row) <= p.level ? 1 : 0 });
+                }
+                else if (TaskLevel(row) <= p.level)
+                {
+                    friendship.Add(row[0]);
+                }
+                else
+                {
+                    continue;
+                }
+                first = first ?? row[0];
+            }
+            JsonObject item = new JsonObject { ["story_task_list"] = story, ["friendship_npc_id"] = friendship };
+            if (first != null)
+            {
+                item["task_id"] = first;
+            }
+            return new JsonObject { ["task_item"] = item };
+        }
+
+        // {uid, task_id, task_type} → task_id, quest_gift (the gifts given on accepting: Quest.csv has none)
+        // One task of each quest_type may be in progress at a time.
+        public JsonNode accept_task(Request r)
+        {
+            Player p = r.Player;
+            string id = r.Str("task_id");
+            string[] row = Quests.Row(id);
+            if (row == null)
+            {
+                throw new ServerError(ErrTaskNone);
+            }
+            if (HandedIn(p, row))
+            {
+                throw new ServerError(ErrTaskFinished);
+            }
+            foreach (string held in p.tasks.Keys)
+            {
+                if (Quests.Cell(Quests.Row(held), "quest_type") == Quests.Cell(row, "quest_type"))
+                {
+                    throw new ServerError(ErrTaskHeld);
+                }
+            }
+            if (TaskLevel(row) > p.level || !PreDone(p, row))
+            {
+                throw new ServerError(ErrTaskNeed);
+            }
+            p.tasks[id] = new int[3];
+            return new JsonObject { ["task_id"] = id, ["quest_gift"] = new JsonObject() };
+        }
+
+        // {uid, task_id, task_type} → award_list[{type, param, num}], exp_item{level, current_exp, level_up_exp, exp}
+        // Only a task whose targets are reached; its gifts and quest_exp are given, the level follows Exp.csv.
+        public JsonNode submit_task(Request r)
+        {
+            Player p = r.Player;
+            string id = r.Str("task_id");
+            if (!p.tasks.TryGetValue(id, out int[] counts))
+            {
+                throw new ServerError(ErrTaskNone);
+            }
+            if (!TaskDone(server, id, counts))
+            {
+                throw new ServerError(ErrTaskUnfinished);
+            }
+            string[] row = Quests.Row(id);
+            p.tasks.Remove(id);
+            p.complete_tasks[id] = DateTime.Today;
+            JsonArray awards = new JsonArray();
+            for (int i = 1; i <= 3; i++)
+            {
+                string type = Quests.Cell(row, "quest_gift_type" + i);
+                if (!string.IsNullOrEmpty(type))
+                {
+                    string param = Quests.Cell(row, "quest_gift_id" + i);
+                    int num = int.Parse(Quests.Cell(row, "quest_gift_num" + i));
+                    TaskAward(p, type, param, num);
+                    awards.Add(new JsonObject { ["type"] = type, ["param"] = string.IsNullOrEmpty(param) ? "0" : param, ["num"] = num });
+                }
+            }
+            int.TryParse(Quests.Cell(row, "quest_exp"), out int exp);
+            return new JsonObject { ["award_list"] = awards, ["exp_item"] = TaskExp(p, exp) };
+        }
+
+        // {uid, task_id, task_type}: the task is given up
+        public JsonNode delete_task(Request r)
+        {
+            if (!r.Player.tasks.Remove(r.Str("task_id")))
+            {
+                throw new ServerError(ErrTaskNone);
+            }
+            return null;
+        }
+
+        // {uid, num, counter_id}: a dialog moves the "counter" targets of the held task counter_id by num
+        public JsonNode task_counter(Request r)
+        {
+            Player p = r.Player;
+            string id = r.Str("counter_id");
+            if (!p.tasks.TryGetValue(id, out int[] counts))
+            {
+                throw new ServerError(ErrTaskNotHeld);
+            }
+            int num = r.Int("num");
+            string[] row = Quests.Row(id);
+            for (int i = 0; i < 3; i++)
+            {
+                if (Quests.Cell(row, "quest_target_type" + (i + 1)) == "counter")
+                {
+                    counts[i] = Math.Min(counts[i] + num, TaskGoal(row, i));
+                }
+            }
+            return null;
+        }
+
+        // {uid} → task_list{id:{}} of the tasks handed in
+        public JsonNode get_complete_task_list(Request r)
+        {
+            JsonObject list = new JsonObject();
+            foreach (string id in r.Player.complete_tasks.Keys)
+            {
+                list[id] = new JsonObject();
+            }
+            return new JsonObject { ["task_list"] = list };
+        }
+
+        Table Quests
+        {
+            get { return server.Table("Quest.csv"); }
+        }
+
+        /// <summary>every target with a goal is reached</summary>
+        public static bool TaskDone(Server s, string id, int[] counts)
+        {
+            string[] row = s.Table("Quest.csv").Row(id);
+            for (int i = 0; i < 3; i++)
+            {
+                if (counts[i] < TaskGoal(s.Table("Quest.csv"), row, i))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        int TaskGoal(string[] row, int i)
+        {
+            return TaskGoal(Quests, row, i);
+        }
+
+        static int TaskGoal(Table quests, string[] row, int i)
+        {
+            int.TryParse(quests.Cell(row, "quest_target_num" + (i + 1)), out int goal);
+            return goal;
+        }
+
+        int TaskLevel(string[] row)
+        {
+            int.TryParse(Quests.Cell(row, "quest_level"), out int level);
+            return level;
+        }
+
+        // story and friendship tasks are done once; a random one again the next day
+        bool HandedIn(Player p, string[] row)
+        {
+            return p.complete_tasks.TryGetValue(row[0], out DateTime day) && (Quests.Cell(row, "quest_type") != "random" || day == DateTime.Today);
+        }
+
+        bool PreDone(Player p, string[] row)
+        {
+            string pre = Quests.Cell(row, "quest_pre");
+            return string.IsNullOrEmpty(pre) || p.complete_tasks.ContainsKey(pre);
+        }
+
+        // a gift of a task or a mail
+        void TaskAward(Player p, string type, string id, int num)
+        {
+            switch (type)
+            {
+                case "coin": p.coin += num; break;
+                case "diamond": p.diamond += num; break;
+                case "power": p.power += num; break;
+                default: throw new ServerError(Server.ErrUnknown);
+            }
+        }
+
+        // exp added, the level raised while the total passes the next level of Exp.csv
+        JsonObject TaskExp(Player p, int add)
+        {
+            Table t = server.Table("Exp.csv");
+            p.exp += add;
+            while (t.Row((p.level + 1).ToString()) != null && p.exp >= int.Parse(t.Cell(t.Row((p.level + 1).ToString()), "exp")))
+            {
+                p.level++;
+            }
+            int at = int.Parse(t.Cell(t.Row(p.level.ToString()), "exp"));
+            string[] next = t.Row((p.level + 1).ToString());
+            return new JsonObject
+            {
+                ["level"] = p.level,
+                ["current_exp"] = p.exp - at,
+                ["level_up_exp"] = next == null ? 0 : int.Parse(t.Cell(next, "exp")) - at,
+                ["exp"] = add
+            };
+        }
+    }
+}

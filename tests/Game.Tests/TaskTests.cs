@@ -1,0 +1,225 @@
+using System;
+using GameServer;
+using TaskDialog;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The task screens (jobs J30-J36): the task list and its tabs, the task giver, accepting, handing
+/// in, giving up, the counters a dialog moves and the tasks handed in.
+/// </summary>
+public class TaskTests
+{
+    const string Views = "ForeCanvas/Front/Views/";
+    const string Plane = Views + "Task_Plane(Clone)/";
+    const string List = Plane + "Scroll/Content";
+    const string Dialog = Views + "Dialogs_Task_Plane(Clone)/";
+
+    /// <summary>
+    /// Signs in and stands where the hub's task button opens the task list (until the hub lands, its
+    /// task giver and window parent are made here as the hub scene holds them).
+    /// </summary>
+    public static void Hub(Action<Player> state = null)
+    {
+        Play.Start();
+        Player p = Play.SignIn();
+        if (state != null)
+        {
+            lock (Play.Server.Sync)
+            {
+                state(p);
+            }
+        }
+        UserPlayer.Instance.Level = p.level;
+        new ReadQuestCsv();
+        Game.Award.AwardMgr.Creat();
+        new GameObject("BackMain").AddComponent<BackMainManage>().parentPlane = Host.Make("ForeCanvas/Front/Views").transform;
+        GameObject fore = Host.Make("UI_MainMenu_View_Foreground");
+        for (int i = 0; i < 6; i++)
+        {
+            Host.Make("Slot" + i, fore.transform);
+        }
+        Prefabs.TaskGiver(Host.Make("TaskGiver", fore.transform));
+        SingetonMono<TaskAccpet>.Instance.SendTaskAccpet();
+        Play.Frames(10);
+    }
+
+    public static void Open(string prefab, int key)
+    {
+        UIViewWindows.ShowWindows(prefab, Vector3.zero, key, UIViewWindows.IWindowsLayer.WinLevel1, BackMainManage.Instance.parentPlane, key == 10008);
+        Play.Frames(30);
+    }
+
+    /// <summary>
+    /// The shown card (folded or not) of a task in the list, as the path a person types.
+    /// </summary>
+    static string Card(string name)
+    {
+        Transform list = Play.Find(List).transform;
+        for (int i = 0; i < list.childCount; i++)
+        {
+            Transform c = list.GetChild(i);
+            if (c.gameObject.activeSelf && c.Find("Title").GetComponent<Text>().text.StartsWith(name))
+            {
+                return List + "/#" + i + "/";
+            }
+        }
+        throw new Xunit.Sdk.XunitException(name + " is not listed:\n" + Play.Screen());
+    }
+
+    [Fact]
+    public void TheTabsListTheAcceptedAndTheRandomTasks()
+    {
+        Hub(p => p.tasks["2020201"] = new[] { 1, 0, 0 });
+        Open("Prefab/MainMenu/Task_Plane", 10005);
+        Play.Sees("Evening Party");
+        Play.Sees("In progress");
+        Play.Sees("Tasks: 1/5");
+        Play.Click(Plane + "Tabs/Random");
+        Play.Sees("Ballroom Gossip");
+        Play.Sees("Pretty in Pink");
+        Play.Sees("Tasks: 2");
+        Assert.DoesNotContain("Tower Climber", Play.Screen());
+        Play.Click(Card("Pretty in Pink"));
+        Play.Sees("Rose Gown and Pink Blouse are pink.");
+        Play.Sees("Wear a pink item: 0/1");
+    }
+
+    /// <summary>
+    /// The story and friendship tasks on offer: the giver shows on the hub; a click opens the story
+    /// book at the offered task.
+    /// </summary>
+    [Fact]
+    public void TheTaskGiverOffersTheNextStoryTask()
+    {
+        Hub();
+        Assert.True(Play.Shown("UI_MainMenu_View_Foreground/TaskGiver/Giver"));
+        Assert.Equal("2020101", SingetonMono<TaskAccpet>.Instance.TaskidSave);
+        Play.Click("UI_MainMenu_View_Foreground/TaskGiver/Giver");
+        Play.Sees("A New Face");
+        Assert.True(Play.Shown(Views + "TaskViewBackGround(Clone)/Story/Scroll/Content/Story(Clone)/Current/Open"));
+    }
+
+    [Fact]
+    public void AcceptingARandomTaskWhileOneIsInProgressIsRefused()
+    {
+        Hub();
+        Open("Prefab/MainMenu/Task_Plane", 10005);
+        Play.Click(Plane + "Tabs/Random");
+        Play.Click(Card("Evening Party"));
+        Play.Click(Card("Evening Party") + "Finish");
+        Assert.True(Play.Until(() => Play.Player.tasks.ContainsKey("2020201")));
+        Play.Click(Card("Pretty in Pink"));
+        Play.Click(Card("Pretty in Pink") + "Finish");
+        Play.Sees("You already have a task in progress.");
+        Assert.Single(Play.Player.tasks);
+    }
+
+    /// <summary>
+    /// The receive dialog of Ballroom Gossip moves its counter on its second line.
+    /// </summary>
+    [Fact]
+    public void ADialogMovesTheTaskCounter()
+    {
+        Hub();
+        Open("Prefab/MainMenu/Task_Plane", 10005);
+        Play.Click(Plane + "Tabs/Random");
+        Play.Click(Card("Ballroom Gossip"));
+        Play.Click(Card("Ballroom Gossip") + "Finish");
+        Play.Sees("Have you heard?");
+        Assert.Equal(0, Play.Player.tasks["2020204"][0]);
+        Play.Click(Dialog + "Word/Next");
+        Play.Sees("They say she dances like a breeze.");
+        Assert.True(Play.Until(() => Play.Player.tasks["2020204"][0] == 1));
+        Play.Click(Dialog + "Word/Next");
+        Play.Click(Plane + "Tabs/Accepted");
+        Play.Sees("Ready to hand in");
+    }
+
+    [Fact]
+    public void HandingInGivesTheRewardsAndTheExpOfTheTask()
+    {
+        Hub(p => p.tasks["2020204"] = new[] { 1, 0, 0 });
+        Open("Prefab/MainMenu/Task_Plane", 10005);
+        Play.Click(Card("Ballroom Gossip"));
+        Play.Click(Card("Ballroom Gossip") + "Finish");
+        Play.Sees(" + 120");
+        Play.Sees(" + 200");
+        Play.Sees("Reached Lv.2!");
+        Player p = Play.Player;
+        Assert.Equal(2, p.level);
+        Assert.Equal(5200, p.coin);
+        Assert.Equal(120, p.diamond);
+        Assert.True(p.complete_tasks.ContainsKey("2020204"));
+        Assert.Empty(p.tasks);
+        Play.Click(Plane + "Task_Finish(Clone)/Level_Up(Clone)/Close", 100);
+        Play.Click(Plane + "Task_Finish(Clone)/Next");
+        Play.Sees("x 20");
+        Play.Click(Plane + "Loots_Materia(Clone)");
+        Play.Sees("Tasks: 0/5");
+    }
+
+    /// <summary>
+    /// Handing in needs every target reached; a dialog's counter stops at the goal; a random task
+    /// handed in comes back the next day only; accepting needs the level and the previous task.
+    /// </summary>
+    [Fact]
+    public void TheServerKeepsTheTaskRules()
+    {
+        Server s = new Server(0);
+        Player p = s.SignIn("1");
+        Assert.Equal(90011, Result(s, "task_counter", "\"counter_id\":2020204,\"num\":\"1\""));
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020201,\"task_type\":1"));
+        p.tasks["2020201"][0] = 1;
+        Assert.Equal(90012, Result(s, "submit_task", "\"task_id\":2020201,\"task_type\":1"));
+        Assert.Equal(0, Result(s, "delete_task", "\"task_id\":2020201,\"task_type\":1"));
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020204,\"task_type\":1"));
+        Assert.Equal(0, Result(s, "task_counter", "\"counter_id\":2020204,\"num\":\"5\""));
+        Assert.Equal(1, p.tasks["2020204"][0]);
+        Assert.Equal(0, Result(s, "submit_task", "\"task_id\":2020204,\"task_type\":1"));
+        Assert.Equal(90008, Result(s, "submit_task", "\"task_id\":2020204,\"task_type\":1"));
+        Assert.Equal(90013, Result(s, "accept_task", "\"task_id\":2020204,\"task_type\":1"));
+        p.complete_tasks["2020204"] = DateTime.Today.AddDays(-1);
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020204,\"task_type\":1"));
+        Assert.Equal(90009, Result(s, "accept_task", "\"task_id\":2020102,\"task_type\":0"));
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020101,\"task_type\":0"));
+        Assert.Equal(90010, Result(s, "accept_task", "\"task_id\":2020101,\"task_type\":0"));
+        Assert.Equal(90008, Result(s, "accept_task", "\"task_id\":2029999,\"task_type\":0"));
+        p.tasks.Clear();
+        Assert.Equal(90009, Result(s, "accept_task", "\"task_id\":2020203,\"task_type\":1"));
+    }
+
+    static int Result(Server s, string command, string fields)
+    {
+        return (int)System.Text.Json.Nodes.JsonNode.Parse(s.Handle(command, "{\"uid\":\"1\"," + fields + "}", ""))["result"];
+    }
+
+    [Fact]
+    public void GivingUpATaskRemovesIt()
+    {
+        Hub(p => p.tasks["2020201"] = new[] { 0, 0, 0 });
+        Open("Prefab/MainMenu/Task_Plane", 10005);
+        Play.Click(Card("Evening Party"));
+        Play.Click(Card("Evening Party") + "Abandon");
+        Play.Sees("Abandon the task Evening Party?");
+        Play.Click(Plane + "Shop_Refresh_Prompt(Clone)/#1/#3");
+        Assert.True(Play.Until(() => Play.Player.tasks.Count == 0));
+    }
+
+    /// <summary>
+    /// The story book counts each NPC's tasks handed in (get_complete_task_list) and shows their text.
+    /// </summary>
+    [Fact]
+    public void TheStoryBookShowsTheTasksHandedIn()
+    {
+        Hub(p => p.complete_tasks["2020151"] = DateTime.Today);
+        Play.Click("UI_MainMenu_View_Foreground/TaskGiver/TaskBook");
+        string book = Views + "TaskViewBackGround(Clone)/";
+        Play.Sees("Yann");
+        Assert.Equal("1", Play.Find(book + "Npcs/List/#0/Done").GetComponent<Text>().text);
+        Assert.Equal("0", Play.Find(book + "Npcs/List/#1/Done").GetComponent<Text>().text);
+        Play.Click(book + "Npcs/List/#0");
+        Play.Sees("You brought Yann his silk.");
+    }
+}

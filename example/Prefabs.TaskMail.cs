@@ -1,9 +1,6 @@
-using Game.Award;
 using Game.ModleMate;
-using Game.UIView.Dances;
 using Loot;
 using TaskDialog;
-using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -30,7 +27,7 @@ public static partial class Prefabs
         Host.Make("Banner", head.transform).AddComponent<Image>();
         TaskList list = Host.Make("Scroll/Content", go.transform).AddComponent<TaskList>();
         Text count = Host.Make("Count", go.transform).AddComponent<Text>();
-        UnityEventTools.AddObjectPersistentListener<GameObject>(Host.Make("Close", go.transform).AddComponent<Button>().onClick, list.OnclickExit, go);
+        Host.Make("Close", go.transform).AddComponent<Button>().onClick.AddListener(go.AddComponent<ChangeUIExit>().OnClick);
         Host.Make("NoAccepted", go.transform);
         Host.Make("NoRandom", go.transform);
         list.taskTexNum = new[] { count };
@@ -118,47 +115,6 @@ public static partial class Prefabs
     {
         Host.Make("Label", go.transform).AddComponent<Text>();
         return go;
-    }
-
-    /// <summary>
-    /// The task dialog: 0 / 1 backgrounds, 2 / 3 the speakers, 4 the choices, 5 the words (click it to
-    /// show them all, then Next), 6 the CG, 9 skip.
-    /// </summary>
-    [Prefab("Prefab/MainMenu/Dialogs_Task_Plane")]
-    static void DialogsTaskPlane(GameObject go)
-    {
-        go.AddComponent<Canvas>();
-        PartyTaskDialog dialog = go.AddComponent<PartyTaskDialog>();
-        Host.Set(dialog, "dialog_back_background", Host.Make("Back", go.transform).AddComponent<Image>());
-        Host.Set(dialog, "dialog_fore_background", Host.Make("Fore", go.transform).AddComponent<Image>());
-        Host.Set(dialog, "dialog_player_left", Speaker(Host.Make("Left", go.transform)));
-        Host.Set(dialog, "dialog_player_right", Speaker(Host.Make("Right", go.transform)));
-        Host.Set(dialog, "dialog_player_option", Host.Make("Options", go.transform).AddComponent<TalkGenOptMgr>());
-        GameObject words = Host.Make("Word", go.transform);
-        TalkWord word = words.AddComponent<TalkWord>();
-        word.Wordword = words.AddComponent<Button>();
-        word.NpcWord = Host.Make("Text", words.transform).AddComponent<Text>();
-        ((RectTransform)word.NpcWord.transform).sizeDelta = new Vector2(900, 240);
-        word.NpcWord.fontSize = 36;
-        word.WordNext = Host.Make("Next", words.transform);
-        word.WordNext.AddComponent<Button>();
-        word.Active = Host.Make("Active", words.transform);
-        Host.Set(dialog, "dialog_player_word", word);
-        GameObject cg = Host.Make("CG", go.transform);
-        Host.Set(dialog, "dialog_CG", cg.AddComponent<Image>());
-        cg.SetActive(false);
-        Blank(go.transform, 2);
-        Host.Make("Skip", go.transform).AddComponent<Button>();
-    }
-
-    static PartyDialogPlayer Speaker(GameObject go)
-    {
-        PartyDialogPlayer p = go.AddComponent<PartyDialogPlayer>();
-        Host.Set(p, "dialog_player", Host.Make("Stand", go.transform).AddComponent<Image>());
-        Host.Set(p, "dialog_player_facial", Host.Make("Face", go.transform).AddComponent<Image>());
-        Host.Set(p, "dialog_player_name", Host.Make("Name", go.transform).AddComponent<Text>());
-        p.dialog_playerMain = Host.Make("Heroine", go.transform).AddComponent<Image>();
-        return p;
     }
 
     /// <summary>
@@ -305,7 +261,7 @@ public static partial class Prefabs
     {
         Button b = go.AddComponent<Button>();
         SaveChapterNum num = go.AddComponent<SaveChapterNum>();
-        UnityEventTools.AddPersistentListener(b.onClick, num.SetNum);
+        b.onClick.AddListener(num.SetNum);
         Host.Make("Title", go.transform).AddComponent<Text>();
         Blank(go.transform, 1);
         Host.Make("Done", go.transform).AddComponent<Text>();
@@ -320,7 +276,7 @@ public static partial class Prefabs
     {
         Button b = go.AddComponent<Button>();
         SaveChapterNum num = go.AddComponent<SaveChapterNum>();
-        UnityEventTools.AddPersistentListener(b.onClick, num.SetNpcNum);
+        b.onClick.AddListener(num.SetNpcNum);
         Host.Make("Name", go.transform).AddComponent<Text>();
         Blank(go.transform, 1);
         Host.Make("Done", go.transform).AddComponent<Text>();
@@ -365,7 +321,7 @@ public static partial class Prefabs
         GameObject confirm = Host.Make("Confirm", panel.transform);
         Host.Make("Text", confirm.transform).AddComponent<Text>();
         Host.Make("OK", confirm.transform).AddComponent<Button>();
-        UnityEventTools.AddBoolPersistentListener(Host.Make("Cancel", confirm.transform).AddComponent<Button>().onClick, confirm.SetActive, false);
+        Host.Make("Cancel", confirm.transform).AddComponent<Button>().onClick.AddListener(confirm.AddComponent<ChangeUIExit>().OnClick);
         confirm.SetActive(false);
         Host.Make("Delete", panel.transform).AddComponent<Button>();
         Host.Make("Close", go.transform).AddComponent<Button>().gameObject.AddComponent<DestroyParent>();

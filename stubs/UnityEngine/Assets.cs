@@ -177,7 +177,7 @@ namespace UnityEngine
             string name = path.Substring(path.LastIndexOf('/') + 1);
             if (type == typeof(GameObject))
             {
-                var prefab = new GameObject(name, true) { blank = true };
+                var prefab = new GameObject(name, true);
                 cache[key] = prefab;
                 if (EngineHost.PrefabMade != null) EngineHost.PrefabMade(path, prefab);
                 return prefab;

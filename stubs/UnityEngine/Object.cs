@@ -59,7 +59,11 @@ namespace UnityEngine
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject clone = GameObject.CloneTree(go, parent, map);
             foreach (KeyValuePair<object, object> pair in map)
-                if (pair.Key is Component c) Serial.CopyFields(c, (Component)pair.Value, map);
+                if (pair.Key is Component c)
+                {
+                    Serial.CopyFields(c, (Component)pair.Value, map);
+                    if (c.isAsset) Serial.CopyPersistentCalls(c, (Component)pair.Value, map);
+                }
             clone.name = go.name + "(Clone)";
             if (clone.activeInHierarchy) EngineHost.Activate(clone);
             return (Object)map[original];
@@ -99,6 +103,12 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject m_GameObject;
+        // attached by GetComponent because the object had none (there are no prefabs to hold it)
+        internal bool supplied;
+
+        // A supplied Button, Toggle... is not listed by the component lists: code that probes every
+        // object with GetComponent<Button>() != null would otherwise make every object a button.
+        internal bool Listed { get { return !(supplied && this is UI.Selectable); } }
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
@@ -135,9 +145,6 @@ namespace UnityEngine
         internal readonly RectTransform m_Transform;
         internal bool m_Active = true;
         internal bool dontDestroy;
-        // made blank here (a child Find/GetChild made, a prefab no table filled): only such objects get
-        // the game's scripts GetComponent asks for; anywhere else a script is there only if placed
-        internal bool blank;
         public int layer;
         public string tag = "Untagged";
 
@@ -211,16 +218,18 @@ namespace UnityEngine
             if (c is MonoBehaviour mb && !isAsset) EngineHost.behaviours.Add(mb);
         }
 
-        /// With no such component here, a new T is attached (there are no prefabs to hold it); a game's
-        /// script only to an object made blank.
+        /// With no such component here, a new T is attached (there are no prefabs to hold it).
         public T GetComponent<T>()
         {
             foreach (Component c in components)
+                if (c is T found && c.Listed) return found;
+            foreach (Component c in components)
                 if (c is T found) return found;
             Type type = typeof(T);
-            if (destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return default(T);
-            if (!blank && type.Assembly != typeof(Object).Assembly) return default(T);
-            return (T)(object)AddComponent(type);
+            if (destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || type.Assembly != typeof(GameObject).Assembly) return default(T);
+            Component supplied = AddComponent(type);
+            supplied.supplied = true;
+            return (T)(object)supplied;
         }
 
         public T GetComponentInChildren<T>()
@@ -234,7 +243,7 @@ namespace UnityEngine
         {
             if (!includeInactive && !go.activeInHierarchy) return default(T);
             foreach (Component c in go.components)
-                if (c is T found) return found;
+                if (c is T found && c.Listed) return found;
             foreach (Transform child in go.m_Transform.children)
             {
                 T found = FindInChildren<T>(child.m_GameObject, includeInactive);
@@ -256,7 +265,7 @@ namespace UnityEngine
         {
             if (!includeInactive && !go.activeInHierarchy) return;
             foreach (Component c in go.components)
-                if (c is T found) list.Add(found);
+                if (c is T found && c.Listed) list.Add(found);
             foreach (Transform child in go.m_Transform.children)
                 Collect(child.m_GameObject, list, includeInactive);
         }
@@ -265,7 +274,7 @@ namespace UnityEngine
         {
             var list = new List<T>();
             foreach (Component c in components)
-                if (c is T found) list.Add(found);
+                if (c is T found && c.Listed) list.Add(found);
             return list.ToArray();
         }
 
@@ -315,7 +324,6 @@ namespace UnityEngine
             go.m_Active = src.m_Active;
             go.layer = src.layer;
             go.tag = src.tag;
-            go.blank = src.blank;
             map[src] = go;
             map[src.m_Transform] = go.m_Transform;
             if ((object)parent != null) go.m_Transform.Link(parent);
@@ -323,6 +331,7 @@ namespace UnityEngine
             {
                 if (c is Transform) continue;
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                copy.supplied = c.supplied;
                 go.Attach(copy);
                 map[c] = copy;
             }
@@ -411,7 +420,7 @@ namespace UnityEngine
 
         static Transform NewChild(Transform parent, string name)
         {
-            var go = new GameObject(name, parent.isAsset) { blank = true };
+            var go = new GameObject(name, parent.isAsset);
             go.m_Transform.Link(parent);
             return go.m_Transform;
         }
@@ -497,16 +506,18 @@ namespace UnityEngine
             }
         }
 
+        // The UnityEvents of a prefab's script (Button.onClick...) bring their persistent calls along.
+        internal static void CopyPersistentCalls(Component src, Component dst, Dictionary<object, object> map)
+        {
+            foreach (FieldInfo f in src.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(src) is Events.UnityEventBase from && f.GetValue(dst) is Events.UnityEventBase to)
+                    from.CopyPersistent(to, o => map.TryGetValue(o, out object copy) ? copy : null);
+        }
+
         internal static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
         {
             foreach (FieldInfo f in Fields(src.GetType()))
                 f.SetValue(dst, CopyValue(f.GetValue(src), map));
-            // the inspector's calls of an event go with the copy, at the copied objects
-            for (Type t = src.GetType(); t != null && t != typeof(Object); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (f.GetValue(src) is Events.UnityEventBase e && f.GetValue(dst) is Events.UnityEventBase d)
-                        foreach (object[] call in e.persistent)
-                            d.persistent.Add(new[] { CopyValue(call[0], map), call[1], CopyValue(call[2], map) });
         }
 
         // References into the copied tree point at the copies; arrays and lists are copied one level.

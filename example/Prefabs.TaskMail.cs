@@ -169,9 +169,9 @@ public static partial class Prefabs
 
     /// <summary>
     /// The task giver of the hub: child 6 of UI_MainMenu_View_Foreground, found by index by the task
-    /// screens. 0 the giver's portrait (its child 0; a click opens the task), 1 the details of an
-    /// offered task with Accept / Cancel, 2 the first-level hint, 3 / 4 the accept effects, 5 the
-    /// button that opens the story book.
+    /// screens. 0 the giver's portrait (its child 0; a click opens the task; its red dot), 1 the
+    /// details of an offered task with Accept / Complete (the latter closes them), 2 the first-level
+    /// hint, 3 / 4 the accept effects, 5 the button that opens the story book.
     /// The hub scene calls this for that child.
     /// </summary>
     public static void TaskGiver(GameObject go)
@@ -179,13 +179,14 @@ public static partial class Prefabs
         // built inactive, so the scripts wake with their inspector values
         bool active = go.activeSelf;
         go.SetActive(false);
-        GameObject giver = Host.Make("Giver", go.transform);
-        Image head = Host.Make("Head", giver.transform).AddComponent<Image>();
-        giver.SetActive(false);
+        GameObject push = Host.Make("TaskPush", go.transform);
+        Image npc = Host.Make("Npc", push.transform).AddComponent<Image>();
+        Host.Make("RedPoint", push.transform);
+        push.SetActive(false);
         GameObject details = Host.Make("Details", go.transform);
         TaskDetails task = TaskDetails(Host.Make("Task", details.transform), false);
         Button accept = Host.Make("Accept", details.transform).AddComponent<Button>();
-        Button cancel = Host.Make("Cancel", details.transform).AddComponent<Button>();
+        Button complete = Host.Make("Complete", details.transform).AddComponent<Button>();
         details.SetActive(false);
         GameObject first = Host.Make("FirstLevel", go.transform);
         first.SetActive(false);
@@ -199,12 +200,12 @@ public static partial class Prefabs
         frame.finishEffect = finish;
         go.AddComponent<TaskDialogTrees>();
         TaskAccpet accpet = go.AddComponent<TaskAccpet>();
-        Host.Set(accpet, "taskPushImage", head);
+        Host.Set(accpet, "taskPushImage", npc);
         Host.Set(accpet, "taskDeil", task);
         Host.Set(accpet, "taskFirstLeveL", first);
-        giver.AddComponent<Button>().onClick.AddListener(accpet.OnClickShowAllPush);
+        push.AddComponent<Button>().onClick.AddListener(accpet.OnClickShowAllPush);
         accept.onClick.AddListener(() => accpet.OnclickAccpet(true));
-        cancel.onClick.AddListener(() => accpet.OnclickAccpet(false));
+        complete.onClick.AddListener(() => accpet.OnclickAccpet(false));
         GameObject book = Host.Make("TaskBook", go.transform);
         book.AddComponent<Button>().onClick.AddListener(book.AddComponent<LoadPrefab>().OnClickLoadPrefab);
         go.SetActive(active);

@@ -286,6 +286,18 @@ namespace GameServer
                 case "coin": p.coin += num; break;
                 case "diamond": p.diamond += num; break;
                 case "power": p.power += num; break;
+                case "money_enchant": p.money_enchant += num; break;
+                case "cloth":
+                    int cloth = int.Parse(id);
+                    if (p.cloth.TryGetValue(cloth, out OwnedCloth held))
+                    {
+                        held.num += num;
+                    }
+                    else
+                    {
+                        p.cloth[cloth] = new OwnedCloth { num = num };
+                    }
+                    break;
                 default: throw new ServerError(Server.ErrUnknown);
             }
         }

@@ -94,9 +94,9 @@ public class TaskTests
     public void TheTaskGiverOffersTheNextStoryTask()
     {
         Hub();
-        Assert.True(Play.Shown("UI_MainMenu_View_Foreground/TaskGiver/Giver"));
+        Assert.True(Play.Shown("UI_MainMenu_View_Foreground/TaskGiver/TaskPush"));
         Assert.Equal("2020101", SingetonMono<TaskAccpet>.Instance.TaskidSave);
-        Play.Click("UI_MainMenu_View_Foreground/TaskGiver/Giver");
+        Play.Click("UI_MainMenu_View_Foreground/TaskGiver/TaskPush");
         Play.Sees("A New Face");
         Assert.True(Play.Shown(Views + "TaskViewBackGround(Clone)/Story/Scroll/Content/Story(Clone)/Current/Open"));
     }

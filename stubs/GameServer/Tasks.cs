@@ -17,14 +17,33 @@ namespace GameServer
         // the hub's red dot: a held task whose targets are all reached
         public bool FinishableTask(Server s)
         {
-            foreach (KeyValuePair<string, int[]> t in tasks)
+            foreach (string id in tasks.Keys)
             {
-                if (Commands.TaskDone(s, t.Key, t.Value))
+                if (Commands.TaskDone(s, this, id))
                 {
                     return true;
                 }
             }
             return false;
+        }
+
+        // Another area's job moves the targets of that type (and id; a target id 0 takes any) of the
+        // tasks held, e.g. a party finished: MoveTaskTargets(server, "party", chapter_id, 1).
+        public void MoveTaskTargets(Server s, string type, string id, int num)
+        {
+            Table quests = s.Table("Quest.csv");
+            foreach (KeyValuePair<string, int[]> t in tasks)
+            {
+                string[] row = quests.Row(t.Key);
+                for (int i = 0; i < 3; i++)
+                {
+                    string target = quests.Cell(row, "quest_target_id" + (i + 1));
+                    if (quests.Cell(row, "quest_target_type" + (i + 1)) == type && (target == id || target == "0"))
+                    {
+                        t.Value[i] = Math.Min(t.Value[i] + num, Commands.TaskGoal(quests, row, i));
+                    }
+                }
+            }
         }
     }
 
@@ -42,15 +61,16 @@ namespace GameServer
         {
             Player p = r.Player;
             JsonObject list = new JsonObject();
-            foreach (KeyValuePair<string, int[]> t in p.tasks)
+            foreach (string id in p.tasks.Keys)
             {
-                string[] row = Quests.Row(t.Key);
-                list[t.Key] = new JsonObject
+                string[] row = Quests.Row(id);
+                int[] now = TaskNow(server, p, id);
+                list[id] = new JsonObject
                 {
-                    ["status"] = TaskDone(server, t.Key, t.Value) ? 1 : 0,
-                    ["quest_target_num1"] = t.Value[0],
-                    ["quest_target_num2"] = t.Value[1],
-                    ["quest_target_num3"] = t.Value[2],
+                    ["status"] = TaskDone(server, p, id) ? 1 : 0,
+                    ["quest_target_num1"] = now[0],
+                    ["quest_target_num2"] = now[1],
+                    ["quest_target_num3"] = now[2],
                     // a task an NPC gives (story, friendship) is pushed: its first party is the "Go now" jump
                     ["is_push"] = string.IsNullOrEmpty(Quests.Cell(row, "quest_push_npc")) ? 0 : 1
                 };
@@ -161,11 +181,11 @@ namespace GameServer
         {
             Player p = r.Player;
             string id = r.Str("task_id");
-            if (!p.tasks.TryGetValue(id, out int[] counts))
+            if (!p.tasks.ContainsKey(id))
             {
                 throw new ServerError(ErrTaskNone);
             }
-            if (!TaskDone(server, id, counts))
+            if (!TaskDone(server, p, id))
             {
                 throw new ServerError(ErrTaskUnfinished);
             }
@@ -236,12 +256,13 @@ namespace GameServer
         }
 
         /// <summary>every target with a goal is reached</summary>
-        public static bool TaskDone(Server s, string id, int[] counts)
+        public static bool TaskDone(Server s, Player p, string id)
         {
-            string[] row = s.Table("Quest.csv").Row(id);
+            Table quests = s.Table("Quest.csv");
+            int[] now = TaskNow(s, p, id);
             for (int i = 0; i < 3; i++)
             {
-                if (counts[i] < TaskGoal(s.Table("Quest.csv"), row, i))
+                if (now[i] < TaskGoal(quests, quests.Row(id), i))
                 {
                     return false;
                 }
@@ -249,12 +270,52 @@ namespace GameServer
             return true;
         }
 
+        /// <summary>
+        /// the counts of a held task's targets now: the clothes worn (cloth: that cloth; cloth_tag: clothes
+        /// of that tag) and NPC favor levels (npc_favor) are read from the player, the others (party,
+        /// counter) are the counts kept with the task
+        /// </summary>
+        static int[] TaskNow(Server s, Player p, string id)
+        {
+            Table quests = s.Table("Quest.csv");
+            Table clothes = s.Table("Cloth.csv");
+            string[] row = quests.Row(id);
+            int[] now = (int[])p.tasks[id].Clone();
+            List<int> worn = p.dress["0"].cloth_list;
+            for (int i = 0; i < 3; i++)
+            {
+                string target = quests.Cell(row, "quest_target_id" + (i + 1));
+                switch (quests.Cell(row, "quest_target_type" + (i + 1)))
+                {
+                    case "cloth":
+                        now[i] = worn.Contains(int.Parse(target)) ? 1 : 0;
+                        break;
+                    case "cloth_tag":
+                        string tag = quests.Cell(row, "quest_target_param" + (i + 1));
+                        now[i] = 0;
+                        foreach (int c in worn)
+                        {
+                            string[] cloth = clothes.Row(c.ToString());
+                            if (cloth != null && (clothes.Cell(cloth, "cloth_tag1") == tag || clothes.Cell(cloth, "cloth_tag2") == tag || clothes.Cell(cloth, "cloth_tag3") == tag))
+                            {
+                                now[i]++;
+                            }
+                        }
+                        break;
+                    case "npc_favor":
+                        now[i] = p.npc.TryGetValue(int.Parse(target), out NpcFavor favor) ? favor.favor_level : 0;
+                        break;
+                }
+            }
+            return now;
+        }
+
         int TaskGoal(string[] row, int i)
         {
             return TaskGoal(Quests, row, i);
         }
 
-        static int TaskGoal(Table quests, string[] row, int i)
+        public static int TaskGoal(Table quests, string[] row, int i)
         {
             int.TryParse(quests.Cell(row, "quest_target_num" + (i + 1)), out int goal);
             return goal;

@@ -190,6 +190,32 @@ public class TaskTests
         Assert.Equal(90009, Result(s, "accept_task", "\"task_id\":2020203,\"task_type\":1"));
     }
 
+    /// <summary>
+    /// A target on clothes follows what the player wears; a party target counts the parties done.
+    /// </summary>
+    [Fact]
+    public void TargetsFollowTheClothesWornAndThePartiesDone()
+    {
+        Server s = new Server(0);
+        Player p = s.SignIn("1");
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020202,\"task_type\":1"));
+        Assert.Equal(0, Status(s, "2020202"));
+        p.dress["0"].cloth_list.Add(1000131);
+        Assert.Equal(1, Status(s, "2020202"));
+        Assert.Equal(0, Result(s, "submit_task", "\"task_id\":2020202,\"task_type\":1"));
+        p.complete_tasks.Clear();
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020201,\"task_type\":1"));
+        p.MoveTaskTargets(s, "party", "3000001", 1);
+        Assert.Equal(0, Status(s, "2020201"));
+        p.MoveTaskTargets(s, "party", "3000004", 1);
+        Assert.Equal(1, Status(s, "2020201"));
+    }
+
+    static int Status(Server s, string task)
+    {
+        return (int)System.Text.Json.Nodes.JsonNode.Parse(s.Handle("get_accepted_task_list", "{\"uid\":\"1\"}", ""))["data"]["task_list"][task]["status"];
+    }
+
     static int Result(Server s, string command, string fields)
     {
         return (int)System.Text.Json.Nodes.JsonNode.Parse(s.Handle(command, "{\"uid\":\"1\"," + fields + "}", ""))["result"];

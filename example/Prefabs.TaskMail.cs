@@ -154,20 +154,6 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// A currency or item award (MateriaReward is added by the code): the name and count texts, child
-    /// 1 with the title (0) and the icon (2), child 2 the lottery jump.
-    /// </summary>
-    [Prefab("Prefab/Award/Loots_Materia")]
-    static void LootsMateria(GameObject go)
-    {
-        go.AddComponent<Button>();
-        Host.Make("Name", go.transform).AddComponent<Text>();
-        Blank(Host.Make("Icons", go.transform).transform, 3);
-        Host.Make("Jump", go.transform).AddComponent<Button>();
-        Host.Make("Num", go.transform).AddComponent<Text>();
-    }
-
-    /// <summary>
     /// The task giver of the hub: child 6 of UI_MainMenu_View_Foreground, found by index by the task
     /// screens. 0 the giver's portrait (its child 0; a click opens the task; its red dot), 1 the
     /// details of an offered task with Accept / Complete (the latter closes them), 2 the first-level

@@ -41,14 +41,8 @@ public static partial class Scenes
             effects[i] = Host.Make("Effect" + i, foreground.transform);
         }
         GameObject task = Host.Make("TaskAccpet", foreground.transform);
-        GameObject push = Host.Make("TaskPush", task.transform);
-        Image npc = Host.Make("Npc", push.transform).AddComponent<Image>();
-        push.SetActive(false);
-        GameObject details = Host.Make("Details", task.transform);
-        Button accept = Host.Make("Accept", details.transform).AddComponent<Button>();
-        Button complete = Host.Make("Complete", details.transform).AddComponent<Button>();
-        details.SetActive(false);
-        Host.Set(task.AddComponent<TaskAccpet>(), "taskPushImage", npc);
+        Prefabs.TaskGiver(task);
+        Transform push = task.transform.Find("TaskPush");
         MoveMainMenu move = foreground.AddComponent<MoveMainMenu>();
         move.MoveAddChild(menu);
         move.MoveAddChild(task);
@@ -63,10 +57,10 @@ public static partial class Scenes
         teachObject.SetActive(false);
         TeachMainTask teach = teachObject.AddComponent<TeachMainTask>();
         teach.mainMenu = menu;
-        teach.Mother = push.AddComponent<Button>();
-        teach.Accept = accept;
-        teach.Complete = complete;
-        teach.TaskRedPoint = Host.Make("RedPoint", push.transform);
+        teach.Mother = push.GetComponent<Button>();
+        teach.Accept = task.transform.Find("Details/Accept").GetComponent<Button>();
+        teach.Complete = task.transform.Find("Details/Complete").GetComponent<Button>();
+        teach.TaskRedPoint = push.Find("RedPoint").gameObject;
         teachObject.SetActive(true);
     }
 

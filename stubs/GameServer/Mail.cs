@@ -44,6 +44,12 @@ namespace GameServer
         public const int ErrMailNone = 70002;     // 礼物不存在
         public const int ErrMailClaimed = 62001;  // 礼物已领取
 
+        // the hub's red dot of the mailbox
+        partial void PushMail(Player p, ref int on)
+        {
+            on = p.UnreadMail ? 1 : 0;
+        }
+
         // {uid} → mail_list[{id, title, content, send_time, receiver_id ("-1" = attachment not claimed),
         // ExtraNor (language id of the claim button, with attachments), extra_data[{extra_type, extra_num, extra_id}]}]
         public JsonNode get_mail_list(Request r)

@@ -250,6 +250,12 @@ namespace GameServer
             return new JsonObject { ["task_list"] = list };
         }
 
+        // the hub's red dot of the tasks
+        partial void PushTask(Player p, ref int on)
+        {
+            on = p.FinishableTask(server) ? 1 : 0;
+        }
+
         Table Quests
         {
             get { return server.Table("Quest.csv"); }

@@ -33,7 +33,7 @@ public class HubTests
         ToHub(p => p.card_end[Commands.MoneyBag] = DateTime.Today.AddDays(3));
         Play.Sees("Check-in");
         Assert.True(Play.Until(() => Play.Shown(Menu + "MonthCard/RedPoint")));
-        Assert.False(Play.Shown(Menu + "Mail/RedPoint"));
+        Assert.False(Play.Shown(Menu + "Friend/RedPoint"));
     }
 
     [Fact]

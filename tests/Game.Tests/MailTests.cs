@@ -7,14 +7,15 @@ using Xunit;
 /// </summary>
 public class MailTests
 {
-    const string Box = "ForeCanvas/Front/Views/MailBoxPlane(Clone)/";
+    const string Box = HubTests.Panels + "MailBoxPlane(Clone)/";
     const string Mails = Box + "Panel/Scroll/Content/";
 
     [Fact]
     public void TheWelcomeMailsAttachmentsAreClaimedOnce()
     {
-        TaskTests.Hub();
-        TaskTests.Open("Prefab/MailBox/MailBoxPlane", 10008);
+        HubTests.ToHub();
+        Assert.True(Play.Until(() => Play.Shown(HubTests.Menu + "Mail/RedPoint")));
+        Play.Click(HubTests.Menu + "Mail");
         Play.Sees("Welcome to the season");
         Assert.True(Play.Shown(Mails + "#0/Unclaimed"));
         Play.Click(Mails + "#0/Check");
@@ -29,13 +30,16 @@ public class MailTests
         JsonNode again = JsonNode.Parse(Play.Server.Handle("read_mail", "{\"uid\":\"" + p.uid + "\",\"mail_id\":\"1\"}", p.token));
         Assert.Equal(62001, (int)again["result"]);
         Assert.Equal(6000, p.coin);
+        // another window opens: the hub asks for its red dots again
+        Play.Click(HubTests.Menu + "Task");
+        Assert.True(Play.Until(() => !Play.Shown(HubTests.Menu + "Mail/RedPoint")));
     }
 
     [Fact]
     public void MailIsDeletedOneByOneOrTicked()
     {
-        TaskTests.Hub();
-        TaskTests.Open("Prefab/MailBox/MailBoxPlane", 10008);
+        HubTests.ToHub();
+        Play.Click(HubTests.Menu + "Mail");
         Play.Sees("A note from Mira");
         Play.Click(Mails + "#1/Check");
         Play.Sees("Visit the wardrobe before your first party.");

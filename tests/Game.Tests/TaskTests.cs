@@ -11,44 +11,19 @@ using Xunit;
 /// </summary>
 public class TaskTests
 {
-    const string Views = "ForeCanvas/Front/Views/";
-    const string Plane = Views + "Task_Plane(Clone)/";
+    const string Plane = HubTests.Panels + "Task_Plane(Clone)/";
     const string List = Plane + "Scroll/Content";
-    const string Dialog = Views + "Dialogs_Task_Plane(Clone)/";
+    const string Dialog = HubTests.Panels + "Dialogs_Task_Plane(Clone)/";
+    const string Giver = "ForeCanvas/UI_MainMenu_View_Foreground/TaskAccpet/";
 
     /// <summary>
-    /// Signs in and stands where the hub's task button opens the task list (until the hub lands, its
-    /// task giver and window parent are made here as the hub scene holds them).
+    /// The hub, then its task button.
     /// </summary>
-    public static void Hub(Action<Player> state = null)
+    static Player Tasks(Action<Player> setup = null)
     {
-        Play.Start();
-        Player p = Play.SignIn();
-        if (state != null)
-        {
-            lock (Play.Server.Sync)
-            {
-                state(p);
-            }
-        }
-        UserPlayer.Instance.Level = p.level;
-        new ReadQuestCsv();
-        Game.Award.AwardMgr.Creat();
-        new GameObject("BackMain").AddComponent<BackMainManage>().parentPlane = Host.Make("ForeCanvas/Front/Views").transform;
-        GameObject fore = Host.Make("UI_MainMenu_View_Foreground");
-        for (int i = 0; i < 6; i++)
-        {
-            Host.Make("Slot" + i, fore.transform);
-        }
-        Prefabs.TaskGiver(Host.Make("TaskGiver", fore.transform));
-        SingetonMono<TaskAccpet>.Instance.SendTaskAccpet();
-        Play.Frames(10);
-    }
-
-    public static void Open(string prefab, int key)
-    {
-        UIViewWindows.ShowWindows(prefab, Vector3.zero, key, UIViewWindows.IWindowsLayer.WinLevel1, BackMainManage.Instance.parentPlane, key == 10008);
-        Play.Frames(30);
+        Player p = HubTests.ToHub(setup);
+        Play.Click(HubTests.Menu + "Task");
+        return p;
     }
 
     /// <summary>
@@ -71,8 +46,7 @@ public class TaskTests
     [Fact]
     public void TheTabsListTheAcceptedAndTheRandomTasks()
     {
-        Hub(p => p.tasks["2020201"] = new[] { 1, 0, 0 });
-        Open("Prefab/MainMenu/Task_Plane", 10005);
+        Tasks(p => p.tasks["2020201"] = new[] { 1, 0, 0 });
         Play.Sees("Evening Party");
         Play.Sees("In progress");
         Play.Sees("Tasks: 1/5");
@@ -93,19 +67,24 @@ public class TaskTests
     [Fact]
     public void TheTaskGiverOffersTheNextStoryTask()
     {
-        Hub();
-        Assert.True(Play.Shown("UI_MainMenu_View_Foreground/TaskGiver/TaskPush"));
-        Assert.Equal("2020101", SingetonMono<TaskAccpet>.Instance.TaskidSave);
-        Play.Click("UI_MainMenu_View_Foreground/TaskGiver/TaskPush");
+        HubTests.ToHub();
+        Assert.True(Play.Shown(Giver + "TaskPush"));
+        Play.Click(Giver + "TaskPush");
         Play.Sees("A New Face");
-        Assert.True(Play.Shown(Views + "TaskViewBackGround(Clone)/Story/Scroll/Content/Story(Clone)/Current/Open"));
+        Play.Click("ForeCanvas/ForeLayer/TaskLayer/TaskViewBackGround(Clone)/Story/Scroll/Content/Story(Clone)/Current/Open");
+        Play.Sees("Julian wants to see you at the garden party.");
+        Play.Click(Giver + "Details/Accept");
+        Play.Sees("Ah, the new face everyone whispers about.");
+        Assert.True(Play.Until(() => Play.Player.tasks.ContainsKey("2020101")));
+        Play.Click(Dialog + "Words/Next");
+        Play.Click(Dialog + "Words/Next");
+        Assert.True(Play.Until(() => !Play.Shown(Giver + "TaskPush")));
     }
 
     [Fact]
     public void AcceptingARandomTaskWhileOneIsInProgressIsRefused()
     {
-        Hub();
-        Open("Prefab/MainMenu/Task_Plane", 10005);
+        Tasks();
         Play.Click(Plane + "Tabs/Random");
         Play.Click(Card("Evening Party"));
         Play.Click(Card("Evening Party") + "Finish");
@@ -122,8 +101,7 @@ public class TaskTests
     [Fact]
     public void ADialogMovesTheTaskCounter()
     {
-        Hub();
-        Open("Prefab/MainMenu/Task_Plane", 10005);
+        Tasks();
         Play.Click(Plane + "Tabs/Random");
         Play.Click(Card("Ballroom Gossip"));
         Play.Click(Card("Ballroom Gossip") + "Finish");
@@ -140,8 +118,9 @@ public class TaskTests
     [Fact]
     public void HandingInGivesTheRewardsAndTheExpOfTheTask()
     {
-        Hub(p => p.tasks["2020204"] = new[] { 1, 0, 0 });
-        Open("Prefab/MainMenu/Task_Plane", 10005);
+        HubTests.ToHub(p => p.tasks["2020204"] = new[] { 1, 0, 0 });
+        Assert.True(Play.Until(() => Play.Shown(HubTests.Menu + "Task/RedPoint")));
+        Play.Click(HubTests.Menu + "Task");
         Play.Click(Card("Ballroom Gossip"));
         Play.Click(Card("Ballroom Gossip") + "Finish");
         Play.Sees(" + 120");
@@ -221,11 +200,10 @@ public class TaskTests
         return (int)System.Text.Json.Nodes.JsonNode.Parse(s.Handle(command, "{\"uid\":\"1\"," + fields + "}", ""))["result"];
     }
 
-    [Fact(Skip = "waits for the shop's prompt prefab (Prefab/Shop/Shop_Refresh_Prompt)")]
+    [Fact]
     public void GivingUpATaskRemovesIt()
     {
-        Hub(p => p.tasks["2020201"] = new[] { 0, 0, 0 });
-        Open("Prefab/MainMenu/Task_Plane", 10005);
+        Tasks(p => p.tasks["2020201"] = new[] { 0, 0, 0 });
         Play.Click(Card("Evening Party"));
         Play.Click(Card("Evening Party") + "Abandon");
         Play.Sees("Abandon the task Evening Party?");
@@ -239,9 +217,9 @@ public class TaskTests
     [Fact]
     public void TheStoryBookShowsTheTasksHandedIn()
     {
-        Hub(p => p.complete_tasks["2020151"] = DateTime.Today);
-        Play.Click("UI_MainMenu_View_Foreground/TaskGiver/TaskBook");
-        string book = Views + "TaskViewBackGround(Clone)/";
+        HubTests.ToHub(p => p.complete_tasks["2020151"] = DateTime.Today);
+        Play.Click(Giver + "TaskBook");
+        string book = "ForeCanvas/ForeLayer/TaskLayer/TaskViewBackGround(Clone)/";
         Play.Sees("Yann");
         Assert.Equal("1", Play.Find(book + "Npcs/List/#0/Done").GetComponent<Text>().text);
         Assert.Equal("0", Play.Find(book + "Npcs/List/#1/Done").GetComponent<Text>().text);

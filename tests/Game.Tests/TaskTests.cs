@@ -1,6 +1,5 @@
 using System;
 using GameServer;
-using TaskDialog;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

@@ -91,11 +91,8 @@ namespace GameServer
             {
                 throw new ServerError(ErrMailClaimed);
             }
+            TaskAward(p, m.extra);
             m.claimed = true;
-            foreach (string[] e in m.extra)
-            {
-                TaskAward(p, e[0], e[1], int.Parse(e[2]));
-            }
             return null;
         }
 

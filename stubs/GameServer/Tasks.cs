@@ -190,19 +190,21 @@ namespace GameServer
                 throw new ServerError(ErrTaskUnfinished);
             }
             string[] row = Quests.Row(id);
+            List<string[]> gifts = new List<string[]>();
+            for (int i = 1; i <= 3; i++)
+            {
+                if (!string.IsNullOrEmpty(Quests.Cell(row, "quest_gift_type" + i)))
+                {
+                    gifts.Add(new[] { Quests.Cell(row, "quest_gift_type" + i), Quests.Cell(row, "quest_gift_id" + i), Quests.Cell(row, "quest_gift_num" + i) });
+                }
+            }
+            TaskAward(p, gifts);
             p.tasks.Remove(id);
             p.complete_tasks[id] = DateTime.Today;
             JsonArray awards = new JsonArray();
-            for (int i = 1; i <= 3; i++)
+            foreach (string[] g in gifts)
             {
-                string type = Quests.Cell(row, "quest_gift_type" + i);
-                if (!string.IsNullOrEmpty(type))
-                {
-                    string param = Quests.Cell(row, "quest_gift_id" + i);
-                    int num = int.Parse(Quests.Cell(row, "quest_gift_num" + i));
-                    TaskAward(p, type, param, num);
-                    awards.Add(new JsonObject { ["type"] = type, ["param"] = string.IsNullOrEmpty(param) ? "0" : param, ["num"] = num });
-                }
+                awards.Add(new JsonObject { ["type"] = g[0], ["param"] = string.IsNullOrEmpty(g[1]) ? "0" : g[1], ["num"] = int.Parse(g[2]) });
             }
             int.TryParse(Quests.Cell(row, "quest_exp"), out int exp);
             return new JsonObject { ["award_list"] = awards, ["exp_item"] = TaskExp(p, exp) };
@@ -345,7 +347,22 @@ namespace GameServer
             return string.IsNullOrEmpty(pre) || p.complete_tasks.ContainsKey(pre);
         }
 
-        // a gift of a task or a mail
+        // the gifts {type, id, num} of a task or a mail, all or (a type with no state here) none
+        void TaskAward(Player p, List<string[]> gifts)
+        {
+            foreach (string[] g in gifts)
+            {
+                if (Array.IndexOf(new[] { "coin", "diamond", "power", "money_enchant", "cloth" }, g[0]) < 0)
+                {
+                    throw new ServerError(Server.ErrUnknown);
+                }
+            }
+            foreach (string[] g in gifts)
+            {
+                TaskAward(p, g[0], g[1], int.Parse(g[2]));
+            }
+        }
+
         void TaskAward(Player p, string type, string id, int num)
         {
             switch (type)
@@ -365,7 +382,6 @@ namespace GameServer
                         p.cloth[cloth] = new OwnedCloth { num = num };
                     }
                     break;
-                default: throw new ServerError(Server.ErrUnknown);
             }
         }
 

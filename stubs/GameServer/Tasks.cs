@@ -175,7 +175,8 @@ namespace GameServer
             return new JsonObject { ["task_id"] = id, ["quest_gift"] = new JsonObject() };
         }
 
-        // {uid, task_id, task_type} → award_list[{type, param, num}], exp_item{level, current_exp, level_up_exp, exp}
+        // {uid, task_id, task_type} → award_list[{type, param, num}], exp_item{level, current_exp, level_up_exp, exp},
+        // npc_favor{npc:{level, current_exp, level_up_exp, exp}} of the favor given
         // Only a task whose targets are reached; its gifts and quest_exp are given, the level follows Exp.csv.
         public JsonNode submit_task(Request r)
         {
@@ -202,12 +203,18 @@ namespace GameServer
             p.tasks.Remove(id);
             p.complete_tasks[id] = DateTime.Today;
             JsonArray awards = new JsonArray();
+            JsonObject favors = new JsonObject();
             foreach (string[] g in gifts)
             {
                 awards.Add(new JsonObject { ["type"] = g[0], ["param"] = string.IsNullOrEmpty(g[1]) ? "0" : g[1], ["num"] = int.Parse(g[2]) });
+                if (g[0] == "npc_favor")
+                {
+                    NpcFavor f = p.npc[int.Parse(g[1])];
+                    favors[g[1]] = new JsonObject { ["level"] = f.favor_level, ["current_exp"] = f.current_exp, ["level_up_exp"] = f.level_up_exp, ["exp"] = f.favor };
+                }
             }
             int.TryParse(Quests.Cell(row, "quest_exp"), out int exp);
-            return new JsonObject { ["award_list"] = awards, ["exp_item"] = TaskExp(p, exp) };
+            return new JsonObject { ["award_list"] = awards, ["exp_item"] = TaskExp(p, exp), ["npc_favor"] = favors };
         }
 
         // {uid, task_id, task_type}: the task is given up
@@ -280,8 +287,8 @@ namespace GameServer
 
         /// <summary>
         /// the counts of a held task's targets now: the clothes worn (cloth: that cloth; cloth_tag: clothes
-        /// of that tag) and NPC favor levels (npc_favor) are read from the player, the others (party,
-        /// counter) are the counts kept with the task
+        /// of that tag), NPC favor levels (npc_favor) and materials held (material) are read from the
+        /// player, the others (party, counter) are the counts kept with the task
         /// </summary>
         static int[] TaskNow(Server s, Player p, string id)
         {
@@ -312,6 +319,9 @@ namespace GameServer
                         break;
                     case "npc_favor":
                         now[i] = p.npc.TryGetValue(int.Parse(target), out NpcFavor favor) ? favor.favor_level : 0;
+                        break;
+                    case "material":
+                        now[i] = p.material.GetValueOrDefault(int.Parse(target));
                         break;
                 }
             }
@@ -352,7 +362,7 @@ namespace GameServer
         {
             foreach (string[] g in gifts)
             {
-                if (Array.IndexOf(new[] { "coin", "diamond", "power", "money_enchant", "cloth" }, g[0]) < 0)
+                if (Array.IndexOf(new[] { "coin", "diamond", "power", "money_enchant", "cloth", "material", "intelligence", "npc_favor" }, g[0]) < 0)
                 {
                     throw new ServerError(Server.ErrUnknown);
                 }
@@ -382,6 +392,9 @@ namespace GameServer
                         p.cloth[cloth] = new OwnedCloth { num = num };
                     }
                     break;
+                case "material": p.material[int.Parse(id)] = p.material.GetValueOrDefault(int.Parse(id)) + num; break;
+                case "intelligence": p.intelligence[id] = p.intelligence.GetValueOrDefault(id) + num; break;
+                case "npc_favor": AddFavor(p, int.Parse(id), num); break;
             }
         }
 

@@ -169,10 +169,11 @@ public class TaskTests
     }
 
     /// <summary>
-    /// A target on clothes follows what the player wears; a party target counts the parties done.
+    /// A target on clothes follows what the player wears, one on materials what it holds; a party
+    /// target counts the parties done; favor given goes to the NPC.
     /// </summary>
     [Fact]
-    public void TargetsFollowTheClothesWornAndThePartiesDone()
+    public void TargetsFollowTheClothesWornTheMaterialsHeldAndThePartiesDone()
     {
         Server s = new Server(0);
         Player p = s.SignIn("1");
@@ -187,6 +188,12 @@ public class TaskTests
         Assert.Equal(0, Status(s, "2020201"));
         p.MoveTaskTargets(s, "party", "3000004", 1);
         Assert.Equal(1, Status(s, "2020201"));
+        p.level = 2;
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020151,\"task_type\":0"));
+        p.material[4003001] = 3;
+        Assert.Equal(1, Status(s, "2020151"));
+        Assert.Equal(0, Result(s, "submit_task", "\"task_id\":2020151,\"task_type\":0"));
+        Assert.Equal(10, p.npc[4000038].favor);
     }
 
     static int Status(Server s, string task)

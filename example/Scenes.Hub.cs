@@ -69,11 +69,12 @@ public static partial class Scenes
     /// 0 activity, 1 friends, 2 mall, 3 materials, 4 mail, 5 tasks, 6 outing, 7 the event drawer
     /// (its parent shows the event's pictures), 8 intel, 9 shop, 10 offers, 11 check-in, 12 the NPC
     /// trade (ChangeUIForm: 0 the NPC, 2 the time left, its text unlabelled), 13 dance floor; 14 the
-    /// month cards and the forum (MainMenu_12_Navercafe, found by name), with no label.
+    /// month cards, 15 the growth pack (ShopGrowing) and the forum (MainMenu_12_Navercafe, found by
+    /// name), with no label. The offers button holds _SpecialOffersView.
     /// </summary>
     static void MainMenu(GameObject menu)
     {
-        string[] names = { "Activity", "Friend", "Mall", "Materia", "Mail", "Task", "Outing", "Event", "Gen", "Shop", "Offers", "Checkin", "Trade", "Match", "MonthCard", "Navercafe" };
+        string[] names = { "Activity", "Friend", "Mall", "Materia", "Mail", "Task", "Outing", "Event", "Gen", "Shop", "Offers", "Checkin", "Trade", "Match", "MonthCard", "Growing", "Navercafe" };
         for (int i = 0; i < names.Length; i++)
         {
             GameObject button = Host.Make("MainMenu_12_" + names[i], menu.transform);
@@ -100,6 +101,8 @@ public static partial class Scenes
             }
             Host.Make("RedPoint", button.transform).SetActive(false);
         }
+        menu.transform.Find("MainMenu_12_Offers").gameObject.AddComponent<_OffersFrame._SpecialOffersView>();
+        menu.transform.Find("MainMenu_12_Growing").gameObject.AddComponent<ShopGrowing>();
     }
 
     /// <summary>

@@ -218,7 +218,9 @@ namespace UnityEngine
             if (c is MonoBehaviour mb && !isAsset) EngineHost.behaviours.Add(mb);
         }
 
-        /// With no such component here, a new T is attached (there are no prefabs to hold it).
+        /// With no such component here, a new T of the engine's own (Text, Image, Button...) is attached:
+        /// no art is made, so nothing else holds it. Scripts come only from the scenes and prefabs the
+        /// host fills and from AddComponent; for a missing one this gives null, as in Unity.
         public T GetComponent<T>()
         {
             foreach (Component c in components)

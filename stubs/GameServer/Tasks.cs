@@ -362,7 +362,7 @@ namespace GameServer
         {
             foreach (string[] g in gifts)
             {
-                if (Array.IndexOf(new[] { "coin", "diamond", "power", "money_enchant", "cloth", "material", "intelligence", "npc_favor" }, g[0]) < 0)
+                if (Array.IndexOf(new[] { "coin", "diamond", "heart", "power", "money_enchant", "cloth", "material", "intelligence", "npc_favor" }, g[0]) < 0)
                 {
                     throw new ServerError(Server.ErrUnknown);
                 }
@@ -379,6 +379,7 @@ namespace GameServer
             {
                 case "coin": p.coin += num; break;
                 case "diamond": p.diamond += num; break;
+                case "heart": p.heart += num; break;
                 case "power": p.power += num; break;
                 case "money_enchant": p.money_enchant += num; break;
                 case "cloth":

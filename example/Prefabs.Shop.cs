@@ -141,27 +141,6 @@ public static partial class Prefabs
         go.AddComponent<ShopPrompt>();
     }
 
-    /// <summary>
-    /// The shared yes/no prompt. Texts in order: title, content, price, yes, no (the optional count
-    /// line at 1/6 starts hidden); child 0/1 an icon, 1/0-1/1 the price's back and icon.
-    /// </summary>
-    [Prefab("Prefab/Shop/Shop_Refresh_Prompt")]
-    static void ShopRefreshPrompt(GameObject go)
-    {
-        GameObject head = Host.Make("Head", go.transform);
-        Txt("Title", head.transform);
-        Host.Make("Icon", head.transform).AddComponent<Image>();
-        Txt("Content", head.transform);
-        GameObject body = Host.Make("Body", go.transform);
-        Host.Make("Back", body.transform);
-        Host.Make("Icon", body.transform).AddComponent<Image>();
-        Txt("Price", body.transform);
-        LabelBtn("Yes", body.transform);
-        LabelBtn("No", body.transform);
-        Host.Make("Line", body.transform);
-        Txt("Count", body.transform).gameObject.SetActive(false);
-    }
-
     static Image Img(string path, Transform parent)
     {
         return Host.Make(path, parent).AddComponent<Image>();

@@ -78,7 +78,7 @@ public class ShopTests
         Assert.True(Play.Until(() => p.stores[4010001].goods.ContainsValue(true)));
         Play.Click(Shop + "Shop_Time(Clone)/Refresh");
         Play.Sees("20");
-        Play.Click(Shop + "Shop_Goods(Clone)/Shop_Refresh_Prompt(Clone)/Body/Yes");
+        Play.Click(Shop + "Shop_Goods(Clone)/Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Buy");
         Assert.True(Play.Until(() => p.diamond == 80));
         Assert.DoesNotContain(true, p.stores[4010001].goods.Values);
         Play.Sees("\"80\"");
@@ -122,14 +122,14 @@ public class ShopTests
         Play.Sees("Starter Bag");
         Play.Click(Mall + "Scroll/Content/Items/#0/Buy");
         Play.Sees("Confirm purchase");
-        Play.Click(Mall + "MallRecover/Body/Yes");
+        Play.Click(Mall + "MallRecover/Body/RefreshPrompt_ChangeValue_Buy");
         Play.Sees("x 2000");
         Assert.Equal(40, p.diamond);
         Assert.Equal(7000, p.coin);
         Assert.Equal(5, Player.Count(p.material, 4003002));
         Assert.False(Play.Until(() => Play.Screen().Contains("Starter Bag"), 1));
         Play.Click(Mall + "Scroll/Content/Items/#0/Buy");
-        Play.Click(Mall + "MallRecover/Body/Yes");
+        Play.Click(Mall + "MallRecover/Body/RefreshPrompt_ChangeValue_Buy");
         Play.Sees("Not enough diamonds.");
         Assert.Equal(40, p.diamond);
     }
@@ -156,7 +156,7 @@ public class ShopTests
         Play.Click(Panels + "FrameBackPlane(Clone)/Tabs/Tab1");
         Play.Sees("60 Diamonds");
         Play.Click(Mall + "Scroll/Content/Recharge/#0/Buy");
-        Play.Click(Mall + "MallRecover/Body/Yes");
+        Play.Click(Mall + "MallRecover/Body/RefreshPrompt_ChangeValue_Buy");
         Play.Sees("Payment failed.");
         Assert.False(p.orders.Values.Single().paid);
         Assert.Equal(100, p.diamond);

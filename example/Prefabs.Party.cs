@@ -290,19 +290,6 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// A level up (LevelUp): Texts 0 the level, 1-2 power before and after, 3-4 the bonus; close.
-    /// </summary>
-    [Prefab("Prefab/Award/Level_Up")]
-    static void LevelUpPrefab(GameObject go)
-    {
-        for (int i = 0; i < 5; i++)
-        {
-            Host.Make("Text" + i, go.transform).AddComponent<Text>();
-        }
-        go.AddComponent<LevelUp>().exit_level = Label(Host.Make("Close", go.transform).AddComponent<Button>(), "OK");
-    }
-
-    /// <summary>
     /// The dress code not met (PartDemand): the guide's face and stand, the demand, OK (back to
     /// the dressing room's enter button).
     /// </summary>

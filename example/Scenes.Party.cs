@@ -154,7 +154,8 @@ public static partial class Scenes
     /// (NpcStandDialog: 0 name, 1 the stand, 2 the face, 3 four hearts), 1 Player_Main_Windows
     /// (PlayerMainUI: stroll, listen, tasks, targets), 2 Npc_Main_Windows (NpcMainUI: shop,
     /// special, dance, favour, duel, secret, chat, leave), 3 the maid party's menu
-    /// (DanceSpecialGirl), 4 Party_Top/Party (PartyManger: time, flowers, hearts won), 5
+    /// (DanceSpecialGirl), 4 Party_Top/Party (PartyManger: time, flowers, hearts won; EffectManager
+    /// and the effect of flowers lost), 5
     /// Dance_Diclog (DanceDiclog: 2 right and 3 left speaker, 4 the words, 6 the choices), 6
     /// Object_Option (TalkOption: three topics and close), 7 Jump/Dance_Jump_Dialog, 8 Passerby,
     /// 9 Debut_DanceCanvas (DecutFlowerView: five natures of five flowers; DecutScoreView: 2 skip,
@@ -224,6 +225,9 @@ public static partial class Scenes
         party.talkTimer = timer;
         party.talkInfluence = influence;
         party.love_text = Host.Make("Hearts", top.transform).AddComponent<Text>();
+        // the effect played when flowers are lost (EffectManager finds its effects by tag)
+        Host.Make("Effect_0", top.transform).tag = "effect";
+        top.AddComponent<EffectManager>();
 
         GameObject diclog = Host.Make("Dance_Diclog", main.transform);
         Host.Make("Back", diclog.transform).AddComponent<Image>();

@@ -120,8 +120,9 @@ public static partial class Scenes
         Host.Set(manage, "m_back", back);
         Host.Set(manage, "prompt", prompt);
         shareExit.onClick.AddListener(manage.OcClickShareExit);
-        // Going to the party (the dressing room opened for one).
+        // Going to the party (the dressing room opened for one): is_can_enter_chapter.
         enter.onClick.AddListener(() => manage.onClick(enter));
+        ui.AddComponent<Game.Sockets.NetToChapter>();
 
         // The first change of clothes of a new player (the tutorial's own scripts).
         canvas.AddComponent<FirstChangeCloth>();

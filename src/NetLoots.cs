@@ -174,8 +174,9 @@ public class NetLoots : HttpCheck
             if (m_Loots_Dic.TryGetValue("exp", out value))
             {
                 // The exp entry is only removed here, because its bar is filled when the reply
-                // arrives and is not re-shown.
+                // arrives and is not re-shown; the next entry shows at once.
                 m_Loots_Dic.Remove("exp");
+                Set_Action();
             }
             else if (m_Loots_Dic.TryGetValue("coin", out value))
             {

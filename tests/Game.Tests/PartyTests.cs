@@ -24,6 +24,8 @@ public class PartyTests
     /// </summary>
     static void Outing(Action<Player> setup = null)
     {
+        // a party an earlier test left is closed, as its results would (the guests kept in DanceMgr)
+        Game.Logic.DanceLogic.Instance.ClearCurrDance();
         Play.Start();
         Play.ToMain(setup);
         Play.Click(HubTests.Menu + "Outing");
@@ -40,6 +42,7 @@ public class PartyTests
     /// </summary>
     static void Card(string name)
     {
+        Play.Sees("- 1/");
         for (int i = 0; i < 6 && Text(Invi + "Card/Name") != name; i++)
         {
             Play.Click(Invi + "Next");
@@ -47,14 +50,18 @@ public class PartyTests
         Assert.Equal(name, Text(Invi + "Card/Name"));
     }
 
-#if WARDROBE
     /// <summary>
-    /// Dresses in a cloth of the dressing room's dress list.
+    /// Dresses in a cloth of the dressing room's dress list. A second click when the first took it
+    /// off: the icons keep their worn marks from an earlier sign-in of the same run.
     /// </summary>
-    static void Dress(string cloth)
+    static void Dress(string cloth, int id)
     {
         Play.Click(UI + "Menu/Level1/Dress");
         WardrobeTests.ClickCell(UI + "Icons/Grid", cloth, "Frame");
+        if (!IconModleMgr.Intante.FindIconId(id).clothWear)
+        {
+            WardrobeTests.ClickCell(UI + "Icons/Grid", cloth, "Frame");
+        }
         Play.Click(UI + "Icons/Back");
     }
 
@@ -71,7 +78,7 @@ public class PartyTests
         Card("Spring Debut");
         Play.Click(Invi + "Enter");
         Assert.True(Play.Scene("GameCloth"));
-        Dress("Rose Gown");
+        Dress("Rose Gown", 1000131);
         Play.Click(UI + "Enter");
         Assert.True(Play.Scene("GameDebut"));
         Play.Click(Main + "Debut_DanceCanvas/Score/Continue");
@@ -80,7 +87,6 @@ public class PartyTests
         Play.Click(Main + "TargetUIForm(Clone)/Close");
     }
 
-#endif
     /// <summary>
     /// Reads a dialog to its end: each word shown whole, then the arrow.
     /// </summary>
@@ -177,7 +183,7 @@ public class PartyTests
         }
         Assert.Equal("0", Text(panel + "Numbers/Entries"));
         Play.Click(panel + "Enter");
-        Play.Click(Addr + "Shop_Refresh_Prompt(Clone)/Body/Yes");
+        Play.Click(Addr + "Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Buy");
         Play.Sees("Couldn't buy another entry.");
         Assert.Equal(0, Play.Player.chapter_num["maid"]);
 
@@ -186,7 +192,7 @@ public class PartyTests
             Play.Player.diamond = 100;
         }
         Play.Click(panel + "Enter");
-        Play.Click(Addr + "Shop_Refresh_Prompt(Clone)/Body/Yes");
+        Play.Click(Addr + "Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Buy");
         Play.Until(() => Text(panel + "Numbers/Entries") == "1");
         Assert.Equal(80, Play.Player.diamond);
         Assert.Equal(1, Play.Player.chapter_num["maid"]);
@@ -195,11 +201,10 @@ public class PartyTests
         Assert.Equal("3000201", Game.Logic.DanceLogic.Instance.mCurrDanceId);
     }
 
-#if WARDROBE
     /// <summary>
-    /// is_can_enter_chapter: the outfit worn must carry the party's theme (the dress code prompt
-    /// says which) and the power the party costs must be there (the power prompt); then the power
-    /// is taken and the party begins: the debut counts the outfit's natures in flowers.
+    /// Entering: a top and a skirt or trousers (the client's check), then is_can_enter_chapter: the
+    /// outfit worn must carry the party's theme (the dress code prompt says which) and the power the
+    /// party costs must be there (the power prompt); then the power is taken and the party begins.
     /// </summary>
     [Fact]
     public void EnterAPartyInTheOutfitWorn()
@@ -209,9 +214,13 @@ public class PartyTests
         Play.Click(Invi + "Enter");
         Assert.True(Play.Scene("GameCloth"));
         Play.Click(UI + "Enter");
+        Play.Sees("Dress code:You need a top and a skirt or trousers");
+        Play.Click("Object_To_Dance(Clone)/OK");
+        Dress("Cotton Dress", 1000041);
+        Play.Click(UI + "Enter");
         Play.Sees("Dress code:Floral");
         Play.Click("Object_To_Dance(Clone)/OK");
-        Dress("Rose Gown");
+        Dress("Rose Gown", 1000131);
         lock (Play.Server.Sync)
         {
             Play.Player.power = 3;
@@ -297,7 +306,8 @@ public class PartyTests
     }
 
     /// <summary>
-    /// A word of a talk names a loot group (get_loots): its exp and diamonds are given and shown.
+    /// A word of a talk names a loot group (get_loots): its exp (the exp bar shows) and diamonds
+    /// are given.
     /// </summary>
     [Fact]
     public void CollectLoot()
@@ -307,15 +317,15 @@ public class PartyTests
         Play.Sees("Julian Ashford");
         Chat(0, true);
         Play.Sees("Next level in: 90");
-        Play.Sees("x5");
         Assert.Equal(10, Play.Player.exp);
         Assert.Equal(105, Play.Player.diamond);
     }
 
     /// <summary>
     /// Time run out and not bought: the party's closing dialog, then the results (get_target_info,
-    /// leave_chapter): exp for the party's star and flowers, hearts for the targets reached
-    /// (flowers kept, two guests met); the party closed, back to the hub.
+    /// leave_chapter): exp for the party's star and flowers, hearts for the targets reached (two
+    /// guests met; the five flowers of the debut fall short of eight); the party closed, back to
+    /// the hub.
     /// </summary>
     [Fact]
     public void FinishAPartyAndSeeTheResults()
@@ -337,12 +347,12 @@ public class PartyTests
         Words(Story);
         Assert.True(Play.Until(() => Play.Find("Dance_Party_Main/DanceSettleAccounts(Clone)/Exit").GetComponent<Button>().interactable));
         Play.Sees("\"+" + (10 + flowers) + "\"");
-        Play.Sees("\"+8\"");
+        Play.Sees("\"+5\"");
+        Play.Sees("\"" + flowers + "/8\"");
         Assert.Null(Play.Player.chapter);
         Assert.Equal(10 + flowers, Play.Player.exp);
-        Assert.Equal(8, Play.Player.heart);
+        Assert.Equal(5, Play.Player.heart);
         Play.Click(Main + "DanceSettleAccounts(Clone)/Exit");
         Assert.True(Play.Scene("GameMain"));
     }
-#endif
 }

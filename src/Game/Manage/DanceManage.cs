@@ -350,6 +350,12 @@ namespace Game.Manage
             talk.mCurrDanceNpc = npc;
             npcLike = 0;
             Part<NetNpcLevel>().Send(npcId);
+            // an NPC that has had its dialog is not asked again: its menu opens at once
+            if (npc.isTalkDialog)
+            {
+                SetNpcMainOption(npc);
+                return;
+            }
             Part<NetSpecialDialog>().SendSpecialDialog(npc, "npc_talk");
         }
 

@@ -99,6 +99,25 @@ public class EnterTests
         Assert.True(Play.Scene("GameCloth"));
     }
 
+    /// <summary>
+    /// Logging out from the player's window (PlayerInfoPlane, through the SDK) empties the game and
+    /// goes back to "GameLogin", where another sign-in starts afresh.
+    /// </summary>
+    [Fact]
+    public void LogOutGoesBackToTheLoginScene()
+    {
+        Play.Start();
+        Play.ToMain();
+        Play.Click("ForeCanvas/PartyMainBack/Player_Infomation/PlayerInfo/Head");
+        Play.Click(ProfileTests.Info + "Logout");
+        Assert.True(Play.Scene("GameLogin"));
+        Play.Sees("This is the local game server stand-in.");
+        Play.Click("Canvas/BackGround/NoticeUIForm(Clone)/Notice/Close");
+        Assert.True(Play.Until(() => Play.Server.Players.Count == 2));
+        Play.Click("Canvas/BackGround/StartGame");
+        Assert.True(Play.Scene("GameNewName"));
+    }
+
     static void LogIn()
     {
         Play.Sees("This is the local game server stand-in.");

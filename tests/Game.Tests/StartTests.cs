@@ -45,6 +45,8 @@ public class StartTests
         Play.SignIn();
         Play.Click("Canvas/BackGround/StartGame");
         Assert.True(Play.Scene("GameStart"));
+        // the load runs to its end: NewGameStart reads the tables once a process (isFirst)
+        Assert.True(Play.Scene("GameNewName"));
     }
 
     [Fact]
@@ -70,6 +72,8 @@ public class StartTests
         Play.Type(Login + "Password", "secret1");
         Play.Click(Login + "Login");
         Assert.True(Play.Scene("GameStart"));
+        // the load runs to its end: NewGameStart reads the tables once a process (isFirst)
+        Assert.True(Play.Scene("GameNewName"));
     }
 
     [Fact]

@@ -67,4 +67,41 @@ public static partial class Prefabs
         player.dialog_playerMain = Host.Make("Heroine", go.transform).AddComponent<Image>();
         return player;
     }
+
+    /// <summary>
+    /// A tutorial picture over the screen; its button 0 closes it (DestroyParent).
+    /// </summary>
+    [Prefab("Prefab/NewPlayerTeach/PrefabTeachImage")]
+    static void PrefabTeachImage(GameObject go)
+    {
+        go.AddComponent<Image>();
+        GameObject close = Host.Make("Close", go.transform);
+        close.AddComponent<Button>();
+        close.AddComponent<DestroyParent>();
+    }
+
+    /// <summary>
+    /// A tutorial pointer: 0 the hand (HandAlpha), 1 the tip (its 0/0 text).
+    /// </summary>
+    [Prefab("Prefab/NewPlayerTeach/TeachBack")]
+    static void TeachBack(GameObject go)
+    {
+        go.AddComponent<Image>();
+        GameObject hand = Host.Make("Hand", go.transform);
+        hand.AddComponent<Image>();
+        hand.AddComponent<HandAlpha>();
+        Host.Make("Finger", hand.transform);
+        Host.Make("Tip/Panel/Text", go.transform).AddComponent<Text>();
+    }
+
+    /// <summary>
+    /// The pointer of the first change of clothes: as TeachBack, and 2 a button over the place
+    /// the hand shows.
+    /// </summary>
+    [Prefab("Prefab/NewPlayerTeach/TeachBackNew")]
+    static void TeachBackNew(GameObject go)
+    {
+        TeachBack(go);
+        Host.Make("Tap", go.transform).AddComponent<Button>();
+    }
 }

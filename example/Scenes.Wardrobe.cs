@@ -21,6 +21,7 @@ public static partial class Scenes
     {
         GameObject canvas = new GameObject("Canvas");
         canvas.SetActive(false);
+        Host.Make("ForeCanvas/Layer", canvas.transform);
         Host.Make("ForeCanvas/Teach", canvas.transform);
 
         // UI_Root: 0 the camera, 1 the player (its child 3 the cloth effects), the interface.

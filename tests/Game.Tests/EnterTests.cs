@@ -1,5 +1,4 @@
 using GameServer;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
@@ -46,17 +45,18 @@ public class EnterTests
         }
         Play.Click("Canvas/BackGround/StartGame");
         Play.Sees("You have an unfinished party.\\nContinue it?");
-        Play.Click("ForeCanvas/Shop_Refresh_Prompt(Clone)/#1/#4");
+        Play.Click("ForeCanvas/Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Exit");
         Assert.True(Play.Scene("GameNewName"));
         Assert.Null(Play.Player.chapter);
     }
 
     /// <summary>
     /// After the intro the new player names herself: an empty name, one longer than 14 and a banned
-    /// word (pbz.txt) are refused on the spot; a good name is the server's, and the guide greets her by it.
+    /// word (pbz.txt) are refused on the spot; a good name is the server's, and the guide greets her
+    /// by it. The intro goes on: a first change of clothes, then the hub.
     /// </summary>
     [Fact]
-    public void NewPlayerChoosesAFirstName()
+    public void NewPlayerNamesHerselfAndTheIntroEndsInTheHub()
     {
         Play.Start();
         Play.ToNewName();
@@ -73,11 +73,30 @@ public class EnterTests
         Play.Click(Name + "Confirm");
         Play.Sees("Alice? What a lovely name!");
         Assert.Equal("Alice", Play.Player.nickname);
+        Play.Click("Canvas/Object_Talk_Plane/TalkFrame/Next");
+        Play.Sees("I'm Mira. I look after the newcomers of the ballroom.", 30);
+        Talk(3);
+        Assert.True(Play.Scene("GameCloth"));
+        Play.Click("Canvas/ForeCanvas/PrefabTeachImage(Clone)/Close");
+        Play.Click("Canvas/UI_Root/UI_Interface/AllGroundExit/Exit");
+        Play.Sees("Lovely! Now you look ready for the ballroom.", 20);
+        Talk(1);
+        Play.Sees("The season opens tonight. Come, the hall is this way!", 40);
+        Talk(1);
+        Assert.True(Play.Scene("GameMain"));
+    }
+
+    static void Talk(int lines)
+    {
+        for (int i = 0; i < lines; i++)
+        {
+            Play.Click("Canvas/Dialogs_Task_Plane(Clone)/Words/Next");
+        }
     }
 
     /// <summary>
     /// The tutorial's steps are the server's (set_greenhand_info): once named (step2), the next
-    /// start goes on with the second part of the intro, which ends in the dressing room.
+    /// start goes on with the second part of the intro.
     /// </summary>
     [Fact]
     public void TutorialGoesOnWhereTheServerKeptIt()
@@ -92,11 +111,8 @@ public class EnterTests
         UnityEngine.EngineHost.Reset();
         Scenes.Start();
         LogIn();
-        Play.Sees("I'm Mira. I look after the newcomers of the ballroom.", 20);
-        Play.Click("Canvas/Dialogs_Task_Plane(Clone)/Words/Next");
-        Play.Click("Canvas/Dialogs_Task_Plane(Clone)/Words/Next");
-        Play.Click("Canvas/Dialogs_Task_Plane(Clone)/Words/Next");
-        Assert.True(Play.Scene("GameCloth"));
+        Play.Sees("I'm Mira. I look after the newcomers of the ballroom.", 30);
+        Assert.Equal(1, SaveTeachInfo.TeachInfoDic["step2"]);
     }
 
     /// <summary>

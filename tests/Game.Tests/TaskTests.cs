@@ -1,0 +1,235 @@
+using System;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The task screens (jobs J30-J36): the task list and its tabs, the task giver, accepting, handing
+/// in, giving up, the counters a dialog moves and the tasks handed in.
+/// </summary>
+public class TaskTests
+{
+    const string Plane = HubTests.Panels + "Task_Plane(Clone)/";
+    const string List = Plane + "Scroll/Content";
+    const string Dialog = HubTests.Panels + "Dialogs_Task_Plane(Clone)/";
+    const string Giver = "ForeCanvas/UI_MainMenu_View_Foreground/TaskAccpet/";
+
+    /// <summary>
+    /// The hub, then its task button.
+    /// </summary>
+    static Player Tasks(Action<Player> setup = null)
+    {
+        Player p = HubTests.ToHub(setup);
+        Play.Click(HubTests.Menu + "Task");
+        return p;
+    }
+
+    /// <summary>
+    /// The shown card (folded or not) of a task in the list, as the path a person types.
+    /// </summary>
+    static string Card(string name)
+    {
+        Transform list = Play.Find(List).transform;
+        for (int i = 0; i < list.childCount; i++)
+        {
+            Transform c = list.GetChild(i);
+            if (c.gameObject.activeSelf && c.Find("Title").GetComponent<Text>().text.StartsWith(name))
+            {
+                return List + "/#" + i + "/";
+            }
+        }
+        throw new Xunit.Sdk.XunitException(name + " is not listed:\n" + Play.Screen());
+    }
+
+    [Fact]
+    public void TheTabsListTheAcceptedAndTheRandomTasks()
+    {
+        Tasks(p => p.tasks["2020201"] = new[] { 1, 0, 0 });
+        Play.Sees("Evening Party");
+        Play.Sees("In progress");
+        Play.Sees("Tasks: 1/5");
+        Play.Click(Plane + "Tabs/Random");
+        Play.Sees("Ballroom Gossip");
+        Play.Sees("Pretty in Pink");
+        Play.Sees("Tasks: 2");
+        Assert.DoesNotContain("Tower Climber", Play.Screen());
+        Play.Click(Card("Pretty in Pink"));
+        Play.Sees("Rose Gown and Pink Blouse are pink.");
+        Play.Sees("Wear a pink item: 0/1");
+    }
+
+    /// <summary>
+    /// The story and friendship tasks on offer: the giver shows on the hub; a click opens the story
+    /// book at the offered task.
+    /// </summary>
+    [Fact]
+    public void TheTaskGiverOffersTheNextStoryTask()
+    {
+        HubTests.ToHub();
+        Assert.True(Play.Shown(Giver + "TaskPush"));
+        Play.Click(Giver + "TaskPush");
+        Play.Sees("A New Face");
+        Play.Click("ForeCanvas/ForeLayer/TaskLayer/TaskViewBackGround(Clone)/Story/Scroll/Content/Story(Clone)/Current/Open");
+        Play.Sees("Julian wants to see you at the garden party.");
+        Play.Click(Giver + "Details/Accept");
+        Play.Sees("Ah, the new face everyone whispers about.");
+        Assert.True(Play.Until(() => Play.Player.tasks.ContainsKey("2020101")));
+        Play.Click(Dialog + "Words/Next");
+        Play.Click(Dialog + "Words/Next");
+        Assert.True(Play.Until(() => !Play.Shown(Giver + "TaskPush")));
+    }
+
+    [Fact]
+    public void AcceptingARandomTaskWhileOneIsInProgressIsRefused()
+    {
+        Tasks();
+        Play.Click(Plane + "Tabs/Random");
+        Play.Click(Card("Evening Party"));
+        Play.Click(Card("Evening Party") + "Finish");
+        Assert.True(Play.Until(() => Play.Player.tasks.ContainsKey("2020201")));
+        Play.Click(Card("Pretty in Pink"));
+        Play.Click(Card("Pretty in Pink") + "Finish");
+        Play.Sees("You already have a task in progress.");
+        Assert.Single(Play.Player.tasks);
+    }
+
+    /// <summary>
+    /// The receive dialog of Ballroom Gossip moves its counter on its second line.
+    /// </summary>
+    [Fact]
+    public void ADialogMovesTheTaskCounter()
+    {
+        Tasks();
+        Play.Click(Plane + "Tabs/Random");
+        Play.Click(Card("Ballroom Gossip"));
+        Play.Click(Card("Ballroom Gossip") + "Finish");
+        Play.Sees("Have you heard?");
+        Assert.Equal(0, Play.Player.tasks["2020204"][0]);
+        Play.Click(Dialog + "Words/Next");
+        Play.Sees("They say she dances like a breeze.");
+        Assert.True(Play.Until(() => Play.Player.tasks["2020204"][0] == 1));
+        Play.Click(Dialog + "Words/Next");
+        Play.Click(Plane + "Tabs/Accepted");
+        Play.Sees("Ready to hand in");
+    }
+
+    [Fact]
+    public void HandingInGivesTheRewardsAndTheExpOfTheTask()
+    {
+        HubTests.ToHub(p => p.tasks["2020204"] = new[] { 1, 0, 0 });
+        Assert.True(Play.Until(() => Play.Shown(HubTests.Menu + "Task/RedPoint")));
+        Play.Click(HubTests.Menu + "Task");
+        Play.Click(Card("Ballroom Gossip"));
+        Play.Click(Card("Ballroom Gossip") + "Finish");
+        Play.Sees(" + 120");
+        Play.Sees(" + 200");
+        Play.Sees("Reached Lv.2!");
+        Player p = Play.Player;
+        Assert.Equal(2, p.level);
+        Assert.Equal(5200, p.coin);
+        Assert.Equal(120, p.diamond);
+        Assert.True(p.complete_tasks.ContainsKey("2020204"));
+        Assert.Empty(p.tasks);
+        Play.Click(Plane + "Task_Finish(Clone)/Level_Up(Clone)/Close", 100);
+        Play.Click(Plane + "Task_Finish(Clone)/Next");
+        Play.Sees("x 20");
+        Play.Click(Plane + "Loots_Materia(Clone)");
+        Play.Sees("Tasks: 0/5");
+    }
+
+    /// <summary>
+    /// Handing in needs every target reached; a dialog's counter stops at the goal; a random task
+    /// handed in comes back the next day only; accepting needs the level and the previous task.
+    /// </summary>
+    [Fact]
+    public void TheServerKeepsTheTaskRules()
+    {
+        Server s = new Server(0);
+        Player p = s.SignIn("1");
+        Assert.Equal(90011, Result(s, "task_counter", "\"counter_id\":2020204,\"num\":\"1\""));
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020201,\"task_type\":1"));
+        p.tasks["2020201"][0] = 1;
+        Assert.Equal(90012, Result(s, "submit_task", "\"task_id\":2020201,\"task_type\":1"));
+        Assert.Equal(0, Result(s, "delete_task", "\"task_id\":2020201,\"task_type\":1"));
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020204,\"task_type\":1"));
+        Assert.Equal(0, Result(s, "task_counter", "\"counter_id\":2020204,\"num\":\"5\""));
+        Assert.Equal(1, p.tasks["2020204"][0]);
+        Assert.Equal(0, Result(s, "submit_task", "\"task_id\":2020204,\"task_type\":1"));
+        Assert.Equal(90008, Result(s, "submit_task", "\"task_id\":2020204,\"task_type\":1"));
+        Assert.Equal(90013, Result(s, "accept_task", "\"task_id\":2020204,\"task_type\":1"));
+        p.complete_tasks["2020204"] = DateTime.Today.AddDays(-1);
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020204,\"task_type\":1"));
+        Assert.Equal(90009, Result(s, "accept_task", "\"task_id\":2020102,\"task_type\":0"));
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020101,\"task_type\":0"));
+        Assert.Equal(90010, Result(s, "accept_task", "\"task_id\":2020101,\"task_type\":0"));
+        Assert.Equal(90008, Result(s, "accept_task", "\"task_id\":2029999,\"task_type\":0"));
+        p.tasks.Clear();
+        Assert.Equal(90009, Result(s, "accept_task", "\"task_id\":2020203,\"task_type\":1"));
+    }
+
+    /// <summary>
+    /// A target on clothes follows what the player wears, one on materials what it holds; a party
+    /// target counts the parties done; favor given goes to the NPC.
+    /// </summary>
+    [Fact]
+    public void TargetsFollowTheClothesWornTheMaterialsHeldAndThePartiesDone()
+    {
+        Server s = new Server(0);
+        Player p = s.SignIn("1");
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020202,\"task_type\":1"));
+        Assert.Equal(0, Status(s, "2020202"));
+        p.dress["0"].cloth_list.Add(1000131);
+        Assert.Equal(1, Status(s, "2020202"));
+        Assert.Equal(0, Result(s, "submit_task", "\"task_id\":2020202,\"task_type\":1"));
+        p.complete_tasks.Clear();
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020201,\"task_type\":1"));
+        p.MoveTaskTargets(s, "party", "3000001", 1);
+        Assert.Equal(0, Status(s, "2020201"));
+        p.MoveTaskTargets(s, "party", "3000004", 1);
+        Assert.Equal(1, Status(s, "2020201"));
+        p.level = 2;
+        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020151,\"task_type\":0"));
+        p.material[4003001] = 3;
+        Assert.Equal(1, Status(s, "2020151"));
+        Assert.Equal(0, Result(s, "submit_task", "\"task_id\":2020151,\"task_type\":0"));
+        Assert.Equal(10, p.npc[4000038].favor);
+    }
+
+    static int Status(Server s, string task)
+    {
+        return (int)System.Text.Json.Nodes.JsonNode.Parse(s.Handle("get_accepted_task_list", "{\"uid\":\"1\"}", ""))["data"]["task_list"][task]["status"];
+    }
+
+    static int Result(Server s, string command, string fields)
+    {
+        return (int)System.Text.Json.Nodes.JsonNode.Parse(s.Handle(command, "{\"uid\":\"1\"," + fields + "}", ""))["result"];
+    }
+
+    [Fact]
+    public void GivingUpATaskRemovesIt()
+    {
+        Tasks(p => p.tasks["2020201"] = new[] { 0, 0, 0 });
+        Play.Click(Card("Evening Party"));
+        Play.Click(Card("Evening Party") + "Abandon");
+        Play.Sees("Abandon the task Evening Party?");
+        Play.Click(Plane + "Shop_Refresh_Prompt(Clone)/#1/#3");
+        Assert.True(Play.Until(() => Play.Player.tasks.Count == 0));
+    }
+
+    /// <summary>
+    /// The story book counts each NPC's tasks handed in (get_complete_task_list) and shows their text.
+    /// </summary>
+    [Fact]
+    public void TheStoryBookShowsTheTasksHandedIn()
+    {
+        HubTests.ToHub(p => p.complete_tasks["2020151"] = DateTime.Today);
+        Play.Click(Giver + "TaskBook");
+        string book = "ForeCanvas/ForeLayer/TaskLayer/TaskViewBackGround(Clone)/";
+        Play.Sees("Yann");
+        Assert.Equal("1", Play.Find(book + "Npcs/List/#0/Done").GetComponent<Text>().text);
+        Assert.Equal("0", Play.Find(book + "Npcs/List/#1/Done").GetComponent<Text>().text);
+        Play.Click(book + "Npcs/List/#0");
+        Play.Sees("You brought Yann his silk.");
+    }
+}

@@ -228,7 +228,7 @@ public class NewGameStart : MonoBehaviour
                 return;
             }
 
-            if (SaveTeachInfo.TeachInfoDic["step1"] == 1 && SaveTeachInfo.TeachInfoDic["step2"] == 1)
+            if (SaveTeachInfo.TeachInfoDic["step1"] == 1 && SaveTeachInfo.TeachInfoDic["step2"] >= 1)
             {
                 GameStartLogic.Instance.LoadScence("GameMain");
                 GameStartLogic.Instance.loadOverDo();

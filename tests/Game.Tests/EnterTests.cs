@@ -31,6 +31,17 @@ public class EnterTests
     }
 
     /// <summary>
+    /// The hub's own tutorial counts step2 on past 1 (GameMainTeach, GameInviTeach...); a player
+    /// part-way through it still goes straight to the hub.
+    /// </summary>
+    [Fact]
+    public void PlayerPartWayThroughTheHubTutorialStillEntersTheHub()
+    {
+        Play.Start();
+        Play.ToMain(p => p.greenhand[1] = 3);
+    }
+
+    /// <summary>
     /// continue_chapter reports the party left unfinished: the start asks to continue it or give it
     /// up; giving up tells the server (abandon_chapter) and goes on into the game.
     /// </summary>

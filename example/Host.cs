@@ -91,7 +91,15 @@ public static class Host
         {
             return false;
         }
-        go.GetComponent<Button>().onClick.Invoke();
+        try
+        {
+            go.GetComponent<Button>().onClick.Invoke();
+        }
+        catch (Exception e)
+        {
+            // as in Unity, a click handler's exception is logged and the game goes on
+            Debug.LogError(e.ToString());
+        }
         return true;
     }
 

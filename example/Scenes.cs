@@ -31,6 +31,8 @@ public static partial class Scenes
 
     static readonly Dictionary<string, Action> Table = new Dictionary<string, Action>();
 
+    static bool sdkStarted;
+
     static Scenes()
     {
         foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
@@ -126,8 +128,12 @@ public static partial class Scenes
 
         new GameObject("HttpServerIp").AddComponent<HttpServerIp>();
 
-        // The device's SDK reports that it started, as it does on a phone.
-        bridge.SendMessage("OnAppMsg", "SDKInit:0,0");
+        // The device's SDK reports that it started, as it does on a phone, once per run.
+        if (!sdkStarted)
+        {
+            sdkStarted = true;
+            bridge.SendMessage("OnAppMsg", "SDKInit:0,0");
+        }
     }
 
     /// <summary>

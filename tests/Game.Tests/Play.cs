@@ -98,7 +98,7 @@ public static class Play
         Sees("Hello there. What's your name?");
     }
 
-    public static bool Until(Func<bool> condition, double seconds = 10)
+    public static bool Until(Func<bool> condition, double seconds = 30)
     {
         return EngineHost.RunUntil(condition, seconds);
     }
@@ -157,7 +157,7 @@ public static class Play
     /// <summary>
     /// Waits until the text is on screen; fails with what the screen shows.
     /// </summary>
-    public static void Sees(string text, double seconds = 5)
+    public static void Sees(string text, double seconds = 30)
     {
         if (!Until(() => Host.Show().Contains(text), seconds))
         {

@@ -155,11 +155,27 @@ namespace GameServer
             }
         }
 
-        // the task the player has for a party (the task area fills it; none without it)
-        partial void ChapterTask(Player p, string chapterId, ref string taskId);
+        // the first task held (the tasks' Player.tasks) that names the party among its parties
+        // (Quest.csv quest_party1..3), null if none
+        string PartyTask(Player p, string chapterId)
+        {
+            Table quests = server.Table("Quest.csv");
+            foreach (string id in p.tasks.Keys)
+            {
+                string[] row = quests.Row(id);
+                for (int k = 1; row != null && k <= 3; k++)
+                {
+                    if (quests.Cell(row, "quest_party" + k) == chapterId)
+                    {
+                        return id;
+                    }
+                }
+            }
+            return null;
+        }
 
-        // {uid} → normal_chapter{<party>: <task id or null>} for the normal parties open to the player,
-        // and the random ones of type party
+        // {uid} → normal_chapter{<party>: <task id held for it, or null>} for the normal parties open
+        // to the player, and the random ones of type party
         public JsonNode get_chapter_list(Request r)
         {
             Player p = r.Player;
@@ -169,9 +185,7 @@ namespace GameServer
             {
                 if (parties.Cell(row, "party_type") == "party" && PartyOpen(p, row))
                 {
-                    string task = null;
-                    ChapterTask(p, row[0], ref task);
-                    normal[row[0]] = task;
+                    normal[row[0]] = PartyTask(p, row[0]);
                 }
             }
             JsonArray ids = new JsonArray();
@@ -426,12 +440,11 @@ namespace GameServer
             return new JsonObject { ["npc_feeling_level"] = n.feeling_level };
         }
 
-        // a quest's dialog for the party or the NPC (the task area fills it; none without it)
-        partial void ChapterQuestDialog(Player p, string chapterId, string npcId, string type, ref string tree, ref string taskId);
 
         // {uid, npc_id, chapter_id, type} → party_dialog_tree_id: the first dialog Party.csv injects at
         // that place (party_begin, party_ear, party_end, npc_talk, npc_happy) for that NPC or anyone,
-        // each given once a party ("0": none); quest_dialog_tree_id and task_id from the quests
+        // each given once a party ("0": none); quest_dialog_tree_id and task_id: the task held for the
+        // party and, talking with its NPC, the task's condition dialog
         public JsonNode has_special_dialog(Request r)
         {
             Chapter c = PartyNow(r);
@@ -465,8 +478,14 @@ namespace GameServer
                     p.chapter_dialogs.Add(id);
                 }
             }
-            string quest = "0", task = "";
-            ChapterQuestDialog(p, c.chapter_id, npcId, type, ref quest, ref task);
+            // the task held for this party whose NPC this is: its condition dialog, when it has one
+            string quest = "0", task = PartyTask(p, c.chapter_id) ?? "";
+            Table quests = server.Table("Quest.csv");
+            string[] q = quests.Row(task);
+            if (type == "npc_talk" && q != null && quests.Cell(q, "quest_npc") == npcId && !string.IsNullOrEmpty(quests.Cell(q, "quest_condition_dt")))
+            {
+                quest = quests.Cell(q, "quest_condition_dt");
+            }
             return new JsonObject { ["party_dialog_tree_id"] = tree, ["quest_dialog_tree_id"] = quest, ["task_id"] = task };
         }
 
@@ -597,12 +616,11 @@ namespace GameServer
             return new JsonObject { ["current_exp"] = p.exp - at, ["level_up_exp"] = next - at, ["level"] = p.level };
         }
 
-        // what the task area does when a party is left (counts it for its quests)
-        partial void ChapterLeft(Player p, Chapter c);
 
         // {uid, chapter_id} → exp (10 a star of the party and 1 a flower held), heart (a heart for each
         // feeling level won and each dance heart) and chapter_close_target.get_heart_num (the hearts of
-        // the targets reached), given; the player's level and exp after; the party closed
+        // the targets reached), given; the player's level and exp after; the party closed and counted
+        // for the tasks held
         public JsonNode leave_chapter(Request r)
         {
             Chapter c = PartyNow(r);
@@ -621,7 +639,7 @@ namespace GameServer
             reply["chapter_close_target"] = new JsonObject { ["get_heart_num"] = targetHearts };
             p.chapter = null;
             p.chapter_left = c;
-            ChapterLeft(p, c);
+            p.MoveTaskTargets(server, "party", c.chapter_id, 1);
             return reply;
         }
 

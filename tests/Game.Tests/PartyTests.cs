@@ -333,13 +333,13 @@ public class PartyTests : IDisposable
     /// <summary>
     /// Time run out and not bought: the party's closing dialog, then the results (get_target_info,
     /// leave_chapter): exp for the party's star and flowers, hearts for the targets reached (two
-    /// guests met; the five flowers of the debut fall short of eight); the party closed, back to
-    /// the hub.
+    /// guests met; the five flowers of the debut fall short of eight); the party closed and counted
+    /// for the task held (a party, any); back to the hub.
     /// </summary>
     [Fact]
     public void FinishAPartyAndSeeTheResults()
     {
-        ToParty();
+        ToParty(p => p.tasks["2020201"] = new[] { 0, 0, 0 });
         while (!Play.Shown(Main + "Party_Top/EndDancePrompt(Clone)"))
         {
             if (Play.Shown(Npc + "Leave"))
@@ -358,9 +358,11 @@ public class PartyTests : IDisposable
         Play.Sees("\"+" + (10 + flowers) + "\"");
         Play.Sees("\"+5\"");
         Play.Sees("\"" + flowers + "/8\"");
+        Play.Sees("Evening Party");
         Assert.Null(Play.Player.chapter);
         Assert.Equal(10 + flowers, Play.Player.exp);
         Assert.Equal(5, Play.Player.heart);
+        Assert.Equal(1, Play.Player.tasks["2020201"][0]);
         Play.Click(Main + "DanceSettleAccounts(Clone)/Exit");
         Assert.True(Play.Scene("GameMain"));
     }

@@ -17,8 +17,6 @@ namespace GameServer
         // in the party played: walks taken, dialogs of Party.csv's injections already given
         public int chapter_walks;
         public List<string> chapter_dialogs = new List<string>();
-        // NPCs the player has met once (set_first_meet)
-        public List<string> first_meet = new List<string>();
         // the party last left: the results ask its targets while leave_chapter may already have run
         public Chapter chapter_left;
     }
@@ -489,19 +487,19 @@ namespace GameServer
             return new JsonObject { ["party_dialog_tree_id"] = tree, ["quest_dialog_tree_id"] = quest, ["task_id"] = task };
         }
 
-        // {uid, npc_id} → is_first_meet: 1 the first time the player meets that NPC
+        // {uid, npc_id} → is_first_meet: 1 the first time the player meets that NPC, who is met from
+        // now on (the NPCs' favor: level 1)
         public JsonNode set_first_meet(Request r)
         {
             Player p = r.Player;
-            string npcId = r.Str("npc_id");
-            if (server.Table("Npc.csv").Row(npcId) == null)
+            if (!int.TryParse(r.Str("npc_id"), out int npcId) || server.Table("Npc.csv").Row(npcId.ToString()) == null)
             {
                 throw new ServerError(Request.ErrParams);
             }
-            bool first = !p.first_meet.Contains(npcId);
+            bool first = !p.npc.TryGetValue(npcId, out NpcFavor f) || f.favor_level == 0;
             if (first)
             {
-                p.first_meet.Add(npcId);
+                AddFavor(p, npcId, 0);
             }
             return new JsonObject { ["is_first_meet"] = first ? 1 : 0 };
         }

@@ -264,7 +264,7 @@ public class PartyTests : IDisposable
         Play.Click(Npc + "Special");
         Play.Sees("I don't believe we have met.");
         Words(Story);
-        Assert.Contains("4000001", Play.Player.first_meet);
+        Assert.Equal(1, Play.Player.npc[4000001].favor_level);
         Chat(0, false);
         Assert.Equal(0, Play.Player.chapter.npc[4000001].feeling_level);
         Chat(0, true);

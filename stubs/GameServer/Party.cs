@@ -294,8 +294,9 @@ namespace GameServer
             return sum;
         }
 
-        // {uid, chapter_id, cloth_id_list, current_time}: the power the party costs, then its theme among
-        // the tags worn; on both the power is taken and the party begins
+        // {uid, chapter_id, cloth_id_list, current_time}: the power the party costs, then, from two stars
+        // up, its theme among the tags worn (the dress code); on both the power is taken and the party
+        // begins
         public JsonNode is_can_enter_chapter(Request r)
         {
             Player p = r.Player;
@@ -315,7 +316,7 @@ namespace GameServer
             }
             List<int> clothes = PartyClothes(r);
             Table t = server.Table("Cloth.csv");
-            bool match = string.IsNullOrEmpty(info.theme);
+            bool match = string.IsNullOrEmpty(info.theme) || info.level < 2;
             foreach (int id in clothes)
             {
                 string[] row = t.Row(id.ToString());

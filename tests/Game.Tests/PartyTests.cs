@@ -75,19 +75,16 @@ public class PartyTests : IDisposable
     }
 
     /// <summary>
-    /// From the hub to the Spring Debut in the Rose Gown (Floral, its dress code), past the debut.
+    /// From the hub to the Spring Debut (one star: no dress code) in the new player's Cotton Dress,
+    /// past the debut.
     /// </summary>
     static void ToParty(Action<Player> setup = null)
     {
-        Outing(p =>
-        {
-            p.AddCloth(1000131, 1);
-            setup?.Invoke(p);
-        });
+        Outing(setup);
         Card("Spring Debut");
         Play.Click(Invi + "Enter");
         Assert.True(Play.Scene("GameCloth"));
-        Dress("Rose Gown", 1000131);
+        Dress("Cotton Dress", 1000041);
         Play.Click(UI + "Enter");
         Assert.True(Play.Scene("GameDebut"));
         Play.Click(Main + "Debut_DanceCanvas/Score/Continue");
@@ -211,15 +208,16 @@ public class PartyTests : IDisposable
     }
 
     /// <summary>
-    /// Entering: a top and a skirt or trousers (the client's check), then is_can_enter_chapter: the
-    /// outfit worn must carry the party's theme (the dress code prompt says which) and the power the
-    /// party costs must be there (the power prompt); then the power is taken and the party begins.
+    /// Entering: a top and a skirt or trousers (the client's check), then is_can_enter_chapter: from
+    /// two stars up the outfit worn must carry the party's theme (the dress code prompt says which)
+    /// and the power the party costs must be there (the power prompt); then the power is taken and
+    /// the party begins.
     /// </summary>
     [Fact]
     public void EnterAPartyInTheOutfitWorn()
     {
-        Outing(p => p.AddCloth(1000131, 1));
-        Card("Spring Debut");
+        Outing(p => p.AddCloth(1000133, 1));
+        Card("Royal Ball");
         Play.Click(Invi + "Enter");
         Assert.True(Play.Scene("GameCloth"));
         Play.Click(UI + "Enter");
@@ -227,12 +225,12 @@ public class PartyTests : IDisposable
         Play.Click("Object_To_Dance(Clone)/OK");
         Dress("Cotton Dress", 1000041);
         Play.Click(UI + "Enter");
-        Play.Sees("Dress code:Floral");
+        Play.Sees("Dress code:Royal");
         Play.Click("Object_To_Dance(Clone)/OK");
-        Dress("Rose Gown", 1000131);
+        Dress("Waltz Gown", 1000133);
         lock (Play.Server.Sync)
         {
-            Play.Player.power = 3;
+            Play.Player.power = 9;
         }
         Play.Click(UI + "Enter");
         Play.Sees("Purchase");
@@ -243,9 +241,9 @@ public class PartyTests : IDisposable
         }
         Play.Click(UI + "Enter");
         Assert.True(Play.Scene("GameDebut"));
-        Assert.Equal(95, Play.Player.power);
-        Assert.Equal("3000005", Play.Player.chapter.chapter_id);
-        Assert.Contains(1000131, Play.Player.chapter.cloth_list);
+        Assert.Equal(90, Play.Player.power);
+        Assert.Equal("3000002", Play.Player.chapter.chapter_id);
+        Assert.Contains(1000133, Play.Player.chapter.cloth_list);
         Play.Sees("Continue");
     }
 

@@ -95,6 +95,7 @@ namespace GameServer
                 Players[uid] = player;
             }
             player.token = Guid.NewGuid().ToString("N");
+            player.login_days.Add(DateTime.Today);
             return player;
         }
 

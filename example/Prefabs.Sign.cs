@@ -226,4 +226,32 @@ public static partial class Prefabs
         Host.Make("Text", go.transform).AddComponent<Text>();
         return go.AddComponent<Button>();
     }
+
+    /// <summary>
+    /// The model the event screen puts its suits on (DancePvp): 0 the body (BodyItem; its child 0
+    /// the drawn part), 1 the wait shown while dressing.
+    /// </summary>
+    [Prefab("Prefab/Friend/SuitShowBoby")]
+    static void SuitShowBoby(GameObject go)
+    {
+        GameObject body = Host.Make("Body", go.transform);
+        GameObject part = Host.Make("Part", body.transform);
+        part.AddComponent<Image>();
+        body.AddComponent<BodyItem>().pv = part.AddComponent<BodyCloth>();
+        Host.Make("Loading", go.transform);
+        go.AddComponent<DancePvp>();
+    }
+
+    /// <summary>
+    /// The event's description (MenuActiveUIForm): 1 close, 4/0/0/0 the text.
+    /// </summary>
+    [Prefab("Prefab/Shop/LotteryActiveShow")]
+    static void LotteryActiveShow(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        Host.Make("Close", go.transform).AddComponent<Button>();
+        Host.Make("Title", go.transform);
+        Host.Make("Frame", go.transform);
+        Host.Make("Scroll/View/Content/Text", go.transform).AddComponent<Text>();
+    }
 }

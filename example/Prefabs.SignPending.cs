@@ -97,4 +97,12 @@ public static partial class Prefabs
         PendingLabelBtn("OffersTab", go.transform);
         ActiveCenterPage(Host.Make("Events", go.transform), go);
     }
+
+    [Prefab("Prefab/Object")]
+    static void PendingBodyObject(GameObject go)
+    {
+        GameObject part = Host.Make("Part", go.transform);
+        part.AddComponent<Image>();
+        go.AddComponent<BodyItem>().pv = part.AddComponent<BodyCloth>();
+    }
 }

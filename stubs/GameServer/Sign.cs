@@ -445,7 +445,11 @@ namespace GameServer
         // diamonds spent
         public JsonNode active_center(Request r)
         {
-            Player p = r.Player;
+            return ActiveCenter(r.Player);
+        }
+
+        JsonObject ActiveCenter(Player p)
+        {
             Table t = server.Table("ActiveCenter.csv");
             JsonObject data = new JsonObject();
             foreach (string[] row in t.Rows)
@@ -486,6 +490,66 @@ namespace GameServer
                 data[t.Cell(row, "center_id")] = item;
             }
             return data;
+        }
+
+        // ---- red dots of the main menu (get_push) ----
+
+        // a gift of the sign-in panel can be claimed today
+        partial void PushCheckin(Player p, ref int on)
+        {
+            on = p.CanCheckin ? 1 : 0;
+        }
+
+        // a liveness chest, a level gift or a login-day gift reached and not claimed
+        partial void PushLiveness(Player p, ref int on)
+        {
+            Liveness(p, out int points);
+            bool chest = false;
+            foreach (string[] row in server.Table("ActivePiontGift.csv").Rows)
+            {
+                int milestone = int.Parse(row[0]);
+                chest |= milestone <= points && !(p.liveness_claimed.TryGetValue(milestone, out DateTime day) && day == DateTime.Today);
+            }
+            on = chest || Reached("LevelGift.csv", p.level, p.level_gift_claimed).Count > 0 || Reached("DayGift.csv", p.login_days.Count, p.login_gift_claimed).Count > 0 ? 1 : 0;
+        }
+
+        // the timed gift of the window now is not claimed
+        partial void PushTimingGift(Player p, ref int on)
+        {
+            string[] window = TimingNow(server.Table("TimetGift.csv"));
+            on = window != null && !(p.timing_claimed.TryGetValue(int.Parse(window[0]), out DateTime day) && day == DateTime.Today) ? 1 : 0;
+        }
+
+        // a friend request waits
+        partial void PushFriend(Player p, ref int on)
+        {
+            on = p.friend_requests.Count > 0 ? 1 : 0;
+        }
+
+        // an event of the event centre has a quest to take
+        partial void PushActiveCenter(Player p, ref int on)
+        {
+            on = 0;
+            foreach (KeyValuePair<string, JsonNode> e in ActiveCenter(p))
+            {
+                if (e.Value["next_quest"] != null && (int)e.Value["next_quest"] != 0)
+                {
+                    on = 1;
+                }
+            }
+        }
+
+        // the event centre has an announcement (until seen today)
+        partial void PushActiveAnn(Player p, ref int on)
+        {
+            on = 0;
+            foreach (KeyValuePair<string, JsonNode> e in ActiveCenter(p))
+            {
+                if (e.Value["text"] != null)
+                {
+                    on = 1;
+                }
+            }
         }
 
         // ---- limited-time event ----

@@ -92,6 +92,179 @@ public class SignTests
         Assert.Equal(8000, p.coin);
         Play.Click(active + "PowerGift");
         Assert.Equal(150, p.power);
-        Console.WriteLine(Play.Screen() + string.Join("\n", UnityEngine.EngineHost.Errors));
+    }
+
+    /// <summary>
+    /// The event centre (the offers window's events page): the announcement, the quest event with
+    /// its next quest, the recharge and diamond events.
+    /// </summary>
+    [Fact]
+    public void EventCentreShowsTheEventsTheNoticeAndTheNextQuest()
+    {
+        Player p = ToMain();
+        Assert.True(Play.Shown(Menu + "Offers/RedPoint"));
+        Play.Find(Menu + "Offers").AddComponent<_OffersFrame._SpecialOffersView>();
+        Play.Click(Menu + "Offers");
+        string rows = Panels + "_SpecialOffersView(Clone)/Events/Content/";
+        Play.Sees(rows + "Row(Clone)/Text  \"Tasks done: 0/2\"");
+        Play.Sees(rows + "Row(Clone)/Text  \"Total recharged: 0\"");
+        Assert.True(Play.Shown(rows + "Row/RedPoint"));
+        Play.Click(rows + "Row/Notice");
+        Assert.False(Play.Shown(rows + "Row/RedPoint"));
+        Play.Sees("ActiveCenterCheck(Clone)/Title/Text  \"Welcome\"");
+        Play.Sees("The summer festival has begun. Sign in every day, take part");
+        Play.Click(Panels + "_SpecialOffersView(Clone)/ActiveCenterCheck(Clone)/Close");
+        Play.Click(rows + "Row(Clone)/Quest");
+        Play.Sees("QuestInfo/Name  \"Festival Colours");
+        Play.Click(Panels + "_SpecialOffersView(Clone)/QuestInfo/Accept");
+    }
+
+    /// <summary>
+    /// The event screen: the event's texts, its daily quest, the arena entries and one bought for
+    /// diamonds.
+    /// </summary>
+    [Fact]
+    public void EventScreenShowsTheEventAndBuysAnArenaEntry()
+    {
+        Player p = ToMain(s => s.Bar(3005001).used = 3);
+        Play.Click(Menu + "Event/Open");
+        Assert.True(Play.Scene("GameActive"));
+        string ev = "Canvas/MenuActive/";
+        Play.Sees(ev + "Texts/Quest  \"Festival Debut\"");
+        Play.Sees(ev + "Texts/Entries  \"0/3\"");
+        Play.Click(ev + "Info/Title3/Info");
+        Play.Sees("LotteryActiveShow(Clone)/Scroll/View/Content/Text  \"Summer Festival: dance in the festival arena, draw the theme outfits");
+        Play.Click(ev + "Info/Quest");
+        Play.Sees(ev + "QuestDetails/Name  \"Festival Debut");
+        Play.Click(ev + "QuestDetails/Cancel");
+        Play.Click(ev + "Info/Arena");
+        Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/Body/Yes");
+        Play.Sees(ev + "Texts/Entries  \"1/3\"");
+        Assert.Equal(80, p.diamond);
+    }
+
+    /// <summary>
+    /// Friend requests through HttpAddFriends.cs (no friends screen in the game's code: the
+    /// objects its reply looks up stand in for it): a search, a request accepted by the other
+    /// player, one refused, and none to oneself.
+    /// </summary>
+    [Fact]
+    public void FriendRequestsAreSentAcceptedAndRefused()
+    {
+        Player a = ToMain();
+        Player b, c;
+        lock (Play.Server.Sync)
+        {
+            b = Play.Server.SignIn(Play.Server.NewUid());
+            b.nickname = "Bella";
+            c = Play.Server.SignIn(Play.Server.NewUid());
+        }
+        new UnityEngine.GameObject("MainMenu_Friends(Clone)");
+        new UnityEngine.GameObject("btn_Add").AddComponent<Game.Script.Entity.HttpFriendsAdder>().AddFriendsSuccessTip = new UnityEngine.GameObject("Tip");
+        new SerachFriends(a.uid, b.uid);
+        new AddFriends(a.uid, b.uid);
+        Play.Sees("You and <color=#FF81B1FF>Bella</color> are now friends.");
+        Assert.Equal(new[] { a.uid }, b.friend_requests);
+        new AcceptFriends(b.uid, a.uid);
+        Assert.True(Play.Until(() => a.friends.Contains(b.uid) && b.friends.Contains(a.uid)));
+        Assert.Empty(b.friend_requests);
+        new AddFriends(c.uid, a.uid);
+        Assert.True(Play.Until(() => a.friend_requests.Count == 1));
+        new RefuseFriends(a.uid, c.uid);
+        Assert.True(Play.Until(() => a.friend_requests.Count == 0));
+        Assert.DoesNotContain(c.uid, a.friends);
+        new AddFriends(a.uid, a.uid);
+        Play.Sees("You can't add yourself as a friend.");
+        Assert.Empty(a.friend_requests);
+    }
+
+    /// <summary>
+    /// A command's result on the server stand-in alone (no client), as a player of that uid.
+    /// </summary>
+    static int Call(Server server, Player p, string command, string fields = "")
+    {
+        string json = "{\"uid\":\"" + p.uid + "\"" + (fields == "" ? "" : "," + fields) + "}";
+        return (int)System.Text.Json.Nodes.JsonNode.Parse(server.Handle(command, json, p.token))["result"];
+    }
+
+    [Fact]
+    public void CheckInRules()
+    {
+        Server server = new Server(0);
+        Player p = server.SignIn("1");
+        Assert.Equal(Request.ErrParams, Call(server, p, "checkin", "\"checkin_num\":0,\"login_time\":2"));
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "checkin", "\"checkin_num\":1,\"login_time\":0"));
+        Assert.Equal(0, Call(server, p, "checkin", "\"checkin_num\":0,\"login_time\":1"));
+        Assert.Equal(Commands.ErrTaken, Call(server, p, "checkin", "\"checkin_num\":0,\"login_time\":2"));
+
+        p.seven_days = 7;
+        Call(server, p, "enter_checkin");
+        Assert.Equal(0, Call(server, p, "checkin", "\"checkin_num\":1,\"login_time\":0"));
+        Assert.Equal(Commands.ErrTaken, Call(server, p, "checkin", "\"checkin_num\":2,\"login_time\":0"));
+        // no day of this round was missed
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "fill_checkin", "\"checkin_num\":2,\"login_time\":0"));
+        p.checkin_start = DateTime.Today.AddDays(-5);
+        p.diamond = 19;
+        Assert.Equal(Commands.ErrDiamonds, Call(server, p, "fill_checkin", "\"checkin_num\":2,\"login_time\":0"));
+        p.diamond = 100;
+        Assert.Equal(Request.ErrParams, Call(server, p, "fill_checkin", "\"checkin_num\":3,\"login_time\":0"));
+        Assert.Equal(0, Call(server, p, "fill_checkin", "\"checkin_num\":2,\"login_time\":0"));
+        Assert.Equal(80, p.diamond);
+        // one make-up a day, and VIP 0 has two a round
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "fill_checkin", "\"checkin_num\":3,\"login_time\":0"));
+        p.fill_check_day = DateTime.Today.AddDays(-1);
+        p.fill_check_times = 2;
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "fill_checkin", "\"checkin_num\":3,\"login_time\":0"));
+        Assert.Equal(2, p.checkin_num);
+    }
+
+    [Fact]
+    public void ActivityRewardsRefuseWhatIsNotReachedOrClaimed()
+    {
+        Server server = new Server(0);
+        Player p = server.SignIn("1");
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_liveness_gift", "\"liveness_num\":30"));
+        Assert.Equal(0, Call(server, p, "get_liveness_gift", "\"liveness_num\":10"));
+        Assert.Equal(Commands.ErrTaken, Call(server, p, "get_liveness_gift", "\"liveness_num\":10"));
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_level_gift", "\"user_level\":2"));
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_login_gift", "\"login_num\":3"));
+        Assert.Equal(0, Call(server, p, "get_login_gift", "\"login_num\":1"));
+        Assert.Equal(Commands.ErrTaken, Call(server, p, "get_login_gift", "\"login_num\":1"));
+        int now = DateTime.Now.Hour / 8 + 1;
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_timing_gift", "\"reach_timing_id\":" + (now % 3 + 1)));
+        Assert.Equal(0, Call(server, p, "get_timing_gift", "\"reach_timing_id\":" + now));
+        Assert.Equal(Commands.ErrTaken, Call(server, p, "get_timing_gift", "\"reach_timing_id\":" + now));
+        Assert.Equal(5000 + 1000 + 1000, p.coin);
+        Assert.Equal(150, p.power);
+    }
+
+    [Fact]
+    public void ArenaEntriesAreBoughtForDiamondsAsOftenAsTheVipLevelAllows()
+    {
+        Server server = new Server(0);
+        Player p = server.SignIn("1");
+        p.diamond = 19;
+        Assert.Equal(Commands.ErrDiamonds, Call(server, p, "buy_event_bar_num", "\"event_id\":3005001"));
+        p.diamond = 100;
+        Assert.Equal(0, Call(server, p, "buy_event_bar_num", "\"event_id\":3005001"));
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "buy_event_bar_num", "\"event_id\":3005001"));
+        Assert.Equal(Request.ErrParams, Call(server, p, "get_player_event_data", "\"event_id\":3005002"));
+        Assert.Equal(80, p.diamond);
+        Assert.Equal(1, p.Bar(3005001).bought);
+    }
+
+    [Fact]
+    public void FriendRequestsNeedThePlayerAndTheRequest()
+    {
+        Server server = new Server(0);
+        Player a = server.SignIn("1"), b = server.SignIn("2");
+        Assert.Equal(Commands.ErrNoPlayer, Call(server, a, "send_friend_request", "\"target_user_id\":\"3\""));
+        Assert.Equal(Commands.ErrNoPlayer, Call(server, a, "process_friend_request", "\"target_user_id\":\"2\""));
+        Assert.Equal(0, Call(server, b, "send_friend_request", "\"target_user_id\":\"1\""));
+        Assert.Equal(0, Call(server, b, "send_friend_request", "\"target_user_id\":\"1\""));
+        Assert.Single(a.friend_requests);
+        Assert.Equal(0, Call(server, a, "remove_friend_request", "\"target_user_id\":\"2\""));
+        Assert.Equal(Commands.ErrNoPlayer, Call(server, a, "remove_friend_request", "\"target_user_id\":\"2\""));
+        Assert.Empty(a.friends);
     }
 }

@@ -45,6 +45,10 @@ public class SignTests
         Assert.Equal(1, p.clothes[1000121]);
         Assert.True(Play.Shown(week + "Day1/Icon/Got"));
         Play.Sees("Loots_Cloth(Clone)/Panel/Name  \"Soft Blush\"");
+        Play.Click(week + "Close");
+        Play.Click(Menu + "Checkin");
+        Assert.True(Play.Shown(week + "Day1/Icon/Got"));
+        Assert.False(Play.Shown(week + "Day2/Get"));
     }
 
     /// <summary>
@@ -92,6 +96,22 @@ public class SignTests
         Assert.Equal(8000, p.coin);
         Play.Click(active + "PowerGift");
         Assert.Equal(150, p.power);
+    }
+
+    /// <summary>
+    /// At level 60 with every level gift claimed, the gift button gives the login-day gifts.
+    /// </summary>
+    [Fact]
+    public void ActivityPanelAtTheTopLevelGivesTheLoginDayGift()
+    {
+        Player p = ToMain(s => { s.level = 60; s.level_gift_claimed.UnionWith(new[] { 2, 5, 10, 20, 30, 60 }); });
+        Play.Click(Menu + "Activity");
+        string active = Panels + "ActiveUIForm(Clone)/";
+        Play.Sees(active + "LevelGift/Title  \"Log in for 1 days\"");
+        Play.Click(active + "LevelGift");
+        Play.Sees(active + "LevelGift/Title  \"Log in for 3 days\"");
+        Assert.Equal(6000, p.coin);
+        Assert.Contains(1, p.login_gift_claimed);
     }
 
     /// <summary>

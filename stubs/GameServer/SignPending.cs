@@ -9,7 +9,6 @@ namespace GameServer
     public partial class Player
     {
         public int points_music = 0;
-        public Dictionary<int, int> clothes = new Dictionary<int, int>();
         public HashSet<int> tasks_finished = new HashSet<int>();
         public Dictionary<int, int[]> tasks_accepted = new Dictionary<int, int[]>();
 
@@ -21,7 +20,10 @@ namespace GameServer
                 case "diamond": diamond += num; break;
                 case "power": power += num; break;
                 case "money_duel": money_duel += num; break;
-                case "cloth": clothes[id] = (clothes.TryGetValue(id, out int n) ? n : 0) + num; break;
+                case "cloth":
+                    if (cloth.TryGetValue(id, out OwnedCloth held)) held.num += num;
+                    else cloth[id] = new OwnedCloth { num = num };
+                    break;
                 default: throw new InvalidOperationException("no such reward type " + type);
             }
         }

@@ -308,7 +308,8 @@ namespace UnityEngine
             else if (o is Component c)
             {
                 Unlive(c);
-                c.gameObject.components.Remove(c);
+                // by reference: a destroyed script and a supplied button both compare equal to null
+                c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
             }
             else o.destroyed = true;
         }
@@ -327,7 +328,7 @@ namespace UnityEngine
             {
                 if (b.live) { b.live = false; Send(b, Msgs(b).OnDisable); }
                 if (b.awoken) Send(b, Msgs(b).OnDestroy);
-                behaviours.Remove(b);
+                behaviours.RemoveAll(x => ReferenceEquals(x, b));
                 StopCoroutines(b, r => true);
                 CancelInvoke(b, null);
             }

@@ -31,7 +31,8 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
 
         // Unity's "fake null": a destroyed object compares equal to null.
-        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+        // A button the engine supplied because the object had none is, to the game's null checks, not there.
+        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed || (o is Component c && !c.Listed); }
         public static bool operator ==(Object x, Object y)
         {
             bool xn = IsNull(x), yn = IsNull(y);

@@ -12,21 +12,12 @@ public class SignTests
     const string Panels = "ForeCanvas/PartyMainBack/MainMenu_Panle/";
 
     /// <summary>
-    /// Signs in a player who has done the tutorial (setup changes the server's player first) and
-    /// goes to the main menu.
+    /// The main menu of a returning player (setup changes the server's player first).
     /// </summary>
     static Player ToMain(Action<Player> setup = null)
     {
         Play.Start();
-        Player p = Play.SignIn();
-        lock (Play.Server.Sync)
-        {
-            for (int i = 0; i < 16; i++) p.greenhand[i] = 1;
-            p.nickname = "Alice";
-            setup?.Invoke(p);
-        }
-        Play.Click("Canvas/BackGround/StartGame");
-        Assert.True(Play.Scene("GameMain"));
+        Player p = Play.ToMain(setup);
         Play.Frames(60);
         return p;
     }
@@ -42,7 +33,7 @@ public class SignTests
         Play.Click(week + "Day1/Get");
         Play.Sees("Soft Blush");
         Assert.Equal(1, p.seven_days);
-        Assert.Equal(1, p.clothes[1000121]);
+        Assert.Equal(1, p.cloth[1000121].num);
         Assert.True(Play.Shown(week + "Day1/Icon/Got"));
         Play.Sees("Loots_Cloth(Clone)/Panel/Name  \"Soft Blush\"");
         Play.Click(week + "Close");

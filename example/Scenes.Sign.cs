@@ -11,7 +11,8 @@ public static partial class Scenes
     /// background; 1 its pictures and buttons (info, quest, arena, one draw, ten draws, previous
     /// and next suit in that order; 13/0/0 the recharge picture); 2 its texts in MenuActiveUIForm's
     /// order (11 also the button to the theme draw's prizes) and the share bar; 3 exit; 4 the
-    /// quest's details; 5 the wait while the suit is put on.
+    /// quest's details; 5 the wait while the suit is put on. The theme draws go through its
+    /// NetLottery.
     /// </summary>
     [Scene("GameActive")]
     static void GameActive()
@@ -55,6 +56,7 @@ public static partial class Scenes
         wait.SetActive(false);
 
         form.AddComponent<MenuActiveUIForm>();
+        form.AddComponent<Game.Sockets.NetLottery>();
         canvas.SetActive(true);
     }
 }

@@ -132,7 +132,7 @@ public class SignTests
 
     /// <summary>
     /// The event screen: the event's texts, its daily quest, the arena entries and one bought for
-    /// diamonds.
+    /// diamonds; back to the main menu.
     /// </summary>
     [Fact]
     public void EventScreenShowsTheEventAndBuysAnArenaEntry()
@@ -152,6 +152,8 @@ public class SignTests
         Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/Body/Yes");
         Play.Sees(ev + "Texts/Entries  \"1/3\"");
         Assert.Equal(80, p.diamond);
+        Play.Click(ev + "Exit");
+        Assert.True(Play.Scene("GameMain"));
     }
 
     /// <summary>

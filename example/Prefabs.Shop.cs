@@ -572,7 +572,7 @@ public static partial class Prefabs
     /// <summary>
     /// The special offers window (_SpecialOffersView opens it from its main-menu button): 1 the offers
     /// page (1/0/0 where the offers go, _SpecialOffersContent), 5 and 6 the events and offers tabs, 7 the
-    /// events page, MateriaExit.
+    /// events page and 8 its quest details (the event centre, Prefabs.Sign.cs), MateriaExit.
     /// </summary>
     [Prefab("Prefab/MainMenu/_SpecialOffersView")]
     static void SpecialOffersView(GameObject go)
@@ -584,7 +584,7 @@ public static partial class Prefabs
         Host.Make("Frame", go.transform);
         LabelBtn("EventsTab", go.transform);
         LabelBtn("OffersTab", go.transform);
-        Host.Make("Events", go.transform);
+        ActiveCenterPage(Host.Make("Events", go.transform), go);
     }
 
     [Prefab("Prefab/MainMenu/_SpecialOffersItem")]

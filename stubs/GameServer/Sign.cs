@@ -468,7 +468,7 @@ namespace GameServer
                         int done = 0, next = 0;
                         foreach (string quest in t.Cell(row, "center_quest_list").Split(';'))
                         {
-                            if (p.QuestFinished(int.Parse(quest)))
+                            if (p.complete_tasks.ContainsKey(quest))
                             {
                                 done++;
                             }
@@ -581,12 +581,11 @@ namespace GameServer
         {
             Player p = r.Player;
             string[] row = PkEvent(r, out Table t);
-            int quest = int.Parse(t.Cell(row, "event_quest"));
+            string quest = t.Cell(row, "event_quest");
             JsonObject current = new JsonObject();
-            int[] progress = p.QuestProgress(quest);
-            if (progress != null)
+            if (p.tasks.TryGetValue(quest, out int[] progress))
             {
-                current[quest.ToString()] = new JsonObject
+                current[quest] = new JsonObject
                 {
                     ["quest_target_num1"] = progress[0], ["quest_target_num2"] = progress[1], ["quest_target_num3"] = progress[2]
                 };
@@ -598,7 +597,7 @@ namespace GameServer
             }
             return new JsonObject
             {
-                ["task"] = new JsonObject { ["current_task_info"] = current, ["next_task_id"] = quest, ["state"] = progress != null ? 1 : 0 },
+                ["task"] = new JsonObject { ["current_task_info"] = current, ["next_task_id"] = int.Parse(quest), ["state"] = progress != null ? 1 : 0 },
                 ["event"] = ev,
                 ["player"] = new JsonObject { ["remain_event_bar_num"] = BarLeft(p, t, row) },
                 ["reset_chance"] = VipLimit(p, 5) - p.Bar(int.Parse(t.Cell(row, "event_id"))).bought,

@@ -62,6 +62,8 @@ public class HubTests
         Assert.True(Play.Until(() => Play.Shown(Menu + "Event/Open")));
         Play.Click(Menu + "Event/Open");
         Assert.True(Play.Scene("GameActive"));
+        Play.Click("Canvas/MenuActive/Exit");
+        Assert.True(Play.Scene("GameMain"));
     }
 
     /// <summary>
@@ -76,6 +78,8 @@ public class HubTests
         Assert.True(Play.Shown("ForeCanvas/ForeLayer/ActiveClothImage(Clone)"));
         Play.Click("ForeCanvas/ForeLayer/ActiveClothImage(Clone)/Poster");
         Assert.True(Play.Scene("GameActive"));
+        Play.Click("Canvas/MenuActive/Exit");
+        Assert.True(Play.Scene("GameMain"));
     }
 
     [Fact]

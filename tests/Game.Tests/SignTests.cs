@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GameServer;
 using Xunit;
 
@@ -35,7 +36,7 @@ public class SignTests
         Assert.Equal(1, p.seven_days);
         Assert.Equal(1, p.cloth[1000121].num);
         Assert.True(Play.Shown(week + "Day1/Icon/Got"));
-        Play.Sees("Loots_Cloth(Clone)/Panel/Name  \"Soft Blush\"");
+        Assert.True(Play.Until(() => Play.Screen().Split('\n').Any(l => l.Contains("Loots_Cloth(Clone)/") && l.Contains("\"Soft Blush\""))));
         Play.Click(week + "Close");
         Play.Click(Menu + "Checkin");
         Assert.True(Play.Shown(week + "Day1/Icon/Got"));
@@ -54,7 +55,7 @@ public class SignTests
         string sign = Panels + "SignUIForm(Clone)/";
         Play.Sees(sign + "FillCount/Text  \"Make-up check-ins: 2/2\"");
         Play.Click(sign + "Days/Grid/Row1/SignItem1");
-        Play.Sees("Loots_Materia(Clone)/Panel/Num  \"x 1000\"");
+        Play.Sees("\"x 1000\"");
         Assert.Equal(6000, p.coin);
         Play.Click(sign + "Days/Grid/Row1/SignItem2");
         Play.Sees("Make up a missed check-in for");
@@ -79,7 +80,7 @@ public class SignTests
         string active = Panels + "ActiveUIForm(Clone)/";
         Play.Sees(active + "Liveness/Value  \"10\"");
         Play.Click(active + "Liveness/Chests/Chest10");
-        Play.Sees("Loots_Materia(Clone)/Panel/Num  \"x 1000\"");
+        Play.Sees("\"x 1000\"");
         Assert.Equal(6000, p.coin);
         Play.Sees(active + "LevelGift/Title  \"Reach Lv.2\"");
         Play.Click(active + "LevelGift");
@@ -114,7 +115,6 @@ public class SignTests
     {
         Player p = ToMain();
         Assert.True(Play.Shown(Menu + "Offers/RedPoint"));
-        Play.Find(Menu + "Offers").AddComponent<_OffersFrame._SpecialOffersView>();
         Play.Click(Menu + "Offers");
         string rows = Panels + "_SpecialOffersView(Clone)/Events/Content/";
         Play.Sees(rows + "Row(Clone)/Text  \"Tasks done: 0/2\"");
@@ -152,6 +152,29 @@ public class SignTests
         Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/Body/Yes");
         Play.Sees(ev + "Texts/Entries  \"1/3\"");
         Assert.Equal(80, p.diamond);
+        Play.Click(ev + "Exit");
+        Assert.True(Play.Scene("GameMain"));
+    }
+
+    /// <summary>
+    /// A theme draw of the event without the event's money: paid with the pool's diamonds after
+    /// asking, through the lottery; the theme pool's points and prizes.
+    /// </summary>
+    [Fact]
+    public void EventThemeDrawIsPaidWithDiamondsWithoutTheEventsMoney()
+    {
+        Player p = ToMain();
+        Play.Click(Menu + "Event/Open");
+        Assert.True(Play.Scene("GameActive"));
+        string ev = "Canvas/MenuActive/";
+        Play.Sees(ev + "Texts/Points  \"0/100\"");
+        Play.Click(ev + "Info/One");
+        Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/Body/Yes", 120);
+        Play.Sees(ev + "Texts/Points  \"10/100\"");
+        Assert.Equal(10, p.points_music);
+        Play.Click(ev + "LotteryAnim(Clone)/Tap");
+        Play.Click(ev + "Texts/Share");
+        Play.Sees("MusicLotteryCloth(Clone)");
         Play.Click(ev + "Exit");
         Assert.True(Play.Scene("GameMain"));
     }

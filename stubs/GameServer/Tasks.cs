@@ -362,7 +362,7 @@ namespace GameServer
         {
             foreach (string[] g in gifts)
             {
-                if (Array.IndexOf(new[] { "coin", "diamond", "heart", "power", "money_enchant", "cloth", "material", "intelligence", "npc_favor" }, g[0]) < 0)
+                if (Array.IndexOf(new[] { "coin", "diamond", "heart", "power", "money_enchant", "cloth", "material", "intelligence", "npc_favor", "money_duel" }, g[0]) < 0)
                 {
                     throw new ServerError(Server.ErrUnknown);
                 }
@@ -396,6 +396,7 @@ namespace GameServer
                 case "material": p.material[int.Parse(id)] = p.material.GetValueOrDefault(int.Parse(id)) + num; break;
                 case "intelligence": p.intelligence[id] = p.intelligence.GetValueOrDefault(id) + num; break;
                 case "npc_favor": AddFavor(p, int.Parse(id), num); break;
+                case "money_duel": p.money_duel += num; break;
             }
         }
 

@@ -59,7 +59,7 @@ public class SignTests
         Assert.Equal(6000, p.coin);
         Play.Click(sign + "Days/Grid/Row1/SignItem2");
         Play.Sees("Make up a missed check-in for");
-        Play.Click(Panels + "Shop_Refresh_Prompt(Clone)/Body/Yes");
+        Play.Click(Panels + "Shop_Refresh_Prompt(Clone)/#1/#3");
         Play.Sees(sign + "FillCount/Text  \"Make-up check-ins: 1/2\"");
         Assert.Equal(80, p.diamond);
         Assert.Equal(110, p.power);
@@ -128,6 +128,7 @@ public class SignTests
         Play.Click(rows + "Row(Clone)/Quest");
         Play.Sees("QuestInfo/Name  \"Festival Colours");
         Play.Click(Panels + "_SpecialOffersView(Clone)/QuestInfo/Accept");
+        Assert.True(Play.Until(() => p.tasks.ContainsKey("2020251")));
     }
 
     /// <summary>
@@ -147,9 +148,10 @@ public class SignTests
         Play.Sees("LotteryActiveShow(Clone)/Scroll/View/Content/Text  \"Summer Festival: dance in the festival arena, draw the theme outfits");
         Play.Click(ev + "Info/Quest");
         Play.Sees(ev + "QuestDetails/Name  \"Festival Debut");
-        Play.Click(ev + "QuestDetails/Cancel");
+        Play.Click(ev + "QuestDetails/Accept");
+        Assert.True(Play.Until(() => p.tasks.ContainsKey("2020250")));
         Play.Click(ev + "Info/Arena");
-        Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/Body/Yes");
+        Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/#1/#3");
         Play.Sees(ev + "Texts/Entries  \"1/3\"");
         Assert.Equal(80, p.diamond);
         Play.Click(ev + "Exit");
@@ -169,7 +171,7 @@ public class SignTests
         string ev = "Canvas/MenuActive/";
         Play.Sees(ev + "Texts/Points  \"0/100\"");
         Play.Click(ev + "Info/One");
-        Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/Body/Yes", 120);
+        Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/#1/#3", 120);
         Play.Sees(ev + "Texts/Points  \"10/100\"");
         Assert.Equal(10, p.points_music);
         Play.Click(ev + "LotteryAnim(Clone)/Tap");

@@ -1,0 +1,308 @@
+using System;
+using System.Linq;
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// The daily sign-in and 7-day reward, the activity panel, the event centre, the limited-time event
+/// and the friend requests (jobs J26-J29, J78-J79).
+/// </summary>
+public class SignTests
+{
+    const string Menu = "ForeCanvas/UI_MainMenu_View_Foreground/MainMenu/MainMenu_12_";
+    const string Panels = "ForeCanvas/PartyMainBack/MainMenu_Panle/";
+
+    /// <summary>
+    /// The main menu of a returning player (setup changes the server's player first).
+    /// </summary>
+    static Player ToMain(Action<Player> setup = null)
+    {
+        Play.Start();
+        Player p = Play.ToMain(setup);
+        Play.Frames(60);
+        return p;
+    }
+
+    [Fact]
+    public void SevenDayRewardGivesTheDaysClothOnceADay()
+    {
+        Player p = ToMain();
+        Play.Click(Menu + "Checkin");
+        string week = Panels + "WeekSignUIForm(Clone)/";
+        Assert.True(Play.Shown(week + "Day1/Get"));
+        Assert.False(Play.Shown(week + "Day2/Get"));
+        Play.Click(week + "Day1/Get");
+        Play.Sees("Soft Blush");
+        Assert.Equal(1, p.seven_days);
+        Assert.Equal(1, p.cloth[1000121].num);
+        Assert.True(Play.Shown(week + "Day1/Icon/Got"));
+        Assert.True(Play.Until(() => Play.Screen().Split('\n').Any(l => l.Contains("Loots_Cloth(Clone)/") && l.Contains("\"Soft Blush\""))));
+        Play.Click(week + "Close");
+        Play.Click(Menu + "Checkin");
+        Assert.True(Play.Shown(week + "Day1/Icon/Got"));
+        Assert.False(Play.Shown(week + "Day2/Get"));
+    }
+
+    /// <summary>
+    /// After the seven days, the calendar: today's day, then a missed day made up for diamonds;
+    /// nothing more today.
+    /// </summary>
+    [Fact]
+    public void CalendarChecksInOnceADayAndMakesUpAMissedDayForDiamonds()
+    {
+        Player p = ToMain(s => { s.seven_days = 7; s.checkin_start = DateTime.Today.AddDays(-3); });
+        Play.Click(Menu + "Checkin");
+        string sign = Panels + "SignUIForm(Clone)/";
+        Play.Sees(sign + "FillCount/Text  \"Make-up check-ins: 2/2\"");
+        Play.Click(sign + "Days/Grid/Row1/SignItem1");
+        Play.Sees("\"x 1000\"");
+        Assert.Equal(6000, p.coin);
+        Play.Click(sign + "Days/Grid/Row1/SignItem2");
+        Play.Sees("Make up a missed check-in for");
+        Play.Click(Panels + "Shop_Refresh_Prompt(Clone)/#1/#3");
+        Play.Sees(sign + "FillCount/Text  \"Make-up check-ins: 1/2\"");
+        Assert.Equal(80, p.diamond);
+        Assert.Equal(110, p.power);
+        Assert.Equal(2, p.checkin_num);
+        Play.Click(sign + "Close");
+        Play.Click(Menu + "Checkin");
+        Assert.Empty(Play.Find(sign + "Days/Grid").GetComponentsInChildren<UnityEngine.UI.Button>());
+    }
+
+    /// <summary>
+    /// The activity panel: today's liveness chest, a level's gift and the timed power.
+    /// </summary>
+    [Fact]
+    public void ActivityPanelGivesTheLivenessChestTheLevelGiftAndTheTimedPower()
+    {
+        Player p = ToMain(s => s.level = 5);
+        Play.Click(Menu + "Activity");
+        string active = Panels + "ActiveUIForm(Clone)/";
+        Play.Sees(active + "Liveness/Value  \"10\"");
+        Play.Click(active + "Liveness/Chests/Chest10");
+        Play.Sees("\"x 1000\"");
+        Assert.Equal(6000, p.coin);
+        Play.Sees(active + "LevelGift/Title  \"Reach Lv.2\"");
+        Play.Click(active + "LevelGift");
+        Play.Sees(active + "LevelGift/Title  \"Reach Lv.5\"");
+        Assert.Equal(8000, p.coin);
+        Play.Click(active + "PowerGift");
+        Assert.Equal(150, p.power);
+    }
+
+    /// <summary>
+    /// At level 60 with every level gift claimed, the gift button gives the login-day gifts.
+    /// </summary>
+    [Fact]
+    public void ActivityPanelAtTheTopLevelGivesTheLoginDayGift()
+    {
+        Player p = ToMain(s => { s.level = 60; s.level_gift_claimed.UnionWith(new[] { 2, 5, 10, 20, 30, 60 }); });
+        Play.Click(Menu + "Activity");
+        string active = Panels + "ActiveUIForm(Clone)/";
+        Play.Sees(active + "LevelGift/Title  \"Log in for 1 days\"");
+        Play.Click(active + "LevelGift");
+        Play.Sees(active + "LevelGift/Title  \"Log in for 3 days\"");
+        Assert.Equal(6000, p.coin);
+        Assert.Contains(1, p.login_gift_claimed);
+    }
+
+    /// <summary>
+    /// The event centre (the offers window's events page): the announcement, the quest event with
+    /// its next quest, the recharge and diamond events.
+    /// </summary>
+    [Fact]
+    public void EventCentreShowsTheEventsTheNoticeAndTheNextQuest()
+    {
+        Player p = ToMain();
+        Assert.True(Play.Shown(Menu + "Offers/RedPoint"));
+        Play.Click(Menu + "Offers");
+        string rows = Panels + "_SpecialOffersView(Clone)/Events/Content/";
+        Play.Sees(rows + "Row(Clone)/Text  \"Tasks done: 0/2\"");
+        Play.Sees(rows + "Row(Clone)/Text  \"Total recharged: 0\"");
+        Assert.True(Play.Shown(rows + "Row/RedPoint"));
+        Play.Click(rows + "Row/Notice");
+        Assert.False(Play.Shown(rows + "Row/RedPoint"));
+        Play.Sees("ActiveCenterCheck(Clone)/Title/Text  \"Welcome\"");
+        Play.Sees("The summer festival has begun. Sign in every day, take part");
+        Play.Click(Panels + "_SpecialOffersView(Clone)/ActiveCenterCheck(Clone)/Close");
+        Play.Click(rows + "Row(Clone)/Quest");
+        Play.Sees("QuestInfo/Name  \"Festival Colours");
+        Play.Click(Panels + "_SpecialOffersView(Clone)/QuestInfo/Accept");
+        Assert.True(Play.Until(() => p.tasks.ContainsKey("2020251")));
+    }
+
+    /// <summary>
+    /// The event screen: the event's texts, its daily quest, the arena entries and one bought for
+    /// diamonds; back to the main menu.
+    /// </summary>
+    [Fact]
+    public void EventScreenShowsTheEventAndBuysAnArenaEntry()
+    {
+        Player p = ToMain(s => s.Bar(3005001).used = 3);
+        Play.Click(Menu + "Event/Open");
+        Assert.True(Play.Scene("GameActive"));
+        string ev = "Canvas/MenuActive/";
+        Play.Sees(ev + "Texts/Quest  \"Festival Debut\"");
+        Play.Sees(ev + "Texts/Entries  \"0/3\"");
+        Play.Click(ev + "Info/Title3/Info");
+        Play.Sees("LotteryActiveShow(Clone)/Scroll/View/Content/Text  \"Summer Festival: dance in the festival arena, draw the theme outfits");
+        Play.Click(ev + "Info/Quest");
+        Play.Sees(ev + "QuestDetails/Name  \"Festival Debut");
+        Play.Click(ev + "QuestDetails/Accept");
+        Assert.True(Play.Until(() => p.tasks.ContainsKey("2020250")));
+        Play.Click(ev + "Info/Arena");
+        Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/#1/#3");
+        Play.Sees(ev + "Texts/Entries  \"1/3\"");
+        Assert.Equal(80, p.diamond);
+        Play.Click(ev + "Exit");
+        Assert.True(Play.Scene("GameMain"));
+    }
+
+    /// <summary>
+    /// A theme draw of the event without the event's money: paid with the pool's diamonds after
+    /// asking, through the lottery; the theme pool's points and prizes.
+    /// </summary>
+    [Fact]
+    public void EventThemeDrawIsPaidWithDiamondsWithoutTheEventsMoney()
+    {
+        Player p = ToMain();
+        Play.Click(Menu + "Event/Open");
+        Assert.True(Play.Scene("GameActive"));
+        string ev = "Canvas/MenuActive/";
+        Play.Sees(ev + "Texts/Points  \"0/100\"");
+        Play.Click(ev + "Info/One");
+        Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/#1/#3", 120);
+        Play.Sees(ev + "Texts/Points  \"10/100\"");
+        Assert.Equal(10, p.points_music);
+        Play.Click(ev + "LotteryAnim(Clone)/Tap");
+        Play.Click(ev + "Texts/Share");
+        Play.Sees("MusicLotteryCloth(Clone)");
+        Play.Click(ev + "Exit");
+        Assert.True(Play.Scene("GameMain"));
+    }
+
+    /// <summary>
+    /// Friend requests through HttpAddFriends.cs (no friends screen in the game's code: the
+    /// objects its reply looks up stand in for it): a search, a request accepted by the other
+    /// player, one refused, and none to oneself.
+    /// </summary>
+    [Fact]
+    public void FriendRequestsAreSentAcceptedAndRefused()
+    {
+        Player a = ToMain();
+        Player b, c;
+        lock (Play.Server.Sync)
+        {
+            b = Play.Server.SignIn(Play.Server.NewUid());
+            b.nickname = "Bella";
+            c = Play.Server.SignIn(Play.Server.NewUid());
+        }
+        new UnityEngine.GameObject("MainMenu_Friends(Clone)");
+        new UnityEngine.GameObject("btn_Add").AddComponent<Game.Script.Entity.HttpFriendsAdder>().AddFriendsSuccessTip = new UnityEngine.GameObject("Tip");
+        new SerachFriends(a.uid, b.uid);
+        new AddFriends(a.uid, b.uid);
+        Play.Sees("You and <color=#FF81B1FF>Bella</color> are now friends.");
+        Assert.Equal(new[] { a.uid }, b.friend_requests);
+        new AcceptFriends(b.uid, a.uid);
+        Assert.True(Play.Until(() => a.friends.Contains(b.uid) && b.friends.Contains(a.uid)));
+        Assert.Empty(b.friend_requests);
+        new AddFriends(c.uid, a.uid);
+        Assert.True(Play.Until(() => a.friend_requests.Count == 1));
+        new RefuseFriends(a.uid, c.uid);
+        Assert.True(Play.Until(() => a.friend_requests.Count == 0));
+        Assert.DoesNotContain(c.uid, a.friends);
+        new AddFriends(a.uid, a.uid);
+        Play.Sees("You can't add yourself as a friend.");
+        Assert.Empty(a.friend_requests);
+    }
+
+    /// <summary>
+    /// A command's result on the server stand-in alone (no client), as a player of that uid.
+    /// </summary>
+    static int Call(Server server, Player p, string command, string fields = "")
+    {
+        string json = "{\"uid\":\"" + p.uid + "\"" + (fields == "" ? "" : "," + fields) + "}";
+        return (int)System.Text.Json.Nodes.JsonNode.Parse(server.Handle(command, json, p.token))["result"];
+    }
+
+    [Fact]
+    public void CheckInRules()
+    {
+        Server server = new Server(0);
+        Player p = server.SignIn("1");
+        Assert.Equal(Request.ErrParams, Call(server, p, "checkin", "\"checkin_num\":0,\"login_time\":2"));
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "checkin", "\"checkin_num\":1,\"login_time\":0"));
+        Assert.Equal(0, Call(server, p, "checkin", "\"checkin_num\":0,\"login_time\":1"));
+        Assert.Equal(Commands.ErrTaken, Call(server, p, "checkin", "\"checkin_num\":0,\"login_time\":2"));
+
+        p.seven_days = 7;
+        Call(server, p, "enter_checkin");
+        Assert.Equal(0, Call(server, p, "checkin", "\"checkin_num\":1,\"login_time\":0"));
+        Assert.Equal(Commands.ErrTaken, Call(server, p, "checkin", "\"checkin_num\":2,\"login_time\":0"));
+        // no day of this round was missed
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "fill_checkin", "\"checkin_num\":2,\"login_time\":0"));
+        p.checkin_start = DateTime.Today.AddDays(-5);
+        p.diamond = 19;
+        Assert.Equal(Commands.ErrDiamonds, Call(server, p, "fill_checkin", "\"checkin_num\":2,\"login_time\":0"));
+        p.diamond = 100;
+        Assert.Equal(Request.ErrParams, Call(server, p, "fill_checkin", "\"checkin_num\":3,\"login_time\":0"));
+        Assert.Equal(0, Call(server, p, "fill_checkin", "\"checkin_num\":2,\"login_time\":0"));
+        Assert.Equal(80, p.diamond);
+        // one make-up a day, and VIP 0 has two a round
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "fill_checkin", "\"checkin_num\":3,\"login_time\":0"));
+        p.fill_check_day = DateTime.Today.AddDays(-1);
+        p.fill_check_times = 2;
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "fill_checkin", "\"checkin_num\":3,\"login_time\":0"));
+        Assert.Equal(2, p.checkin_num);
+    }
+
+    [Fact]
+    public void ActivityRewardsRefuseWhatIsNotReachedOrClaimed()
+    {
+        Server server = new Server(0);
+        Player p = server.SignIn("1");
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_liveness_gift", "\"liveness_num\":30"));
+        Assert.Equal(0, Call(server, p, "get_liveness_gift", "\"liveness_num\":10"));
+        Assert.Equal(Commands.ErrTaken, Call(server, p, "get_liveness_gift", "\"liveness_num\":10"));
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_level_gift", "\"user_level\":2"));
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_login_gift", "\"login_num\":3"));
+        Assert.Equal(0, Call(server, p, "get_login_gift", "\"login_num\":1"));
+        Assert.Equal(Commands.ErrTaken, Call(server, p, "get_login_gift", "\"login_num\":1"));
+        int now = DateTime.Now.Hour / 8 + 1;
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_timing_gift", "\"reach_timing_id\":" + (now % 3 + 1)));
+        Assert.Equal(0, Call(server, p, "get_timing_gift", "\"reach_timing_id\":" + now));
+        Assert.Equal(Commands.ErrTaken, Call(server, p, "get_timing_gift", "\"reach_timing_id\":" + now));
+        Assert.Equal(5000 + 1000 + 1000, p.coin);
+        Assert.Equal(150, p.power);
+    }
+
+    [Fact]
+    public void ArenaEntriesAreBoughtForDiamondsAsOftenAsTheVipLevelAllows()
+    {
+        Server server = new Server(0);
+        Player p = server.SignIn("1");
+        p.diamond = 19;
+        Assert.Equal(Commands.ErrDiamonds, Call(server, p, "buy_event_bar_num", "\"event_id\":3005001"));
+        p.diamond = 100;
+        Assert.Equal(0, Call(server, p, "buy_event_bar_num", "\"event_id\":3005001"));
+        Assert.Equal(Commands.ErrNotReached, Call(server, p, "buy_event_bar_num", "\"event_id\":3005001"));
+        Assert.Equal(Request.ErrParams, Call(server, p, "get_player_event_data", "\"event_id\":3005002"));
+        Assert.Equal(80, p.diamond);
+        Assert.Equal(1, p.Bar(3005001).bought);
+    }
+
+    [Fact]
+    public void FriendRequestsNeedThePlayerAndTheRequest()
+    {
+        Server server = new Server(0);
+        Player a = server.SignIn("1"), b = server.SignIn("2");
+        Assert.Equal(Commands.ErrNoPlayer, Call(server, a, "send_friend_request", "\"target_user_id\":\"3\""));
+        Assert.Equal(Commands.ErrNoPlayer, Call(server, a, "process_friend_request", "\"target_user_id\":\"2\""));
+        Assert.Equal(0, Call(server, b, "send_friend_request", "\"target_user_id\":\"1\""));
+        Assert.Equal(0, Call(server, b, "send_friend_request", "\"target_user_id\":\"1\""));
+        Assert.Single(a.friend_requests);
+        Assert.Equal(0, Call(server, a, "remove_friend_request", "\"target_user_id\":\"2\""));
+        Assert.Equal(Commands.ErrNoPlayer, Call(server, a, "remove_friend_request", "\"target_user_id\":\"2\""));
+        Assert.Empty(a.friends);
+    }
+}

@@ -4,6 +4,7 @@
 // abandon_chapter of the enter area read it).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -11,9 +12,9 @@ namespace GameServer
     public partial class Player
     {
         // special locations: entries left (amount_dict) and entries that may still be bought
-        // (reset_chance), by location; the bar's entries are the event's bar entries
-        public Dictionary<string, int> chapter_num = new Dictionary<string, int> { ["arena"] = 0, ["bar"] = 1, ["slum"] = 1, ["maid"] = 1, ["church"] = 0, ["tower"] = 1 };
-        public Dictionary<string, int> chapter_buy = new Dictionary<string, int> { ["arena"] = 0, ["bar"] = 1, ["slum"] = 1, ["maid"] = 1, ["church"] = 0, ["tower"] = 1 };
+        // (reset_chance), by location; the bar's are the running event's arena entries (event_bar)
+        public Dictionary<string, int> chapter_num = new Dictionary<string, int> { ["arena"] = 0, ["slum"] = 1, ["maid"] = 1, ["church"] = 0, ["tower"] = 1 };
+        public Dictionary<string, int> chapter_buy = new Dictionary<string, int> { ["arena"] = 0, ["slum"] = 1, ["maid"] = 1, ["church"] = 0, ["tower"] = 1 };
         // in the party played: walks taken, dialogs of Party.csv's injections already given
         public int chapter_walks;
         public List<string> chapter_dialogs = new List<string>();
@@ -212,8 +213,8 @@ namespace GameServer
             JsonObject amount = new JsonObject(), reset = new JsonObject();
             foreach (string venue in Venues)
             {
-                amount[venue] = p.chapter_num[venue];
-                reset[venue] = p.chapter_buy[venue];
+                amount[venue] = PartyEntries(p, venue);
+                reset[venue] = venue == "bar" ? PartyBarBuys(p) : p.chapter_buy[venue];
             }
             return new JsonObject
             {
@@ -222,10 +223,46 @@ namespace GameServer
             };
         }
 
-        // one more entry to a special location for Variable go_<location>_diamond diamonds
-        int PartyBuyEntry(Player p, string venue)
+        // the event running now (PkEvent.csv), null if none: the bar's entries are its arena entries
+        string[] PartyEvent(out Table t)
         {
-            if (Array.IndexOf(Venues, venue) < 0 || !int.TryParse(server.Variable("go_" + venue + "_diamond"), out int cost))
+            t = server.Table("PkEvent.csv");
+            DateTime now = DateTime.Now;
+            foreach (string[] row in t.Rows)
+            {
+                if (DateTime.Parse(t.Cell(row, "event_begin"), CultureInfo.InvariantCulture) <= now && now < DateTime.Parse(t.Cell(row, "event_end"), CultureInfo.InvariantCulture))
+                {
+                    return row;
+                }
+            }
+            return null;
+        }
+
+        // a special location's entries left: the bar's are the running event's (none without one)
+        int PartyEntries(Player p, string venue)
+        {
+            if (venue != "bar")
+            {
+                return p.chapter_num[venue];
+            }
+            string[] row = PartyEvent(out Table t);
+            return row == null ? 0 : BarLeft(p, t, row);
+        }
+
+        // the bar's entries still to buy today (buy_event_bar_num: as many as the VIP level allows)
+        int PartyBarBuys(Player p)
+        {
+            string[] row = PartyEvent(out Table t);
+            return row == null ? 0 : VipLimit(p, 5) - p.Bar(int.Parse(t.Cell(row, "event_id"))).bought;
+        }
+
+        // {uid, chapter_type} → chapter_num, the entries now left: one more entry to a special location
+        // for Variable go_<location>_diamond diamonds (the bar's are the event's: buy_event_bar_num)
+        public JsonNode buy_chapter_num(Request r)
+        {
+            Player p = r.Player;
+            string venue = r.Str("chapter_type");
+            if (Array.IndexOf(Venues, venue) < 0 || venue == "bar" || !int.TryParse(server.Variable("go_" + venue + "_diamond"), out int cost))
             {
                 throw new ServerError(Request.ErrParams);
             }
@@ -239,20 +276,7 @@ namespace GameServer
             }
             p.diamond -= cost;
             p.chapter_buy[venue]--;
-            return ++p.chapter_num[venue];
-        }
-
-        // {uid, chapter_type} → chapter_num, the entries now left
-        public JsonNode buy_chapter_num(Request r)
-        {
-            return new JsonObject { ["chapter_num"] = PartyBuyEntry(r.Player, r.Str("chapter_type")) };
-        }
-
-        // {uid, event_id} → event_bar_num: the bar's entries are bought through the event
-        public JsonNode buy_event_bar_num(Request r)
-        {
-            r.Str("event_id");
-            return new JsonObject { ["event_bar_num"] = PartyBuyEntry(r.Player, "bar") };
+            return new JsonObject { ["chapter_num"] = ++p.chapter_num[venue] };
         }
 
         static List<int> PartyClothes(Request r)
@@ -306,7 +330,7 @@ namespace GameServer
                 throw new ServerError(ErrPartyNone);
             }
             bool venue = Array.IndexOf(Venues, info.type) >= 0;
-            if (venue && p.chapter_num[info.type] <= 0)
+            if (venue && PartyEntries(p, info.type) <= 0)
             {
                 throw new ServerError(ErrPartyTimes);
             }
@@ -330,7 +354,11 @@ namespace GameServer
                 return new JsonObject { ["is_power_enough"] = 1, ["is_match"] = 0, ["tag"] = info.theme };
             }
             p.power -= info.power;
-            if (venue)
+            if (info.type == "bar")
+            {
+                p.Bar(int.Parse(PartyEvent(out Table events)[0])).used++;
+            }
+            else if (venue)
             {
                 p.chapter_num[info.type]--;
             }

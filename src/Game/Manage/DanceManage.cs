@@ -68,8 +68,8 @@ namespace Game.Manage
             word.WordNext.GetComponent<Button>().onClick.AddListener(TalkGoOn);
             View<TalkOption>().mExit.onClick.AddListener(NpcMenuView);
             TalkOption.EventChatOrGrilNameOption += ChatOption;
-            talk.TimeEvent += TimeBought;
-            talk.InfluenceEvent += TimeBought;
+            talk.TimeEvent += CountersChanged;
+            talk.InfluenceEvent += CountersChanged;
             EventDispatch ev = Singleton<EventDispatch>.Instance;
             ev.AddEvent<int>("DancesMuen", PlayerOption);
             ev.AddEvent<int>("EndDanceCost", EndDanceCost);
@@ -93,8 +93,8 @@ namespace Game.Manage
                 NetNpcCorrect.Instance.NpcCorrectEvent -= NpcCorrect;
             }
             TalkOption.EventChatOrGrilNameOption -= ChatOption;
-            talk.TimeEvent -= TimeBought;
-            talk.InfluenceEvent -= TimeBought;
+            talk.TimeEvent -= CountersChanged;
+            talk.InfluenceEvent -= CountersChanged;
             EventDispatch ev = Singleton<EventDispatch>.Instance;
             ev.RemoveEvent<int>("DancesMuen", PlayerOption);
             ev.RemoveEvent<int>("EndDanceCost", EndDanceCost);
@@ -756,7 +756,7 @@ namespace Game.Manage
         /// Time and flowers: none left ends the party's play until bought back; bought back, the
         /// player's menu returns.
         /// </summary>
-        private void TimeBought()
+        private void CountersChanged()
         {
             if (isEnd || talk.CurrDance == null)
             {

@@ -8,7 +8,7 @@ using Xunit;
 /// Parties (jobs J59-J62, J65-J67): the invitations, the special locations, entering a party in the
 /// outfit worn, talking with its guests, its counters, its loot and its end.
 /// </summary>
-public class PartyTests : IDisposable
+public class PartyTests
 {
     const string Invi = "Canvas/Invitation/";
     const string Addr = "Canvas/Addr/";
@@ -18,17 +18,6 @@ public class PartyTests : IDisposable
     // the party's dialogs: its own (PartyTaskDialog) and the talks with its guests (DanceDiclog)
     const string Story = Main + "Dialogs_Task_Plane(Clone)/Words";
     const string Talk = Main + "Dance_Diclog/Words";
-
-    /// <summary>
-    /// What a new run starts with, for the tests after these (the game's state outlives a sign-in):
-    /// nothing worn, the dressing room opens for the player's own outfit, no party is played.
-    /// </summary>
-    public void Dispose()
-    {
-        PartModleData.instance.ClearWear();
-        PartModleData.instance.plane = PanelEnum.MianEnum;
-        Game.Logic.DanceLogic.Instance.ClearCurrDance();
-    }
 
     /// <summary>
     /// From the hub's outing button to the invitations.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -6,6 +7,24 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+[assembly: Xunit.TestCaseOrderer("ByName", "Game.Tests")]
+[assembly: Xunit.TestCollectionOrderer("ByName", "Game.Tests")]
+
+/// <summary>
+/// Tests run one after another in the order of their names, so a run is the same every time.
+/// </summary>
+public class ByName : Xunit.Sdk.ITestCaseOrderer, Xunit.ITestCollectionOrderer
+{
+    public IEnumerable<T> OrderTestCases<T>(IEnumerable<T> testCases) where T : Xunit.Abstractions.ITestCase
+    {
+        return testCases.OrderBy(t => t.DisplayName, StringComparer.Ordinal);
+    }
+
+    public IEnumerable<Xunit.Abstractions.ITestCollection> OrderTestCollections(IEnumerable<Xunit.Abstractions.ITestCollection> collections)
+    {
+        return collections.OrderBy(c => c.DisplayName, StringComparer.Ordinal);
+    }
+}
 
 /// <summary>
 /// Runs the game in this process as the start program does: the server stand-in on 127.0.0.1:10080
@@ -27,6 +46,16 @@ public static class Play
         }
         EngineHost.ShowLogs = System.Environment.GetEnvironmentVariable("GAME_LOGS") == "1";
         EngineHost.Reset();
+        // What a new run starts with (the game's state outlives a sign-in in one run): nothing
+        // worn, the dressing room opens for the player's own outfit, no party outfit kept, no
+        // party is played.
+        if (PartModleData.instance != null)
+        {
+            PartModleData.instance.ClearWear();
+        }
+        PartModleData.Init();
+        UserPlayer.Instance.ClothDanceList = new List<Game.ModleMate.ClothModle>();
+        Game.Logic.DanceLogic.Instance.ClearCurrDance();
         Server = new Server(Server.DefaultPort, null, accounts);
         Server.Start();
         Scenes.Start();

@@ -231,18 +231,19 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// The dance shown (DancesView on child 0, which hides this when the dance ends or is
-    /// skipped): three pictures and the skip button.
+    /// The dance shown (DancesView on Animation/Dances, which hides Animation when the dance ends or
+    /// is skipped): three pictures and the skip button; then the dance game (Prefabs.Dance.cs).
     /// </summary>
     [Prefab("Prefab/Talk/Dance_Animation")]
     static void DanceAnimation(GameObject go)
     {
-        GameObject view = Host.Make("Dances", go.transform);
+        GameObject view = Host.Make("Animation/Dances", go.transform);
         for (int i = 0; i < 3; i++)
         {
             Host.Make("Stop" + i + "/Image", view.transform).AddComponent<Image>();
         }
         Host.Set(view.AddComponent<DancesView>(), "animJump", Label(Host.Make("Skip", view.transform).AddComponent<Button>(), "Skip"));
+        DanceGame(go.transform);
     }
 
     /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Logic;
+using Game.Logic.Formula;
 using Game.ModleMate;
 using Game.Sockets;
 using Game.Tool;
@@ -17,8 +18,9 @@ namespace Game.Manage
     /// (stroll, listen, tasks, targets), the NPC met and its menu, the talks played in the party's
     /// dialog panel, the countdown and the flowers, buying time, loot shown, the end. The party's
     /// views and net parts report back to it.
-    /// The dance and the duel start here: DanceStart (the dance view; Hand_DebutJump 3 or 4 ends
-    /// it with DanceEnd) and RivalStart (fight_with_npc; its result goes on with the talk).
+    /// The dance and the duel start here: DanceStart (the dance view, then its dance game; the
+    /// game's results end it with DanceEnd) and RivalStart (fight_with_npc; its result goes on
+    /// with the talk).
     /// </summary>
     public class DanceManage : MonoBehaviour
     {
@@ -45,8 +47,9 @@ namespace Game.Manage
         //对决胜负后的下一句
         private string rivalWin;
         private string rivalFail;
-        //跳舞界面
+        //跳舞界面; 其中的跳舞小游戏已开始
         private GameObject danceView;
+        private bool isDanceGame;
 
         void Awake()
         {
@@ -274,13 +277,17 @@ namespace Game.Manage
 
         /// <summary>
         /// 1 the debut's count skipped, 2 the debut over: the party begins; 3 the dance played, 4 the
-        /// dance skipped (or its results closed): the dance ends.
+        /// dance skipped: the dance game follows; 4 its results closed: the dance ends.
         /// </summary>
         private void DebutJump(int type)
         {
             if (type == 2)
             {
                 DebutEnd(true);
+            }
+            else if ((type == 3 || type == 4) && danceView != null && !isDanceGame)
+            {
+                DanceGame();
             }
             else if (type == 3 || type == 4)
             {
@@ -593,7 +600,7 @@ namespace Game.Manage
 
         #region 跳舞 对决
         /// <summary>
-        /// 跳舞: the dance with the NPC (the dance view plays; Hand_DebutJump 3 or 4 ends it).
+        /// 跳舞: the dance with the NPC (the dance view plays; Hand_DebutJump 3 or 4 goes on to its game).
         /// </summary>
         private void DanceStart(DanceNPC npc)
         {
@@ -604,12 +611,25 @@ namespace Game.Manage
         }
 
         /// <summary>
+        /// 跳舞小游戏 (DanceController, in the dance view) after the dance shown: a dance of the NPC's
+        /// favour level; its results (ClearingController) close with Hand_DebutJump 4.
+        /// </summary>
+        private void DanceGame()
+        {
+            isDanceGame = true;
+            DanceController game = danceView.GetComponentsInChildren<DanceController>(true)[0];
+            game.gameObject.SetActive(true);
+            game.DanceStart(Singleton<NpcModleMgr>.Instance.GetNpcModle(Singleton<DebutDanceLogic>.Instance.NpcStand).Npc_Favor);
+        }
+
+        /// <summary>
         /// The dance over: the NPC's words after it, then its menu.
         /// </summary>
         private void DanceEnd()
         {
             DanceNPC npc = talk.mCurrDanceNpc;
             Singleton<DebutDanceLogic>.Instance.NameType = null;
+            isDanceGame = false;
             if (danceView != null)
             {
                 Destroy(danceView);

@@ -13,11 +13,11 @@ public class PartyTests
     const string Invi = "Canvas/Invitation/";
     const string Addr = "Canvas/Addr/";
     const string UI = "Canvas/UI_Root/UI_Interface/";
-    const string Main = "Dance_Party_Main/";
-    const string Npc = Main + "Npc_Main_Windows/";
+    internal const string Main = "Dance_Party_Main/";
+    internal const string Npc = Main + "Npc_Main_Windows/";
     // the party's dialogs: its own (PartyTaskDialog) and the talks with its guests (DanceDiclog)
-    const string Story = Main + "Dialogs_Task_Plane(Clone)/Words";
-    const string Talk = Main + "Dance_Diclog/Words";
+    internal const string Story = Main + "Dialogs_Task_Plane(Clone)/Words";
+    internal const string Talk = Main + "Dance_Diclog/Words";
 
     /// <summary>
     /// From the hub's outing button to the invitations.
@@ -67,7 +67,7 @@ public class PartyTests
     /// From the hub to the Spring Debut (one star: no dress code) in the new player's Cotton Dress,
     /// past the debut.
     /// </summary>
-    static void ToParty(Action<Player> setup = null)
+    internal static void ToParty(Action<Player> setup = null)
     {
         Outing(setup);
         Card("Spring Debut");
@@ -85,7 +85,7 @@ public class PartyTests
     /// <summary>
     /// Reads a dialog to its end: each word shown whole, then the arrow.
     /// </summary>
-    static void Words(string words)
+    internal static void Words(string words)
     {
         while (Play.Until(() => Play.Shown(words), 2))
         {
@@ -120,7 +120,7 @@ public class PartyTests
     /// A stroll meets the next guest not met (Julian first); chatting with him: his greeting, its
     /// choice, then the topic.
     /// </summary>
-    static void Chat(int choice, bool hobby)
+    internal static void Chat(int choice, bool hobby)
     {
         Play.Click(Npc + "Chat");
         Play.Until(() => Play.Shown(Main + "Dance_Diclog/Choices/#" + choice));

@@ -1,0 +1,61 @@
+using Game.Logic.Formula;
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// Dancing at a party (jobs J63-J64): the duel with a guest and the dance game with one.
+/// </summary>
+public class DanceTests
+{
+    const string Main = PartyTests.Main;
+    const string Npc = PartyTests.Npc;
+    const string Game = Main + "Dance_Animation(Clone)/Dance_Game/";
+
+    /// <summary>
+    /// Taps the points of the section now danced (Points/#k is point k+1), once they have lit and
+    /// gone out.
+    /// </summary>
+    static void Tap(params int[] points)
+    {
+        Assert.True(Play.Until(() => DanceController.Instance.ReadTouch));
+        foreach (int point in points)
+        {
+            Play.Click(Game + "Points/#" + (point - 1), 2);
+        }
+    }
+
+    /// <summary>
+    /// Julian (favour 2) asked for a dance after his hobby won his heart: the dance shown is
+    /// skipped, the dance game of his level (the Waltz: Bow 1-8, Turn 2-3-4-5) follows; the Bow
+    /// tapped right, the Turn missed at its second point: the results show a perfect Bow, a missed
+    /// Turn, a heart; dance_little_game keeps the heart with the party; closing the results his
+    /// words after the dance play.
+    /// </summary>
+    [Fact]
+    public void DanceGameWithAGuest()
+    {
+        PartyTests.ToParty(p => p.npc[4000001] = new NpcFavor { favor_level = 2 });
+        Play.Click(Main + "Player_Main_Windows/Stroll");
+        Play.Sees("Julian Ashford");
+        for (int i = 0; i < 6 && !Play.Shown(Npc + "Dance"); i++)
+        {
+            PartyTests.Chat(0, true);
+        }
+        Play.Click(Npc + "Dance");
+        Play.Sees("Would you dance with me?");
+        PartyTests.Words(PartyTests.Talk);
+        Play.Click(Main + "Dance_Animation(Clone)/Animation/Dances/Skip");
+        Play.Sees("Bow");
+        Tap(1, 8);
+        Play.Sees("Turn");
+        Tap(2, 6);
+        Play.Sees("Bow——Turn");
+        Play.Sees("+1");
+        Assert.True(Play.Shown(Game + "Clearing/DanceResult/ResultToggles/#0/Toggle/Highlighted"));
+        Assert.True(Play.Shown(Game + "Clearing/DanceResult/ResultToggles/#1/Toggle/Pressed"));
+        Assert.Equal(1, Play.Player.chapter.dance_heart);
+        Assert.True(Play.Until(() => Play.Shown(Game + "Clearing/Button")));
+        Play.Click(Game + "Clearing/Button");
+        Play.Sees("You dance beautifully.");
+    }
+}

@@ -124,4 +124,21 @@ public static partial class Prefabs
         }
         go.AddComponent<ResultView>();
     }
+
+    /// <summary>
+    /// The duel's result (RivalResultView): the result and its frame, the score, the flowers;
+    /// the effects of a win go under child 0's child 4.
+    /// </summary>
+    [Prefab("Prefab/Talk/Object_Rival_end_plane")]
+    static void RivalEndPlane(GameObject go)
+    {
+        GameObject frame = Host.Make("Frame", go.transform);
+        RivalResultView view = go.AddComponent<RivalResultView>();
+        view.RRVfail = frame.AddComponent<Image>();
+        Host.Set(view, "RRVresult", Host.Make("Result", frame.transform).AddComponent<Image>());
+        view.RRVscore = Host.Make("Score", frame.transform).AddComponent<Text>();
+        view.RRVflower = Host.Make("Flowers", frame.transform).AddComponent<Text>();
+        Host.Make("Title", frame.transform);
+        Host.Make("Effects", frame.transform);
+    }
 }

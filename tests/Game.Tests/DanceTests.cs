@@ -1,5 +1,6 @@
 using Game.Logic.Formula;
 using GameServer;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -57,5 +58,34 @@ public class DanceTests
         Assert.True(Play.Until(() => Play.Shown(Game + "Clearing/Button")));
         Play.Click(Game + "Clearing/Button");
         Play.Sees("You dance beautifully.");
+    }
+
+    /// <summary>
+    /// A duel with Lisette (the second guest a stroll meets): her challenge sends fight_with_npc;
+    /// in her natures (gorgeous, sexy) the Cotton Dress scores 0 against her 900 and 700: the result
+    /// shows the score lost and a flower less, her words of a loss play, her menu comes back without
+    /// the duel; the server counts the duel.
+    /// </summary>
+    [Fact]
+    public void DuelWithAGuest()
+    {
+        PartyTests.ToParty();
+        Play.Click(Main + "Player_Main_Windows/Stroll");
+        Play.Sees("Julian Ashford");
+        PartyTests.Words(PartyTests.Story);
+        Play.Click(Npc + "Leave");
+        Play.Click(Main + "Player_Main_Windows/Stroll");
+        Play.Sees("Lisette");
+        PartyTests.Words(PartyTests.Story);
+        Assert.True(Play.Until(() => Play.Shown(Npc + "Duel")));
+        Play.Click(Npc + "Duel");
+        Play.Sees("As I thought.");
+        Assert.Equal("0", Play.Find(Main + "Object_Rival_end_plane(Clone)/Frame/Score").GetComponent<Text>().text);
+        Assert.Equal(" -1", Play.Find(Main + "Object_Rival_end_plane(Clone)/Frame/Flowers").GetComponent<Text>().text);
+        Assert.Equal(1, Play.Player.chapter.npc[4000050].fight_times);
+        PartyTests.Words(PartyTests.Talk);
+        Assert.True(Play.Until(() => Play.Shown(Npc + "Leave")));
+        Assert.False(Play.Shown(Npc + "Duel"));
+        Assert.False(Play.Shown(Main + "Object_Rival_end_plane(Clone)"));
     }
 }

@@ -19,8 +19,8 @@ namespace Game.Manage
     /// dialog panel, the countdown and the flowers, buying time, loot shown, the end. The party's
     /// views and net parts report back to it.
     /// The dance and the duel start here: DanceStart (the dance view, then its dance game; the
-    /// game's results end it with DanceEnd) and RivalStart (fight_with_npc; its result goes on
-    /// with the talk).
+    /// game's results end it with DanceEnd) and RivalStart (fight_with_npc; its result shows and
+    /// goes on with the talk).
     /// </summary>
     public class DanceManage : MonoBehaviour
     {
@@ -47,6 +47,8 @@ namespace Game.Manage
         //对决胜负后的下一句
         private string rivalWin;
         private string rivalFail;
+        //对决结果
+        private GameObject rivalView;
         //跳舞界面; 其中的跳舞小游戏已开始
         private GameObject danceView;
         private bool isDanceGame;
@@ -61,7 +63,6 @@ namespace Game.Manage
             Part<HttpNpcWalkMeet>().MeetEvent += WalkMeet;
             Part<HttpTalkWithNpc>().NpcTalkWithEvent += TalkWith;
             Part<NetNpcLevel>().LevelEvent += NpcLevel;
-            Part<NetRivalNature>().RivalNatureEvent += RivalNature;
             View<PartyManger>().danceManage = this;
             View<NpcMainUI>().EventNpcOption += NpcOption;
             View<DanceSpecialGirl>().EventNpcOption += NpcOption;
@@ -139,6 +140,10 @@ namespace Game.Manage
         public void NpcMenuView()
         {
             DanceNPC npc = talk.mCurrDanceNpc;
+            if (rivalView != null)
+            {
+                Destroy(rivalView);
+            }
             if (npc == null)
             {
                 PlayerMenuView();
@@ -647,12 +652,25 @@ namespace Game.Manage
         {
             rivalWin = win;
             rivalFail = fail;
+            // the event is cleared after each answer
+            Part<NetRivalNature>().RivalNatureEvent += RivalNature;
             Part<NetRivalNature>().Send(npc.NPCId);
         }
 
+        /// <summary>
+        /// The duel's result (RivalResultView: the player's score in the natures danced, the flowers
+        /// of the duel, won or lost) shows until the NPC's menu comes back.
+        /// </summary>
         private void RivalNature(Dictionary<int, int[]> natures, bool isWin)
         {
             talk.IsRavilWinFail = isWin;
+            int score = 0;
+            foreach (int[] nature in natures.Values)
+            {
+                score += nature[0];
+            }
+            rivalView = HttpInitCreat.InitHttpInitCreat("Prefab/Talk/Object_Rival_end_plane", transform, Vector3.zero, 0);
+            rivalView.GetComponent<RivalResultView>().SetRRVview(score, talk.RivalFlower, isWin);
             if (talkTree != null)
             {
                 TalkWord(isWin ? rivalWin : rivalFail);

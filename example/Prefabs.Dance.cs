@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The dance mini-game (jobs J63-J64) and the pieces it makes of Prefab/Debut.
+/// Dancing at a party (jobs J63-J64): the dance game and the pieces it makes of Prefab/Debut, the
+/// duel's result.
 /// </summary>
 public static partial class Prefabs
 {

@@ -159,7 +159,8 @@ public static partial class Scenes
     /// Dance_Diclog (DanceDiclog: 2 right and 3 left speaker, 4 the words, 6 the choices), 6
     /// Object_Option (TalkOption: three topics and close), 7 Jump/Dance_Jump_Dialog, 8 Passerby,
     /// 9 Debut_DanceCanvas (DecutFlowerView: five natures of five flowers; DecutScoreView: 2 skip,
-    /// 3 go on, 4 the flowers won), 10 Loots (NetLoots), 11 TalkWith (HttpTalkWithNpc).
+    /// 3 go on, 4 the flowers won), 10 Loots (NetLoots), 11 TalkWith (HttpTalkWithNpc), 12 the
+    /// rival's stand (Scenes.Dance.cs).
     /// GameDanceTeachObject (TeachDanceTask: the tutorial's pointers).
     /// </summary>
     [Scene("GameDebut")]
@@ -294,6 +295,7 @@ public static partial class Scenes
 
         Host.Make("Loots", main.transform).AddComponent<NetLoots>();
         Host.Make("TalkWith", main.transform).AddComponent<HttpTalkWithNpc>();
+        DanceRival(main.transform);
         main.AddComponent<NetChangeShare>();
         main.AddComponent<NetSpecialDialog>();
         main.AddComponent<NetNpcLevel>();

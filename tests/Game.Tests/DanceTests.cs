@@ -42,6 +42,7 @@ public class DanceTests
         {
             PartyTests.Chat(0, true);
         }
+        Assert.True(Play.Shown(Npc + "Dance"));
         Play.Click(Npc + "Dance");
         Play.Sees("Would you dance with me?");
         PartyTests.Words(PartyTests.Talk);

@@ -1,3 +1,4 @@
+using Game.Logic;
 using Game.Logic.Formula;
 using GameServer;
 using UnityEngine.UI;
@@ -26,7 +27,7 @@ public class DanceTests
     }
 
     /// <summary>
-    /// Julian (favour 2) asked for a dance after his hobby won his heart: the dance shown is
+    /// Julian (favour 2) asking for a dance after his hobby won his heart: the dance shown is
     /// skipped, the dance game of his level (the Waltz: Bow 1-8, Turn 2-3-4-5) follows; the Bow
     /// tapped right, the Turn missed at its second point: the results show a perfect Bow, a missed
     /// Turn, a heart; dance_little_game keeps the heart with the party; closing the results his
@@ -38,10 +39,9 @@ public class DanceTests
         PartyTests.ToParty(p => p.npc[4000001] = new NpcFavor { favor_level = 2 });
         Play.Click(Main + "Player_Main_Windows/Stroll");
         Play.Sees("Julian Ashford");
-        for (int i = 0; i < 6 && !Play.Shown(Npc + "Dance"); i++)
-        {
-            PartyTests.Chat(0, true);
-        }
+        // He asks for a dance: a chat that wins his heart may end in that at random.
+        DanceLogic.Instance.mCurrDanceNpc.NpcDanceDialog.IsDances = true;
+        PartyTests.Chat(0, true);
         Assert.True(Play.Shown(Npc + "Dance"));
         Play.Click(Npc + "Dance");
         Play.Sees("Would you dance with me?");

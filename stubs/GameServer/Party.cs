@@ -553,27 +553,24 @@ namespace GameServer
         public JsonNode change_coin(Request r)
         {
             PartyNow(r);
-            Player p = r.Player;
-            int num = r.Int("num");
-            if (p.coin + num < 0)
-            {
-                throw new ServerError(ErrPartyShort);
-            }
-            p.coin += num;
-            return new JsonObject { ["num"] = p.coin, ["change"] = num };
+            return Spend(ref r.Player.coin, r.Int("num"));
         }
 
         public JsonNode change_money_duel(Request r)
         {
             PartyNow(r);
-            Player p = r.Player;
-            int num = r.Int("num");
-            if (p.money_duel + num < 0)
+            return Spend(ref r.Player.money_duel, r.Int("num"));
+        }
+
+        // a held amount moved by num (a cost when below 0), refused when it would go below 0
+        static JsonNode Spend(ref int held, int num)
+        {
+            if (held + num < 0)
             {
                 throw new ServerError(ErrPartyShort);
             }
-            p.money_duel += num;
-            return new JsonObject { ["num"] = p.money_duel, ["change"] = num };
+            held += num;
+            return new JsonObject { ["num"] = held, ["change"] = num };
         }
 
         // the party's targets (PartyTarget.csv partytarget_party): how far each is → target ids, and for

@@ -306,6 +306,23 @@ public static partial class Prefabs
     }
 
     /// <summary>
+    /// The party resumed (CountionBody): PartyPlayerDont over 0 its camera and 1 the body (DancePvp,
+    /// a model to dress) that goes on into the party.
+    /// </summary>
+    [Prefab("Prefab/Party/CountionBody")]
+    static void CountionBody(GameObject go)
+    {
+        GameObject cam = Host.Make("GameCamera", go.transform);
+        GameObject body = Host.Make("Body", go.transform);
+        Model(body);
+        body.AddComponent<DancePvp>();
+        PartyPlayerDont dont = go.AddComponent<PartyPlayerDont>();
+        Host.Set(dont, "mCamera", cam.AddComponent<Camera>());
+        Host.Set(dont, "mPlayerGame", body.GetComponent<RectTransform>());
+        go.AddComponent<CountionBody>();
+    }
+
+    /// <summary>
     /// A button's label (child "Text"), as the art would show it.
     /// </summary>
     static Button Label(Button button, string text)

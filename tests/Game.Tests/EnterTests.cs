@@ -43,19 +43,33 @@ public class EnterTests
 
     /// <summary>
     /// continue_chapter reports the party left unfinished: the start asks to continue it or give it
-    /// up; giving up tells the server (abandon_chapter) and goes on into the game.
+    /// up; giving up tells the server (abandon_chapter) and goes on into the game, continuing goes
+    /// on into the party (CountionBody) in its clothes with the time it had left.
     /// </summary>
-    [Fact]
-    public void UnfinishedPartyCanBeGivenUp()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void UnfinishedPartyCanBeGivenUpOrResumed(bool resume)
     {
         Play.Start();
         Player p = Play.SignIn();
         lock (Play.Server.Sync)
         {
-            p.chapter = new Chapter { chapter_id = "3000001", party_time = 300, cloth_list = { 1000041 } };
+            p.chapter = new Chapter { chapter_id = "3000001", party_time = 300, party_flower = 5, cloth_list = { 1000041 }, npc = { [4000001] = new ChapterNpc() } };
         }
         Play.Click("Canvas/BackGround/StartGame");
         Play.Sees("You have an unfinished party.\\nContinue it?");
+        if (resume)
+        {
+            Play.Click("ForeCanvas/Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Buy");
+            Assert.True(Play.Scene("GameDebut"));
+            Play.Click(PartyTests.Main + "TargetUIForm(Clone)/Close");
+            Play.Click(PartyTests.Main + "Player_Main_Windows/Stroll");
+            Play.Sees("Julian Ashford");
+            Assert.Equal(("299", "5"), (Text("Time/Number"), Text("Flowers/Number")));
+            Assert.Equal(1000041, Assert.Single(UserPlayer.Instance.ClothDanceList).CCDid);
+            return;
+        }
         Play.Click("ForeCanvas/Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Exit");
         Assert.True(Play.Scene("GameNewName"));
         Assert.Null(Play.Player.chapter);
@@ -95,6 +109,11 @@ public class EnterTests
         Play.Sees("The season opens tonight. Come, the hall is this way!", 40);
         Talk(1);
         Assert.True(Play.Scene("GameMain"));
+    }
+
+    static string Text(string path)
+    {
+        return Play.Find(PartyTests.Main + "Party_Top/Party/" + path).GetComponent<UnityEngine.UI.Text>().text;
     }
 
     static void Talk(int lines)

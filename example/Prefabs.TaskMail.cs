@@ -296,6 +296,27 @@ public static partial class Prefabs
     }
 
     /// <summary>
+    /// The dialogs of a task done (a click on its text): 0 the list of DTselect, 1 close.
+    /// </summary>
+    [Prefab("Prefab/TaskView/DTView")]
+    static void DTView(GameObject go)
+    {
+        Host.Make("List", go.transform).AddComponent<GridLayoutGroup>();
+        Host.Make("Close", go.transform).AddComponent<Button>();
+    }
+
+    /// <summary>
+    /// A dialog of it: 0 / 0 its label, the button that replays it.
+    /// </summary>
+    [Prefab("Prefab/TaskView/DTselect")]
+    static void DTselect(GameObject go)
+    {
+        GameObject dialog = Host.Make("Back/Dialog", go.transform);
+        dialog.AddComponent<Text>();
+        dialog.AddComponent<Button>();
+    }
+
+    /// <summary>
     /// The mailbox (hub button 4): 0 the panel (0 the list, 6 the confirm of a delete, 7 the button
     /// that deletes the ticked mails), 1 close.
     /// </summary>

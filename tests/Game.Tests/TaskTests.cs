@@ -218,7 +218,8 @@ public class TaskTests
     }
 
     /// <summary>
-    /// The story book counts each NPC's tasks handed in (get_complete_task_list) and shows their text.
+    /// The story book counts each NPC's tasks handed in (get_complete_task_list) and shows their text;
+    /// a click on it lists the task's dialogs (QuestBook.csv), each replayed on a click.
     /// </summary>
     [Fact]
     public void TheStoryBookShowsTheTasksHandedIn()
@@ -231,5 +232,13 @@ public class TaskTests
         Assert.Equal("0", Play.Find(book + "Npcs/List/#1/Done").GetComponent<Text>().text);
         Play.Click(book + "Npcs/List/#0");
         Play.Sees("You brought Yann his silk.");
+        Play.Click(book + "NpcStory/Scroll/Content/Story(Clone)/Text");
+        string dialogs = "ForeCanvas/ForeLayer/TaskLayer/DTView(Clone)/";
+        Play.Sees("Story 2");
+        Play.Click(dialogs + "List/#1/Back/Dialog");
+        Play.Sees("Silk thread! You have saved my week.");
+        Play.Click(Dialog + "Words/Next");
+        Play.Click(dialogs + "Close");
+        Assert.False(Play.Shown(dialogs));
     }
 }

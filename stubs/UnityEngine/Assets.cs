@@ -158,7 +158,7 @@ namespace UnityEngine
     }
 
     /// What Resources gives: blank prefabs and placeholders named after the path (one per path and type),
-    /// and TextAssets read from a Resources folder beside StreamingAssets.
+    /// and TextAssets read from a Resources folder beside StreamingAssets; nothing for a null path.
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -170,6 +170,7 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
+            if (path == null) return null;
             Type type = systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance == typeof(Texture) ? typeof(Texture2D) : systemTypeInstance;
             string key = type.FullName + ":" + path;
             Object asset;

@@ -155,9 +155,10 @@ public class PartyTests
     }
 
     /// <summary>
-    /// get_special_chapter_list: each location's entries left; a location without any offers an
-    /// entry for Variable go_*_diamond diamonds (buy_chapter_num), refused when the server finds
-    /// the diamonds short; with an entry, the location's party is dressed for.
+    /// get_special_chapter_list: each location's entries left (the Arena and the Church, with no
+    /// picture, hold no party); a location without any offers an entry for Variable go_*_diamond
+    /// diamonds (buy_chapter_num), refused when the server finds the diamonds short; with an entry,
+    /// the location's party is dressed for.
     /// </summary>
     [Fact]
     public void SpecialLocationsAndBuyingEntries()
@@ -170,6 +171,15 @@ public class PartyTests
         });
         Play.Click(Invi + "Map");
         Assert.True(Play.Scene("GameAddr"));
+        foreach (string place in new[] { "Arena", "Church" })
+        {
+            Play.Click(Addr + place);
+            Play.Until(() => Play.Shown(panel + "Enter"));
+            Assert.Equal(("Special Stage", "0"), (Text(panel + "Name/Text"), Text(panel + "Numbers/Entries")));
+            Play.Click(panel + "Enter");
+            Play.Sees("No parties here right now.");
+        }
+        Assert.Empty(EngineHost.Errors);
         Play.Click(Addr + "Maid");
         Play.Sees("Maid Cafe");
         lock (Play.Server.Sync)

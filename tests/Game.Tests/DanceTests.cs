@@ -63,14 +63,15 @@ public class DanceTests
 
     /// <summary>
     /// A duel with Lisette (the second guest a stroll meets): her challenge sends fight_with_npc;
-    /// in her natures (gorgeous, sexy) the Cotton Dress scores 0 against her 900 and 700: the result
-    /// shows the score lost and a flower less, her words of a loss play, her menu comes back without
-    /// the duel; the server counts the duel.
+    /// in her natures (gorgeous, sexy) the Rose Gown scores 1200 and 0 against her 900 and 700, five
+    /// flowers to her seven: the result shows the score and the flowers less one for the loss, which
+    /// the party's flowers gain; her words of a loss play, her menu comes back without the duel; the
+    /// server counts the duel.
     /// </summary>
     [Fact]
     public void DuelWithAGuest()
     {
-        PartyTests.ToParty();
+        PartyTests.ToParty(p => p.AddCloth(1000131, 1), "Rose Gown", 1000131);
         Play.Click(Main + "Player_Main_Windows/Stroll");
         Play.Sees("Julian Ashford");
         PartyTests.Words(PartyTests.Story);
@@ -79,10 +80,13 @@ public class DanceTests
         Play.Sees("Lisette");
         PartyTests.Words(PartyTests.Story);
         Assert.True(Play.Until(() => Play.Shown(Npc + "Duel")));
+        int flowers = Play.Player.chapter.party_flower;
         Play.Click(Npc + "Duel");
         Play.Sees("As I thought.");
-        Assert.Equal("0", Play.Find(Main + "Object_Rival_end_plane(Clone)/Frame/Score").GetComponent<Text>().text);
-        Assert.Equal(" -1", Play.Find(Main + "Object_Rival_end_plane(Clone)/Frame/Flowers").GetComponent<Text>().text);
+        Assert.Equal("1200", Play.Find(Main + "Object_Rival_end_plane(Clone)/Frame/Score").GetComponent<Text>().text);
+        Assert.Equal(" 4", Play.Find(Main + "Object_Rival_end_plane(Clone)/Frame/Flowers").GetComponent<Text>().text);
+        Assert.Equal(flowers + 4, Play.Player.chapter.party_flower);
+        Assert.True(Play.Until(() => Play.Find(Main + "Party_Top/Party/Flowers/Number").GetComponent<Text>().text == (flowers + 4).ToString()));
         Assert.Equal(1, Play.Player.chapter.npc[4000050].fight_times);
         PartyTests.Words(PartyTests.Talk);
         Assert.True(Play.Until(() => Play.Shown(Npc + "Leave")));

@@ -64,16 +64,16 @@ public class PartyTests
     }
 
     /// <summary>
-    /// From the hub to the Spring Debut (one star: no dress code) in the new player's Cotton Dress,
-    /// past the debut.
+    /// From the hub to the Spring Debut (one star: no dress code) in the new player's Cotton Dress
+    /// (or a dress the setup gives), past the debut.
     /// </summary>
-    internal static void ToParty(Action<Player> setup = null)
+    internal static void ToParty(Action<Player> setup = null, string dress = "Cotton Dress", int id = 1000041)
     {
         Outing(setup);
         Card("Spring Debut");
         Play.Click(Invi + "Enter");
         Assert.True(Play.Scene("GameCloth"));
-        Dress("Cotton Dress", 1000041);
+        Dress(dress, id);
         Play.Click(UI + "Enter");
         Assert.True(Play.Scene("GameDebut"));
         Play.Click(Main + "Debut_DanceCanvas/Score/Continue");

@@ -658,19 +658,23 @@ namespace Game.Manage
         }
 
         /// <summary>
-        /// The duel's result (RivalResultView: the player's score in the natures danced, the flowers
-        /// of the duel, won or lost) shows until the NPC's menu comes back.
+        /// The duel's result (RivalResultView: the player's score in the natures danced, her flowers
+        /// of the duel, won or lost) shows until the NPC's menu comes back; the party's flowers move
+        /// as it shows them (one more on a win, one less on a loss).
         /// </summary>
         private void RivalNature(Dictionary<int, int[]> natures, bool isWin)
         {
             talk.IsRavilWinFail = isWin;
+            talk.RivalFlower = 0;
             int score = 0;
             foreach (int[] nature in natures.Values)
             {
                 score += nature[0];
+                talk.RivalFlower += nature[1];
             }
             rivalView = HttpInitCreat.InitHttpInitCreat("Prefab/Talk/Object_Rival_end_plane", transform, Vector3.zero, 0);
             rivalView.GetComponent<RivalResultView>().SetRRVview(score, talk.RivalFlower, isWin);
+            Part<NetChangeShare>().InfluenceSend(isWin ? talk.RivalFlower + 1 : talk.RivalFlower - 1);
             if (talkTree != null)
             {
                 TalkWord(isWin ? rivalWin : rivalFail);

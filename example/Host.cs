@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -25,45 +26,46 @@ public static class Host
     }
 
     /// <summary>
-    /// A path of object names from a root, "BackGround/LoginRegist/LoginFrame/Login"; the first
-    /// live object that matches, active or not. A segment "#3" means the child at index 3.
+    /// A path of object names from a root, "BackGround/LoginRegist/LoginFrame/Login": of the live
+    /// objects that match, the first shown one (active in the hierarchy), else the first hidden
+    /// one. A segment "#3" means the child at index 3.
     /// </summary>
     public static GameObject Find(string path)
     {
         string[] names = path.Trim('/').Split('/');
+        List<Transform> found = new List<Transform>();
         foreach (GameObject go in EngineHost.AllObjects)
         {
             if (go.transform.parent == null && go.name == names[0])
             {
-                Transform found = Walk(go.transform, names, 1);
-                if (found != null)
-                {
-                    return found.gameObject;
-                }
+                Walk(go.transform, names, 1, found);
             }
         }
-        return null;
+        foreach (Transform t in found)
+        {
+            if (t.gameObject.activeInHierarchy)
+            {
+                return t.gameObject;
+            }
+        }
+        return found.Count > 0 ? found[0].gameObject : null;
     }
 
-    static Transform Walk(Transform at, string[] names, int index)
+    static void Walk(Transform at, string[] names, int index, List<Transform> found)
     {
         if (index == names.Length)
         {
-            return at;
+            found.Add(at);
+            return;
         }
         for (int i = 0; i < at.childCount; i++)
         {
             Transform child = at.GetChild(i);
             if (child.name == names[index] || names[index] == "#" + i)
             {
-                Transform found = Walk(child, names, index + 1);
-                if (found != null)
-                {
-                    return found;
-                }
+                Walk(child, names, index + 1, found);
             }
         }
-        return null;
     }
 
     public static string PathOf(Transform t)
@@ -72,32 +74,91 @@ public static class Host
     }
 
     /// <summary>
-    /// Clicks a button (or flips a toggle) as a person would; false when there is none.
+    /// Clicks a button (or flips a toggle) as a person would; false when there is none a player
+    /// can press: hidden, disabled or not a button.
     /// </summary>
     public static bool Click(string path)
     {
-        GameObject go = Find(path);
-        if (go == null)
-        {
-            return false;
-        }
-        Toggle toggle = go.GetComponents<Toggle>().Length > 0 ? go.GetComponent<Toggle>() : null;
+        Toggle toggle = Touchable<Toggle>(path);
         if (toggle != null)
         {
             toggle.isOn = !toggle.isOn;
             return true;
         }
-        if (go.GetComponents<Button>().Length == 0)
+        Button button = Touchable<Button>(path);
+        if (button == null)
         {
             return false;
         }
         try
         {
-            go.GetComponent<Button>().onClick.Invoke();
+            button.onClick.Invoke();
         }
         catch (Exception e)
         {
             // as in Unity, a click handler's exception is logged and the game goes on
+            Debug.LogError(e.ToString());
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// The T at a path that a player can touch: shown, and enabled and interactable; else null.
+    /// </summary>
+    static T Touchable<T>(string path) where T : Selectable
+    {
+        GameObject go = Find(path);
+        if (go == null || !go.activeInHierarchy || go.GetComponents<T>().Length == 0)
+        {
+            return null;
+        }
+        T selectable = go.GetComponent<T>();
+        return Usable(selectable) ? selectable : null;
+    }
+
+    static bool Usable(Selectable selectable)
+    {
+        return selectable.enabled && selectable.interactable;
+    }
+
+    /// <summary>
+    /// Drags the object at a path by dx, dy pixels as the event system does: the nearest object up
+    /// from it that handles a drag (a ScrollRect moves its content) gets the begin, the drag and
+    /// the end of it; false when it is hidden or nothing there takes a drag.
+    /// </summary>
+    public static bool Drag(string path, float dx, float dy)
+    {
+        GameObject go = Find(path);
+        Transform at = go == null || !go.activeInHierarchy ? null : go.transform;
+        while (at != null && at.GetComponents<IDragHandler>().Length == 0)
+        {
+            at = at.parent;
+        }
+        if (at == null)
+        {
+            return false;
+        }
+        Vector2 start = at.position;
+        PointerEventData data = new PointerEventData { position = start };
+        try
+        {
+            foreach (IBeginDragHandler h in at.GetComponents<IBeginDragHandler>())
+            {
+                h.OnBeginDrag(data);
+            }
+            data.delta = new Vector2(dx, dy);
+            data.position = start + data.delta;
+            foreach (IDragHandler h in at.GetComponents<IDragHandler>())
+            {
+                h.OnDrag(data);
+            }
+            foreach (IEndDragHandler h in at.GetComponents<IEndDragHandler>())
+            {
+                h.OnEndDrag(data);
+            }
+        }
+        catch (Exception e)
+        {
             Debug.LogError(e.ToString());
         }
         return true;
@@ -118,12 +179,12 @@ public static class Host
 
     public static bool Type(string path, string text)
     {
-        GameObject go = Find(path);
-        if (go == null || go.GetComponents<InputField>().Length == 0)
+        InputField field = Touchable<InputField>(path);
+        if (field == null)
         {
             return false;
         }
-        go.GetComponent<InputField>().text = text;
+        field.text = text;
         return true;
     }
 
@@ -152,13 +213,13 @@ public static class Host
             {
                 parts.Add("[input \"" + f.text + "\"]");
             }
-            if (go.GetComponents<Button>().Length > 0)
+            foreach (Button b in go.GetComponents<Button>())
             {
-                parts.Add("[button]");
+                parts.Add(Usable(b) ? "[button]" : "[button, disabled]");
             }
             foreach (Toggle t in go.GetComponents<Toggle>())
             {
-                parts.Add(t.isOn ? "[toggle on]" : "[toggle off]");
+                parts.Add((t.isOn ? "[toggle on" : "[toggle off") + (Usable(t) ? "]" : ", disabled]"));
             }
             if (parts.Count > 0)
             {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -115,16 +116,23 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// The head picker: 1 the list (ScrollRect; the heads go into its GridLayoutGroup), 2: 1 confirm,
-    /// 2 cancel, each with its label.
+    /// The head picker: 1 the list (ScrollRect, sideways; the heads go into its content, a
+    /// GridLayoutGroup of one row), 2: 1 confirm, 2 cancel, each with its label.
     /// </summary>
     [Prefab("Prefab/PlayerInfo/PlayerInfoTop")]
     static void PlayerInfoTop(GameObject go)
     {
         Host.Make("Back", go.transform);
         GameObject scroll = Host.Make("Scroll", go.transform);
-        scroll.AddComponent<ScrollRect>().vertical = false;
-        Host.Make("Grid", scroll.transform).AddComponent<GridLayoutGroup>();
+        ScrollRect list = scroll.AddComponent<ScrollRect>();
+        list.vertical = false;
+        GameObject grid = Host.Make("Grid", scroll.transform);
+        list.content = (RectTransform)grid.transform;
+        GridLayoutGroup cells = grid.AddComponent<GridLayoutGroup>();
+        cells.cellSize = new Vector2(200, 200);
+        cells.spacing = new Vector2(40, 0);
+        cells.constraint = GridLayoutGroup.Constraint.FixedRowCount;
+        cells.constraintCount = 1;
         GameObject buttons = Host.Make("Buttons", go.transform);
         Host.Make("Back", buttons.transform);
         foreach (string name in new[] { "Confirm", "Cancel" })
@@ -133,6 +141,15 @@ public static partial class Prefabs
             button.AddComponent<Button>();
             Host.Make("Label", button.transform).AddComponent<Text>();
         }
+    }
+
+    /// <summary>
+    /// The sprites of a sheet (Resources.LoadAll): the heads' sheet holds one for each head of
+    /// Head.csv.
+    /// </summary>
+    public static IEnumerable<string> Sheet(string path)
+    {
+        return path == "UI/PalyerInfo/Head" ? Singleton<Game.ModleMate.PlayerHeadMgr>.Instance.KeyGet() : null;
     }
 
     [Prefab("Prefab/PlayerInfo/HeadItem")]

@@ -11,8 +11,10 @@ public static class Program
     const string Help =
         "commands:\n" +
         "  step [n]            step n frames (default 30)\n" +
-        "  click <path>        click the button (or flip the toggle) at an object path\n" +
-        "  type <path> <text>  type a text into the input field at an object path\n" +
+        "  click <path>        click the shown, enabled button (or flip the toggle) at an object path\n" +
+        "  type <path> <text>  type a text into the shown input field at an object path\n" +
+        "  drag <path> <dx> <dy>\n" +
+        "                      drag the scroll view (or object) at an object path by dx, dy pixels\n" +
         "  show                list the open objects with their texts, buttons and inputs\n" +
         "  open <path>         show a hidden object, as in the editor (the dev login panel:\n" +
         "                      open Canvas/BackGround/LoginRegist)\n" +
@@ -58,11 +60,17 @@ public static class Program
                     Host.Step(parts.Length > 1 && int.TryParse(parts[1], out n) ? n : 30);
                     break;
                 case "click":
-                    Console.WriteLine(parts.Length > 1 && Host.Click(parts[1]) ? "clicked" : "no button there");
+                    Console.WriteLine(parts.Length > 1 && Host.Click(parts[1]) ? "clicked" : "no shown, enabled button there");
                     Host.Step(30);
                     break;
                 case "type":
-                    Console.WriteLine(parts.Length > 1 && Host.Type(parts[1], parts.Length > 2 ? parts[2] : "") ? "typed" : "no input field there");
+                    Console.WriteLine(parts.Length > 1 && Host.Type(parts[1], parts.Length > 2 ? parts[2] : "") ? "typed" : "no shown input field there");
+                    break;
+                case "drag":
+                    string[] d = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    float dx, dy;
+                    Console.WriteLine(d.Length == 4 && float.TryParse(d[2], out dx) && float.TryParse(d[3], out dy) && Host.Drag(d[1], dx, dy) ? "dragged" : "nothing shown there takes a drag");
+                    Host.Step(30);
                     break;
                 case "open":
                     Console.WriteLine(parts.Length > 1 && Host.Open(parts[1]) ? "opened" : "nothing there");

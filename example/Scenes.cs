@@ -56,6 +56,7 @@ public static partial class Scenes
         EngineHost.BuildScenes.AddRange(Build);
         EngineHost.SceneLoading = Fill;
         EngineHost.PrefabMade = Prefabs.Made;
+        EngineHost.SheetSprites = Prefabs.Sheet;
         UnityEngine.SceneManagement.SceneManager.LoadScene(0);
         EngineHost.Step();
     }

@@ -196,7 +196,12 @@ namespace UnityEngine
             return asset;
         }
 
-        public static Object[] LoadAll(string path) { return new Object[0]; }
+        /// A sheet's sprites: a placeholder for each name the host gives for the path.
+        public static Object[] LoadAll(string path)
+        {
+            IEnumerable<string> names = EngineHost.SheetSprites == null ? null : EngineHost.SheetSprites(path);
+            return names == null ? new Object[0] : names.Select(n => (Object)Load<Sprite>(path + "/" + n)).ToArray();
+        }
 
         public static T[] FindObjectsOfTypeAll<T>() where T : Object { return cache.Values.OfType<T>().ToArray(); }
 

@@ -86,6 +86,8 @@ namespace UnityEngine
         public static Action<string> SceneLoading;
         /// Called once when Resources makes the blank prefab for a path, so the host may add the scripts it holds.
         public static Action<string, GameObject> PrefabMade;
+        /// Asked by Resources.LoadAll for the names of the sprites a sheet at a path holds (none when null).
+        public static Func<string, IEnumerable<string>> SheetSprites;
         /// The build's scene names by build index (for SceneManager.LoadScene(int)).
         public static readonly List<string> BuildScenes = new List<string>();
         /// Set by Application.Quit.

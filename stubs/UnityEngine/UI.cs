@@ -68,6 +68,7 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 position;
+        public Vector2 delta;
         public Camera pressEventCamera;
     }
 
@@ -290,23 +291,53 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : UIBehaviour, IDragHandler
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
+        public RectTransform content;
+        public bool horizontal = true;
         public bool vertical = true;
         public MovementType movementType = MovementType.Elastic;
         public float elasticity = 0.1f;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
+
+        /// A drag moves the content by the pointer's movement along the directions the view scrolls (no bounds, no inertia).
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (content == null) return;
+            content.localPosition += new Vector3(horizontal ? eventData.delta.x : 0, vertical ? eventData.delta.y : 0, 0);
+        }
     }
 
     public abstract class LayoutGroup : UIBehaviour { }
 
     public class GridLayoutGroup : LayoutGroup
     {
+        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
+
         public Vector2 cellSize = new Vector2(100, 100);
         public Vector2 spacing;
+        public Constraint constraint;
+        public int constraintCount = 2;
+
+        /// Each frame, as Unity's layout pass: the active children fill cells row by row from the upper
+        /// left, cellSize + spacing apart; the columns are constraintCount, or as many as the rows need,
+        /// or (Flexible) as many as fit the width (at least one).
+        void LateUpdate()
+        {
+            var cells = new List<Transform>();
+            for (int i = 0; i < transform.childCount; i++)
+                if (transform.GetChild(i).gameObject.activeSelf) cells.Add(transform.GetChild(i));
+            int columns;
+            if (constraint == Constraint.FixedColumnCount) columns = constraintCount;
+            else if (constraint == Constraint.FixedRowCount) columns = (cells.Count + constraintCount - 1) / constraintCount;
+            else columns = (int)((((RectTransform)transform).sizeDelta.x + spacing.x) / (cellSize.x + spacing.x));
+            columns = Math.Max(1, columns);
+            for (int i = 0; i < cells.Count; i++)
+                cells[i].localPosition = new Vector3(i % columns * (cellSize.x + spacing.x), -(i / columns) * (cellSize.y + spacing.y), 0);
+        }
     }
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { }

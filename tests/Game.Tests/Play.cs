@@ -154,17 +154,30 @@ public static class Play
     }
 
     /// <summary>
-    /// Clicks (a frame after what is on screen appeared, as a person would), then lets the frames
-    /// run until the replies are in.
+    /// Clicks (a frame after what is on screen appeared, as a person would, who waits a little for
+    /// the button to show and be enabled), then lets the frames run until the replies are in.
     /// </summary>
     public static void Click(string path, int frames = 30)
     {
         Host.Step(1);
-        if (!Host.Click(path))
+        if (!Until(() => Host.Click(path), 10))
         {
             throw new InvalidOperationException("no button at " + path + "\n" + Host.Show());
         }
         Host.Step(frames);
+    }
+
+    /// <summary>
+    /// Drags the scroll view (or object) at the path by dx, dy pixels, then lets the frames run.
+    /// </summary>
+    public static void Drag(string path, float dx, float dy)
+    {
+        Host.Step(1);
+        if (!Host.Drag(path, dx, dy))
+        {
+            throw new InvalidOperationException("nothing to drag at " + path + "\n" + Host.Show());
+        }
+        Host.Step(30);
     }
 
     public static void Type(string path, string text)

@@ -66,9 +66,11 @@ public class ProfileTests
     {
         Player p = ToInfo();
         Play.Click(Info + "Info/Head");
+        // the heads stand in one row 240 apart, the first in the middle: about three to the left
+        Play.Drag(Info + "PlayerInfoTop(Clone)/Scroll", -700, 0);
         Play.Click(Info + "PlayerInfoTop(Clone)/Buttons/Confirm");
-        Play.Sees("Always ready for an adventure.");
-        Assert.True(Play.Until(() => p.portrait == 3));
+        Play.Sees("A look nobody can read.");
+        Assert.True(Play.Until(() => p.portrait == 4));
     }
 
     [Fact]

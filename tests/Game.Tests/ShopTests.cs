@@ -128,7 +128,8 @@ public class ShopTests
         Assert.Equal(7000, p.coin);
         Assert.Equal(5, Player.Count(p.material, 4003002));
         Assert.False(Play.Until(() => Play.Screen().Contains("Starter Bag"), 1));
-        Play.Click(Mall + "Scroll/Content/Items/#0/Buy");
+        // the first bag shown now: the lucky bag
+        Play.Click(Mall + "Scroll/Content/Items/LotShopItem(Clone)/Buy");
         Play.Click(Mall + "MallRecover/Body/RefreshPrompt_ChangeValue_Buy");
         Play.Sees("Not enough diamonds.");
         Assert.Equal(40, p.diamond);

@@ -120,7 +120,6 @@ public class WardrobeTests
             Assert.Contains(1000131, p.dress["1"].cloth_list);
         }
         Play.Click(UI + "Icons/Back");
-        Play.Click(UI + "Menu/Level1/Outfits");
         Play.Click(Level3 + "Task_Info");
         Play.Click(Level3 + "_SetRemoveView(Clone)/Set_Group/#0");
         Play.Click(Level3 + "_SetRemoveView(Clone)/Set_Custom");

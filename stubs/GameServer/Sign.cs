@@ -163,13 +163,13 @@ namespace GameServer
             int day = r.Int("login_time");
             if (slot == 0 && day > 0)
             {
-                if (p.seven_days >= 7 || day != p.seven_days + 1)
-                {
-                    throw new ServerError(Request.ErrParams);
-                }
                 if (p.seven_day == DateTime.Today)
                 {
                     throw new ServerError(ErrTaken);
+                }
+                if (p.seven_days >= 7 || day != p.seven_days + 1)
+                {
+                    throw new ServerError(Request.ErrParams);
                 }
                 Table t = server.Table("Checkin7Days.csv");
                 string[] row = t.Row(day.ToString());

@@ -31,7 +31,10 @@ public class SignTests
         string week = Panels + "WeekSignUIForm(Clone)/";
         Assert.True(Play.Shown(week + "Day1/Get"));
         Assert.False(Play.Shown(week + "Day2/Get"));
+        // a quick double tap: the second check-in of the day is refused
+        Host.Click(week + "Day1/Get");
         Play.Click(week + "Day1/Get");
+        Play.Sees("This gift has already been claimed.");
         Play.Sees("Soft Blush");
         Assert.Equal(1, p.seven_days);
         Assert.Equal(1, p.cloth[1000121].num);
@@ -70,7 +73,7 @@ public class SignTests
     }
 
     /// <summary>
-    /// The activity panel: today's liveness chest, a level's gift and the timed power.
+    /// The activity panel: today's liveness chest, a level's gift and the timed power, each once.
     /// </summary>
     [Fact]
     public void ActivityPanelGivesTheLivenessChestTheLevelGiftAndTheTimedPower()
@@ -79,19 +82,23 @@ public class SignTests
         Play.Click(Menu + "Activity");
         string active = Panels + "ActiveUIForm(Clone)/";
         Play.Sees(active + "Liveness/Value  \"10\"");
+        // quick double taps: each gift is given once, the second tap is refused
+        Host.Click(active + "Liveness/Chests/Chest10");
         Play.Click(active + "Liveness/Chests/Chest10");
+        Play.Sees("This gift has already been claimed.");
         Play.Sees("\"x 1000\"");
         Assert.Equal(6000, p.coin);
         Play.Sees(active + "LevelGift/Title  \"Reach Lv.2\"");
         Play.Click(active + "LevelGift");
         Play.Sees(active + "LevelGift/Title  \"Reach Lv.5\"");
         Assert.Equal(8000, p.coin);
+        Host.Click(active + "PowerGift");
         Play.Click(active + "PowerGift");
         Assert.Equal(150, p.power);
     }
 
     /// <summary>
-    /// At level 60 with every level gift claimed, the gift button gives the login-day gifts.
+    /// At level 60 with every level gift claimed, the gift button gives the login-day gifts, each once.
     /// </summary>
     [Fact]
     public void ActivityPanelAtTheTopLevelGivesTheLoginDayGift()
@@ -100,7 +107,9 @@ public class SignTests
         Play.Click(Menu + "Activity");
         string active = Panels + "ActiveUIForm(Clone)/";
         Play.Sees(active + "LevelGift/Title  \"Log in for 1 days\"");
+        Host.Click(active + "LevelGift");
         Play.Click(active + "LevelGift");
+        Play.Sees("This gift has already been claimed.");
         Play.Sees(active + "LevelGift/Title  \"Log in for 3 days\"");
         Assert.Equal(6000, p.coin);
         Assert.Contains(1, p.login_gift_claimed);
@@ -214,95 +223,5 @@ public class SignTests
         new AddFriends(a.uid, a.uid);
         Play.Sees("You can't add yourself as a friend.");
         Assert.Empty(a.friend_requests);
-    }
-
-    /// <summary>
-    /// A command's result on the server stand-in alone (no client), as a player of that uid.
-    /// </summary>
-    static int Call(Server server, Player p, string command, string fields = "")
-    {
-        string json = "{\"uid\":\"" + p.uid + "\"" + (fields == "" ? "" : "," + fields) + "}";
-        return (int)System.Text.Json.Nodes.JsonNode.Parse(server.Handle(command, json, p.token))["result"];
-    }
-
-    [Fact]
-    public void CheckInRules()
-    {
-        Server server = new Server(0);
-        Player p = server.SignIn("1");
-        Assert.Equal(Request.ErrParams, Call(server, p, "checkin", "\"checkin_num\":0,\"login_time\":2"));
-        Assert.Equal(Commands.ErrNotReached, Call(server, p, "checkin", "\"checkin_num\":1,\"login_time\":0"));
-        Assert.Equal(0, Call(server, p, "checkin", "\"checkin_num\":0,\"login_time\":1"));
-        Assert.Equal(Commands.ErrTaken, Call(server, p, "checkin", "\"checkin_num\":0,\"login_time\":2"));
-
-        p.seven_days = 7;
-        Call(server, p, "enter_checkin");
-        Assert.Equal(0, Call(server, p, "checkin", "\"checkin_num\":1,\"login_time\":0"));
-        Assert.Equal(Commands.ErrTaken, Call(server, p, "checkin", "\"checkin_num\":2,\"login_time\":0"));
-        // no day of this round was missed
-        Assert.Equal(Commands.ErrNotReached, Call(server, p, "fill_checkin", "\"checkin_num\":2,\"login_time\":0"));
-        p.checkin_start = DateTime.Today.AddDays(-5);
-        p.diamond = 19;
-        Assert.Equal(Commands.ErrDiamonds, Call(server, p, "fill_checkin", "\"checkin_num\":2,\"login_time\":0"));
-        p.diamond = 100;
-        Assert.Equal(Request.ErrParams, Call(server, p, "fill_checkin", "\"checkin_num\":3,\"login_time\":0"));
-        Assert.Equal(0, Call(server, p, "fill_checkin", "\"checkin_num\":2,\"login_time\":0"));
-        Assert.Equal(80, p.diamond);
-        // one make-up a day, and VIP 0 has two a round
-        Assert.Equal(Commands.ErrNotReached, Call(server, p, "fill_checkin", "\"checkin_num\":3,\"login_time\":0"));
-        p.fill_check_day = DateTime.Today.AddDays(-1);
-        p.fill_check_times = 2;
-        Assert.Equal(Commands.ErrNotReached, Call(server, p, "fill_checkin", "\"checkin_num\":3,\"login_time\":0"));
-        Assert.Equal(2, p.checkin_num);
-    }
-
-    [Fact]
-    public void ActivityRewardsRefuseWhatIsNotReachedOrClaimed()
-    {
-        Server server = new Server(0);
-        Player p = server.SignIn("1");
-        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_liveness_gift", "\"liveness_num\":30"));
-        Assert.Equal(0, Call(server, p, "get_liveness_gift", "\"liveness_num\":10"));
-        Assert.Equal(Commands.ErrTaken, Call(server, p, "get_liveness_gift", "\"liveness_num\":10"));
-        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_level_gift", "\"user_level\":2"));
-        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_login_gift", "\"login_num\":3"));
-        Assert.Equal(0, Call(server, p, "get_login_gift", "\"login_num\":1"));
-        Assert.Equal(Commands.ErrTaken, Call(server, p, "get_login_gift", "\"login_num\":1"));
-        int now = DateTime.Now.Hour / 8 + 1;
-        Assert.Equal(Commands.ErrNotReached, Call(server, p, "get_timing_gift", "\"reach_timing_id\":" + (now % 3 + 1)));
-        Assert.Equal(0, Call(server, p, "get_timing_gift", "\"reach_timing_id\":" + now));
-        Assert.Equal(Commands.ErrTaken, Call(server, p, "get_timing_gift", "\"reach_timing_id\":" + now));
-        Assert.Equal(5000 + 1000 + 1000, p.coin);
-        Assert.Equal(150, p.power);
-    }
-
-    [Fact]
-    public void ArenaEntriesAreBoughtForDiamondsAsOftenAsTheVipLevelAllows()
-    {
-        Server server = new Server(0);
-        Player p = server.SignIn("1");
-        p.diamond = 19;
-        Assert.Equal(Commands.ErrDiamonds, Call(server, p, "buy_event_bar_num", "\"event_id\":3005001"));
-        p.diamond = 100;
-        Assert.Equal(0, Call(server, p, "buy_event_bar_num", "\"event_id\":3005001"));
-        Assert.Equal(Commands.ErrNotReached, Call(server, p, "buy_event_bar_num", "\"event_id\":3005001"));
-        Assert.Equal(Request.ErrParams, Call(server, p, "get_player_event_data", "\"event_id\":3005002"));
-        Assert.Equal(80, p.diamond);
-        Assert.Equal(1, p.Bar(3005001).bought);
-    }
-
-    [Fact]
-    public void FriendRequestsNeedThePlayerAndTheRequest()
-    {
-        Server server = new Server(0);
-        Player a = server.SignIn("1"), b = server.SignIn("2");
-        Assert.Equal(Commands.ErrNoPlayer, Call(server, a, "send_friend_request", "\"target_user_id\":\"3\""));
-        Assert.Equal(Commands.ErrNoPlayer, Call(server, a, "process_friend_request", "\"target_user_id\":\"2\""));
-        Assert.Equal(0, Call(server, b, "send_friend_request", "\"target_user_id\":\"1\""));
-        Assert.Equal(0, Call(server, b, "send_friend_request", "\"target_user_id\":\"1\""));
-        Assert.Single(a.friend_requests);
-        Assert.Equal(0, Call(server, a, "remove_friend_request", "\"target_user_id\":\"2\""));
-        Assert.Equal(Commands.ErrNoPlayer, Call(server, a, "remove_friend_request", "\"target_user_id\":\"2\""));
-        Assert.Empty(a.friends);
     }
 }

@@ -123,7 +123,7 @@ namespace GameServer
             }
             if (p.competition == null)
             {
-                p.competition = new ContestEntry { uid = p.uid };
+                p.competition = new ContestEntry { uid = p.uid, nickname = p.nickname };
             }
             p.competition.dress = new Dress { name = name, cloth_list = ids };
             return null;

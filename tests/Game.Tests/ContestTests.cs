@@ -84,6 +84,9 @@ public class ContestTests
             Assert.Equal("Evening Star", p.competition.dress.name);
             Assert.Equal(new[] { dress }, p.competition.dress.cloth_list);
         }
+        // the entry ranks under the player's name
+        Play.Click(Pair + "_MatchRank");
+        Play.Sees("FreindsList/_RankTicketFriend(Clone)/Nick  \"Ann\"");
     }
 
     [Fact]

@@ -362,7 +362,7 @@ namespace GameServer
         {
             foreach (string[] g in gifts)
             {
-                if (Array.IndexOf(new[] { "coin", "diamond", "heart", "power", "money_enchant", "cloth", "material", "intelligence", "npc_favor", "money_duel" }, g[0]) < 0)
+                if (Array.IndexOf(new[] { "coin", "diamond", "heart", "power", "money_enchant", "cloth", "material", "intelligence", "npc_favor", "money_duel", "money_competition" }, g[0]) < 0)
                 {
                     throw new ServerError(Server.ErrUnknown);
                 }
@@ -397,6 +397,7 @@ namespace GameServer
                 case "intelligence": p.intelligence[id] = p.intelligence.GetValueOrDefault(id) + num; break;
                 case "npc_favor": AddFavor(p, int.Parse(id), num); break;
                 case "money_duel": p.money_duel += num; break;
+                case "money_competition": p.money_competition += num; break;
             }
         }
 

@@ -155,16 +155,24 @@ public class ContestTests
         }
     }
 
+    /// <summary>
+    /// Crown coins are earned by play: Ballroom Gossip handed in gives 30. They buy Crown Curls (30);
+    /// the Champion Gown (60) is then refused.
+    /// </summary>
     [Fact]
-    public void ContestShopSellsForCrownCoins()
+    public void ContestShopSellsForCrownCoinsATaskGave()
     {
-        Player p = WardrobeTests.ToMain(q => q.money_competition = 40);
+        Player p = HubTests.ToHub(q => q.tasks["2020204"] = new[] { 1, 0, 0 });
+        Play.Click(HubTests.Menu + "Task");
+        Play.Click(TaskTests.Card("Ballroom Gossip"));
+        Play.Click(TaskTests.Card("Ballroom Gossip") + "Finish");
+        Play.Sees("Reached Lv.2!");
         ToContest();
+        Assert.Equal("30", Play.Find(Pair + "MatchCoin/MatchCoinTex").GetComponent<UnityEngine.UI.Text>().text);
         Play.Click(Pair + "ExchangeReward");
         WardrobeTests.ClickCell("Canvas/_MatchExchange/Panel/ClothScroll/Colth_View", "Crown Curls", "Choose");
         Play.Click("Canvas/_MatchExchange/Panel/Exchange");
         Play.Sees("Owned: 1");
-        Play.Sees("10");
         Play.Click("Canvas/_MatchExchange/Panel/Kind_view/Dress");
         WardrobeTests.ClickCell("Canvas/_MatchExchange/Panel/ClothScroll/Colth_View", "Champion Gown", "Choose");
         Play.Click("Canvas/_MatchExchange/Panel/Exchange");
@@ -173,7 +181,7 @@ public class ContestTests
         {
             Assert.Equal(1, p.ClothNum(1000801));
             Assert.Equal(0, p.ClothNum(1000802));
-            Assert.Equal(10, p.money_competition);
+            Assert.Equal(0, p.money_competition);
         }
     }
 }

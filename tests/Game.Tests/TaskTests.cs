@@ -28,7 +28,7 @@ public class TaskTests
     /// <summary>
     /// The shown card (folded or not) of a task in the list, as the path a person types.
     /// </summary>
-    static string Card(string name)
+    internal static string Card(string name)
     {
         Transform list = Play.Find(List).transform;
         for (int i = 0; i < list.childCount; i++)
@@ -134,6 +134,8 @@ public class TaskTests
         Play.Click(Plane + "Task_Finish(Clone)/Level_Up(Clone)/Close", 100);
         Play.Click(Plane + "Task_Finish(Clone)/Next");
         Play.Sees("x 20");
+        Play.Click(Plane + "Loots_Materia(Clone)");
+        Play.Sees("x 30");
         Play.Click(Plane + "Loots_Materia(Clone)");
         Play.Sees("Tasks: 0/5");
     }

@@ -86,11 +86,10 @@ namespace GameServer
             Player p = r.Player;
             string[] prices = (server.Variable("competition_random_price") ?? "0").Split(';');
             int price = Num(prices[Math.Min(p.random_cloth_times, prices.Length - 1)]);
-            if (p.diamond < price)
+            if (!p.Pay("diamond", price))
             {
                 throw new ServerError(20002);
             }
-            p.diamond -= price;
             p.random_cloth_times++;
             p.competition_cloth = DrawContestClothes();
             return IdArray(p.competition_cloth);
@@ -214,11 +213,10 @@ namespace GameServer
             {
                 throw new ServerError(ErrNotMet);
             }
-            if (p.diamond < price)
+            if (!p.Pay("diamond", price))
             {
                 throw new ServerError(20002);
             }
-            p.diamond -= price;
             p.push_remains = 100;
             p.buy_push_times++;
             return null;

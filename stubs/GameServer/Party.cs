@@ -270,11 +270,10 @@ namespace GameServer
             {
                 throw new ServerError(ErrPartyTimes);
             }
-            if (p.diamond < cost)
+            if (!p.Pay("diamond", cost))
             {
                 throw new ServerError(ErrPartyShort);
             }
-            p.diamond -= cost;
             p.chapter_buy[venue]--;
             return new JsonObject { ["chapter_num"] = ++p.chapter_num[venue] };
         }

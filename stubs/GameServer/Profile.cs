@@ -23,11 +23,10 @@ namespace GameServer
         partial void Rename(Request r, Player p, string text)
         {
             int cost = int.Parse(server.Variable("name_change"));
-            if (p.diamond < cost)
+            if (!p.Pay("diamond", cost))
             {
                 throw new ServerError(ErrDiamond);
             }
-            p.diamond -= cost;
             p.nickname = text;
         }
 
@@ -139,11 +138,10 @@ namespace GameServer
             }
             string[] list = server.Variable(prices).Split(';');
             int price = int.Parse(list[Math.Min(times, list.Length - 1)]);
-            if (p.diamond < price)
+            if (!p.Pay("diamond", price))
             {
                 throw new ServerError(ErrDiamond);
             }
-            p.diamond -= price;
             times++;
         }
 

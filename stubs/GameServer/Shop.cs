@@ -97,7 +97,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>takes coins or diamonds; false (nothing taken) when short</summary>
+        /// <summary>takes coins, diamonds (counted as spent) or hearts; false (nothing taken) when short</summary>
         public bool Pay(string currency, int price)
         {
             switch (currency)
@@ -110,6 +110,7 @@ namespace GameServer
                     if (diamond < price) return false;
                     diamond -= price;
                     return true;
+                    diamond_spent += price;
                 case "heart":
                     if (heart < price) return false;
                     heart -= price;

@@ -30,7 +30,7 @@ namespace GameServer
         // levels and login days whose gift was claimed
         public HashSet<int> level_gift_claimed = new HashSet<int>();
         public HashSet<int> login_gift_claimed = new HashSet<int>();
-        // 活动中心: diamonds spent, money recharged
+        // 活动中心: diamonds spent (every payment in diamonds, Player.Pay), money recharged
         public int diamond_spent;
         public float recharge_num;
         // 限时活动: the event's money (绿币); event id → today's arena entries bought and used
@@ -212,12 +212,10 @@ namespace GameServer
                 throw new ServerError(ErrNotReached);
             }
             int price = int.Parse(server.Variable("checkin_add_price"));
-            if (p.diamond < price)
+            if (!p.Pay("diamond", price))
             {
                 throw new ServerError(ErrDiamonds);
             }
-            p.diamond -= price;
-            p.diamond_spent += price;
             GiveCheckin(p, slot);
             p.checkin_num = slot;
             p.fill_check_times++;
@@ -618,12 +616,10 @@ namespace GameServer
                 throw new ServerError(ErrNotReached);
             }
             int price = int.Parse(server.Variable("go_bar_diamond"));
-            if (p.diamond < price)
+            if (!p.Pay("diamond", price))
             {
                 throw new ServerError(ErrDiamonds);
             }
-            p.diamond -= price;
-            p.diamond_spent += price;
             bar.bought++;
             return new JsonObject { ["event_bar_num"] = BarLeft(p, t, row) };
         }

@@ -183,6 +183,8 @@ public class SignTests
         Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/#1/#3", 120);
         Play.Sees(ev + "Texts/Points  \"10/100\"");
         Assert.Equal(10, p.points_music);
+        // every diamond payment counts for the event centre's diamond spender event
+        Assert.Equal(20, p.diamond_spent);
         Play.Click(ev + "LotteryAnim(Clone)/Tap");
         Play.Click(ev + "Texts/Share");
         Play.Sees("MusicLotteryCloth(Clone)");

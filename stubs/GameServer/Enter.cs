@@ -33,7 +33,6 @@ namespace GameServer
         public Dictionary<string, Dress> dress = new Dictionary<string, Dress> { ["0"] = new Dress() };
         // favor of each NPC met: npc id → favor
         public Dictionary<int, NpcFavor> npc = new Dictionary<int, NpcFavor>();
-        public List<int> poster_list = new List<int>();
         // the party left unfinished, null when none (the party's own commands start and end it)
         public Chapter chapter;
         public List<string> feedback = new List<string>();
@@ -155,11 +154,6 @@ namespace GameServer
                 }
                 dress[d.Key] = new JsonObject { ["name"] = d.Value.name, ["icon"] = d.Value.icon, ["cloth_list"] = list };
             }
-            JsonArray posters = new JsonArray();
-            foreach (int id in p.poster_list)
-            {
-                posters.Add(id);
-            }
             JsonObject data = new JsonObject
             {
                 ["cloth"] = cloth,
@@ -185,7 +179,7 @@ namespace GameServer
                 ["last_login"] = new JsonObject { ["time"] = p.last_login.ToString("yyyy-MM-dd HH:mm:ss") },
                 ["create_time"] = p.create_time.ToString("yyyy-MM-dd HH:mm:ss"),
                 ["dress"] = dress,
-                ["poster_list"] = posters
+                ["poster_list"] = Posters(r, p)
             };
             p.last_login = DateTime.Now;
             return data;
@@ -210,6 +204,22 @@ namespace GameServer
             }
             int.TryParse(vip.Rows[p.vip_level][column], out int count);
             return count;
+        }
+
+        // the posters of ActiveCenter.csv (center_position "tabletop" on the hub, "mall" in the lottery) open
+        // at the player's level
+        static JsonArray Posters(Request r, Player p)
+        {
+            Table t = r.Server.Table("ActiveCenter.csv");
+            JsonArray ids = new JsonArray();
+            foreach (string[] row in t.Rows)
+            {
+                if (!string.IsNullOrEmpty(t.Cell(row, "center_position")) && int.Parse(t.Cell(row, "center_level_min")) <= p.level)
+                {
+                    ids.Add(int.Parse(row[0]));
+                }
+            }
+            return ids;
         }
 
         // {uid} → the party left unfinished; 90007 when there is none (the client then starts afresh).

@@ -68,23 +68,18 @@ namespace GameServer
         }
 
         // {uid}: points, exchange prices, time to the next free draw of the heart and diamond pools, hearts,
-        // the player's posters (the mall keeps its posters that are among them)
+        // the posters open to the player (the mall keeps its posters that are among them)
         public JsonNode enter_lottery(Request r)
         {
             Player p = r.Player;
             r.Top["type"] = 1;
-            JsonArray posters = new JsonArray();
-            foreach (int id in p.poster_list)
-            {
-                posters.Add(id);
-            }
             return new JsonObject
             {
                 ["lottery_point"] = LotteryPoints(p),
                 ["next_free_chance_diamond"] = Span(FreeIn(p, 2060002)),
                 ["next_free_chance_heart"] = Span(FreeIn(p, 2060001)),
                 ["heart"] = p.heart,
-                ["poster_list"] = posters
+                ["poster_list"] = Posters(r, p)
             };
         }
 

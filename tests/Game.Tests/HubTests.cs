@@ -67,14 +67,14 @@ public class HubTests
     }
 
     /// <summary>
-    /// The desk posters (ActiveCenter.csv "tabletop") the server lists for the player pop up on the
-    /// first entry to the hub of a run; a click goes where the poster leads.
+    /// The desk posters (ActiveCenter.csv "tabletop") open at the player's level pop up on the first
+    /// entry to the hub of a run; a click goes where the poster leads.
     /// </summary>
     [Fact]
     public void DeskPosterShowsOnceAndLeadsToTheEvent()
     {
         QuestCsvSave.isPost = false; // as a new run of the game starts
-        ToHub(p => p.poster_list.Add(3006101));
+        ToHub();
         Assert.True(Play.Shown("ForeCanvas/ForeLayer/ActiveClothImage(Clone)"));
         Play.Click("ForeCanvas/ForeLayer/ActiveClothImage(Clone)/Poster");
         Assert.True(Play.Scene("GameActive"));

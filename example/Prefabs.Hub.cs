@@ -21,8 +21,8 @@ public static partial class Prefabs
 
     /// <summary>
     /// 1 close, 2 the cards (GridLayoutGroup; its first child the card copied for more), 3 the
-    /// card's info (hidden; 1 its text). A card: 1 icon, 2 claim today, 3 info, 4 name, 5 time left,
-    /// 6 buy (or the card's picture when alive).
+    /// card's info (hidden; 1 its text). A card: 1 icon, 2 claim today (hidden), 3 info, 4 name,
+    /// 5 time left, 6 buy (or the card's picture when alive).
     /// </summary>
     [Prefab("Prefab/MainMenu/MonthCardShow")]
     static void MonthCardShow(GameObject go)
@@ -34,7 +34,7 @@ public static partial class Prefabs
         GameObject card = Host.Make("Card", grid.transform);
         Host.Make("Back", card.transform);
         Host.Make("Icon", card.transform).AddComponent<Image>();
-        Host.Make("Claim", card.transform).AddComponent<Button>();
+        Host.Make("Claim", card.transform).AddComponent<Button>().gameObject.SetActive(false);
         Host.Make("Info", card.transform).AddComponent<Button>();
         Host.Make("Name", card.transform).AddComponent<Text>();
         Host.Make("Time", card.transform).AddComponent<Text>();

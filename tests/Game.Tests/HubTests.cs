@@ -42,6 +42,8 @@ public class HubTests
         Player p = ToHub(p => p.card_end[Commands.MoneyBag] = DateTime.Today.AddDays(30));
         Play.Click(Menu + "MonthCard");
         Play.Sees("Time left: 30 days left");
+        // only the money bag has a daily claim
+        Assert.False(Play.Shown(Cards + "#0/Claim") || Play.Shown(Cards + "#2/Claim") || Play.Shown(Cards + "#3/Claim"));
         // a quick double tap: the second claim of the day is refused
         Host.Click(Cards + "#1/Claim");
         Play.Click(Cards + "#1/Claim");

@@ -78,6 +78,7 @@ namespace GameServer
                     break;
                 case "material": Add(material, id, num); break;
                 case "ticket": Add(tickets, id, num); break;
+                case "blueprint": Add(blueprint, id, num); break;
                 case "lottery_points_heart": points_heart += num; break;
                 case "lottery_points_diamond": points_diamond += num; break;
                 case "lottery_points_activity": points_music += num; break;
@@ -109,8 +110,8 @@ namespace GameServer
                 case "diamond":
                     if (diamond < price) return false;
                     diamond -= price;
-                    return true;
                     diamond_spent += price;
+                    return true;
                 case "heart":
                     if (heart < price) return false;
                     heart -= price;

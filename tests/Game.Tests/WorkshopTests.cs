@@ -32,16 +32,31 @@ public class WorkshopTests
         WardrobeTests.ClickCell(Menu + "Part/Grid", cloth, "Frame");
     }
 
+    /// <summary>
+    /// The blueprint is bought in Lisette's boutique (1000 coins less her 10%), then crafted from.
+    /// </summary>
     [Fact]
     public void CraftFromABlueprintNeedsItsMaterials()
     {
         Player p = WardrobeTests.ToMain(q =>
         {
-            q.blueprint[6000001] = 1;
+            q.stores[4010003] = new Player.Store { next = System.DateTime.Now.AddHours(3), goods = { [7] = false } };
             q.material[4003001] = 3;
             q.material[4003003] = 1;
         });
-        ToWorkshop("Lisette", 2);
+        const string Goods = HubTests.Panels + "ShopSystem(Clone)/Shop_Goods(Clone)/";
+        Play.Click(HubTests.Menu + "Mall");
+        Play.Click(HubTests.Panels + "Shop(Clone)/Lisette");
+        Play.Click(HubTests.Panels + "Shop(Clone)/Select/Options/Option1");
+        Play.Sees("Starlight Gown");
+        Play.Click(Goods + "Panel/Goods/#0/Goods");
+        Play.Click(Goods + "Shop_Buy_Prompt(Clone)/Buttons/Buy");
+        Play.Sees("\"4100\"");
+        Play.Click(Goods + "Panel/Exit");
+        Play.Click(HubTests.Panels + "Shop(Clone)/Lisette");
+        Play.Click(HubTests.Panels + "Shop(Clone)/Select/Options/Option2");
+        Assert.True(Play.Scene("GameEnchant"));
+        Play.Frames(10);
         Pick("Dress", "Starlight Gown");
         Play.Sees("1/2");
         Play.Click(C + "Make");
@@ -57,14 +72,14 @@ public class WorkshopTests
         Pick("Dress", "Starlight Gown");
         Play.Click(C + "Make");
         Play.Sees("Starlight Gown");
-        Play.Sees("4200");
+        Play.Sees("3300");
         lock (Play.Server.Sync)
         {
             Assert.Equal(1, p.ClothNum(1000777));
             Assert.Equal(0, p.blueprint[6000001]);
             Assert.Equal(0, p.MaterialNum(4003001));
             Assert.Equal(0, p.MaterialNum(4003003));
-            Assert.Equal(4200, p.coin);
+            Assert.Equal(3300, p.coin);
         }
     }
 

@@ -78,6 +78,7 @@ namespace GameServer
                     break;
                 case "material": Add(material, id, num); break;
                 case "ticket": Add(tickets, id, num); break;
+                case "blueprint": Add(blueprint, id, num); break;
                 case "lottery_points_heart": points_heart += num; break;
                 case "lottery_points_diamond": points_diamond += num; break;
                 case "lottery_points_activity": points_music += num; break;
@@ -97,7 +98,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>takes coins or diamonds; false (nothing taken) when short</summary>
+        /// <summary>takes coins, diamonds (counted as spent) or hearts; false (nothing taken) when short</summary>
         public bool Pay(string currency, int price)
         {
             switch (currency)
@@ -109,6 +110,7 @@ namespace GameServer
                 case "diamond":
                     if (diamond < price) return false;
                     diamond -= price;
+                    diamond_spent += price;
                     return true;
                 case "heart":
                     if (heart < price) return false;

@@ -28,7 +28,7 @@ public class TaskTests
     /// <summary>
     /// The shown card (folded or not) of a task in the list, as the path a person types.
     /// </summary>
-    static string Card(string name)
+    internal static string Card(string name)
     {
         Transform list = Play.Find(List).transform;
         for (int i = 0; i < list.childCount; i++)
@@ -135,75 +135,9 @@ public class TaskTests
         Play.Click(Plane + "Task_Finish(Clone)/Next");
         Play.Sees("x 20");
         Play.Click(Plane + "Loots_Materia(Clone)");
+        Play.Sees("x 30");
+        Play.Click(Plane + "Loots_Materia(Clone)");
         Play.Sees("Tasks: 0/5");
-    }
-
-    /// <summary>
-    /// Handing in needs every target reached; a dialog's counter stops at the goal; a random task
-    /// handed in comes back the next day only; accepting needs the level and the previous task.
-    /// </summary>
-    [Fact]
-    public void TheServerKeepsTheTaskRules()
-    {
-        Server s = new Server(0);
-        Player p = s.SignIn("1");
-        Assert.Equal(90011, Result(s, "task_counter", "\"counter_id\":2020204,\"num\":\"1\""));
-        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020201,\"task_type\":1"));
-        p.tasks["2020201"][0] = 1;
-        Assert.Equal(90012, Result(s, "submit_task", "\"task_id\":2020201,\"task_type\":1"));
-        Assert.Equal(0, Result(s, "delete_task", "\"task_id\":2020201,\"task_type\":1"));
-        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020204,\"task_type\":1"));
-        Assert.Equal(0, Result(s, "task_counter", "\"counter_id\":2020204,\"num\":\"5\""));
-        Assert.Equal(1, p.tasks["2020204"][0]);
-        Assert.Equal(0, Result(s, "submit_task", "\"task_id\":2020204,\"task_type\":1"));
-        Assert.Equal(90008, Result(s, "submit_task", "\"task_id\":2020204,\"task_type\":1"));
-        Assert.Equal(90013, Result(s, "accept_task", "\"task_id\":2020204,\"task_type\":1"));
-        p.complete_tasks["2020204"] = DateTime.Today.AddDays(-1);
-        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020204,\"task_type\":1"));
-        Assert.Equal(90009, Result(s, "accept_task", "\"task_id\":2020102,\"task_type\":0"));
-        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020101,\"task_type\":0"));
-        Assert.Equal(90010, Result(s, "accept_task", "\"task_id\":2020101,\"task_type\":0"));
-        Assert.Equal(90008, Result(s, "accept_task", "\"task_id\":2029999,\"task_type\":0"));
-        p.tasks.Clear();
-        Assert.Equal(90009, Result(s, "accept_task", "\"task_id\":2020203,\"task_type\":1"));
-    }
-
-    /// <summary>
-    /// A target on clothes follows what the player wears, one on materials what it holds; a party
-    /// target counts the parties done; favor given goes to the NPC.
-    /// </summary>
-    [Fact]
-    public void TargetsFollowTheClothesWornTheMaterialsHeldAndThePartiesDone()
-    {
-        Server s = new Server(0);
-        Player p = s.SignIn("1");
-        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020202,\"task_type\":1"));
-        Assert.Equal(0, Status(s, "2020202"));
-        p.dress["0"].cloth_list.Add(1000131);
-        Assert.Equal(1, Status(s, "2020202"));
-        Assert.Equal(0, Result(s, "submit_task", "\"task_id\":2020202,\"task_type\":1"));
-        p.complete_tasks.Clear();
-        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020201,\"task_type\":1"));
-        p.MoveTaskTargets(s, "party", "3000001", 1);
-        Assert.Equal(0, Status(s, "2020201"));
-        p.MoveTaskTargets(s, "party", "3000004", 1);
-        Assert.Equal(1, Status(s, "2020201"));
-        p.level = 2;
-        Assert.Equal(0, Result(s, "accept_task", "\"task_id\":2020151,\"task_type\":0"));
-        p.material[4003001] = 3;
-        Assert.Equal(1, Status(s, "2020151"));
-        Assert.Equal(0, Result(s, "submit_task", "\"task_id\":2020151,\"task_type\":0"));
-        Assert.Equal(10, p.npc[4000038].favor);
-    }
-
-    static int Status(Server s, string task)
-    {
-        return (int)System.Text.Json.Nodes.JsonNode.Parse(s.Handle("get_accepted_task_list", "{\"uid\":\"1\"}", ""))["data"]["task_list"][task]["status"];
-    }
-
-    static int Result(Server s, string command, string fields)
-    {
-        return (int)System.Text.Json.Nodes.JsonNode.Parse(s.Handle(command, "{\"uid\":\"1\"," + fields + "}", ""))["result"];
     }
 
     [Fact]

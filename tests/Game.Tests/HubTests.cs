@@ -42,6 +42,8 @@ public class HubTests
         Player p = ToHub(p => p.card_end[Commands.MoneyBag] = DateTime.Today.AddDays(30));
         Play.Click(Menu + "MonthCard");
         Play.Sees("Time left: 30 days left");
+        // only the money bag has a daily claim
+        Assert.False(Play.Shown(Cards + "#0/Claim") || Play.Shown(Cards + "#2/Claim") || Play.Shown(Cards + "#3/Claim"));
         // a quick double tap: the second claim of the day is refused
         Host.Click(Cards + "#1/Claim");
         Play.Click(Cards + "#1/Claim");
@@ -67,14 +69,14 @@ public class HubTests
     }
 
     /// <summary>
-    /// The desk posters (ActiveCenter.csv "tabletop") the server lists for the player pop up on the
-    /// first entry to the hub of a run; a click goes where the poster leads.
+    /// The desk posters (ActiveCenter.csv "tabletop") open at the player's level pop up on the first
+    /// entry to the hub of a run; a click goes where the poster leads.
     /// </summary>
     [Fact]
     public void DeskPosterShowsOnceAndLeadsToTheEvent()
     {
         QuestCsvSave.isPost = false; // as a new run of the game starts
-        ToHub(p => p.poster_list.Add(3006101));
+        ToHub();
         Assert.True(Play.Shown("ForeCanvas/ForeLayer/ActiveClothImage(Clone)"));
         Play.Click("ForeCanvas/ForeLayer/ActiveClothImage(Clone)/Poster");
         Assert.True(Play.Scene("GameActive"));

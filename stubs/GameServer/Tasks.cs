@@ -119,6 +119,13 @@ namespace GameServer
             foreach (string[] row in Quests.Rows)
             {
                 string type = Quests.Cell(row, "quest_type");
+                // while the tutorial runs (step9 0) only its tasks (greenhand) are offered, as story tasks;
+                // the others once it is over
+                if ((type == "greenhand") != (p.greenhand[8] == 0))
+                {
+                    continue;
+                }
+                type = type == "greenhand" ? "story" : type;
                 if (type != "story" && type != "friendship" || p.tasks.ContainsKey(row[0]) || HandedIn(p, row) || !PreDone(p, row))
                 {
                     continue;
@@ -287,8 +294,9 @@ namespace GameServer
 
         /// <summary>
         /// the counts of a held task's targets now: the clothes worn (cloth: that cloth; cloth_tag: clothes
-        /// of that tag), NPC favor levels (npc_favor) and materials held (material) are read from the
-        /// player, the others (party, counter) are the counts kept with the task
+        /// of that tag), NPC favor levels (npc_favor), materials held (material) and clothes enchanted
+        /// (cloth_enchant) are read from the player, the others (party, counter, and the workshop's
+        /// transform_color and dress_make) are the counts kept with the task
         /// </summary>
         static int[] TaskNow(Server s, Player p, string id)
         {
@@ -322,6 +330,13 @@ namespace GameServer
                         break;
                     case "material":
                         now[i] = p.material.GetValueOrDefault(int.Parse(target));
+                        break;
+                    case "cloth_enchant":
+                        now[i] = 0;
+                        foreach (OwnedCloth c in p.cloth.Values)
+                        {
+                            now[i] += c.is_enchanted;
+                        }
                         break;
                 }
             }
@@ -362,7 +377,7 @@ namespace GameServer
         {
             foreach (string[] g in gifts)
             {
-                if (Array.IndexOf(new[] { "coin", "diamond", "heart", "power", "money_enchant", "cloth", "material", "intelligence", "npc_favor", "money_duel" }, g[0]) < 0)
+                if (Array.IndexOf(new[] { "coin", "diamond", "heart", "power", "money_enchant", "cloth", "material", "intelligence", "npc_favor", "money_duel", "blueprint" }, g[0]) < 0)
                 {
                     throw new ServerError(Server.ErrUnknown);
                 }
@@ -397,6 +412,7 @@ namespace GameServer
                 case "intelligence": p.intelligence[id] = p.intelligence.GetValueOrDefault(id) + num; break;
                 case "npc_favor": AddFavor(p, int.Parse(id), num); break;
                 case "money_duel": p.money_duel += num; break;
+                case "blueprint": p.blueprint[int.Parse(id)] = p.blueprint.GetValueOrDefault(int.Parse(id)) + num; break;
             }
         }
 

@@ -58,6 +58,7 @@ namespace GameServer
             p.blueprint[blueprint] = held - 1;
             p.Pay(coins, items);
             p.AddCloth(Num(target), 1);
+            p.MoveTaskTargets(server, "dress_make", target, 1);
             r.Top["type"] = 1;
             return null;
         }
@@ -65,7 +66,9 @@ namespace GameServer
         // {uid, src_cloth, target_cloth}: a held cloth becomes another colour of its team (TransformColor.csv)
         public JsonNode transform_color(Request r)
         {
-            return Transform(r, "TransformColor.csv", "color_item", "color_team");
+            JsonNode reply = Transform(r, "TransformColor.csv", "color_item", "color_team");
+            r.Player.MoveTaskTargets(server, "transform_color", r.Str("target_cloth"), 1);
+            return reply;
         }
 
         // {uid, src_cloth, target_cloth}: a held cloth becomes another style of its team (TransformStyle.csv)

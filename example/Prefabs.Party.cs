@@ -26,14 +26,14 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// TalkLookOption: the close button (its label), the prompt, the scroll bar and the grid in a
-    /// ScrollRect where the guests' items go.
+    /// TalkLookOption: the close button (its label; LookForSb_No_Btn, as the tutorial finds it), the
+    /// prompt, the scroll bar and the grid in a ScrollRect where the guests' items go.
     /// </summary>
     [Prefab("Prefab/Talk/Talk_Find_Table")]
     static void TalkFindTable(GameObject go)
     {
         TalkLookOption look = go.AddComponent<TalkLookOption>();
-        look.TLOnoBtn = Host.Make("Close", go.transform).AddComponent<Button>();
+        look.TLOnoBtn = Host.Make("LookForSb_No_Btn", go.transform).AddComponent<Button>();
         Host.Make("Text", look.TLOnoBtn.transform).AddComponent<Text>();
         look.TLETexPromt = Host.Make("Prompt", go.transform).AddComponent<Text>();
         look.TLOscrBar = Host.Make("ScrollBar", go.transform).AddComponent<Scrollbar>();
@@ -68,7 +68,7 @@ public static partial class Prefabs
 
     /// <summary>
     /// InvitationAddrInfo: 1 the name, 3 the story, 4/1 what it offers, 5/5 the entries left and 5/6
-    /// the power it costs, 6 enter, 7 close, 8 the picture.
+    /// the power it costs, 6 enter (GameEnter, as the tutorial finds it), 7 close, 8 the picture.
     /// </summary>
     [Prefab("Prefab/Invitation/GmaeDanceAddr")]
     static void GameDanceAddr(GameObject go)
@@ -87,7 +87,7 @@ public static partial class Prefabs
         }
         Host.Make("Entries", numbers.transform).AddComponent<Text>();
         Host.Make("Power", numbers.transform).AddComponent<Text>();
-        Label(Host.Make("Enter", go.transform).AddComponent<Button>(), "Enter");
+        Label(Host.Make("GameEnter", go.transform).AddComponent<Button>(), "Enter");
         Label(Host.Make("Close", go.transform).AddComponent<Button>(), "Close");
         Host.Make("Picture", go.transform).AddComponent<Image>();
         go.AddComponent<InvitationAddrInfo>();

@@ -35,7 +35,8 @@ public static partial class Prefabs
 
     /// <summary>
     /// The shop hub: buttons 0-3 the shopkeepers Yann, Lisette, Jean, Zoe, then exit; child 4 the
-    /// choice dialog (its back at 1/1, the talking NPC, three options under child 3).
+    /// choice dialog (its back at 1/1, the talking NPC, three options Option1-3 under child 3);
+    /// FirstOpenShop, the shopkeepers' tutorial.
     /// </summary>
     [Prefab("Prefab/MainMenu/Shop")]
     static void Shop(GameObject go)
@@ -59,12 +60,13 @@ public static partial class Prefabs
         word.WordNext = Host.Make("Next", talk.transform);
         word.Wordword = Btn("Page", talk.transform);
         GameObject options = Host.Make("Options", select.transform);
-        for (int i = 0; i < 3; i++)
+        for (int i = 1; i <= 3; i++)
         {
             LabelBtn("Option" + i, options.transform);
         }
         Btn("Exit", go.transform);
         go.AddComponent<PartyMainShop>();
+        go.AddComponent<FirstOpenShop>();
     }
 
     [Prefab("Prefab/System/ShopSystem")]
@@ -184,7 +186,8 @@ public static partial class Prefabs
     /// A pool card (LotteryLoveMasonry reads its parts by order). Buttons: ten draws, odds, prize
     /// list, free draw, one draw. Images: 2 the box, 6 the points bar, 7 the one-draw sign. Texts:
     /// ten-draw price, the two prompts, the points cap, the points, the countdown, two labels, the
-    /// one-draw price. Child 3 is the countdown.
+    /// one-draw price. Child 3 is the countdown's sign; child 1/3 the free draw (the tutorial's
+    /// pointer of the first card).
     /// </summary>
     [Prefab("Prefab/MainMenu/LoveMasonryLottery")]
     static void LoveMasonryLottery(GameObject go)
@@ -192,8 +195,9 @@ public static partial class Prefabs
         Button ten = Btn("Ten", go.transform);
         ten.gameObject.AddComponent<Image>();
         Txt("Price", ten.transform);
-        Btn("Odds", go.transform).gameObject.AddComponent<Image>();
-        Image box = Img("Box", go.transform);
+        GameObject draws = Host.Make("Draws", go.transform);
+        Btn("Odds", draws.transform).gameObject.AddComponent<Image>();
+        Image box = Img("Box", draws.transform);
         Txt("FreePrompt", box.transform);
         Host.Make("Effect", Txt("Prompt", box.transform).transform);
         Txt("Max", box.transform);
@@ -205,12 +209,12 @@ public static partial class Prefabs
         Img("Label", sign.transform);
         Img("Bar/Fill", box.transform);
         Img("OneSign", box.transform);
-        GameObject timer = Host.Make("Timer", go.transform);
-        Txt("Time", timer.transform);
-        Txt("Label", timer.transform);
-        Button free = Btn("Free", timer.transform);
+        Txt("Time", draws.transform);
+        Button free = Btn("Free", draws.transform);
         Host.Make("Effect", free.transform);
         Txt("Text", free.transform);
+        Host.Make("Blank", go.transform);
+        Txt("Timer/Label", go.transform);
         Button one = Btn("One", go.transform);
         one.gameObject.AddComponent<Image>();
         Img("Icon", one.transform);

@@ -12,7 +12,8 @@ public static partial class Prefabs
 {
     /// <summary>
     /// The task list (hub button 5): 0 the tabs (the scheme tab hides itself), 1 the head whose child 4
-    /// is the banner, 2 the list, 3 the count, 4 close, 5 / 6 the empty accepted / random lists.
+    /// is the banner, 2 the list, 3 close (the tutorial points at it), 4 the count, 5 / 6 the empty
+    /// accepted / random lists.
     /// </summary>
     [Prefab("Prefab/MainMenu/Task_Plane")]
     static void TaskPlane(GameObject go)
@@ -26,8 +27,8 @@ public static partial class Prefabs
         Blank(head.transform, 4);
         Host.Make("Banner", head.transform).AddComponent<Image>();
         TaskList list = Host.Make("Scroll/Content", go.transform).AddComponent<TaskList>();
-        Text count = Host.Make("Count", go.transform).AddComponent<Text>();
         Host.Make("Close", go.transform).AddComponent<Button>().onClick.AddListener(go.AddComponent<ChangeUIExit>().OnClick);
+        Text count = Host.Make("Count", go.transform).AddComponent<Text>();
         Host.Make("NoAccepted", go.transform);
         Host.Make("NoRandom", go.transform);
         list.taskTexNum = new[] { count };
@@ -35,30 +36,36 @@ public static partial class Prefabs
         list.BrieflyGame = Resources.Load<GameObject>("Prefab/TaskView/TaskBriefly");
         list.DetailsGame = Resources.Load<GameObject>("Prefab/TaskView/TaskDetails");
         Host.Set(list, "changeButt", tabs.AddComponent<UguiButtonChange>());
+        // closing the list resumes the tutorial
+        go.AddComponent<TeachOnDisable>();
     }
 
     /// <summary>
-    /// A task of the list, folded: its images in order are the card, the mark and four reward icons.
+    /// A task of the list, folded: 0 the title, 1 the state (Task_Check), 4 the card that opens it
+    /// (the tutorial finds it as Task_Check's sibling 4); its images in order are the card, the mark
+    /// and four reward icons.
     /// </summary>
     [Prefab("Prefab/TaskView/TaskBriefly")]
     static void TaskBriefly(GameObject go)
     {
-        go.AddComponent<Image>();
         TaskBriefly brief = go.AddComponent<TaskBriefly>();
-        Host.Set(brief, "sub_brif", go.AddComponent<Button>());
+        brief.ust_brifTitle = Host.Make("Title", go.transform).AddComponent<Text>();
+        brief.ust_brifState = Host.Make("Task_Check", go.transform).AddComponent<Text>();
+        Blank(go.transform, 2);
+        GameObject open = Host.Make("Open", go.transform);
+        open.AddComponent<Image>();
+        Host.Set(brief, "sub_brif", open.AddComponent<Button>());
         brief.taskImage = Host.Make("Mark", go.transform).AddComponent<Image>();
         Host.Make("Label", brief.taskImage.transform).AddComponent<Text>();
         for (int i = 0; i < 4; i++)
         {
             Host.Make("Reward" + i, go.transform).AddComponent<Image>();
         }
-        brief.ust_brifTitle = Host.Make("Title", go.transform).AddComponent<Text>();
-        brief.ust_brifState = Host.Make("State", go.transform).AddComponent<Text>();
     }
 
     /// <summary>
-    /// A task of the list, unfolded: texts, the abandon / review / finish (or accept) / close buttons,
-    /// three rewards.
+    /// A task of the list, unfolded: texts, the abandon / review / finish (or accept: Task_Finish, as
+    /// the tutorial finds it) / close buttons, three rewards.
     /// </summary>
     [Prefab("Prefab/TaskView/TaskDetails")]
     static void TaskDetails(GameObject go)
@@ -81,7 +88,7 @@ public static partial class Prefabs
         {
             d.taskFail = Label(Host.Make("Abandon", go.transform).AddComponent<Button>().gameObject).GetComponent<Button>();
             d.taskReview = Label(Host.Make("Review", go.transform).AddComponent<Button>().gameObject).GetComponent<Button>();
-            d.taskFinish = Label(Host.Make("Finish", go.transform).AddComponent<Button>().gameObject).GetComponent<Button>();
+            d.taskFinish = Label(Host.Make("Task_Finish", go.transform).AddComponent<Button>().gameObject).GetComponent<Button>();
             d.taskClose = Host.Make("Close", go.transform).AddComponent<Button>();
         }
         d.reward = new TaskRewardUI[3];

@@ -118,15 +118,15 @@ public static partial class Prefabs
     }
 
     /// <summary>
-    /// The colours or styles of the chosen cloth's team (CreatMakeDesign 0-3): the select button,
-    /// the name, the count held.
+    /// The colours or styles of the chosen cloth's team (CreatMakeDesign 0-3, CreatClothMake to
+    /// "CreatClothMake (3)" as the tutorial finds them): the select button, the name, the count held.
     /// </summary>
     [Prefab("Prefab/Creat/CreatClothMakeDisign")]
     static void CreatClothMakeDisign(GameObject go)
     {
         for (int i = 0; i < 4; i++)
         {
-            GameObject item = Host.Make("Design" + i, go.transform);
+            GameObject item = Host.Make(i == 0 ? "CreatClothMake" : "CreatClothMake (" + i + ")", go.transform);
             Button select = Host.Make("Select", item.transform).AddComponent<Button>();
             Host.Make("Type", item.transform).AddComponent<Text>();
             Host.Make("Have", item.transform).AddComponent<Text>();

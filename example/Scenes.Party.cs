@@ -66,6 +66,11 @@ public static partial class Scenes
         go.onClick.AddListener(content.ISonClick);
         invi.AddComponent<HttpDanceParty>();
         invi.SetActive(true);
+
+        TeachInviTask teach = new GameObject("GameInviTeachObject").AddComponent<TeachInviTask>();
+        teach.npcobj = npc.gameObject;
+        teach.go = enter;
+        teach.addr = map;
     }
 
     /// <summary>
@@ -110,9 +115,10 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// Canvas: Addr (InvitationAddrMgr): the locations (InvitationAddrShow: 2 the entries left, 4
-    /// the task marker; their buttons open once the list is in) but child 2, the backdrop of the rows
-    /// of a location's parties, then back to the invitations.
+    /// Canvas: InvitationAddr (InvitationAddrMgr): the locations (InvitationAddrShow: 2 the entries
+    /// left, 4 the task marker; their buttons open once the list is in) but child 2, the backdrop of
+    /// the rows of a location's parties, then back to the invitations. ForeCanvas (the tutorial's
+    /// pointer), GameAddrTeachObject (TeachAddrTask: the Maid Cafe, the tutorial's special stage).
     /// </summary>
     [Scene("GameAddr")]
     static void GameAddr()
@@ -120,8 +126,9 @@ public static partial class Scenes
         GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
         camera.AddComponent<RapidBlurEffect>();
+        Host.Make("ForeCanvas");
         GameObject canvas = Host.Make("Canvas");
-        GameObject addr = Host.Make("Addr", canvas.transform);
+        GameObject addr = Host.Make("InvitationAddr", canvas.transform);
         addr.SetActive(false);
         eSpecialDance[] places = { eSpecialDance.eArena, eSpecialDance.eBar, eSpecialDance.eSlum, eSpecialDance.eMaid, eSpecialDance.eChurch, eSpecialDance.eTower };
         Button[] buttons = new Button[places.Length];
@@ -147,6 +154,8 @@ public static partial class Scenes
         Host.Set(mgr, "btngroup", buttons);
         Label(Host.Make("Back", addr.transform).AddComponent<Button>(), "Back").onClick.AddListener(mgr.OnClickExit);
         addr.SetActive(true);
+
+        new GameObject("GameAddrTeachObject").AddComponent<TeachAddrTask>().addrCaster = buttons[3];
     }
 
     /// <summary>
@@ -161,7 +170,8 @@ public static partial class Scenes
     /// 9 Debut_DanceCanvas (DecutFlowerView: five natures of five flowers; DecutScoreView: 2 skip,
     /// 3 go on, 4 the flowers won), 10 Loots (NetLoots), 11 TalkWith (HttpTalkWithNpc), 12 the
     /// rival's stand (Scenes.Dance.cs).
-    /// GameDanceTeachObject (TeachDanceTask: the tutorial's pointers).
+    /// GameDanceTeachObject (TeachDanceTask: the tutorial's pointers; TeachDebutTask: the debut's
+    /// picture).
     /// </summary>
     [Scene("GameDebut")]
     static void GameDebut()
@@ -308,6 +318,7 @@ public static partial class Scenes
         GameObject teach = new GameObject("GameDanceTeachObject");
         teach.SetActive(false);
         TeachDanceTask task = teach.AddComponent<TeachDanceTask>();
+        teach.AddComponent<TeachDebutTask>();
         task.xianguang = stroll.gameObject;
         task.xianliao = npc.transform.GetChild(6).gameObject;
         task.tasksakan = tasks.gameObject;

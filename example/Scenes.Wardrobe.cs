@@ -231,6 +231,13 @@ public static partial class Scenes
         Host.Set(mgr, "mTransParent", Host.Make("Instantiate", canvas.transform).transform);
         Host.Set(mgr, "mGameFore", fore);
         canvas.SetActive(true);
+
+        // the workshop's tutorial: the cloth menu, its first cloth, the menu's close, the action
+        TeachEchantTask teach = new GameObject("GameEnchantTeachObject").AddComponent<TeachEchantTask>();
+        teach.DMenum = teach.LBKenum = teach.ZWEenum = open.GetComponent<Button>();
+        teach.DMpart = teach.LBKpart = teach.ZWEpart = grid.GetChild(0).Find("Frame").GetComponent<Button>();
+        teach.showDown = icons.transform.Find("Close").GetComponent<Button>();
+        teach.Done = make.GetComponent<Button>();
     }
 
     /// <summary>

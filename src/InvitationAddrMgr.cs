@@ -519,7 +519,7 @@ public class InvitationAddrMgr : MonoBehaviour
             for (int i = 0, count = list.Count; i < count; i++)
             {
                 string danceId1 = list[i].Id;
-                name = mSpecialDance.SpecialTaskName(list[i].Id);
+                string name = mSpecialDance.SpecialTaskName(list[i].Id);
                 if (string.IsNullOrEmpty(name))
                 {
                     mDance = (Dance)Singleton<DanceMgr>.Instance.DanceTypeGet(danceId1);

@@ -187,8 +187,9 @@ public class UserPlayer : Singleton<UserPlayer>
     }
 
     /// <summary>
-    /// Sets the held count of a cloth on its model (IconModle.Num and ClothModle.Num read it).
-    /// isEnchant marks the cloth enchanted; with isServer (the whole list from get_player_data)
+    /// Sets the held count of a cloth on its model (IconModle.Num and ClothModle.Num read it); a
+    /// cloth no longer held (a recoloured one) leaves ClothPlayerList. isEnchant marks the cloth
+    /// enchanted; with isServer (the whole list from get_player_data)
     /// the flag is taken as given, so an unenchanted cloth is cleared too. isNew has no effect
     /// here: no caller shows what it changes.
     /// </summary>
@@ -200,6 +201,10 @@ public class UserPlayer : Singleton<UserPlayer>
             return;
         }
         icon.Num = num;
+        if (num <= 0)
+        {
+            ClothPlayerList.Remove(id);
+        }
         if (isServer || isEnchant)
         {
             icon.IsEnchant = isEnchant;

@@ -26,7 +26,7 @@ public class LotteryTests
     /// <summary>
     /// Taps the egg open, then each prize popup, as they come.
     /// </summary>
-    static void OpenTheEgg(string egg)
+    internal static void OpenTheEgg(string egg)
     {
         Play.Click(Frame + egg);
         for (int i = 0; i < 12 && Play.Until(() => Play.Shown(Panels + "Loots_Materia(Clone)") || Play.Shown(Panels + "Loots_Cloth(Clone)"), 3); i++)
@@ -42,8 +42,8 @@ public class LotteryTests
         Player p = Play.ToMain(q => q.freeDraw[2060001] = System.DateTime.Now.AddHours(5));
         Play.Click(Menu + "Shop");
         Play.Sees("\"90\"");
-        Assert.True(Play.Shown(Diamond + "Timer/Free"));
-        Assert.False(Play.Shown(Heart + "Timer/Free"));
+        Assert.True(Play.Shown(Diamond + "Draws/Free"));
+        Assert.False(Play.Shown(Heart + "Draws/Free"));
         Play.Sees("04:59");
         Play.Sees("Fill the heart bar to earn a free draw");
     }
@@ -58,7 +58,7 @@ public class LotteryTests
         Player p = Play.ToMain();
         Play.Click(Menu + "Shop");
         int held = Prizes(p);
-        Play.Click(Diamond + "Timer/Free");
+        Play.Click(Diamond + "Draws/Free");
         OpenTheEgg("LotteryAnim(Clone)/Tap");
         Assert.Equal(held + 1, Prizes(p));
         Assert.Equal(100, p.diamond);
@@ -103,7 +103,7 @@ public class LotteryTests
         Play.Start();
         Player p = Play.ToMain(q => q.points_diamond = 150);
         Play.Click(Menu + "Shop");
-        Play.Click(Diamond + "Box/Prizes");
+        Play.Click(Diamond + "Draws/Box/Prizes");
         Play.Sees("Bonus draws: 1");
         Play.Click(List + "KindScroll/Kinds/Others");
         Play.Sees("Parasol");

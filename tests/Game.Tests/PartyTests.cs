@@ -11,7 +11,7 @@ using Xunit;
 public class PartyTests
 {
     const string Invi = "Canvas/Invitation/";
-    const string Addr = "Canvas/Addr/";
+    const string Addr = "Canvas/InvitationAddr/";
     const string UI = "Canvas/UI_Root/UI_Interface/";
     internal const string Main = "Dance_Party_Main/";
     internal const string Npc = Main + "Npc_Main_Windows/";
@@ -177,7 +177,7 @@ public class PartyTests
             Play.Player.diamond = 5;
         }
         Assert.Equal("0", Text(panel + "Numbers/Entries"));
-        Play.Click(panel + "Enter");
+        Play.Click(panel + "GameEnter");
         Play.Click(Addr + "Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Buy");
         Play.Sees("Couldn't buy another entry.");
         Assert.Equal(0, Play.Player.chapter_num["maid"]);
@@ -186,12 +186,12 @@ public class PartyTests
         {
             Play.Player.diamond = 100;
         }
-        Play.Click(panel + "Enter");
+        Play.Click(panel + "GameEnter");
         Play.Click(Addr + "Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Buy");
         Play.Until(() => Text(panel + "Numbers/Entries") == "1");
         Assert.Equal(80, Play.Player.diamond);
         Assert.Equal(1, Play.Player.chapter_num["maid"]);
-        Play.Click(panel + "Enter");
+        Play.Click(panel + "GameEnter");
         Assert.True(Play.Scene("GameCloth"));
         Assert.Equal("3000201", Game.Logic.DanceLogic.Instance.mCurrDanceId);
     }

@@ -22,7 +22,7 @@ public class ShopTests
     {
         Play.Click(Menu + "Mall");
         Play.Click(Panels + "Shop(Clone)/Jean");
-        Play.Click(Panels + "Shop(Clone)/Select/Options/Option2");
+        Play.Click(Panels + "Shop(Clone)/Select/Options/Option3");
         Play.Sees("Jean's Goods");
     }
 

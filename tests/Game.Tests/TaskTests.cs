@@ -36,7 +36,7 @@ public class TaskTests
             Transform c = list.GetChild(i);
             if (c.gameObject.activeSelf && c.Find("Title").GetComponent<Text>().text.StartsWith(name))
             {
-                return List + "/#" + i + "/";
+                return List + "/#" + i + (Play.Find(List + "/#" + i + "/Open") != null ? "/Open/" : "/");
             }
         }
         throw new Xunit.Sdk.XunitException(name + " is not listed:\n" + Play.Screen());
@@ -86,10 +86,10 @@ public class TaskTests
         Tasks();
         Play.Click(Plane + "Tabs/Random");
         Play.Click(Card("Evening Party"));
-        Play.Click(Card("Evening Party") + "Finish");
+        Play.Click(Card("Evening Party") + "Task_Finish");
         Assert.True(Play.Until(() => Play.Player.tasks.ContainsKey("2020201")));
         Play.Click(Card("Pretty in Pink"));
-        Play.Click(Card("Pretty in Pink") + "Finish");
+        Play.Click(Card("Pretty in Pink") + "Task_Finish");
         Play.Sees("You already have a task in progress.");
         Assert.Single(Play.Player.tasks);
     }
@@ -103,7 +103,7 @@ public class TaskTests
         Tasks();
         Play.Click(Plane + "Tabs/Random");
         Play.Click(Card("Ballroom Gossip"));
-        Play.Click(Card("Ballroom Gossip") + "Finish");
+        Play.Click(Card("Ballroom Gossip") + "Task_Finish");
         Play.Sees("Have you heard?");
         Assert.Equal(0, Play.Player.tasks["2020204"][0]);
         Play.Click(Dialog + "Words/Next");
@@ -121,7 +121,7 @@ public class TaskTests
         Assert.True(Play.Until(() => Play.Shown(HubTests.Menu + "Task/RedPoint")));
         Play.Click(HubTests.Menu + "Task");
         Play.Click(Card("Ballroom Gossip"));
-        Play.Click(Card("Ballroom Gossip") + "Finish");
+        Play.Click(Card("Ballroom Gossip") + "Task_Finish");
         Play.Sees(" + 120");
         Play.Sees(" + 200");
         Play.Sees("Reached Lv.2!");

@@ -17,7 +17,7 @@ public class WorkshopTests
     {
         Play.Click(HubTests.Menu + "Mall");
         Play.Click(HubTests.Panels + "Shop(Clone)/" + keeper);
-        Play.Click(HubTests.Panels + "Shop(Clone)/Select/Options/Option" + option);
+        Play.Click(HubTests.Panels + "Shop(Clone)/Select/Options/Option" + (option + 1));
         Assert.True(Play.Scene("GameEnchant"));
         Play.Frames(10);
     }
@@ -79,7 +79,7 @@ public class WorkshopTests
         ToWorkshop("Yann", 2);
         Pick("Dress", "Rose Gown");
         Play.Sees("Azure");
-        Play.Click("Canvas/Instantiate/CreatClothMakeDisign(Clone)/Design1/Select");
+        Play.Click("Canvas/Instantiate/CreatClothMakeDisign(Clone)/CreatClothMake (1)/Select");
         Play.Click(C + "Make");
         Play.Sees("Azure Gown");
         lock (Play.Server.Sync)

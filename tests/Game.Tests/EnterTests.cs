@@ -1,4 +1,7 @@
+using System.Linq;
 using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -84,6 +87,14 @@ public class EnterTests
         Play.Click(Name + "Confirm");
         Play.Sees("Alice? What a lovely name!");
         Assert.Equal("Alice", Play.Player.nickname);
+        IntroToHub();
+    }
+
+    /// <summary>
+    /// After the first name: the guide, a first change of clothes, the way to the hub.
+    /// </summary>
+    static void IntroToHub()
+    {
         Play.Click("Canvas/Object_Talk_Plane/TalkFrame/Next");
         Play.Sees("I'm Mira. I look after the newcomers of the ballroom.", 30);
         Talk(3);
@@ -103,6 +114,333 @@ public class EnterTests
         {
             Play.Click("Canvas/Dialogs_Task_Plane(Clone)/Words/Next");
         }
+    }
+
+    const string Giver = Foreground + "TaskAccpet/";
+    const string Menu = HubTests.Menu;
+    const string Panels = HubTests.Panels;
+    const string Plane = Panels + "Task_Plane(Clone)/";
+    const string Shop = Panels + "Shop(Clone)/";
+    const string Creat = "Canvas/Creat/";
+    const string Foreground = "ForeCanvas/UI_MainMenu_View_Foreground/";
+
+    /// <summary>
+    /// The hub's tutorial (TeachMainTask, and on the other screens TeachInviTask, FirstOpenShop,
+    /// TeachEchantTask, TeachAddrTask), played by what its pointers show: the giver offers its tasks
+    /// one by one (Quest.csv 2020003 to 2020007), each opening the buttons it needs: a party, the
+    /// lottery, a party's guests, the tailor's dyeing, the designer's pattern, the Maid Cafe, the
+    /// enchanter; then the intel and the trade end it (step9) and the whole menu shows.
+    /// </summary>
+    [Fact]
+    public void NewPlayerPlaysTheTutorialToTheWholeHub()
+    {
+        Play.Start();
+        Play.ToNewName();
+        Play.Type(Name + "Name", "Alice");
+        Play.Click(Name + "Confirm");
+        Play.Sees("Alice? What a lovely name!");
+        IntroToHub();
+        Assert.False(Play.Shown(Menu + "Outing"));
+
+        // An Invitation: the giver, the story book, accept; out to the tea party; hand it in
+        Point("Tap here to see your next task.", Giver + "TaskPush");
+        Point("Tap here to read the story.", Current());
+        Play.Click(Giver + "Details/Accept");
+        Words();
+        Point("Tap here to go out.", Menu + "Outing");
+        Assert.True(Play.Scene("GameInvi"));
+        Play.Sees("- 1/");
+        Play.Click("Canvas/BackUI/PrefabTeachImage(Clone)/Close");
+        Point("Tap here to set off.", "Canvas/Invitation/Enter");
+        Party(true);
+        Point("Tap here to see your tasks.", Menu + "Task");
+        Point("Tap here to see the task details.", Card() + "Open");
+        Point("Tap here to hand in the task.", Card() + "Task_Finish");
+        Words();
+        Rewards();
+        Point("Tap here to close the task list.", Plane + "Close");
+
+        // Julian's Word; The Guest List: the lottery, then a party's guests
+        Picture(Foreground);
+        Tasks(1);
+        Picture(Foreground);
+        Take();
+        Point("Tap here to visit the shops.", Menu + "Shop");
+        Words();
+        Point("Tap here to draw.", Panels + "FrameBackPlane(Clone)/LotteryGoods(Clone)/List/Cards/#0/Draws/Free");
+        LotteryTests.OpenTheEgg("LotteryAnim(Clone)/Tap");
+        Words();
+        Point("Tap here to close.", Panels + "FrameBackPlane(Clone)/Exit");
+        Picture(Foreground);
+        Play.Click(Menu + "Outing");
+        Assert.True(Play.Scene("GameInvi"));
+        Play.Sees("- 1/");
+        Point("Tap her to send an invitation.", "Canvas/Invitation/Guests");
+        Play.Click("ForeCanvas/PrefabTeachImage(Clone)/Close");
+        Point("Tap here to close.", "Canvas/Npc_Infomation(Clone)/Talk_Find_Table(Clone)/LookForSb_No_Btn");
+        Assert.True(Play.Shown("Canvas/BackUI/TeachBack(Clone)"));
+        Play.Click("Canvas/Invitation/Enter");
+        Party(false);
+        HandIn();
+
+        // Letters and Gifts; A Gift from Yann: a hairstyle to dye; A New Colour: the tailor
+        Tasks(2);
+        Take();
+        Assert.True(Play.Until(() => Play.Shown(Foreground + "TeachBack(Clone)")));
+        Keeper("Tap here to visit the tailor.", "Yann", true);
+        HandIn();
+
+        // Yann's Patterns; Lisette's Sketches: a pattern; The Designer's Way: the designer
+        Tasks(2);
+        Take();
+        Picture(Panels);
+        Keeper("Tap here to visit the designer.", "Lisette", true);
+        HandIn();
+
+        // The Maid Cafe: a special stage
+        Take();
+        Point("Go out to carry on with your task.", Menu + "Outing");
+        Assert.True(Play.Scene("GameInvi"));
+        Play.Sees("- 1/");
+        Point("Choose where to meet.", "Canvas/Invitation/Map");
+        Assert.True(Play.Scene("GameAddr"));
+        Assert.True(Play.Until(() => Play.Find("Canvas/InvitationAddr/Maid").GetComponent<Button>().interactable));
+        Point("Tap here to go to this place.", "Canvas/InvitationAddr/Maid");
+        Play.Click("Canvas/InvitationAddr/GmaeDanceAddr(Clone)/GameEnter");
+        Party(false);
+        HandIn();
+
+        // A Touch of Magic: the enchanter, before the task is taken (it counts what is enchanted)
+        Assert.True(Play.Until(() => Play.Shown(Foreground + "TeachBack(Clone)")));
+        Keeper("Tap here to visit the enchanting shop.", "Zoe", false);
+        Tasks(1);
+
+        // Jean's Wares; The Season Opens; then the intel and the trade
+        Tasks(2);
+        Point("Tap here to open your intel.", Menu + "Gen");
+        Point("Tap here to see the people you know.", Panels + "Gen_Plane(Clone)/Gen_Tab/Gen_Npc_Btn");
+        Play.Click(Panels + "Gen_Plane(Clone)/PrefabTeachImage(Clone)/Close");
+        Point("Tap here to go back.", Panels + "Gen_Plane(Clone)/Gen_Exit_Btn");
+        Point("Tap here to trade.", Menu + "Trade");
+        Words();
+        Picture(Panels);
+        // the trade is made or refused (the intel it asks for changes by the hour); the tutorial ends
+        Play.Click(Panels + "ChangeClothUIForm(Clone)/Panel/Change");
+        Assert.True(Play.Until(() => Play.Player.greenhand[8] == 1));
+        Play.Until(() => Play.Shown(Panels + "Dialogs_Task_Plane(Clone)/Words") || Play.Screen().Contains("You don't meet the requirements yet."));
+        Words();
+
+        // Know the Ballroom: the next task taken, the whole menu shows
+        Take();
+        foreach (string button in new[] { "Outing", "Task", "Mail", "Shop", "Materia", "Mall", "Gen", "Activity", "Friend", "Checkin" })
+        {
+            Assert.True(Play.Until(() => Play.Shown(Menu + button)), button);
+        }
+        // the shopkeepers Yann, Lisette and Zoe opened by their talks (step13-15)
+        Assert.Equal(new[] { 1, 1, 1 }, Play.Player.greenhand[12..15]);
+    }
+
+    static void Point(string hint, string path)
+    {
+        Play.Sees(hint);
+        Play.Click(path);
+    }
+
+    /// <summary>
+    /// Closes a picture of the tutorial.
+    /// </summary>
+    static void Picture(string at)
+    {
+        Assert.True(Play.Until(() => Play.Shown(at + "PrefabTeachImage(Clone)/Close")));
+        Play.Click(at + "PrefabTeachImage(Clone)/Close");
+    }
+
+    /// <summary>
+    /// Reads a dialog of the hub to its end.
+    /// </summary>
+    static void Words()
+    {
+        const string words = Panels + "Dialogs_Task_Plane(Clone)/Words";
+        while (Play.Until(() => Play.Shown(words + "/Next") || !Play.Shown(words), 5) && Play.Shown(words))
+        {
+            Play.Click(words + "/Next");
+        }
+    }
+
+    /// <summary>
+    /// The giver's task: from level 2 the giver lists it first; its story; accept; its dialog.
+    /// </summary>
+    static void Take()
+    {
+        Assert.True(Play.Until(() => Play.Shown(Giver + "TaskPush")));
+        Play.Click(Giver + "TaskPush");
+        if (Play.Shown(Panels + "AcceptThreadBranchLine(Clone)"))
+        {
+            Play.Click(Panels + "AcceptThreadBranchLine(Clone)/Story/Item");
+        }
+        Play.Click(Current());
+        Play.Click(Giver + "Details/Accept");
+        Words();
+    }
+
+    /// <summary>
+    /// Tasks that point nowhere (a talk moves their counter): taken and handed in.
+    /// </summary>
+    static void Tasks(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Take();
+            HandIn();
+        }
+    }
+
+    /// <summary>
+    /// The mall's shopkeeper the pointer shows: her talk, (her third option,) her workshop.
+    /// </summary>
+    static void Keeper(string hint, string keeper, bool option)
+    {
+        Play.Click(Menu + "Mall");
+        Point(hint, Shop + keeper);
+        Words();
+        if (option)
+        {
+            Play.Click(Shop + "Select/Options/Option3");
+        }
+        Workshop(keeper == "Yann");
+    }
+
+    /// <summary>
+    /// The current task of the story book.
+    /// </summary>
+    static string Current()
+    {
+        const string story = "ForeCanvas/ForeLayer/TaskLayer/TaskViewBackGround(Clone)/Story/Scroll/Content/";
+        Assert.True(Play.Until(() => Play.Find(story + "#0") != null));
+        Transform rows = Play.Find(story).transform;
+        for (int i = 0; i < rows.childCount; i++)
+        {
+            if (Play.Shown(story + "#" + i + "/Current"))
+            {
+                return story + "#" + i + "/Current/Open";
+            }
+        }
+        throw new Xunit.Sdk.XunitException("no current task:\n" + Play.Screen());
+    }
+
+    /// <summary>
+    /// The shown card of the task list.
+    /// </summary>
+    static string Card()
+    {
+        Assert.True(Play.Until(() => Play.Find(Plane + "Scroll/Content/#0") != null));
+        Transform list = Play.Find(Plane + "Scroll/Content").transform;
+        for (int i = 0; i < list.childCount; i++)
+        {
+            if (list.GetChild(i).gameObject.activeSelf)
+            {
+                return Plane + "Scroll/Content/#" + i + "/";
+            }
+        }
+        throw new Xunit.Sdk.XunitException("no task:\n" + Play.Screen());
+    }
+
+    /// <summary>
+    /// The task list: the task done, handed in, its rewards, closed.
+    /// </summary>
+    static void HandIn()
+    {
+        Play.Click(Menu + "Task");
+        Play.Click(Card() + "Open");
+        Play.Click(Card() + "Task_Finish");
+        Words();
+        Rewards();
+        Play.Click(Plane + "Close");
+    }
+
+    static void Rewards()
+    {
+        Assert.True(Play.Until(() => Play.Shown(Plane + "Task_Finish(Clone)/Next")));
+        if (Play.Shown(Plane + "Task_Finish(Clone)/Level_Up(Clone)"))
+        {
+            Play.Click(Plane + "Task_Finish(Clone)/Level_Up(Clone)/Close", 100);
+        }
+        Play.Click(Plane + "Task_Finish(Clone)/Next");
+        string[] loots = { "Loots_Materia(Clone)", "Loots_Cloth(Clone)", "Loots_diamond_coin(Clone)" };
+        while (Play.Until(() => loots.Any(l => Play.Shown(Plane + l)), 0.5))
+        {
+            Play.Click(Plane + loots.First(l => Play.Shown(Plane + l)));
+        }
+    }
+
+    /// <summary>
+    /// From the dressing room (in the Cotton Dress for the first) through a party to its end.
+    /// </summary>
+    static void Party(bool dress)
+    {
+        const string ui = "Canvas/UI_Root/UI_Interface/";
+        const string main = PartyTests.Main;
+        Assert.True(Play.Scene("GameCloth"));
+        if (dress)
+        {
+            Play.Click(ui + "Menu/Level1/Dress");
+            WardrobeTests.ClickCell(ui + "Icons/Grid", "Cotton Dress", "Frame");
+            Play.Click(ui + "Icons/Back");
+        }
+        Play.Click(ui + "Enter");
+        Assert.True(Play.Scene("GameDebut"));
+        Play.Click(main + "Debut_DanceCanvas/Score/Continue");
+        PartyTests.Words(PartyTests.Story);
+        Assert.True(Play.Until(() => Play.Shown(main + "Player_Main_Windows/Stroll")));
+        if (Play.Shown(main + "TargetUIForm(Clone)/Close"))
+        {
+            Play.Click(main + "TargetUIForm(Clone)/Close");
+        }
+        while (!Play.Shown(main + "Party_Top/EndDancePrompt(Clone)"))
+        {
+            if (Play.Shown(PartyTests.Npc + "Leave"))
+            {
+                Play.Click(PartyTests.Npc + "Leave");
+            }
+            Play.Click(main + "Player_Main_Windows/Stroll");
+            if (Play.Until(() => Play.Shown(PartyTests.Story), 0.3))
+            {
+                PartyTests.Words(PartyTests.Story);
+            }
+        }
+        Play.Click(main + "Party_Top/EndDancePrompt(Clone)");
+        Play.Click(main + "TalkBuyTimer(Clone)/Panel/Leave");
+        PartyTests.Words(PartyTests.Story);
+        Assert.True(Play.Until(() => Play.Find(main + "DanceSettleAccounts(Clone)/Exit").GetComponent<Button>().interactable));
+        Play.Click(main + "DanceSettleAccounts(Clone)/Exit");
+        Assert.True(Play.Scene("GameMain"));
+    }
+
+    /// <summary>
+    /// The workshop's pointers: the cloth menu, its first cloth, the menu closed, (the second
+    /// colour,) the action; its result; back to the hub.
+    /// </summary>
+    static void Workshop(bool colour)
+    {
+        Assert.True(Play.Scene("GameEnchant"));
+        Assert.True(Play.Until(() => Play.Shown("Canvas/TeachBackNew(Clone)")));
+        Play.Click(Creat + "ClothMenu/Open");
+        Play.Click("Canvas/TeachBackNew(Clone)/Tap");
+        Play.Click(Creat + "ClothMenu/Menu/Close");
+        if (colour)
+        {
+            Play.Click("Canvas/Instantiate/CreatClothMakeDisign(Clone)/CreatClothMake (1)/Select");
+        }
+        Play.Click(Creat + "Make");
+        foreach (string loot in new[] { Creat + "Loots_Cloth(Clone)", "Canvas/Instantiate/Loots_Cloth(Clone)" })
+        {
+            if (Play.Until(() => Play.Shown(loot), 0.5))
+            {
+                Play.Click(loot);
+            }
+        }
+        Play.Click(Creat + "Exit");
+        Assert.True(Play.Scene("GameMain"));
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 // Part of the game server stand-in (not the real server): the clothing workshop (jobs.md J55-J58): crafting from
 // blueprints (Blueprint.csv), recolouring and restyling (TransformColor.csv / TransformStyle.csv), enchanting
-// (EnchantPrice.csv) and taking clothes apart (TakeApart.csv). Each is refused when something is short.
+// (EnchantPrice.csv) and taking clothes apart (TakeApart.csv). Each is refused when something is short; a
+// craft (dress_make) and a recolour (transform_color) count for the tasks held.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -58,6 +59,7 @@ namespace GameServer
             p.blueprint[blueprint] = held - 1;
             p.Pay(coins, items);
             p.AddCloth(Num(target), 1);
+            p.MoveTaskTargets(server, "dress_make", target, 1);
             r.Top["type"] = 1;
             return null;
         }
@@ -65,7 +67,9 @@ namespace GameServer
         // {uid, src_cloth, target_cloth}: a held cloth becomes another colour of its team (TransformColor.csv)
         public JsonNode transform_color(Request r)
         {
-            return Transform(r, "TransformColor.csv", "color_item", "color_team");
+            JsonNode reply = Transform(r, "TransformColor.csv", "color_item", "color_team");
+            r.Player.MoveTaskTargets(server, "transform_color", r.Str("target_cloth"), 1);
+            return reply;
         }
 
         // {uid, src_cloth, target_cloth}: a held cloth becomes another style of its team (TransformStyle.csv)

@@ -165,7 +165,7 @@ public class ContestTests
         Player p = HubTests.ToHub(q => q.tasks["2020204"] = new[] { 1, 0, 0 });
         Play.Click(HubTests.Menu + "Task");
         Play.Click(TaskTests.Card("Ballroom Gossip"));
-        Play.Click(TaskTests.Card("Ballroom Gossip") + "Finish");
+        Play.Click(TaskTests.Card("Ballroom Gossip") + "Task_Finish");
         Play.Sees("Reached Lv.2!");
         ToContest();
         Assert.Equal("30", Play.Find(Pair + "MatchCoin/MatchCoinTex").GetComponent<UnityEngine.UI.Text>().text);

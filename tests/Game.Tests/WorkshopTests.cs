@@ -17,7 +17,7 @@ public class WorkshopTests
     {
         Play.Click(HubTests.Menu + "Mall");
         Play.Click(HubTests.Panels + "Shop(Clone)/" + keeper);
-        Play.Click(HubTests.Panels + "Shop(Clone)/Select/Options/Option" + option);
+        Play.Click(HubTests.Panels + "Shop(Clone)/Select/Options/Option" + (option + 1));
         Assert.True(Play.Scene("GameEnchant"));
         Play.Frames(10);
     }
@@ -47,14 +47,14 @@ public class WorkshopTests
         const string Goods = HubTests.Panels + "ShopSystem(Clone)/Shop_Goods(Clone)/";
         Play.Click(HubTests.Menu + "Mall");
         Play.Click(HubTests.Panels + "Shop(Clone)/Lisette");
-        Play.Click(HubTests.Panels + "Shop(Clone)/Select/Options/Option1");
+        Play.Click(HubTests.Panels + "Shop(Clone)/Select/Options/Option2");
         Play.Sees("Starlight Gown");
         Play.Click(Goods + "Panel/Goods/#0/Goods");
         Play.Click(Goods + "Shop_Buy_Prompt(Clone)/Buttons/Buy");
         Play.Sees("\"4100\"");
         Play.Click(Goods + "Panel/Exit");
         Play.Click(HubTests.Panels + "Shop(Clone)/Lisette");
-        Play.Click(HubTests.Panels + "Shop(Clone)/Select/Options/Option2");
+        Play.Click(HubTests.Panels + "Shop(Clone)/Select/Options/Option3");
         Assert.True(Play.Scene("GameEnchant"));
         Play.Frames(10);
         Pick("Dress", "Starlight Gown");
@@ -94,7 +94,7 @@ public class WorkshopTests
         ToWorkshop("Yann", 2);
         Pick("Dress", "Rose Gown");
         Play.Sees("Azure");
-        Play.Click("Canvas/Instantiate/CreatClothMakeDisign(Clone)/Design1/Select");
+        Play.Click("Canvas/Instantiate/CreatClothMakeDisign(Clone)/CreatClothMake (1)/Select");
         Play.Click(C + "Make");
         Play.Sees("Azure Gown");
         lock (Play.Server.Sync)

@@ -397,23 +397,16 @@ namespace GameServer
                 case "heart": p.heart += num; break;
                 case "power": p.power += num; break;
                 case "money_enchant": p.money_enchant += num; break;
+                // the items, as a shop's reward gives them
                 case "cloth":
-                    int cloth = int.Parse(id);
-                    if (p.cloth.TryGetValue(cloth, out OwnedCloth held))
-                    {
-                        held.num += num;
-                    }
-                    else
-                    {
-                        p.cloth[cloth] = new OwnedCloth { num = num };
-                    }
+                case "material":
+                case "blueprint":
+                    p.Give(server, type, int.Parse(id), num);
                     break;
-                case "material": p.material[int.Parse(id)] = p.material.GetValueOrDefault(int.Parse(id)) + num; break;
                 case "intelligence": p.intelligence[id] = p.intelligence.GetValueOrDefault(id) + num; break;
                 case "npc_favor": AddFavor(p, int.Parse(id), num); break;
                 case "money_duel": p.money_duel += num; break;
                 case "money_competition": p.money_competition += num; break;
-                case "blueprint": p.blueprint[int.Parse(id)] = p.blueprint.GetValueOrDefault(int.Parse(id)) + num; break;
             }
         }
 

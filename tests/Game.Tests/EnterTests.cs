@@ -69,7 +69,8 @@ public class EnterTests
             Play.Click(PartyTests.Main + "TargetUIForm(Clone)/Close");
             Play.Click(PartyTests.Main + "Player_Main_Windows/Stroll");
             Play.Sees("Julian Ashford");
-            Assert.Equal(("299", "5"), (Text("Time/Number"), Text("Flowers/Number")));
+            const string top = PartyTests.Main + "Party_Top/Party/";
+            Assert.Equal(("299", "5"), (PartyTests.Text(top + "Time/Number"), PartyTests.Text(top + "Flowers/Number")));
             Assert.Equal(1000041, Assert.Single(UserPlayer.Instance.ClothDanceList).CCDid);
             return;
         }
@@ -120,11 +121,6 @@ public class EnterTests
         Play.Sees("The season opens tonight. Come, the hall is this way!", 40);
         Talk(1);
         Assert.True(Play.Scene("GameMain"));
-    }
-
-    static string Text(string path)
-    {
-        return Play.Find(PartyTests.Main + "Party_Top/Party/" + path).GetComponent<UnityEngine.UI.Text>().text;
     }
 
     static void Talk(int lines)

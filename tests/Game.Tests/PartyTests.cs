@@ -30,7 +30,7 @@ public class PartyTests
         Assert.True(Play.Scene("GameInvi"));
     }
 
-    static string Text(string path)
+    internal static string Text(string path)
     {
         return Play.Find(path).GetComponent<Text>().text;
     }

@@ -27,7 +27,7 @@ public static partial class Prefabs
         Blank(head.transform, 4);
         Host.Make("Banner", head.transform).AddComponent<Image>();
         TaskList list = Host.Make("Scroll/Content", go.transform).AddComponent<TaskList>();
-        Host.Make("Close", go.transform).AddComponent<Button>().onClick.AddListener(go.AddComponent<ChangeUIExit>().OnClick);
+        Host.Make("Close", go.transform).AddComponent<Button>().onClick.AddListener(() => list.OnclickExit(go));
         Text count = Host.Make("Count", go.transform).AddComponent<Text>();
         Host.Make("NoAccepted", go.transform);
         Host.Make("NoRandom", go.transform);

@@ -14,16 +14,26 @@ namespace UnityEngine.Events
         public abstract void RemoveAllListeners();
 
         // A prefab's listeners are its persistent calls (set in the inspector): a copy of the prefab gets
-        // those whose target is a script of the copied tree, pointed at the copy of that script.
+        // those whose target is a script of the copied tree, pointed at the copy of that script, and its
+        // lambdas (a call with arguments) with the objects they hold of the tree pointed at their copies.
         internal abstract void CopyPersistent(UnityEventBase to, Func<object, object> copyOf);
 
         internal static void CopyCalls<D>(List<D> from, List<D> to, Func<object, object> copyOf) where D : Delegate
         {
             foreach (D call in from)
             {
-                object target = call.Target is Component ? copyOf(call.Target) : null;
+                object target = call.Target is Component ? copyOf(call.Target) : Arguments(call.Target, copyOf);
                 if (target != null) to.Add((D)Delegate.CreateDelegate(typeof(D), target, call.Method));
             }
+        }
+
+        static object Arguments(object closure, Func<object, object> copyOf)
+        {
+            if (closure == null || !closure.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) return null;
+            object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(closure.GetType());
+            foreach (System.Reflection.FieldInfo f in closure.GetType().GetFields())
+                f.SetValue(copy, f.GetValue(closure) is object v ? copyOf(v) ?? v : null);
+            return copy;
         }
     }
 

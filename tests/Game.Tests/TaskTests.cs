@@ -138,6 +138,8 @@ public class TaskTests
         Play.Sees("x 30");
         Play.Click(Plane + "Loots_Materia(Clone)");
         Play.Sees("Tasks: 0/5");
+        Play.Click(Plane + "Close");
+        Play.Sees("PlayerInfo/Coin  \"5200\"");
     }
 
     [Fact]

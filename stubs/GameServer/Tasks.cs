@@ -108,8 +108,9 @@ namespace GameServer
             return new JsonObject { ["random_quest"] = ids };
         }
 
-        // {uid} → task_item{task_id (the first offered), story_task_list[{task_id, is_reach_level}],
-        // friendship_npc_id[task ids]}: the story and friendship tasks whose previous task is handed in
+        // {uid} → task_item{task_id (the first story task offered, if any), story_task_list[{task_id,
+        // is_reach_level}], friendship_npc_id[task ids]}: the story and friendship tasks whose previous
+        // task is handed in
         public JsonNode get_can_accept_task(Request r)
         {
             Player p = r.Player;
@@ -133,16 +134,12 @@ namespace GameServer
                 if (type == "story")
                 {
                     story.Add(new JsonObject { ["task_id"] = row[0], ["is_reach_level"] = TaskLevel(row) <= p.level ? 1 : 0 });
+                    first = first ?? row[0];
                 }
                 else if (TaskLevel(row) <= p.level)
                 {
                     friendship.Add(row[0]);
                 }
-                else
-                {
-                    continue;
-                }
-                first = first ?? row[0];
             }
             JsonObject item = new JsonObject { ["story_task_list"] = story, ["friendship_npc_id"] = friendship };
             if (first != null)

@@ -160,7 +160,7 @@ public class TaskTests
     [Fact]
     public void TheStoryBookShowsTheTasksHandedIn()
     {
-        HubTests.ToHub(p => p.complete_tasks["2020151"] = DateTime.Today);
+        HubTests.ToHub(p => { p.complete_tasks["2020151"] = DateTime.Today; p.tasks["2020101"] = new[] { 0, 0, 0 }; p.level = 3; });
         Play.Click(Giver + "TaskBook");
         string book = "ForeCanvas/ForeLayer/TaskLayer/TaskViewBackGround(Clone)/";
         Play.Sees("Yann");
@@ -176,5 +176,8 @@ public class TaskTests
         Play.Click(Dialog + "Words/Next");
         Play.Click(dialogs + "Close");
         Assert.False(Play.Shown(dialogs));
+        // a story task held and a friendship task on offer: a chapter opens
+        Play.Click(book + "Chapters/List/#0");
+        Play.Sees("You went to your first tea party.");
     }
 }

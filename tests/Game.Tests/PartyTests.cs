@@ -274,7 +274,7 @@ public class PartyTests
     /// <summary>
     /// The counters NetChange sends, shown and kept in the party: a stroll and a topic take time,
     /// a word of a talk gives duel money, a topic not liked costs a flower, the hobby gives two and
-    /// coins; time run out, the rest of the party is bought and the menu comes back.
+    /// coins; time run out (twice), the rest of the party is bought and the menu comes back.
     /// </summary>
     [Fact]
     public void PartyCounters()
@@ -295,20 +295,23 @@ public class PartyTests
         Assert.Equal(flowers + 1, Play.Player.chapter.party_flower);
         Assert.Equal(5020, Play.Player.coin);
         Assert.Equal("3", Text(top + "Time/Number"));
-        while (!Play.Shown(Main + "Party_Top/EndDancePrompt(Clone)"))
+        for (int i = 0; i < 2; i++)
         {
-            if (Play.Shown(Npc + "Leave"))
+            while (!Play.Shown(Main + "Party_Top/EndDancePrompt(Clone)"))
             {
-                Play.Click(Npc + "Leave");
+                if (Play.Shown(Npc + "Leave"))
+                {
+                    Play.Click(Npc + "Leave");
+                }
+                Play.Click(Main + "Player_Main_Windows/Stroll");
             }
-            Play.Click(Main + "Player_Main_Windows/Stroll");
+            Assert.Equal(0, Play.Player.chapter.party_time);
+            Play.Click(Main + "Party_Top/EndDancePrompt(Clone)");
+            Play.Click(Main + "TalkBuyTimer(Clone)/Panel/Buy");
+            Assert.True(Play.Until(() => Play.Shown(Main + "Player_Main_Windows/Stroll")));
+            Assert.Equal("6", Text(top + "Time/Number"));
+            Assert.Equal(6, Play.Player.chapter.party_time);
         }
-        Assert.Equal(0, Play.Player.chapter.party_time);
-        Play.Click(Main + "Party_Top/EndDancePrompt(Clone)");
-        Play.Click(Main + "TalkBuyTimer(Clone)/Panel/Buy");
-        Assert.True(Play.Until(() => Play.Shown(Main + "Player_Main_Windows/Stroll")));
-        Assert.Equal("6", Text(top + "Time/Number"));
-        Assert.Equal(6, Play.Player.chapter.party_time);
     }
 
     /// <summary>

@@ -64,8 +64,6 @@ namespace Game.UIView.Dances
                 VersionUpdataUI();
                 return;
             }
-            // mAccounts is only hidden on click, never cleared, so after the first prompt later
-            // calls return here and no second prompt is built.
             if (mAccounts != null) return;//如果已经存在则不创建
             mAccounts = HttpInitCreat.InitHttpInitCreat(RMpath + "EndDancePrompt", transform.parent, new Vector3(540, 960, 0), 0);
             mAccounts.GetComponent<RectTransform>().sizeDelta = new Vector2(1080, 1920);
@@ -88,7 +86,7 @@ namespace Game.UIView.Dances
                 // EndDanceCost twice.
                 btn.onClick.RemoveAllListeners();
                 Singleton<EventDispatch>.Instance.TriggerEvent<int>("EndDanceCost", type);
-                mAccounts.SetActive(false);
+                Destroy(mAccounts);
             };
             btn.onClick.AddListener(call);
 

@@ -179,6 +179,9 @@ public class PartyTests
             Play.Click(panel + "GameEnter");
             Play.Sees("No parties here right now.");
         }
+        // the prompt goes after two seconds
+        Play.Frames(60);
+        Assert.DoesNotContain("No parties here right now.", Play.Screen());
         Assert.Empty(EngineHost.Errors);
         Play.Click(Addr + "Maid");
         Play.Sees("Maid Cafe");

@@ -147,6 +147,8 @@ public class ProfileTests
         Play.Sees("Get 1000 coins");
         Play.Click(Yes());
         Play.Sees("Not enough diamonds.");
+        Play.Frames(60);
+        Assert.DoesNotContain("Not enough diamonds.", Play.Screen());
         Assert.Equal(5000, p.coin);
         lock (Play.Server.Sync)
         {

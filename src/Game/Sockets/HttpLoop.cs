@@ -48,6 +48,8 @@ namespace Game.Sockets
 		v3,50001,UIViewWindows.IWindowsLayer.WinTip,null,false,true);
 
 		mErrorPromt.GetComponentInChildren<Text>().text = content;
+		CancelInvoke("ErrorInvoke");
+		Invoke("ErrorInvoke", 2);
         PlaySounds.Instance.PlayBtnSounds(PlaySounds.SoundsType.Btn_outError);
     }
 

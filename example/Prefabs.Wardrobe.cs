@@ -118,6 +118,28 @@ public static partial class Prefabs
     }
 
     /// <summary>
+    /// Buying a material of the recipe (ShowCostMateril): 1 / 1 the price, 2 the material's icon (0),
+    /// count (1) and name (2), 3 its buttons: more, fewer, buy, close.
+    /// </summary>
+    [Prefab("Prefab/Creat/BuyMaterialPrompt")]
+    static void BuyMaterialPrompt(GameObject go)
+    {
+        Host.Make("Back", go.transform);
+        GameObject price = Host.Make("Price", go.transform);
+        Img("Coin", price.transform);
+        Txt("Num", price.transform);
+        GameObject materia = Host.Make("Materia", go.transform);
+        Img("Icon", materia.transform);
+        Txt("Num", materia.transform);
+        Txt("Name", materia.transform);
+        GameObject buttons = Host.Make("Buttons", go.transform);
+        foreach (string name in new[] { "More", "Fewer", "Buy", "Close" })
+        {
+            Btn(name, buttons.transform);
+        }
+    }
+
+    /// <summary>
     /// The colours or styles of the chosen cloth's team (CreatMakeDesign 0-3, CreatClothMake to
     /// "CreatClothMake (3)" as the tutorial finds them): the select button, the name, the count held.
     /// </summary>

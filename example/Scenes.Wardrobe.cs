@@ -188,7 +188,6 @@ public static partial class Scenes
         Host.Set(iconMgr, "mTitalImg", Host.Make("MenuTitle", menu.transform).AddComponent<Image>());
         open.AddComponent<Button>().onClick.AddListener(iconMgr.OpenSelMenu);
         Host.Make("Close", icons.transform).AddComponent<Button>().onClick.AddListener(iconMgr.CloseSelMenu);
-        icons.SetActive(false);
 
         // The cost: 0 the balance, 1 the cost, 2 its icon, 3 the label, 4 the diamonds, 5 the buy
         // buttons.
@@ -231,6 +230,8 @@ public static partial class Scenes
         Host.Set(mgr, "mTransParent", Host.Make("Instantiate", canvas.transform).transform);
         Host.Set(mgr, "mGameFore", fore);
         canvas.SetActive(true);
+        // the menu's CreatClothPart wakes with the scene (the blueprint reply fills it), then the menu is closed
+        icons.SetActive(false);
 
         // the workshop's tutorial: the cloth menu, its first cloth, the menu's close, the action
         TeachEchantTask teach = new GameObject("GameEnchantTeachObject").AddComponent<TeachEchantTask>();

@@ -462,7 +462,7 @@ public class StoreExchange : UIBaseMono
                 IconModle iconModle = IconRead.Intante.FindIconId(currBil.GoodsId);
 
                 //背包数量增加
-                iconModle.Num += currBil.GoodsNum;
+                UserPlayer.Instance.listClothesUpdata(iconModle.id, iconModle.Num + currBil.GoodsNum, false);
                 // exchangeTrans is the cell clicked last; its count is updated only if it still
                 // shows the bought index.
                 LotteryIconItem icon = exchangeTrans.GetComponent<LotteryIconItem>();

@@ -188,7 +188,9 @@ public class UserPlayer : Singleton<UserPlayer>
 
     /// <summary>
     /// Sets the held count of a cloth on its model (IconModle.Num and ClothModle.Num read it); a
-    /// cloth no longer held (a recoloured one) leaves ClothPlayerList. isEnchant marks the cloth
+    /// cloth newly held (made or bought) joins ClothPlayerList and IconModleMgr's lists as
+    /// get_player_data's clothes do (one IconModleMgr.SetClothIconNum has just added is left to it);
+    /// one no longer held (a recoloured one) leaves them. isEnchant marks the cloth
     /// enchanted; with isServer (the whole list from get_player_data)
     /// the flag is taken as given, so an unenchanted cloth is cleared too. isNew has no effect
     /// here: no caller shows what it changes.
@@ -204,6 +206,12 @@ public class UserPlayer : Singleton<UserPlayer>
         if (num <= 0)
         {
             ClothPlayerList.Remove(id);
+            IconModleMgr.Intante.RemoveIcon(id);
+        }
+        else if (!ClothPlayerList.Contains(id) && IconModleMgr.Intante.FindIconId(id) == null)
+        {
+            ClothPlayerList.Add(id);
+            IconModleMgr.Intante.ReaderData();
         }
         if (isServer || isEnchant)
         {

@@ -86,7 +86,7 @@ public class ShopTests
 
     /// <summary>
     /// Silk thread (5 for 500 coins) is bought; round glasses (6000) with the 4500 coins left are refused
-    /// by the server.
+    /// by the server. Earrings got at Yann's exchange (30 diamonds) are in the dressing room at once.
     /// </summary>
     [Fact]
     public void BuyingTakesCoinsAndGivesTheMaterialAndTooFewCoinsAreRefused()
@@ -106,6 +106,20 @@ public class ShopTests
         Play.Sees("You don't meet the requirements yet.");
         Assert.Equal(4500, p.coin);
         Assert.Equal(0, (p.cloth.TryGetValue(1000321, out OwnedCloth c1000321) ? c1000321.num : 0));
+        const string Exchange = Panels + "StoreExchange(Clone)/";
+        Play.Click(Shop + "Shop_Goods(Clone)/Panel/Exit");
+        Play.Click(Panels + "Shop(Clone)/Yann");
+        Play.Click(Panels + "Shop(Clone)/Select/Options/Option1");
+        Play.Click(Exchange + "Kind_view/Others");
+        WardrobeTests.ClickCell(Exchange + "MusicLotteryCloth/ExchangeClothIcon/Colth_View", "Silver Earrings", "Button");
+        Play.Click(Exchange + "MusicLotteryCloth/ExchangeCloth");
+        Play.Click(Exchange + "Store_Buy_Prompt(Clone)/Buttons/Buy");
+        Play.Sees("Owned: 1");
+        Play.Click(Exchange + "ExchangeExit");
+        WardrobeTests.ToDressingRoom();
+        Play.Click(WardrobeTests.UI + "Menu/Level1/More");
+        Play.Click(WardrobeTests.UI + "Menu/Level2/Earrings");
+        WardrobeTests.ClickCell(WardrobeTests.UI + "Icons/Grid", "Silver Earrings", "Frame");
     }
 
     /// <summary>

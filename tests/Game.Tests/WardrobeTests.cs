@@ -10,7 +10,7 @@ using Xunit;
 /// </summary>
 public class WardrobeTests
 {
-    const string UI = "Canvas/UI_Root/UI_Interface/";
+    internal const string UI = "Canvas/UI_Root/UI_Interface/";
     const string Level3 = UI + "Menu/Level3/";
 
     /// <summary>
@@ -50,7 +50,7 @@ public class WardrobeTests
     /// <summary>
     /// The hub's dressed player opens the dressing room.
     /// </summary>
-    static void ToDressingRoom()
+    internal static void ToDressingRoom()
     {
         Play.Click("ForeCanvas/UI_MainMenu_View_Foreground/Dialog/BobyGame");
         Assert.True(Play.Scene("GameCloth"));

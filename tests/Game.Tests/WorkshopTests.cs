@@ -1,4 +1,5 @@
 using GameServer;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -33,7 +34,8 @@ public class WorkshopTests
     }
 
     /// <summary>
-    /// The blueprint is bought in Lisette's boutique (1000 coins less her 10%), then crafted from.
+    /// The blueprint is bought in Lisette's boutique (1000 coins less her 10%), then crafted from once
+    /// the missing pearl is bought by its icon (240 coins); a hair blueprint fills the menu's first tab.
     /// </summary>
     [Fact]
     public void CraftFromABlueprintNeedsItsMaterials()
@@ -43,6 +45,7 @@ public class WorkshopTests
             q.stores[4010003] = new Player.Store { next = System.DateTime.Now.AddHours(3), goods = { [7] = false } };
             q.material[4003001] = 3;
             q.material[4003003] = 1;
+            q.blueprint[6000002] = 1;
         });
         const string Goods = HubTests.Panels + "ShopSystem(Clone)/Shop_Goods(Clone)/";
         Play.Click(HubTests.Menu + "Mall");
@@ -61,26 +64,27 @@ public class WorkshopTests
         Play.Sees("1/2");
         Play.Click(C + "Make");
         Play.Sees("Not enough materials.");
-        lock (Play.Server.Sync)
-        {
-            p.material[4003003] = 2;
-        }
-        Play.Click(C + "Exit");
-        Assert.True(Play.Scene("GameMain"));
-        Play.Sees("Dance Floor");
-        ToWorkshop("Lisette", 2);
-        Pick("Dress", "Starlight Gown");
+        Play.Click(C + "Materials/Materia1/Icon");
+        Play.Click(C + "BuyMaterialPrompt(Clone)/Buttons/Buy");
+        Play.Sees("\"2/2\"");
         Play.Click(C + "Make");
         Play.Sees("Starlight Gown");
-        Play.Sees("3300");
+        Play.Sees("\"3060\"");
+        Play.Sees("\"0/3\"");
+        Play.Sees("Owned: ");
+        Assert.DoesNotContain(EngineHost.Errors, e => e.Contains("Exception"));
         lock (Play.Server.Sync)
         {
             Assert.Equal(1, p.ClothNum(1000777));
             Assert.Equal(0, p.blueprint[6000001]);
             Assert.Equal(0, p.MaterialNum(4003001));
             Assert.Equal(0, p.MaterialNum(4003003));
-            Assert.Equal(3300, p.coin);
+            Assert.Equal(3060, p.coin);
         }
+        Play.Click(C + "Exit");
+        WardrobeTests.ToDressingRoom();
+        Play.Click(WardrobeTests.UI + "Menu/Level1/Dress");
+        WardrobeTests.ClickCell(WardrobeTests.UI + "Icons/Grid", "Starlight Gown", "Frame");
     }
 
     [Fact]
@@ -104,6 +108,12 @@ public class WorkshopTests
             Assert.Equal(0, p.MaterialNum(4003004));
             Assert.Equal(4700, p.coin);
         }
+        // the dyed gown is offered, the dyed-away one no more
+        Play.Click(C + "Exit");
+        Play.Sees("Dance Floor");
+        ToWorkshop("Yann", 2);
+        Pick("Dress", "Azure Gown");
+        Assert.DoesNotContain("\"Rose Gown\"", Play.Screen());
     }
 
     [Fact]

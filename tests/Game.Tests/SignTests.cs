@@ -193,9 +193,8 @@ public class SignTests
     }
 
     /// <summary>
-    /// Friend requests through HttpAddFriends.cs (no friends screen in the game's code: the
-    /// objects its reply looks up stand in for it): a search, a request accepted by the other
-    /// player, one refused, and none to oneself.
+    /// The hub's Friends opens the friends screen: a search and a request by the ID typed, a
+    /// request of another player accepted and one refused, none to oneself; Back to the hub.
     /// </summary>
     [Fact]
     public void FriendRequestsAreSentAcceptedAndRefused()
@@ -207,23 +206,27 @@ public class SignTests
             b = Play.Server.SignIn(Play.Server.NewUid());
             b.nickname = "Bella";
             c = Play.Server.SignIn(Play.Server.NewUid());
+            a.friend_requests.AddRange(new[] { b.uid, c.uid });
         }
-        new UnityEngine.GameObject("MainMenu_Friends(Clone)");
-        new UnityEngine.GameObject("btn_Add").AddComponent<Game.Script.Entity.HttpFriendsAdder>().AddFriendsSuccessTip = new UnityEngine.GameObject("Tip");
-        new SerachFriends(a.uid, b.uid);
-        new AddFriends(a.uid, b.uid);
+        Play.Click(Menu + "Friend");
+        Assert.True(Play.Scene("GameFriend"));
+        string friends = "Canvas/PartyMainBack/MainMenu_Friends(Clone)/";
+        Play.Type(friends + "ID", b.uid);
+        Play.Click(friends + "Panel/Buttons/Search");
+        Play.Click(friends + "Panel/Buttons/btn_Add");
         Play.Sees("You and <color=#FF81B1FF>Bella</color> are now friends.");
         Assert.Equal(new[] { a.uid }, b.friend_requests);
-        new AcceptFriends(b.uid, a.uid);
+        Play.Click(friends + "Panel/Buttons/Accept");
         Assert.True(Play.Until(() => a.friends.Contains(b.uid) && b.friends.Contains(a.uid)));
-        Assert.Empty(b.friend_requests);
-        new AddFriends(c.uid, a.uid);
-        Assert.True(Play.Until(() => a.friend_requests.Count == 1));
-        new RefuseFriends(a.uid, c.uid);
+        Play.Type(friends + "ID", c.uid);
+        Play.Click(friends + "Panel/Buttons/Refuse");
         Assert.True(Play.Until(() => a.friend_requests.Count == 0));
         Assert.DoesNotContain(c.uid, a.friends);
-        new AddFriends(a.uid, a.uid);
+        Play.Type(friends + "ID", a.uid);
+        Play.Click(friends + "Panel/Buttons/btn_Add");
         Play.Sees("You can't add yourself as a friend.");
         Assert.Empty(a.friend_requests);
+        Play.Click(friends + "Back");
+        Assert.True(Play.Scene("GameMain"));
     }
 }

@@ -1,11 +1,13 @@
 using System.Collections;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Game.Script.Entity
 {
     /// <summary>
-    /// 添加好友按钮 (btn_Add of the friends panel): after send_friend_request succeeds AddFriends
-    /// shows AddFriendsSuccessTip, and CoroutineStater hides it again two seconds later.
+    /// 添加好友按钮 (btn_Add of the friends panel): a click sends send_friend_request for the ID
+    /// typed; after it succeeds AddFriends shows AddFriendsSuccessTip, and CoroutineStater hides it
+    /// again two seconds later.
     /// </summary>
     public class HttpFriendsAdder : MonoBehaviour
     {
@@ -15,6 +17,19 @@ namespace Game.Script.Entity
         public static string friendName;
 
         public GameObject AddFriendsSuccessTip;
+
+        /// <summary>
+        /// 对方ID的输入框
+        /// </summary>
+        public InputField friendsID;
+
+        /// <summary>
+        /// 添加好友: send_friend_request with the player's uid and the ID typed
+        /// </summary>
+        public void OnClickAdd()
+        {
+            new AddFriends(UserPlayer.Instance.uid, friendsID.text);
+        }
 
         public void CoroutineStater()
         {

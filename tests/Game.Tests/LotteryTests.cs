@@ -94,24 +94,29 @@ public class LotteryTests
     }
 
     /// <summary>
-    /// 100 diamond-pool points buy the parasol of the pool's prize list; then the points are short.
+    /// 100 diamond-pool points each buy the parasol and the falling petals (a cell the list made after its
+    /// first fill) of the pool's prize list; then the points are short.
     /// </summary>
     [Fact]
     public void PointsAreExchangedForAPrizeUntilTheyRunShort()
     {
         const string List = Frame + "MusicLotteryCloth(Clone)/";
         Play.Start();
-        Player p = Play.ToMain(q => q.points_diamond = 150);
+        Player p = Play.ToMain(q => q.points_diamond = 250);
         Play.Click(Menu + "Shop");
         Play.Click(Diamond + "Draws/Box/Prizes");
-        Play.Sees("Bonus draws: 1");
+        Play.Sees("Bonus draws: 2");
         Play.Click(List + "KindScroll/Kinds/Others");
         Play.Sees("Parasol");
         Play.Click(List + "Clothes/View/List/#0/Button");
         Play.Click(List + "Claim");
+        Play.Sees("Bonus draws: 1");
+        Assert.Equal(1, (p.cloth.TryGetValue(1000301, out OwnedCloth c1000301) ? c1000301.num : 0));
+        Play.Click(List + "Clothes/View/List/#1/Button");
+        Play.Click(List + "Claim");
         Play.Sees("Bonus draws: 0");
         Assert.Equal(50, p.points_diamond);
-        Assert.Equal(1, (p.cloth.TryGetValue(1000301, out OwnedCloth c1000301) ? c1000301.num : 0));
+        Assert.Equal(1, (p.cloth.TryGetValue(1000351, out OwnedCloth c1000351) ? c1000351.num : 0));
         Play.Click(List + "Clothes/View/List/#0/Button");
         Play.Click(List + "Claim");
         Play.Sees("Fill the bar to 100 to claim the reward.");

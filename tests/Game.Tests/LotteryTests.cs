@@ -24,15 +24,23 @@ public class LotteryTests
     }
 
     /// <summary>
-    /// Taps the egg open, then each prize popup, as they come.
+    /// Taps the egg open (under eggAt), then each prize popup (under prizesAt), as they come; how
+    /// many came.
     /// </summary>
-    internal static void OpenTheEgg(string egg)
+    internal static int OpenTheEgg(string egg, string eggAt = Frame, string prizesAt = Panels)
     {
-        Play.Click(Frame + egg);
-        for (int i = 0; i < 12 && Play.Until(() => Play.Shown(Panels + "Loots_Materia(Clone)") || Play.Shown(Panels + "Loots_Cloth(Clone)"), 3); i++)
+        Play.Click(eggAt + egg);
+        int n = 0;
+        for (; n < 12 && Play.Until(() => Prize(prizesAt) != null, 3); n++)
         {
-            Play.Click(Panels + (Play.Shown(Panels + "Loots_Cloth(Clone)") ? "Loots_Cloth(Clone)" : "Loots_Materia(Clone)"), 40);
+            Play.Click(prizesAt + Prize(prizesAt), 40);
         }
+        return n;
+    }
+
+    static string Prize(string at)
+    {
+        return new[] { "Loots_Cloth(Clone)", "Loots_Materia(Clone)", "Loots_diamond_coin(Clone)" }.FirstOrDefault(l => Play.Shown(at + l));
     }
 
     [Fact]
@@ -77,20 +85,27 @@ public class LotteryTests
         Assert.Equal(held + 12, Prizes(p));
     }
 
+    /// <summary>
+    /// A ticket draw shows its prize on the tickets tab; the next paid draw opens an egg of its own.
+    /// </summary>
     [Fact]
     public void TicketDrawsFromItsPool()
     {
         Play.Start();
-        Player p = Play.ToMain(q => q.tickets[4090001] = 1);
+        Player p = Play.ToMain(q => { q.tickets[4090001] = 1; q.freeDraw[2060002] = System.DateTime.Now.AddHours(5); });
         Play.Click(Menu + "Shop");
         Play.Click(Frame + "Tabs/Tab2");
         Play.Sees("Diamond Ticket");
         int held = Prizes(p);
         Play.Click(Frame + "LottertTicketList(Clone)/View/Grid/TicketItem(Clone)/Use");
-        OpenTheEgg("LotteryAnim(Clone)/Tap");
+        Assert.Equal(1, OpenTheEgg("LotteryAnim(Clone)/Tap"));
         Assert.Equal(0, p.tickets[4090001]);
         Assert.Equal(held + 1, Prizes(p));
         Assert.Equal(100, p.diamond);
+        Play.Click(Frame + "Tabs/Tab0");
+        Play.Click(Diamond + "One");
+        Assert.Equal(1, OpenTheEgg("LotteryAnim(Clone)/Tap"));
+        Assert.Equal(90, p.diamond);
     }
 
     /// <summary>

@@ -169,7 +169,7 @@ public class SignTests
 
     /// <summary>
     /// A theme draw of the event without the event's money: paid with the pool's diamonds after
-    /// asking, through the lottery; the theme pool's points and prizes.
+    /// asking, through the lottery; the theme pool's points, the prize it shows and the pool's prizes.
     /// </summary>
     [Fact]
     public void EventThemeDrawIsPaidWithDiamondsWithoutTheEventsMoney()
@@ -185,7 +185,7 @@ public class SignTests
         Assert.Equal(10, p.points_music);
         // every diamond payment counts for the event centre's diamond spender event
         Assert.Equal(20, p.diamond_spent);
-        Play.Click(ev + "LotteryAnim(Clone)/Tap");
+        Assert.Equal(1, LotteryTests.OpenTheEgg("LotteryAnim(Clone)/Tap", ev, ev));
         Play.Click(ev + "Texts/Share");
         Play.Sees("MusicLotteryCloth(Clone)");
         Play.Click(ev + "Exit");

@@ -57,6 +57,15 @@ public class ContestTests
             Assert.Equal(1, p.random_cloth_times);
         }
         Assert.Equal(80, UserPlayer.Instance.Masonry);
+        // the next open shows, checks and takes the second price
+        Play.Click(Pair + "ResetChangeClothes");
+        Assert.Equal("40", PartyTests.Text(Pair + "Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_CoinNum"));
+        Play.Click(Pair + "Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Buy");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(40, p.diamond);
+        }
+        Assert.Equal(40, UserPlayer.Instance.Masonry);
     }
 
     [Fact]

@@ -25,6 +25,7 @@ namespace Game.Match
         private GameObject partSmall;//部件小图
         private GameObject partName;//部件名称
         private GameObject macthCompetitionChange;//刷新弹窗
+        private int price;//刷新价格
         private GameObject matchCrystal;//晶体
         private _PromptInfo promptInfo;//提示信息
 
@@ -372,13 +373,12 @@ namespace Game.Match
         /// </summary>
         void ResetChangeClothes()
         {
-            // The dialog is built only on the first call. The price shown and the price captured
-            // by the Buy listener are fixed at that moment.
-            int price = SetCompetitionDressSmg.PriceChangeRank();
+            // The dialog is built only on the first call; each open shows the price of now, which
+            // the Buy listener checks and takes.
+            price = SetCompetitionDressSmg.PriceChangeRank();
             if (macthCompetitionChange == null)
             {
                 macthCompetitionChange = HttpInitCreat.InitHttpInitCreat("Prefab/Shop/Shop_Refresh_Prompt", transform);
-                GetObject<Text>("RefreshPrompt_ChangeValue_CoinNum", macthCompetitionChange).text = price.ToString();
                 Text text = GetObject<Text>("RefreshPrompt_ConstValue_Font2", macthCompetitionChange);
                 text.fontSize = 45;
                 RectTransform rect = text.GetComponent<RectTransform>();
@@ -412,6 +412,7 @@ namespace Game.Match
             else {
                 macthCompetitionChange.SetActive(true);
             }
+            GetObject<Text>("RefreshPrompt_ChangeValue_CoinNum", macthCompetitionChange).text = price.ToString();
         }
         /// <summary>
         /// 部件放大

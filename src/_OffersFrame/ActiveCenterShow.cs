@@ -262,7 +262,7 @@ namespace _OffersFrame
                     ActiveCenterData data;
                     if (activeDic.TryGetValue(active.Id, out data))
                     {
-                        text_cxt.text = "消耗钻石：";
+                        text_cxt.text = "消耗钻石：" + data.totalMoney;
                     }
                     game.GetChild(4).gameObject.SetActive(false);
                 }

@@ -122,12 +122,13 @@ public class SignTests
     [Fact]
     public void EventCentreShowsTheEventsTheNoticeAndTheNextQuest()
     {
-        Player p = ToMain();
+        Player p = ToMain(q => q.diamond_spent = 30);
         Assert.True(Play.Shown(Menu + "Offers/RedPoint"));
         Play.Click(Menu + "Offers");
         string rows = Panels + "_SpecialOffersView(Clone)/Events/Content/";
         Play.Sees(rows + "Row(Clone)/Text  \"Tasks done: 0/2\"");
         Play.Sees(rows + "Row(Clone)/Text  \"Total recharged: 0\"");
+        Play.Sees(rows + "Row(Clone)/Text  \"消耗钻石：30\"");
         Assert.True(Play.Shown(rows + "Row/RedPoint"));
         Play.Click(rows + "Row/Notice");
         Assert.False(Play.Shown(rows + "Row/RedPoint"));

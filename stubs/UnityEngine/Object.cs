@@ -421,8 +421,10 @@ namespace UnityEngine
             return children[index];
         }
 
+        // Under a destroyed object nothing is made: Unity throws there.
         static Transform NewChild(Transform parent, string name)
         {
+            if (parent.destroyed) throw new NullReferenceException("The object of type 'Transform' has been destroyed but you are still trying to access it.");
             var go = new GameObject(name, parent.isAsset);
             go.m_Transform.Link(parent);
             return go.m_Transform;

@@ -90,14 +90,18 @@ public static class Host
         {
             return false;
         }
-        try
+        // as in Unity, the click reaches every Button of the object that could take it when clicked
+        foreach (Button each in Array.FindAll(button.GetComponents<Button>(), Usable))
         {
-            button.onClick.Invoke();
-        }
-        catch (Exception e)
-        {
-            // as in Unity, a click handler's exception is logged and the game goes on
-            Debug.LogError(e.ToString());
+            try
+            {
+                each.onClick.Invoke();
+            }
+            catch (Exception e)
+            {
+                // as in Unity, a click handler's exception is logged and the game goes on
+                Debug.LogError(e.ToString());
+            }
         }
         return true;
     }

@@ -115,6 +115,11 @@ public class EnterTests
         Talk(3);
         Assert.True(Play.Scene("GameCloth"));
         Play.Click("Canvas/ForeCanvas/PrefabTeachImage(Clone)/Close");
+        // the pointer's dress list; its Back holds the menu's button and the tutorial's
+        Play.Click("Canvas/UI_Root/UI_Interface/Menu/Level1/Dress");
+        Play.Click("Canvas/ForeCanvas/Teach/TeachBackNew(Clone)/Tap");
+        Play.Click("Canvas/UI_Root/UI_Interface/Icons/Back");
+        Play.Sees("Now choose some shoes.");
         Play.Click("Canvas/UI_Root/UI_Interface/AllGroundExit/Exit");
         Play.Sees("Lovely! Now you look ready for the ballroom.", 20);
         Talk(1);

@@ -94,7 +94,8 @@ public class WorkshopTests
         ToWorkshop("Yann", 2);
         Pick("Dress", "Rose Gown");
         Play.Sees("Azure");
-        Play.Click("Canvas/Instantiate/CreatClothMakeDisign(Clone)/CreatClothMake (1)/Select");
+        // typed at the start program, which takes a path with a space whole
+        Program.Run("click Canvas/Instantiate/CreatClothMakeDisign(Clone)/CreatClothMake (1)/Select");
         Play.Click(C + "Make");
         Play.Sees("Azure Gown");
         lock (Play.Server.Sync)

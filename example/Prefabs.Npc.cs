@@ -92,6 +92,46 @@ public static partial class Prefabs
     }
 
     /// <summary>
+    /// The dances tab (DanceItemController: a Dance_Container, blank, a section of DanceSection.csv
+    /// under child 0, with a Dance_Item for ids 1-24; DanceListController opens a tapped dance).
+    /// </summary>
+    [Prefab("Prefab/MainMenu/Dance_List")]
+    static void Dance_List(GameObject go)
+    {
+        Host.Make("Content", go.transform);
+        go.AddComponent<ScrollRect>();
+        go.AddComponent<DanceGame.DanceListController>();
+        go.AddComponent<DanceItemController>();
+    }
+
+    /// <summary>
+    /// A dance of the tab (DanceItem): Dance_Back, the button, with its icon; Text, its name.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/Dance_Item")]
+    static void Dance_Item(GameObject go)
+    {
+        Add<Image>("Dance_Back/iCon", go.transform);
+        go.transform.Find("Dance_Back").gameObject.AddComponent<Button>();
+        Add<Text>("Text", go.transform);
+        go.AddComponent<DanceItem>();
+    }
+
+    /// <summary>
+    /// A tapped dance (DanceInf): Button closes it, Title / 0 its name, Dance_Main/Point_Infomation
+    /// (PointInf: the ten points, those of the dance marked right, lines between them).
+    /// </summary>
+    [Prefab("Prefab/MainMenu/Dance_Infomation")]
+    static void Dance_Infomation(GameObject go)
+    {
+        Add<Button>("Button", go.transform);
+        Add<Text>("Title/Text", go.transform);
+        GameObject points = Host.Make("Dance_Main/Point_Infomation", go.transform);
+        points.AddComponent<OldLineController>();
+        points.AddComponent<PointInf>();
+        go.AddComponent<DanceInf>();
+    }
+
+    /// <summary>
     /// The NPC list (NpcCount): 0 the sort tabs, 1 the grid of cells, 2 "Met: n/m", 3 the favor
     /// button's frame, 4 the met-only switch with its text.
     /// </summary>

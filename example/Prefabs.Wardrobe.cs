@@ -87,6 +87,35 @@ public static partial class Prefabs
     }
 
     /// <summary>
+    /// The suit list's type filter (SuitTypeSelect, added by the list): buttons 0 the back, 1 all,
+    /// 2 none, 3 confirm, 4 exit; a toggle a type (SuitTypeItem) in the grid.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/SuitTypeWindow")]
+    static void SuitTypeWindow(GameObject go)
+    {
+        foreach (string b in new[] { "Back", "AllSelect", "NorSelect", "Select", "Exit" })
+        {
+            Host.Make(b, go.transform).AddComponent<Button>();
+        }
+        Host.Make("Types", go.transform).AddComponent<GridLayoutGroup>();
+    }
+
+    /// <summary>
+    /// The suit list's sort (SuitSortSelect, added by the list): buttons 0 the back, 1 / 2 most /
+    /// least complete first, 3 / 4 earliest / latest first, 5 confirm, 6 exit; the toggle keeps
+    /// only the suits of which a piece is held.
+    /// </summary>
+    [Prefab("Prefab/MainMenu/SuitSortWindow")]
+    static void SuitSortWindow(GameObject go)
+    {
+        foreach (string b in new[] { "Back", "FinishHigh", "FinishLow", "TimeEarly", "TimeLate", "Select", "Exit" })
+        {
+            Host.Make(b, go.transform).AddComponent<Button>();
+        }
+        Host.Make("Held", go.transform).AddComponent<Toggle>();
+    }
+
+    /// <summary>
     /// The blueprint panel (CreatDesignHave): 0 "owned" with its count, 1 recolour mark, 2 restyle mark.
     /// </summary>
     [Prefab("Prefab/Creat/CreatClothDesign")]

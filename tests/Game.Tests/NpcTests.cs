@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using GameServer;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -110,6 +112,29 @@ public class NpcTests
         Play.Click(Plane + "Gen_Info_Plane/Gen_List/#2");
         Play.Sees("Market Talk");
         Play.Sees("Bread costs more since the bridge closed.");
+    }
+
+    /// <summary>
+    /// The dances tab lists the sections of DanceSection.csv; a tapped one shows its name and marks
+    /// its points (the Turn 2-3-4-5, the Bow 1 and 8).
+    /// </summary>
+    [Fact]
+    public void DancesTabShowsADancesPoints()
+    {
+        ToNpcList();
+        Play.Click(Plane + "Gen_Tab/Gen_Dance_Btn");
+        Play.Sees("Curtsy");
+        const string Dances = Plane + "Dance_List(Clone)/Content/";
+        const string Info = Plane + "Dance_Infomation(Clone)/";
+        System.Func<string> marked = () => string.Join(" ", Enumerable.Range(0, 10)
+            .Where(i => Play.Shown(Info + "Dance_Main/Point_Infomation/#" + i + "/Right")).Select(i => i + 1));
+        Play.Click(Dances + "#1/Dance_Item(Clone)/Dance_Back");
+        Assert.Equal("Turn", Play.Find(Info + "Title/Text").GetComponent<Text>().text);
+        Assert.Equal("2 3 4 5", marked());
+        Play.Click(Info + "Button");
+        Play.Click(Dances + "#0/Dance_Item(Clone)/Dance_Back");
+        Assert.Equal("Bow", Play.Find(Info + "Title/Text").GetComponent<Text>().text);
+        Assert.Equal("1 8", marked());
     }
 
     const string Dialog = HubTests.Panels + "Dialogs_Task_Plane(Clone)/Words/Next";

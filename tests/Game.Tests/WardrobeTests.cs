@@ -179,4 +179,33 @@ public class WardrobeTests
             Assert.Equal(new[] { 1100001 }, p.suit_award);
         }
     }
+
+    /// <summary>
+    /// The suit list's sort and type filter: least complete first puts Moonlit Knight (1/5) before
+    /// Spring Waltz (6/6); the Fantasy type alone leaves Moonlit Knight, all types but it Spring Waltz.
+    /// </summary>
+    [Fact]
+    public void SuitListSortsAndFiltersByType()
+    {
+        ToMain(null, 1000112, 1000133, 1000183, 1000212, 1000241, 1000271, 1000143);
+        Play.Click(HubTests.Menu + "Materia");
+        const string List = HubTests.Panels + "MateriaSuit(Clone)/SuitEntmy(Clone)/";
+        Func<string> suits = () => string.Join(", ", Play.Find(List + "Scroll/Grid").GetComponentsInChildren<Text>().Where(t => t.name == "Name").Select(t => t.text));
+        Play.Sees("1/5");
+        Assert.Equal("Spring Waltz, Moonlit Knight", suits());
+        Play.Click(List + "TypeSort");
+        Play.Click(List + "SuitSortWindow(Clone)/FinishLow");
+        Play.Click(List + "SuitSortWindow(Clone)/Select");
+        Assert.Equal("Moonlit Knight, Spring Waltz", suits());
+        Play.Click(List + "TypeLine");
+        Play.Sees("Fantasy");
+        Play.Click(List + "SuitTypeWindow(Clone)/Types/#1");
+        Play.Click(List + "SuitTypeWindow(Clone)/Select");
+        Assert.Equal("Moonlit Knight", suits());
+        // it opens again with every type on
+        Play.Click(List + "TypeLine");
+        Play.Click(List + "SuitTypeWindow(Clone)/Types/#1");
+        Play.Click(List + "SuitTypeWindow(Clone)/Select");
+        Assert.Equal("Spring Waltz", suits());
+    }
 }

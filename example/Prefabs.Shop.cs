@@ -112,6 +112,20 @@ public static partial class Prefabs
     }
 
     /// <summary>
+    /// The shop's refresh info (ShopTimeRefresh opens it): 3 its text, 5 close.
+    /// </summary>
+    [Prefab("Prefab/Shop/UIWindownsShopInfoPrompt")]
+    static void UIWindownsShopInfoPrompt(GameObject go)
+    {
+        Host.Make("Mask", go.transform);
+        Host.Make("Back", go.transform);
+        Host.Make("Title", go.transform);
+        Txt("Text", go.transform).text = "The goods on offer change when the timer runs out. Refresh changes them at once for diamonds.";
+        Host.Make("Frame", go.transform);
+        Btn("Close", go.transform);
+    }
+
+    /// <summary>
     /// One goods cell: child 1 the button with the icon (its child the blueprint mark), price,
     /// name, currency, sold-out mark, count (6) and stars (7).
     /// </summary>
@@ -408,6 +422,43 @@ public static partial class Prefabs
         Btn("Tag", go.transform);
         Btn("Rarity", go.transform);
         Btn("Filter", go.transform);
+    }
+
+    /// <summary>
+    /// The prize list's filter (SearouUIPanle): 1 the name (its placeholder at 0/0, clear at 1), 2 the
+    /// natures (title, then the ten by nature name), 3 the tags (title, 1/0 the 38 by language id in
+    /// SearouUIPanle.GetIndex's order, 32 plant, each with its mark at 1), 4 clear, 5 OK, 6 close, 7 the
+    /// saved notice.
+    /// </summary>
+    [Prefab("Prefab/Party/SearouUIPanle")]
+    static void SearouUIPanle(GameObject go)
+    {
+        go.AddComponent<Canvas>();
+        Host.Make("Back", go.transform);
+        GameObject name = Host.Make("Name", go.transform);
+        Txt("Placeholder", Host.Make("Input", name.transform).AddComponent<InputField>().transform);
+        Btn("Clear", name.transform);
+        GameObject natures = Host.Make("Natures", go.transform);
+        Txt("Title", natures.transform);
+        foreach (string nature in new[] { "sexy", "pure", "lively", "grace", "gorgeous", "simple", "mature", "lovely", "warm", "cool" })
+        {
+            LabelBtn(nature, natures.transform).gameObject.AddComponent<Image>().sprite = Resources.Load<Sprite>("UI/Searou/1_sousuo_3");
+        }
+        GameObject tags = Host.Make("Tags", go.transform);
+        Txt("Title", tags.transform);
+        GameObject list = Host.Make("Scroll/List", tags.transform);
+        foreach (string tag in new[] { "20160", "20161", "20162", "20163", "20164", "20165", "20166", "20167", "20168", "20169",
+            "20184", "20191", "20194", "20195", "20201", "20202", "20203", "20204", "20205", "20206", "20207", "20208", "20209",
+            "20210", "20212", "20213", "20214", "20215", "20247", "20250", "60013", "60015", "60014", "60208", "60209", "60210",
+            "60211", "60212" })
+        {
+            Img("Mark", LabelBtn(tag, list.transform).transform);
+        }
+        LabelBtn("Clear", go.transform);
+        LabelBtn("OK", go.transform);
+        Btn("Close", go.transform);
+        Host.Make("Saved", go.transform).SetActive(false);
+        go.AddComponent<View.Party.SearouUIPanle>();
     }
 
     /// <summary>

@@ -138,6 +138,34 @@ public class LotteryTests
         Assert.Equal(50, p.points_diamond);
     }
 
+    /// <summary>
+    /// The prize list's filter: the tag White leaves the parasol of the two prizes under Others, the
+    /// nature Pure (White taken off) the falling petals.
+    /// </summary>
+    [Fact]
+    public void PrizeListFilterShowsWhatMatches()
+    {
+        const string List = Frame + "MusicLotteryCloth(Clone)/";
+        const string Filter = List + "SearouUIPanle(Clone)/";
+        Play.Start();
+        Play.ToMain();
+        Play.Click(Menu + "Shop");
+        Play.Click(Diamond + "Draws/Box/Prizes");
+        Play.Click(List + "KindScroll/Kinds/Others");
+        Play.Click(List + "Filter");
+        Play.Click(Filter + "Tags/Scroll/List/20161");
+        Play.Click(Filter + "OK", 90);
+        Assert.False(Play.Shown(Filter));
+        Play.Sees("Parasol");
+        Assert.DoesNotContain("Falling Petals", Play.Screen());
+        Play.Click(List + "Filter");
+        Play.Click(Filter + "Tags/Scroll/List/20161");
+        Play.Click(Filter + "Natures/pure");
+        Play.Click(Filter + "OK", 90);
+        Play.Sees("Falling Petals");
+        Assert.DoesNotContain("Parasol", Play.Screen());
+    }
+
     [Fact]
     public void MaterialListShowsWhatIsHeld()
     {

@@ -85,6 +85,32 @@ public class ShopTests
     }
 
     /// <summary>
+    /// The refresh info of Jean's shop, then of Lisette's boutique: its text, closed by its button.
+    /// </summary>
+    [Fact]
+    public void RefreshInfoShowsItsTextAndCloses()
+    {
+        const string Text = "The goods on offer change when the timer runs out.";
+        // the tip layer (GameObjectDont's 2/5)
+        const string Info = "GameObjectDont/#2/#5/UIWindownsShopInfoPrompt(Clone)/";
+        Play.Start();
+        Play.ToMain();
+        OpenJeansShop();
+        Play.Click(Shop + "Shop_Time(Clone)/Info");
+        Play.Sees(Text);
+        Play.Click(Info + "Close");
+        Assert.DoesNotContain(Text, Play.Screen());
+        Play.Click(Shop + "Shop_Goods(Clone)/Panel/Exit");
+        Play.Click(Panels + "Shop(Clone)/Lisette");
+        Play.Click(Panels + "Shop(Clone)/Select/Options/Option2");
+        Play.Sees("Lisette's Boutique");
+        Play.Click(Shop + "Shop_Time(Clone)/Info");
+        Play.Sees(Text);
+        Play.Click(Info + "Close");
+        Assert.DoesNotContain(Text, Play.Screen());
+    }
+
+    /// <summary>
     /// Silk thread (5 for 500 coins) is bought; round glasses (6000) with the 4500 coins left are refused
     /// by the server. Earrings got at Yann's exchange (30 diamonds) are in the dressing room at once.
     /// </summary>

@@ -140,7 +140,7 @@ public class LotteryTests
 
     /// <summary>
     /// The prize list's filter: the tag White leaves the parasol of the two prizes under Others, the
-    /// nature Pure (White taken off) the falling petals.
+    /// nature Pure (White taken off) the falling petals; Clear unmarks the tags.
     /// </summary>
     [Fact]
     public void PrizeListFilterShowsWhatMatches()
@@ -164,6 +164,11 @@ public class LotteryTests
         Play.Click(Filter + "OK", 90);
         Play.Sees("Falling Petals");
         Assert.DoesNotContain("Parasol", Play.Screen());
+        // Clear takes every chosen tag's mark off (Plant, the last of GetIndex's cases)
+        Play.Click(List + "Filter");
+        Play.Click(Filter + "Tags/Scroll/List/60014");
+        Play.Click(Filter + "Clear");
+        Assert.False(Play.Find(Filter + "Tags/Scroll/List/60014/#1").GetComponent<UnityEngine.UI.Image>().enabled);
     }
 
     [Fact]

@@ -317,7 +317,6 @@ namespace View.Party
 
         /// <summary>
         /// Maps a tag ID to its child index. Unknown IDs return 0 and so affect the first tag.
-        /// Index 32 is never produced, and 60014 gives 38, past the 38 children (0-37).
         /// </summary>
         int GetIndex(int value)
         {
@@ -436,7 +435,7 @@ namespace View.Party
                     index = 37;
                     break;
                 case 60014:
-                    index = 38;
+                    index = 32;
                     break;
                 default:
 

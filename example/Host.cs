@@ -127,8 +127,8 @@ public static class Host
 
     /// <summary>
     /// Drags the object at a path by dx, dy pixels as the event system does: the nearest object up
-    /// from it that handles a drag (a ScrollRect moves its content) gets the begin, the drag and
-    /// the end of it; false when it is hidden or nothing there takes a drag.
+    /// from it that handles a drag (a ScrollRect moves its content, a Slider its value) gets the
+    /// begin, the drag and the end of it; false when it is hidden or nothing there takes a drag.
     /// </summary>
     public static bool Drag(string path, float dx, float dy)
     {
@@ -193,7 +193,7 @@ public static class Host
     }
 
     /// <summary>
-    /// Every active object that shows a text or takes a click or typing, with its path.
+    /// Every active object that shows a text or takes a click, typing or a slider's drag, with its path.
     /// </summary>
     public static string Show()
     {
@@ -224,6 +224,10 @@ public static class Host
             foreach (Toggle t in go.GetComponents<Toggle>())
             {
                 parts.Add((t.isOn ? "[toggle on" : "[toggle off") + (Usable(t) ? "]" : ", disabled]"));
+            }
+            foreach (Slider s in go.GetComponents<Slider>())
+            {
+                parts.Add("[slider " + s.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "]");
             }
             if (parts.Count > 0)
             {

@@ -201,6 +201,37 @@ public static partial class Prefabs
     }
 
     /// <summary>
+    /// The options page: 0: 0 music, 1 sound (1 each its slider, 400 wide), 2 the name buttons
+    /// (Magda's, the player's: 1 her name), 3 the three text speeds.
+    /// </summary>
+    [Prefab("Prefab/PlayerInfo/PalyerOptionsPlane")]
+    static void PalyerOptionsPlane(GameObject go)
+    {
+        GameObject options = Host.Make("Options", go.transform);
+        foreach (string name in new[] { "Music", "Sound" })
+        {
+            GameObject row = Host.Make(name, options.transform);
+            Host.Make("Label", row.transform).AddComponent<Text>().text = name;
+            GameObject slider = Host.Make("Slider", row.transform);
+            ((RectTransform)slider.transform).sizeDelta = new Vector2(400, 40);
+            slider.AddComponent<Slider>();
+        }
+        GameObject names = Host.Make("Names", options.transform);
+        foreach (string name in new[] { "Magda", "Player" })
+        {
+            GameObject button = Host.Make(name, names.transform);
+            button.AddComponent<Button>();
+            Host.Make("Back", button.transform);
+            Host.Make("Name", button.transform).AddComponent<Text>().text = name;
+        }
+        GameObject speeds = Host.Make("Speeds", options.transform);
+        foreach (string name in new[] { "Slow", "Normal", "Fast" })
+        {
+            Host.Make(name, speeds.transform).AddComponent<Button>();
+        }
+    }
+
+    /// <summary>
     /// The team's pages (UIWindowTeam): 1 the page (a click turns it), 2 close, 3 the gift (last page).
     /// </summary>
     [Prefab("Prefab/PlayerInfo/UIWindowTeamLv2")]

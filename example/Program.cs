@@ -17,8 +17,8 @@ public static class Program
         "  type <path> <text>  type a text into the shown input field at an object path (a path\n" +
         "                      with no space: #n names the child at index n, from 0)\n" +
         "  drag <path> <dx> <dy>\n" +
-        "                      drag the scroll view (or object) at an object path by dx, dy pixels\n" +
-        "  show                list the open objects with their texts, buttons and inputs\n" +
+        "                      drag the scroll view, slider (or object) at an object path by dx, dy pixels\n" +
+        "  show                list the open objects with their texts, buttons, inputs and sliders\n" +
         "  open <path>         show a hidden object, as in the editor (the dev login panel:\n" +
         "                      open Canvas/BackGround/LoginRegist)\n" +
         "  quit";

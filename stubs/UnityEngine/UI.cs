@@ -264,7 +264,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         public class SliderEvent : UnityEvent<float> { }
 
@@ -276,6 +276,13 @@ namespace UnityEngine.UI
         {
             get { return m_Value; }
             set { if (m_Value == value) return; m_Value = value; onValueChanged.Invoke(value); }
+        }
+
+        /// A drag of the handle moves the value (0 at the left end, 1 at the right) by the pointer's sideways movement over the slider's width.
+        public void OnDrag(PointerEventData eventData)
+        {
+            float width = ((RectTransform)transform).sizeDelta.x;
+            if (width > 0) value = Math.Clamp(value + eventData.delta.x / width, 0f, 1f);
         }
     }
 

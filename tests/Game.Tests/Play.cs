@@ -48,7 +48,7 @@ public static class Play
         EngineHost.Reset();
         // What a new run starts with (the game's state outlives a sign-in in one run): nothing
         // worn, the dressing room opens for the player's own outfit, no party outfit kept, no
-        // party is played.
+        // party is played, the dialogs name Magda at the slowest text speed.
         if (PartModleData.instance != null)
         {
             PartModleData.instance.ClearWear();
@@ -56,6 +56,8 @@ public static class Play
         PartModleData.Init();
         UserPlayer.Instance.ClothDanceList = new List<Game.ModleMate.ClothModle>();
         Game.Logic.DanceLogic.Instance.ClearCurrDance();
+        UserPlayer.Instance.playerName = false;
+        UserPlayer.Instance.wordSpeed = 0;
         Server = new Server(Server.DefaultPort, null, accounts);
         Server.Start();
         Scenes.Start();

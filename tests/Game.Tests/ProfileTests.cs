@@ -12,6 +12,7 @@ public class ProfileTests
     public const string Frame = "ForeCanvas/PartyMainBack/Player_Infomation/FrameBackPlane(Clone)/";
     public const string Info = Frame + "PalyerInfoPlan(Clone)/";
     const string Popup = Info + "ChangeUserName(Clone)/";
+    const string Options = Frame + "PalyerOptionsPlane(Clone)/Options/";
 
     /// <summary>
     /// The yes button of the purchase prompt open now.
@@ -185,6 +186,29 @@ public class ProfileTests
         Assert.Equal(1000 - 20 - 40 - 60, p.diamond);
         Play.Click(Bar + "Power/Add");
         Play.Sees("No power purchases left today.");
+    }
+
+    /// <summary>
+    /// The options tab: with the player's own name chosen the trade's talk names her (Magda before);
+    /// the sound dragged down is kept for the next start.
+    /// </summary>
+    [Fact]
+    public void OptionsPutThePlayersNameInTheDialogsAndKeepTheVolume()
+    {
+        ToInfo();
+        Play.Click(Frame + "Tabs/Tab2");
+        Play.Sees(Options + "Names/Player/Name  \"Ann\"");
+        Play.Click(Options + "Names/Player");
+        Play.Sees(Options + "Names/Player  [button, disabled]");
+        Play.Drag(Options + "Sound/Slider", -100, 0);
+        Play.Sees(Options + "Sound/Slider  [slider 0.75]");
+        Assert.Equal(0.75f, UnityEngine.PlayerPrefs.GetFloat("m_audio"));
+        Play.Click(Frame + "Exit");
+        Play.Click(HubTests.Menu + "Trade");
+        Play.Sees("rumours");
+        Play.Click(HubTests.Panels + "Dialogs_Task_Plane(Clone)/Words/Next");
+        Play.Sees("Let me see what you want.");
+        Play.Sees("Left/Name  \"Ann\"");
     }
 
     [Fact]

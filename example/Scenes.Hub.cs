@@ -111,7 +111,8 @@ public static partial class Scenes
     /// <summary>
     /// PlayerInfo's texts in order name, level, coins, diamonds, power (its parent's child 0 the
     /// bar), VIP (its parent hidden at VIP 0); buttons: the name plate, add coins, add diamonds,
-    /// add power, the head (player info); child 5 the effect, child 6 the head picture.
+    /// add power, the head (player info); child 5 the effect, child 6 the head picture. Its buttons
+    /// click with sound 17 (SoundAdder; the tag is the sound's number).
     /// </summary>
     static void TopBar(GameObject bar)
     {
@@ -135,5 +136,10 @@ public static partial class Scenes
         head.AddComponent<Button>();
         Host.Make("Vip/Value", bar.transform).AddComponent<Text>();
         bar.AddComponent<PlayerInfo>();
+        foreach (Button button in bar.GetComponentsInChildren<Button>(true))
+        {
+            button.gameObject.tag = "17";
+        }
+        Host.Set(bar.AddComponent<SoundAdder>(), "trans", new[] { bar.transform });
     }
 }

@@ -47,7 +47,7 @@ public class PlayerOptionsPlane : PlayerInfoBase, IPlayerInfo
             audioslider.value = PlaySounds.Instance.gameObject.GetComponent<AudioSource>().volume;
 
             Slider musicslider = game.transform.GetChild(0).GetChild(0).GetChild(1).GetComponent<Slider>();
-            musicslider.value = PlaySounds.musicvol;
+            musicslider.value = PlaySounds.Instance.back_audioSource.volume;
 
             // GetComponentsInChildren returns buttons in hierarchy order, so the child order must
             // match the stored indices.

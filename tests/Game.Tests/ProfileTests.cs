@@ -190,7 +190,7 @@ public class ProfileTests
 
     /// <summary>
     /// The options tab: with the player's own name chosen the trade's talk names her (Magda before);
-    /// the sound dragged down is kept for the next start.
+    /// the music dragged down is kept for the next start.
     /// </summary>
     [Fact]
     public void OptionsPutThePlayersNameInTheDialogsAndKeepTheVolume()
@@ -200,9 +200,9 @@ public class ProfileTests
         Play.Sees(Options + "Names/Player/Name  \"Ann\"");
         Play.Click(Options + "Names/Player");
         Play.Sees(Options + "Names/Player  [button, disabled]");
-        Play.Drag(Options + "Sound/Slider", -100, 0);
-        Play.Sees(Options + "Sound/Slider  [slider 0.75]");
-        Assert.Equal(0.75f, UnityEngine.PlayerPrefs.GetFloat("m_audio"));
+        Play.Drag(Options + "Music/Slider", -100, 0);
+        Play.Sees(Options + "Music/Slider  [slider 0.25]");
+        Assert.Equal(0.25f, UnityEngine.PlayerPrefs.GetFloat("bg_audio"));
         Play.Click(Frame + "Exit");
         Play.Click(HubTests.Menu + "Trade");
         Play.Sees("rumours");

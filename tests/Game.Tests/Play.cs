@@ -48,7 +48,8 @@ public static class Play
         EngineHost.Reset();
         // What a new run starts with (the game's state outlives a sign-in in one run): nothing
         // worn, the dressing room opens for the player's own outfit, no party outfit kept, no
-        // party is played, the dialogs name Magda at the slowest text speed.
+        // party is played, the dialogs name Magda at the slowest text speed, no trade's opening
+        // talk was heard.
         if (PartModleData.instance != null)
         {
             PartModleData.instance.ClearWear();
@@ -58,6 +59,7 @@ public static class Play
         Game.Logic.DanceLogic.Instance.ClearCurrDance();
         UserPlayer.Instance.playerName = false;
         UserPlayer.Instance.wordSpeed = 0;
+        TradeVersion.mdicTradeVersion = null;
         Server = new Server(Server.DefaultPort, null, accounts);
         Server.Start();
         Scenes.Start();

@@ -211,7 +211,7 @@ public static partial class Prefabs
         foreach (string name in new[] { "Music", "Sound" })
         {
             GameObject row = Host.Make(name, options.transform);
-            Host.Make("Label", row.transform).AddComponent<Text>().text = name;
+            Txt("Label", row.transform).text = name;
             GameObject slider = Host.Make("Slider", row.transform);
             ((RectTransform)slider.transform).sizeDelta = new Vector2(400, 40);
             slider.AddComponent<Slider>();
@@ -219,15 +219,14 @@ public static partial class Prefabs
         GameObject names = Host.Make("Names", options.transform);
         foreach (string name in new[] { "Magda", "Player" })
         {
-            GameObject button = Host.Make(name, names.transform);
-            button.AddComponent<Button>();
+            Button button = Btn(name, names.transform);
             Host.Make("Back", button.transform);
-            Host.Make("Name", button.transform).AddComponent<Text>().text = name;
+            Txt("Name", button.transform).text = name;
         }
         GameObject speeds = Host.Make("Speeds", options.transform);
         foreach (string name in new[] { "Slow", "Normal", "Fast" })
         {
-            Host.Make(name, speeds.transform).AddComponent<Button>();
+            Btn(name, speeds.transform);
         }
     }
 

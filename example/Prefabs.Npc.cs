@@ -110,8 +110,8 @@ public static partial class Prefabs
     [Prefab("Prefab/MainMenu/Dance_Item")]
     static void Dance_Item(GameObject go)
     {
-        Add<Image>("Dance_Back/iCon", go.transform);
-        go.transform.Find("Dance_Back").gameObject.AddComponent<Button>();
+        Btn("Dance_Back", go.transform);
+        Img("Dance_Back/iCon", go.transform);
         Add<Text>("Text", go.transform);
         go.AddComponent<DanceItem>();
     }

@@ -95,7 +95,7 @@ public static partial class Prefabs
     {
         foreach (string b in new[] { "Back", "AllSelect", "NorSelect", "Select", "Exit" })
         {
-            Host.Make(b, go.transform).AddComponent<Button>();
+            Btn(b, go.transform);
         }
         Host.Make("Types", go.transform).AddComponent<GridLayoutGroup>();
     }
@@ -110,7 +110,7 @@ public static partial class Prefabs
     {
         foreach (string b in new[] { "Back", "FinishHigh", "FinishLow", "TimeEarly", "TimeLate", "Select", "Exit" })
         {
-            Host.Make(b, go.transform).AddComponent<Button>();
+            Btn(b, go.transform);
         }
         Host.Make("Held", go.transform).AddComponent<Toggle>();
     }

@@ -47,14 +47,18 @@ public static class Play
         EngineHost.ShowLogs = System.Environment.GetEnvironmentVariable("GAME_LOGS") == "1";
         EngineHost.Reset();
         // What a new run starts with (the game's state outlives a sign-in in one run): nothing
-        // worn, the dressing room opens for the player's own outfit, no party outfit kept, no
-        // party is played, the dialogs name Magda at the slowest text speed, no trade's opening
-        // talk was heard.
+        // worn, no cloth held, the dressing room opens for the player's own outfit, no party outfit
+        // kept, no party is played, the dialogs name Magda at the slowest text speed, no trade's
+        // opening talk was heard.
         if (PartModleData.instance != null)
         {
             PartModleData.instance.ClearWear();
         }
         PartModleData.Init();
+        foreach (int id in UserPlayer.Instance.ClothPlayerList.ToArray())
+        {
+            UserPlayer.Instance.listClothesUpdata(id, 0, false);
+        }
         UserPlayer.Instance.ClothDanceList = new List<Game.ModleMate.ClothModle>();
         Game.Logic.DanceLogic.Instance.ClearCurrDance();
         UserPlayer.Instance.playerName = false;

@@ -181,20 +181,30 @@ public class WardrobeTests
     }
 
     /// <summary>
-    /// The suit list's sort and type filter: least complete first puts Moonlit Knight (1/5) before
-    /// Spring Waltz (6/6); the Fantasy type alone leaves Moonlit Knight, all types but it Spring Waltz.
+    /// The suit list's sort and type filter: least complete first puts Moonlit Knight (0/5) before
+    /// Spring Waltz (6/6), held only leaves Spring Waltz; the Fantasy type alone leaves Moonlit Knight,
+    /// all types but it Spring Waltz.
     /// </summary>
     [Fact]
     public void SuitListSortsAndFiltersByType()
     {
-        ToMain(null, 1000112, 1000133, 1000183, 1000212, 1000241, 1000271, 1000143);
+        ToMain(null, 1000112, 1000133, 1000183, 1000212, 1000241, 1000271);
         Play.Click(HubTests.Menu + "Materia");
         const string List = HubTests.Panels + "MateriaSuit(Clone)/SuitEntmy(Clone)/";
         Func<string> suits = () => string.Join(", ", Play.Find(List + "Scroll/Grid").GetComponentsInChildren<Text>().Where(t => t.name == "Name").Select(t => t.text));
-        Play.Sees("1/5");
+        Play.Sees("0/5");
         Assert.Equal("Spring Waltz, Moonlit Knight", suits());
         Play.Click(List + "TypeSort");
         Play.Click(List + "SuitSortWindow(Clone)/FinishLow");
+        Play.Click(List + "SuitSortWindow(Clone)/Select");
+        Assert.Equal("Moonlit Knight, Spring Waltz", suits());
+        // held only, then taken back: both suits again, in the order chosen
+        Play.Click(List + "TypeSort");
+        Play.Click(List + "SuitSortWindow(Clone)/Held");
+        Play.Click(List + "SuitSortWindow(Clone)/Select");
+        Assert.Equal("Spring Waltz", suits());
+        Play.Click(List + "TypeSort");
+        Play.Click(List + "SuitSortWindow(Clone)/Held");
         Play.Click(List + "SuitSortWindow(Clone)/Select");
         Assert.Equal("Moonlit Knight, Spring Waltz", suits());
         Play.Click(List + "TypeLine");
@@ -207,5 +217,9 @@ public class WardrobeTests
         Play.Click(List + "SuitTypeWindow(Clone)/Types/#1");
         Play.Click(List + "SuitTypeWindow(Clone)/Select");
         Assert.Equal("Spring Waltz", suits());
+        // every type again keeps the sort
+        Play.Click(List + "TypeLine");
+        Play.Click(List + "SuitTypeWindow(Clone)/Select");
+        Assert.Equal("Moonlit Knight, Spring Waltz", suits());
     }
 }

@@ -26,6 +26,13 @@ namespace Main.SuitSpace
         /// </summary>
         private Dictionary<int, int> dicAward = new Dictionary<int, int>();
         private int selectNum;
+        /// <summary>
+        /// The choices last made in the type and sort windows; null types = every type, sortFinish -1 = no sort yet.
+        /// </summary>
+        private List<string> listLineType;
+        private int sortFinish = -1;
+        private int sortTime;
+        private bool sortShow;
 
         public string[] ArraySuitType
         {
@@ -55,6 +62,13 @@ namespace Main.SuitSpace
         /// </summary>
         public void ResetSuitList()
         {
+            // A list that wakes (none listens yet) starts with no choices, as its new windows show none.
+            if (EventSuitSelect == null)
+            {
+                listLineType = null;
+                sortFinish = -1;
+                sortShow = false;
+            }
             listSuit.Clear();
             SuitModleMgr mgr = SuitModleMgr.Instance;
             List<int> keys = mgr.SuitKeys;
@@ -80,13 +94,12 @@ namespace Main.SuitSpace
         /// </summary>
         public void LineSuit(List<int> line)
         {
-            ResetSuitList();
-            List<string> types = new List<string>();
+            listLineType = new List<string>();
             for (int i = 0; i < line.Count; i++)
             {
-                types.Add(arraySuitType[line[i]]);
+                listLineType.Add(arraySuitType[line[i]]);
             }
-            listSuit.RemoveAll(suit => !types.Contains(suit.mType));
+            ChoiceSuit();
         }
 
         /// <summary>
@@ -95,16 +108,37 @@ namespace Main.SuitSpace
         /// </summary>
         public void SortSuit(int finish, int time, bool isShow)
         {
-            if (isShow)
+            sortFinish = finish;
+            sortTime = time;
+            sortShow = isShow;
+            ChoiceSuit();
+        }
+
+        /// <summary>
+        /// 全部套装, narrowed to the types and the held-only last chosen, in the order last chosen
+        /// (table order before any sort).
+        /// </summary>
+        private void ChoiceSuit()
+        {
+            ResetSuitList();
+            if (listLineType != null)
+            {
+                listSuit.RemoveAll(suit => !listLineType.Contains(suit.mType));
+            }
+            if (sortShow)
             {
                 listSuit.RemoveAll(suit => suit.nFinishNum <= 0);
             }
+            if (sortFinish < 0)
+            {
+                return;
+            }
             listSuit.Sort((a, b) =>
             {
-                int order = finish == 0 ? b.nFinish.CompareTo(a.nFinish) : a.nFinish.CompareTo(b.nFinish);
+                int order = sortFinish == 0 ? b.nFinish.CompareTo(a.nFinish) : a.nFinish.CompareTo(b.nFinish);
                 if (order == 0)
                 {
-                    order = time == 0 ? a.id.CompareTo(b.id) : b.id.CompareTo(a.id);
+                    order = sortTime == 0 ? a.id.CompareTo(b.id) : b.id.CompareTo(a.id);
                 }
                 return order;
             });

@@ -93,8 +93,8 @@ namespace Accounts
             player.Current_exp = curr_exp;
 
             // Each frame is 4% of the level's requirement, so 500 gives 20 points per frame. If
-            // up_exp is under 25, up becomes 0 and the bar advances by nothing.
-            int up = (int)( up_exp * 0.04f );
+            // up_exp is under 25, the step is kept at 1 point.
+            int up = Mathf.Max( 1, (int)( up_exp * 0.04f ) );
 
             while ( true )
             {
@@ -125,7 +125,7 @@ namespace Accounts
                     }
                     else
                     {
-                        current_exp += (int)( 0.04f * up_exp );
+                        current_exp += up;
                         exp_bar.fillAmount += 0.04f;
                     }
                 }

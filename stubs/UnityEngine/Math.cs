@@ -141,6 +141,7 @@ namespace UnityEngine
     public struct Mathf
     {
         public static int Abs(int value) { return Math.Abs(value); }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
     }
 
     public static class Random

@@ -136,7 +136,7 @@ public class AssetsBundleManage : Singleton<AssetsBundleManage>
         }
         // Reset on every call so a fallback to the streaming path does not carry over to the next
         // bundle.
-        mDataPath = AssetsBundleManage.PATH_PERSISTENT_DATAPATH.Replace("file:///", string.Empty);
+        mDataPath = AssetsBundleManage.PATH_PERSISTENT_DATAPATH.Replace("file://", string.Empty);
 
     }
     private Sprite LoadRecAbundle(Image _Img, string path, string _Name)

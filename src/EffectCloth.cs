@@ -267,7 +267,7 @@ public class EffectCloth : MonoBehaviour
         GameObject ret = null;
         if (path == null)
         {
-            path = AssetsBundleManage.PATH_PERSISTENT_DATAPATH.Replace("file:///", string.Empty) + "AbundEffect/";
+            path = AssetsBundleManage.PATH_PERSISTENT_DATAPATH.Replace("file://", string.Empty) + "AbundEffect/";
         }
         LoadShareEft();
         // A name such as "Eft_Cloth_<n>.prefab" goes to bundle clotheft(n/250): n 520 gives

@@ -103,10 +103,10 @@ public class CreatClothColor : MonoBehaviour, IHttpCreat{
         eNatureValue eNatureV = eNatureValue.eNatureNone;
         // Each of the five sorted natures is compared with the same nature on the source item: a
         // higher star count wins, and on equal stars the score breaks the tie. If star and score
-        // are both equal, the value stays at whatever an earlier nature set, because eNatureV is
-        // not reset inside the loop.
+        // are both equal, the value is eNatureNone, because eNatureV is reset for each nature.
         for (int i = 0; i < 5; ++i)
         {
+            eNatureV = eNatureValue.eNatureNone;
             Nature mNature = mCloth.GetNatureSort(i);
 
             int star = mCloth2.GetNatureStar(mNature.EnumNature);

@@ -209,7 +209,10 @@ public class CreatClothDesign : MonoBehaviour, IHttpCreat {
         bool isPart = Singleton<ClothColorMgr<PartMgr>>.Instance.ClothColorIdGet(mIcon.id) == null ? false : true;
         Debug.Log("mIcon Num = " + mIcon.Num);
 
-        mCreatDesignHave.ResetHaveClothNum(mIcon.Num.ToString(),isEft,isPart);
+        if (mCreatDesignHave != null)
+        {
+            mCreatDesignHave.ResetHaveClothNum(mIcon.Num.ToString(),isEft,isPart);
+        }
 
     }
 
@@ -303,6 +306,10 @@ public class CreatClothDesign : MonoBehaviour, IHttpCreat {
         yield return HttpLoop.waitFDS;
         GameObject game = HttpInitCreat.InitHttpInitCreat("Prefab/Creat/CreatClothDesign", mParent, Vector3.zero, 0);
         mCreatDesignHave = game.GetComponent<CreatDesignHave>();
+        if (mCurrIcon != null)
+        {
+            SelIconModle(mCurrIcon);
+        }
 
         yield return HttpLoop.waitFDS;
         HttpInitCreat.InitHttpInitCreat("Prefab/Creat/ShowClothStar", mParent, new Vector3(0f, 720f, 0f), 0);

@@ -68,12 +68,12 @@ public class CreatClothRecover:MonoBehaviour,IHttpCreat
         mCreatEnchant.interactable = true;
         int mType = mIcon.kindId;
         // This maps kind 31 to 5, while CostEnchantGet maps 31 to 6 and HttpCreatSend passes the
-        // raw kind. The shown price can therefore differ from the amount charged.
+        // raw kind. The shown price is looked up with the raw kind so it matches the amount charged.
         if (mType == 31)
         {
             mType = 5;
         }
-        int cost = mEnchantMgr.CostEnchantGet(mType);
+        int cost = mEnchantMgr.CostEnchantGet(mIcon.kindId);
         Singleton<EventDispatch>.Instance.TriggerEvent<eCostType, int>("CreatCostMoney", eCostType.CostGold, cost);
 
         Game.ModleMate.ClothModle mCloth = Singleton<Game.ModleMate.ClothModleMgr>.Instance.ClothIdToClothModleGet(mIcon.id);
@@ -570,13 +570,13 @@ public class CreatClothRecover:MonoBehaviour,IHttpCreat
             Destroy(game);
             OneRecover(true);
         });
-        // Cancelling leaves isRecover at 1, so OnClickShowAllMaterial will not start a bulk
-        // request until another reply resets it.
+        // Cancelling resets isRecover to 0, so OnClickShowAllMaterial can start a bulk request.
         buy2.onClick.AddListener(() => {
             buy1.onClick.RemoveAllListeners();
             buy2.onClick.RemoveAllListeners();
             Destroy(game);
             mCreatChangeMgr.GameFore.SetActive(false);
+            isRecover = 0;
         });
     }
     private void OneRecover(bool isRecover)

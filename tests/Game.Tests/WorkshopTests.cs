@@ -136,7 +136,7 @@ public class WorkshopTests
     [Fact]
     public void TakeSpareClothesApartForMaterials()
     {
-        Player p = WardrobeTests.ToMain(q => q.AddCloth(1000161, 2), 1000161);
+        Player p = WardrobeTests.ToMain(q => { q.AddCloth(1000161, 2); q.AddCloth(1000131, 1); }, 1000161, 1000131);
         ToWorkshop("Zoe", 2);
         Pick("Trousers", "Denim Trousers");
         Play.Click(C + "Make");
@@ -149,6 +149,11 @@ public class WorkshopTests
             Assert.Equal(1, p.MaterialNum(4003004));
             Assert.Equal(4900, p.coin);
         }
+        // a spare Rose Gown, the last of its team held, asks first; cancelled, the rest still goes
+        Play.Click(Menu + "Tabs/Dress");
+        WardrobeTests.ClickCell(Menu + "Part/Grid", "Rose Gown", "Frame");
+        Play.Click(C + "Make");
+        Play.Click("Canvas/Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Exit");
         // the last spare, all at once; one copy is always kept
         Play.Click("Canvas/Instantiate/CreatRevover(Clone)/All");
         Play.Click(C + "Shop_Refresh_Prompt(Clone)/Body/RefreshPrompt_ChangeValue_Buy");

@@ -169,6 +169,7 @@ public class DancePvp :SuitShow
             {
                 if(listSuitPartModle[i] != null)
                 {
+                    listSuitPartModle[i].gameObject.SetActive(false);
                     lTempBI.Add(listSuitPartModle[i]);
                 }
             }

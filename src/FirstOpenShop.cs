@@ -148,6 +148,7 @@ public class FirstOpenShop : MonoBehaviour
                 // task value is 0.
                 if (SaveTeachInfo.TeachInfoDic["step16"] == 0)
                 {
+                    bShop[2].onClick.RemoveListener(TalkJD);
                     bShop[2].onClick.AddListener(TalkJD);
                 }
                 else if(SaveTeachInfo.TeachInfoDic["step16"] == 1 && dic=="2020401" && TaskListSave.tasklistDic["2020401"] == 0)

@@ -37,8 +37,14 @@ namespace Game.Award {
                 mMateriaReward = mAwardGame.AddComponent<MateriaReward>();
             }
 
-           // An unknown id makes mTicket null and the next line throws; nothing guards it here.
+           // An unknown id makes mTicket null; nothing is credited and the panel shows no ticket, so
+           // the callback still runs when it is closed.
            Ticket mTicket =  Tickets.GetTicketToID(mGoodId);
+            if (mTicket == null) {
+                mAwardGame.SetActive(true);
+                mMateriaReward.SetMateriaShow(string.Empty, string.Empty, num, mEventName);
+                return;
+            }
 
             mTicket.Num += num;
             mAwardGame.SetActive(true);

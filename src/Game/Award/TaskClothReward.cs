@@ -192,10 +192,12 @@ namespace Game.Award {
          ClothModle clothMo = Singleton<ClothModleMgr>.Instance.ClothIdToClothModleGet(clothId);
 
             try {
-                // A count is shown only for more than one; the text is otherwise left as it was
-                // before.
+                // A count is shown only for more than one; the text is otherwise cleared.
                 if (num > 1) {
                     tClothTex.text = string.Format("x " + num);
+                }
+                else {
+                    tClothTex.text = string.Empty;
                 }
 
                 int rity = clothMo.CCDrarity;

@@ -347,9 +347,9 @@ namespace Game.Logic
         /// </summary>
         private void UpdataMusicTime()
         {
-            if (audio.isPlaying == false) return;
+            if (audio.isPlaying == false && currentTime < totalTime - 1) return;
             //时间到后调换
-            if (audio.time >= totalTime)
+            if (audio.time >= totalTime || audio.isPlaying == false)
             {
 
                 // The repeat is cancelled before the delayed change, so the end check cannot

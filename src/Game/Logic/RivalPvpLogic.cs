@@ -106,7 +106,7 @@ namespace Game.Logic
             UnityEngine.Debug.Log(mEneyId);
             var listNode = jsonString[HttpKeys.Key_data][HttpKeys.Key_Enemy_ClothIdList];
             // A missing or non-array cloth node makes the cast give null, and the loop is skipped.
-            var archNode = (SimpleJSON.JSONArray)listNode;
+            var archNode = listNode as SimpleJSON.JSONArray;
             if (archNode != null && archNode.Count > 0)
             {
                 var dCountAthen = archNode.Count;

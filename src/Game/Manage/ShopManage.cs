@@ -581,6 +581,13 @@ namespace Game.Manage
                 goodsItemView.gameObject.SetActive(value: true);
                 goodsItemView.UpdataGoodsInfo(id, product, asInt);
             }
+            for (int j = keys.Length; j < goodsArray.Length; j++)
+            {
+                if (goodsArray[j] != null)
+                {
+                    goodsArray[j].gameObject.SetActive(value: false);
+                }
+            }
         }
 
         /// <summary>
@@ -612,7 +619,7 @@ namespace Game.Manage
                 int.TryParse(array[1], out result3);
                 // Remove(2) keeps the first two characters of the seconds, dropping any fractional
                 // part such as ".5".
-                int.TryParse(array[2].Remove(2), out result4);
+                int.TryParse(array[2].Length > 2 ? array[2].Remove(2) : array[2], out result4);
                 Debug.Log(result4);
             }
             timers.hour = result2;
@@ -621,8 +628,8 @@ namespace Game.Manage
             try
             {
                 ((ShopTimeRefresh)monoChild[2]).UpdataShowTime($"{timers.hour:00}:{timers.min:00}");
-                // Every call adds another repeating invoke without cancelling the earlier one, so
-                // repeated goods replies make the timer tick faster.
+                // Any earlier repeating invoke is cancelled first, so only one countdown ticks.
+                CancelInvoke(call);
                 InvokeRepeating(call, 1f, 1f);
             }
             catch

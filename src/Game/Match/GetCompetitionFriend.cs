@@ -145,9 +145,12 @@ namespace Game.Match
                     competition.Voted = dataChild["voted"].AsInt;
                     competition.IsVotes = dataChild["is_voted"].AsInt;
                     competition.RankPercent = dataChild["rank_percent"].AsInt;
-                    // If the server also returns the player's own ID, the same cached object is
-                    // added twice.
-                    mCompetitionFriendList.Add(competition);
+                    // If the server also returns the player's own ID, the cached object is added
+                    // only once.
+                    if (!mCompetitionFriendList.Contains(competition))
+                    {
+                        mCompetitionFriendList.Add(competition);
+                    }
                 }
                 // Sorting after every add makes the displayed order follow the server rank, not
                 // the key order.
@@ -207,8 +210,8 @@ namespace Game.Match
             Singleton<EventDispatch>.Instance.TriggerEvent("CompetitionFriendSmg", 1);
         }
         /// <summary>
-        /// Returns the cached object for an ID, or a new one whose VotedId is still unset; callers
-        /// set VotedId themselves. It never returns null.
+        /// Returns the cached object for an ID, or a new one with that VotedId. It never returns
+        /// null.
         /// </summary>
         public static Competition GetCompetitionFriendForeLoop(string value)
         {
@@ -216,7 +219,6 @@ namespace Game.Match
             int length = mCompetitionFriendLoop.Count;
             for (int i = 0; i < length; i++)
             {
-                // An entry whose VotedId was never set would throw NullReferenceException here.
                 if (mCompetitionFriendLoop[i].VotedId.Equals(value))
                 {
                     mCompetition = mCompetitionFriendLoop[i];
@@ -226,6 +228,7 @@ namespace Game.Match
             if (mCompetition == null)
             {
                 mCompetition = new Competition();
+                mCompetition.VotedId = value;
                 mCompetitionFriendLoop.Add(mCompetition);
             }
             return mCompetition;

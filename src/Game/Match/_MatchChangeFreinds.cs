@@ -43,6 +43,7 @@ namespace Game.Match
         /// 处理信息消息列表
         /// </summary>
         Competition competition;
+        Competition votedCompetition;
         /// <summary>
         /// 投票 图片
         /// </summary>
@@ -409,18 +410,21 @@ namespace Game.Match
             // ChangeMatchFreinds stays as voted.
             if (GetCompetitionFriend.Error != 0)
             {
-                competition.IsVotes = 0;
+                votedCompetition.IsVotes = 0;
             }
             else
             {
                 // Counts the vote here in place of reloading the list from the server.
-                competition.Voted++;
-                rankTicketSelect.SetActive(true);
-                rankTicketSelect.GetComponentInChildren<Text>().text = string.Format(Singleton<Language>.Instance.Get("21301"), competition.Voted);
+                votedCompetition.Voted++;
+                if (competition == votedCompetition)
+                {
+                    rankTicketSelect.SetActive(true);
+                    rankTicketSelect.GetComponentInChildren<Text>().text = string.Format(Singleton<Language>.Instance.Get("21301"), votedCompetition.Voted);
+                }
             }
             if (matchTicketing != null)
             {
-                matchTicketing.text = string.Format(Singleton<Language>.Instance.Get("21301"), competition.Voted);
+                matchTicketing.text = string.Format(Singleton<Language>.Instance.Get("21301"), votedCompetition.Voted);
             }
         }
         /// <summary>
@@ -466,7 +470,8 @@ namespace Game.Match
                 return;
             }
             competition.IsVotes = 1;
-            // Remembers which row text to update when the vote result arrives.
+            // Remembers which entry and row text to update when the vote result arrives.
+            votedCompetition = competition;
             matchTicketing = partMatchTicket;
             friendVoted.sprite = HttpInitCreat.LoadPackerSprite(SpriteArr, "1_dapeitoupiao_4");
             new HttpPublishClient(JsonUtility.ToJson(new ChangeFreinds(competition.VotedId)), "vote_friend", GetCompetitionFriend.CompetitionVotedFriendSmg, 1);

@@ -33,6 +33,22 @@ public class ContestTests
         }, 1000131);
     }
 
+    /// <summary>
+    /// A player with an entry and this many votes used today, at the judging of pairs.
+    /// </summary>
+    static Player Judging(int used)
+    {
+        Player p = Entered(q =>
+        {
+            q.competition_day = System.DateTime.Today;
+            q.ticket_used = used;
+        });
+        ToContest();
+        Play.Click(Pair + "TheJudges");
+        Assert.True(Play.Scene("GameVoted"));
+        return p;
+    }
+
     [Fact]
     public void ContestHubShowsTheEntryVotesAndCrownCoins()
     {
@@ -101,14 +117,7 @@ public class ContestTests
     [Fact]
     public void VoteOnPairsUntilNoTicketsAreLeft()
     {
-        Player p = Entered(q =>
-        {
-            q.competition_day = System.DateTime.Today;
-            q.ticket_used = 4;
-        });
-        ToContest();
-        Play.Click(Pair + "TheJudges");
-        Assert.True(Play.Scene("GameVoted"));
+        Player p = Judging(4);
         Play.Sees("Votes left: 1/5");
         Play.Sees("Garden Party");
         Play.Sees("Midnight Blue");
@@ -123,6 +132,27 @@ public class ContestTests
             Assert.Equal(5, p.ticket_used);
             // a vote for the entry that leads earns two pushes
             Assert.Equal(2, p.push_remains);
+        }
+    }
+
+    /// <summary>
+    /// A tap while the next pair loads votes for nothing: the pair it would name is gone.
+    /// </summary>
+    [Fact]
+    public void AVoteTappedWhileTheNextPairLoadsIsNotSent()
+    {
+        Player p = Judging(3);
+        Play.Sees("Votes left: 2/5");
+        Play.Sees("Midnight Blue");
+        Play.Click(Push + "ChangePush1");
+        Play.Sees("1 votes");
+        Assert.True(Play.Until(() => !Play.Shown(Push + "RankTicketSelect1")));
+        Host.Click(Push + "ChangePush2");
+        Play.Sees("Spring Morning");
+        Play.Sees("Votes left: 1/5");
+        lock (Play.Server.Sync)
+        {
+            Assert.Equal(4, p.ticket_used);
         }
     }
 

@@ -89,14 +89,14 @@ namespace Game.Match
 
         #region 开始投票
         /// <summary>
-        /// Starts a round. isChangePush unlocks voting and endEft restarts the count of three
-        /// events that end a round.
+        /// Starts a round. isChangePush locks voting until the pair arrives, and endEft restarts
+        /// the count of three events that end a round.
         /// </summary>
         void GetNextCompetitionPush()
         {
             // After Exit, a pending Invoke would otherwise request another pair.
             if (isExitPush) return;
-            isChangePush = false;
+            isChangePush = true;
             endEft = 0;
             var _data = new SerializeMode();
             _data.Set();
@@ -178,6 +178,7 @@ namespace Game.Match
                     if (pushEffect2 != null) Destroy(pushEffect2);
 
                     GetCompetitionPush.PushVotes = 0;
+                    isChangePush = false;
                     pushPart1.SetActive(true);
                     pushPart2.SetActive(true);
                     // The last argument (12 or 13) matches the cases in ActiveFlaseBoby.
@@ -346,8 +347,8 @@ namespace Game.Match
             // If the first cloth is now positive, only the effect for this side is shown.
             if (boduy[0].order > 0)
             {
-                pushEffect1.SetActive(value == 1);
-                pushEffect2.SetActive(value == 2);
+                if (pushEffect1 != null) pushEffect1.SetActive(value == 1);
+                if (pushEffect2 != null) pushEffect2.SetActive(value == 2);
             }
         }
         void Exit()

@@ -299,8 +299,8 @@ namespace Game.ModleMate
                 }
                 else if (state == 3)
                 {
-                    // treeId is "0" on this path, so the tree is looked up by id "0".
-                    DialogTreeModle tree = ModleJson<DialogTreeModle>.InitParty().GetItemObject(treeId);
+                    // treeId is "0" on this path, so the tree is looked up by the special dialog id.
+                    DialogTreeModle tree = ModleJson<DialogTreeModle>.InitParty().GetItemObject(DialogNum);
                     TaskTable ttable = Singleton<TaskManager>.Instance.TaskInf(questId);
                     questId = ttable != null ? ttable.Name : string.Empty;
                     TaskTrees task = new TaskTrees(questId, tree);
@@ -489,9 +489,12 @@ public class DialogTreeModleMgr : Singleton<DialogTreeModleMgr>
                     path = UnityEngine.Application.streamingAssetsPath + "/AbundleCjson/JsonAbundle/"+buck;
                 }
                 UnityEngine.Debug.Log(path);
-                // The bundle is cached even if loading returns null, so a failed load stays null
-                // for that number.
+                // A load that returns null is not cached, so it is tried again next time.
                 ab = UnityEngine.AssetBundle.LoadFromFile(path);
+                if (ab == null)
+                {
+                    return;
+                }
 
                 mJsonBundle.Add(keyNum, ab);
             }

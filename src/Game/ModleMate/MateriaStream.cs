@@ -141,9 +141,9 @@ namespace Game.ModleMate
                 int.TryParse(strTag[dicTag[_icon]], out icon);
                 value = strTag[dicTag[_info]];
                 int index = dicTag[_price];
-                // The price is parsed only when its column is the last field. Otherwise price
-                // keeps its value from the previous row, or 0 on the first row.
-                if (index == strTag.Length - 1)
+                // The price is parsed whenever its column is present in the row; otherwise it is 0.
+                price = 0;
+                if (index < strTag.Length)
                 {
                     int.TryParse(strTag[index], out price);
                 }

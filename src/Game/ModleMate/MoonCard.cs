@@ -50,18 +50,21 @@ namespace Game.ModleMate{
                 if (string.IsNullOrEmpty(strAffix[i]))
                     continue;
                 string[] str = strAffix[i].Split(',');
+                // The icon comes from column 40, so rows with fewer than 41 columns are skipped.
+                if (str.Length < 41)
+                    continue;
                 int ids = 0;
                 int.TryParse(str[0], out ids);
                 string names = str[1];
                 string texts = str[2];
-                // The icon comes from column 40, so every data row needs at least 41 columns.
                 string icons = str[40];
                 MoonCard tmp = new MoonCard(_id:ids,
                                             _name:names,
                                             _text:texts,
 											_icon:icons);
-                // A repeated id throws from Dictionary.Add and stops the rest of the load. An
-                // unparsable id becomes 0.
+                // A repeated id keeps its first row. An unparsable id becomes 0.
+                if (mooncardMap.ContainsKey(ids))
+                    continue;
                 mooncardMap.Add(ids,tmp);
             }
         }

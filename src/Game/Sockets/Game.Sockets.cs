@@ -825,7 +825,7 @@ namespace Game.Sockets
                 string errorMessage = string.Format(Singleton<Language>.Instance.Get("21193") + "({0}{1})", webException == null ? "-1" : "1", webException == null ? error : (int)webException.Status);
 
                 HttpLoop.Instance.ErrorSmgPrompt(0, null, errorMessage);
-                base.Invoke("CheckVersion", 2);
+                base.Invoke(_background == null ? "RetryCheckOBB" : "CheckVersion", 2);
             }
             else if (tcpPort == "get_announcement")
             {
@@ -876,6 +876,11 @@ namespace Game.Sockets
             StartCoroutine(CheckVersion(2));
         }
 
+        private void RetryCheckOBB()
+        {
+            StartCoroutine(CheckOBB());
+        }
+
         IEnumerator CheckOBB()
         {
             yield return HttpLoop.waitFDS;
@@ -886,7 +891,7 @@ namespace Game.Sockets
 
         public void CheckOBBCallback(string msg, int error)
         {
-            CancelInvoke("CheckOBB");
+            CancelInvoke("RetryCheckOBB");
             if(error != 0)
             {
                 HttpLoop.Instance.ErrorSmgPrompt(error, transform);

@@ -42,6 +42,7 @@ namespace Game.Sockets
 
         float socketTime = 0.3f;
         float socketTimeOut = 2f;
+        float sendTime;
 
         #region NET_SOCKET
 
@@ -59,6 +60,7 @@ namespace Game.Sockets
             // The field is written directly, not the property, so LoadTime is not called
             // immediately. The indicator first runs 0.3 s later, then every 5 s.
             isAcceptSever = true;
+            sendTime = Time.time;
 
             InvokeRepeating("LoadTime", socketTime, 5);
 
@@ -73,8 +75,12 @@ namespace Game.Sockets
             }
 
             EventDispatch.Instance.TriggerEvent(HandlerID.Hand_CreatInit, LoadEnumPath.ScenePath, t_TransParent, "SocketLoad", Vector3.zero);
-
-            IsAcceptSever = false;
+            // A reply that never comes (a failed request) frees the send at the next tick past the
+            // time-out, so later sends are not dropped for good.
+            if (Time.time - sendTime > socketTimeOut)
+            {
+                IsAcceptSever = false;
+            }
         }
 
         void LoadTime()

@@ -64,9 +64,11 @@ namespace Game.Sockets
             {
                 if (delNetGoodsList != null)
                 {
-                    delNetGoodsList(strContent);
+                    DelGoodsLottery del = delNetGoodsList;
 
                     delNetGoodsList = null;
+
+                    del(strContent);
                 }
             }
         }

@@ -360,13 +360,13 @@ namespace Game.Sockets
 	private static HttpLoop m_Instance;
 	public static HttpLoop Instance { get {return m_Instance; } }
 	/// <summary>
-	/// A second HttpLoop destroys the existing instance's component and does not register itself,
-	/// so Instance then refers to a destroyed object.
+	/// A second HttpLoop destroys its own component and leaves the existing instance registered,
+	/// so Instance keeps referring to the working object.
 	/// </summary>
 	void Awake()
 	{
 		if(m_Instance != null && m_Instance != this) {
-			Destroy(m_Instance);
+			Destroy(this);
 		} else {
 			m_Instance = this;
 			Application.targetFrameRate = 45;

@@ -37,7 +37,12 @@ namespace Game.Sockets
 
             JSONNode jn = JSONNode.Parse(smg);
 
-            JSONClass jmode = (JSONClass)jn[HttpKeys.Key_data];
+            JSONClass jmode = jn[HttpKeys.Key_data] as JSONClass;
+
+            if (jmode == null)
+            {
+                jmode = new JSONClass();
+            }
 
             Dictionary<string, string> dicData = new Dictionary<string, string>();
 

@@ -57,13 +57,13 @@ namespace Game.Sockets
 
             JSONNode jn = JSONNode.Parse(smg);
 
-            JSONClass jmode = (JSONClass)jn[HttpKeys.Key_data];
+            JSONClass jmode = (jn != null ? jn[HttpKeys.Key_data] : null) as JSONClass;
 
             Dictionary<string, string> dicData = new Dictionary<string, string>();
 
-            int len = jmode.Count;
+            int len = jmode != null ? jmode.Count : 0;
 
-            string[] keys = jmode.Keys();
+            string[] keys = jmode != null ? jmode.Keys() : new string[0];
 
             // Every key in data is passed through as a string value.
             foreach (string key in keys)

@@ -413,12 +413,13 @@ public class NetLottery : HttpCheck
 		
 		// Clears typeDraw so ClothShow treats this as a single item rather than a draw.
 		IconModleMgr.Intante.SetClothIconNum(id,1,2);
-		clothEffOpen = cCoinNum = 0;
+		clothEffOpen = cCoinNum = nTen = 0;
 		typeDraw = string.Empty;
 		
 		LotteryReward lr = new LotteryReward ();
 		lr.type = type;
 		lr.id = id;
+		lr.num = num;
 		
 		lotteryList.Add (lr);
 		
@@ -447,7 +448,10 @@ public class NetLottery : HttpCheck
 				if (clothEffOpen == 1)
 				{//附魔
 					var iconz = IconRead.Intante.FindIconId(id);
-					iconz.IsEnchant = true;
+					if (iconz != null)
+					{
+						iconz.IsEnchant = true;
+					}
 				}
 			}
 			

@@ -9,6 +9,7 @@ public class GameDanceTeach : MonoBehaviour
 {
     public Button danceBTN;
     string Path = "UI/Teach/";
+    bool danceListenerAdded;
     // Start is called before the first frame update
     void Start()
     {
@@ -29,10 +30,11 @@ public class GameDanceTeach : MonoBehaviour
             LoadTeachImage("1_xinshouyindao_8");
         if (SaveTeachInfo.TeachInfoDic["step2"] == 7 && SaveTeachInfo.TeachInfoDic["step4"] == 0 && GameObject.Find("Object_Option") != null && GameObject.Find("PrefabTeachImage(Clone)") == null)
             LoadTeachImage("1_xinshouyindao_9");
-        // This runs every frame while step2 is 7, so the listener is added again each frame; one
-        // click removes only one copy, and SituationSave is just set repeatedly.
-        if (SaveTeachInfo.TeachInfoDic["step2"] == 7)
+        // This runs every frame while step2 is 7, so the flag keeps the listener from being added
+        // more than once.
+        if (SaveTeachInfo.TeachInfoDic["step2"] == 7 && !danceListenerAdded)
         {
+            danceListenerAdded = true;
             danceBTN.onClick.AddListener(FirstClickDance);
         }
     }

@@ -103,9 +103,9 @@ public class EnterDance
     /// <param name="index">属性索引值</param>
     public void NatureFlower(int num, int index)
     {
-        // Negative indices are not guarded and throw. After NatureScoreClear this throws until
-        // Nature_Flower_Array is read again, since only that getter recreates the array.
-        if (index >= nature_Flower_Array.Length)
+        // Negative indices are not guarded and throw. After NatureScoreClear the
+        // Nature_Flower_Array getter recreates the array.
+        if (index >= Nature_Flower_Array.Length)
         {
             return;
         }
@@ -120,8 +120,8 @@ public class EnterDance
     /// <returns>对应分数，不存在返回0</returns>
     public int NatureScore(NatureEnum nature)
     {
-        // Throws after NatureScoreClear until NatureScore(string, int) recreates the dictionary.
-        if (nature_Score_Dic.ContainsKey(nature))
+        // Returns 0 after NatureScoreClear until NatureScore(string, int) recreates the dictionary.
+        if (nature_Score_Dic != null && nature_Score_Dic.ContainsKey(nature))
         {
             return nature_Score_Dic[nature];
         }

@@ -197,7 +197,7 @@ public class LoadChapter : MonoBehaviour
             {
                 // A quest currently being accepted takes priority over the held list when finding
                 // the current position.
-                if (!string.IsNullOrEmpty(taskaccept.TaskidSave))
+                if (!string.IsNullOrEmpty(taskaccept.TaskidSave) && Singleton<ReadTasks>.Instance.TaskChapterDic.ContainsKey(taskaccept.TaskidSave))
                 {
                     try
                     {
@@ -404,11 +404,11 @@ public class LoadNpc : MonoBehaviour
             loadnpc.transform.GetChild(0).GetComponent<Text>().text = npcInfoList[i - 1][0].QuestBookNpcName;
             loadnpc.transform.GetChild(5).GetComponent<UnityEngine.UI.Image>().sprite = Singleton<AssetsBundleManage>.Instance.LoadAbundleNpcPic(npcInfoList[i - 1][0].QuestBookNpc);//加载npc图标
             loadnpc.transform.GetChild(3).GetComponent<Text>().text = "/" + npcInfoList[i - 1].Count.ToString();
-            // Takes the first held character quest and removes it from the shared list, so each
-            // card claims a different held quest; "0" means none left.
+            // Takes the first held quest of this character and removes it from the shared list, so
+            // each card claims a different held quest; "0" means none left.
             foreach (string item in TaskListSave.tasklist)
             {
-                if (Singleton<ReadTasks>.Instance.TaskNpcDic.ContainsKey(item))
+                if (Singleton<ReadTasks>.Instance.TaskNpcDic.ContainsKey(item) && Singleton<ReadTasks>.Instance.TaskNpcDic[item].QuestBookNpc == npcInfoList[i - 1][0].QuestBookNpc)
                 {
                     tasknum = item;
                     break;

@@ -106,7 +106,7 @@ public class LoadStory : MonoBehaviour {
             RectTransformUtility.ScreenPointToLocalPointInRectangle(canvasRect, pos, null, out outPos);
             Storyprefab.GetComponent<RectTransform>().anchoredPosition = pos;
 
-            if (!string.IsNullOrEmpty(taskAccept.TaskidSave))
+            if (!string.IsNullOrEmpty(taskAccept.TaskidSave) && Singleton<ReadTasks>.Instance.TaskChapterDic.ContainsKey(taskAccept.TaskidSave))
             {
                 // Rows in an earlier chapter, or earlier in the sequence than the accepted quest,
                 // count as done: they show their text and take the text height.
@@ -175,8 +175,8 @@ public class LoadStory : MonoBehaviour {
             {
                 Storyprefab.transform.GetChild(2).gameObject.SetActive(false);
                 Storyprefab.transform.GetChild(1).gameObject.SetActive(true);
-                // With no accepted quest, any listed task id found in the chapter table shows the
-                // row as locked, child 2.
+                // With no accepted chapter quest, any listed task id found in the chapter table
+                // shows the row as locked, child 2.
                 foreach (var item in TaskListSave.tasklist)
                 {
                     if (Singleton<ReadTasks>.Instance.TaskChapterDic.ContainsKey(item))

@@ -180,4 +180,24 @@ public class TaskTests
         Play.Click(book + "Chapters/List/#0");
         Play.Sees("You went to your first tea party.");
     }
+
+    /// <summary>
+    /// A friendship task chosen at the giver: the story book still counts the chapter of the story
+    /// task held and opens it.
+    /// </summary>
+    [Fact]
+    public void AFriendshipTaskChosenAtTheGiverLeavesTheChapters()
+    {
+        HubTests.ToHub(p => { p.complete_tasks["2020101"] = DateTime.Today; p.tasks["2020102"] = new[] { 0, 0, 0 }; p.level = 3; });
+        string book = "ForeCanvas/ForeLayer/TaskLayer/TaskViewBackGround(Clone)/";
+        Play.Click(Giver + "TaskPush");
+        Play.Click("ForeCanvas/PartyMainBack/MainMenu_Panle/AcceptThreadBranchLine(Clone)/Friends/#0");
+        Play.Sees("Silk for the Artisan");
+        Play.Click(book + "Close");
+        Play.Click(Giver + "TaskBook");
+        Play.Sees("Chapter Two");
+        Assert.Equal("1", Play.Find(book + "Chapters/List/#1/Done").GetComponent<Text>().text);
+        Play.Click(book + "Chapters/List/#1");
+        Play.Sees("You met Julian at the tea party.");
+    }
 }

@@ -104,6 +104,7 @@ namespace Loot
 			exp[1].gameObject.SetActive(true);
 			if (level<player.Level)
 			{
+				level = player.Level;
 				Instantiate(true);
 			}
 		}
@@ -135,6 +136,7 @@ namespace Loot
 			up_exp = upexp;
 			player.Level = levels;
 			player.Current_exp = current_exp;
+			isJump = false;
 			StartCoroutine (Animtor_Exp_Bar());
 		}
 		/// <summary>
@@ -148,7 +150,7 @@ namespace Loot
 
 			// Each 0.02 s step adds 4% of the bar, so a full bar takes 25 steps, about half a
 			// second.
-			int up = (int)(up_exp * 0.04f);
+			int up = Mathf.Max(1, (int)(up_exp * 0.04f));
 			while (true)
 			{ 
 				if (isJump)
@@ -183,13 +185,13 @@ namespace Loot
 						exp[1].gameObject.SetActive(true);
 						break;
 					}
-					curr_exp += (int)(0.04f * up_exp);
+					curr_exp += up;
 					exp_bar.fillAmount += 0.04f;
 				}
 				yield return wait;
 			}
 			su_Confirm.SetActive(false);
-			// Setting isJump makes any restarted animation skip straight to the final state.
+			// Setting isJump marks the animation as finished; it is cleared before the next run.
 			isJump =true;
 			yield return new WaitForSeconds(1);
 			su_Confirm.SetActive(true);
@@ -224,6 +226,7 @@ namespace Loot
 				// animation.
 				if (!isShow)
 				{						
+				isJump = false;
 				StartCoroutine(Animtor_Exp_Bar());
 				}
 					

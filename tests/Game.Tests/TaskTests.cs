@@ -142,6 +142,21 @@ public class TaskTests
         Play.Sees("PlayerInfo/Coin  \"5200\"");
     }
 
+    /// <summary>
+    /// A tap on Next while the exp bar still fills skips it: the level-up shows the level reached.
+    /// </summary>
+    [Fact]
+    public void SkippingTheExpBarShowsTheLevelReached()
+    {
+        Tasks(p => p.tasks["2020204"] = new[] { 1, 0, 0 });
+        Play.Click(Card("Ballroom Gossip"));
+        Host.Step(1);
+        Host.Click(Card("Ballroom Gossip") + "Task_Finish");
+        Assert.True(Play.Until(() => Play.Shown(Plane + "Task_Finish(Clone)/Next")));
+        Host.Click(Plane + "Task_Finish(Clone)/Next");
+        Play.Sees("Reached Lv.2!");
+    }
+
     [Fact]
     public void GivingUpATaskRemovesIt()
     {

@@ -859,7 +859,7 @@ public class LotPayUIForm : MonoBehaviour
         if (mMon_RMB.pay_ShopTime > 0 && !Oneself)
         {
             mMon_RMB.pay_ShopTime--;
-            if (mMon_RMB.payType != "bigbag")
+            if (mMon_RMB.pay_Type != "bigbag")
             {
                 RewardTask m_ext = CreatRewardTask(mMon_RMB.pay_ShopId, mMon_RMB.pay_ShopNum.ToString(), mMon_RMB.pay_Type);
 

@@ -548,6 +548,11 @@ namespace _OffersFrame
 		private void RewardList()
 		{
 			bool isTime = false;
+			// The big bag table is read lazily on first use, before either grant below needs it.
+			if (BigBagVersion.mDicBigBag == null)
+			{
+				BigBagVersion.ReadBigBagVersion();
+			}
 			//首次赠送
 			if (specialGood.payType != "bigbag")
 			{
@@ -570,12 +575,6 @@ namespace _OffersFrame
 				int bigBagId = FontTool.tryParse(specialGood.payShopId);
 				List<RewardTask> data = null;
 				BigBagVersion o = null;
-				// The big bag table is read lazily on first use; the extra-grant branch further
-				// down runs after this, so by then the table is loaded.
-				if (BigBagVersion.mDicBigBag == null)
-				{
-					BigBagVersion.ReadBigBagVersion();
-				}
 				if (BigBagVersion.mDicBigBag.TryGetValue(bigBagId, out o))
 				{
 					data = o.mLisBigBag;
@@ -591,7 +590,7 @@ namespace _OffersFrame
 			{
 				specialGood.pay_ShopTime--;
 
-				if (specialGood.payType != "bigbag")
+				if (specialGood.pay_Type != "bigbag")
 				{
 					RewardTask rewardTask = CreatRewardTask(specialGood.pay_ShopId, specialGood.pay_ShopNum.ToString(), specialGood.pay_Type);
 					bigReward.Add(rewardTask);

@@ -232,6 +232,7 @@ namespace Lottery
                     break;
             }
             Singleton<EventDispatch>.Instance.RemoveEvent<bool>("PlayerInfoEft", OpenCloseEffect);
+            userPalyer.DelUpdataAmple -= SetAmple;
             freeGet.RemoveOnClick(LotteryMasonryLove);
             buyOne.RemoveOnClick(LotteryMasonryLove);
             // Because gameSpeed is static, destroying any one panel removes the shared popup for
@@ -719,7 +720,7 @@ namespace Lottery
         private void ClickInvok()
         {
             // The timer counts down one second per call. It shows only hours and minutes, and the
-            // text is rewritten only when the minutes wrap below zero. On reaching 0:0:0 the
+            // text is rewritten whenever the minutes change. On reaching 0:0:0 the
             // free-draw button replaces the single-buy button.
             second--;
             if (second == 0 && minute == 0 && hour == 0)
@@ -746,8 +747,8 @@ namespace Lottery
                             minute = 0;
                             second = 0;
                         }
-                        timePrompt.text = string.Format("{0:00}:{1:00}", hour, minute);
                     }
+                    timePrompt.text = string.Format("{0:00}:{1:00}", hour, minute);
                 }
             }
         }

@@ -447,8 +447,6 @@ namespace Lottery
                 SingetonMono<Game.Sockets.NetRefresh>.Instance.MsgSendCheak();
             }
             this.gameObject.SetActive(false);
-
-            SingetonMono<Game.Sockets.NetRefresh>.Instance.MsgSendCheak();
         }
     }
 

@@ -137,8 +137,12 @@ namespace Main.SuitSpace
             Materia materia = null;
             int count = mMateriaList.Count;
             int childCount = a.Count;
-            // With no crystals the grid collapses to zero size, and items from an earlier refresh
-            // are not hidden.
+            // Items beyond the current list are hidden, and those still in use are shown.
+            for (int i = 0; i < count; i++)
+            {
+                mMateriaList[i].gameObject.SetActive(i < childCount);
+            }
+            // With no crystals the grid collapses to zero size.
             if (childCount == 0)
             {
                 mGirdRectTransform.sizeDelta = Vector3.zero;
@@ -146,7 +150,7 @@ namespace Main.SuitSpace
             }
 
             // Existing items are reused by index and new ones are created only for the extra
-            // entries. Surplus items from a longer earlier list stay visible.
+            // entries.
             for (int i = 0; i < childCount; i++)
             {
                 materia = a[i];

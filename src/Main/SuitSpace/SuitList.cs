@@ -55,9 +55,16 @@ namespace Main.SuitSpace
 
         void OnEnable()
         {
-            // Adds a NetClothPlayer on every enable, so repeated openings stack more components on
-            // child 6. That child index depends on the prefab's hierarchy order.
-            NetClothPlayer mClothNpc = this.transform.GetChild(6).gameObject.AddComponent<NetClothPlayer>();
+            // Puts a new NetClothPlayer on child 6 on every enable, so the model is dressed again,
+            // and drops the one of the last opening. That child index depends on the prefab's
+            // hierarchy order.
+            GameObject gClothNpc = this.transform.GetChild(6).gameObject;
+            NetClothPlayer oldClothNpc = gClothNpc.GetComponent<NetClothPlayer>();
+            if (oldClothNpc != null)
+            {
+                Destroy(oldClothNpc);
+            }
+            NetClothPlayer mClothNpc = gClothNpc.AddComponent<NetClothPlayer>();
             mClothNpc.Mode = 1;
             SerializeMode mSmgDeport = new SerializeMode();
             mSmgDeport.Set();

@@ -27,6 +27,7 @@ namespace Main.SuitSpace
         public Game.Tool.UnityDelegate.UnityAction DelSuitPartModle;
         private int nCount = 0;
         private int indexCount;
+        private bool isLoading = false;
         void Awake()
         {
             bClose = gameObject.GetComponentInChildren<Button>();
@@ -40,8 +41,8 @@ namespace Main.SuitSpace
             isAction = true;
             int nClickNum = SuitLogic.Instance.SelectNum;
             // Icons are rebuilt only when the selected suit changes. Reopening the same suit keeps
-            // the current icons.
-            if (nSelectIndex == nClickNum)
+            // the current icons once they have finished loading.
+            if (nSelectIndex == nClickNum && !isLoading)
                 return;
             nSelectIndex = nClickNum;
             SetSuitIcon();
@@ -143,6 +144,7 @@ namespace Main.SuitSpace
                 listSuitIcon[i].SetActive(false);
             }
             indexCount = 0;
+            isLoading = true;
             StartCoroutine(LoadResources());
         }
         
@@ -189,6 +191,7 @@ namespace Main.SuitSpace
                     listSuitIcon[i].SetActive(i < indexCount);
                 }
             }
+            isLoading = false;
           
         }
        

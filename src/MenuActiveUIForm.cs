@@ -427,8 +427,11 @@ public class MenuActiveUIForm : MonoBehaviour
         backMusic.SetParent(infoTransform);
         string strMusic = GetIndex(event_music);
         // The last character of the music setting is dropped before playing; an empty setting
-        // makes Remove throw with index -1.
-        backMusic.Play(strMusic.Remove(strMusic.Length - 1, 1));
+        // plays nothing.
+        if (!string.IsNullOrEmpty(strMusic))
+        {
+            backMusic.Play(strMusic.Remove(strMusic.Length - 1, 1));
+        }
 
     }
     /// <summary>
@@ -793,16 +796,16 @@ public class MenuActiveUIForm : MonoBehaviour
             HttpLoop.Instance.ErrorSmgPrompt(0, transform, Singleton<Language>.Instance.Get("21034"));
             return;
         }
-        currSuit--;
-        // Slots wrap from 1 back to 10; an empty slot recurses to the next one, so if all ten
-        // slots are empty this recursion never ends.
-        currSuit = currSuit < 1 ? 10 : currSuit;
-        var ce = InitSuit(currSuit);
-        if (!ce)
+        // Slots wrap from 1 back to 10; an empty slot moves on to the next one, and the search
+        // stops after ten slots without a valid suit.
+        bool ce = false;
+        for (int tries = 0; tries < 10 && !ce; tries++)
         {
-            ActiveSuitLast();
+            currSuit--;
+            currSuit = currSuit < 1 ? 10 : currSuit;
+            ce = InitSuit(currSuit);
         }
-        else
+        if (ce)
         {
             time = Time.time;
         }
@@ -818,16 +821,16 @@ public class MenuActiveUIForm : MonoBehaviour
             HttpLoop.Instance.ErrorSmgPrompt(0, transform, Singleton<Language>.Instance.Get("21034"));
             return;
         }
-        currSuit++;
-        // Slots wrap from 10 to 1; as in ActiveSuitLast, an empty slot recurses onward and never
-        // stops when no slot holds a valid suit.
-        currSuit = currSuit > 10 ? 1 : currSuit;
-        var ce = InitSuit(currSuit);
-        if (!ce)
+        // Slots wrap from 10 to 1; as in ActiveSuitLast, an empty slot moves onward and the
+        // search stops after ten slots without a valid suit.
+        bool ce = false;
+        for (int tries = 0; tries < 10 && !ce; tries++)
         {
-            ActiveSuitNext();
+            currSuit++;
+            currSuit = currSuit > 10 ? 1 : currSuit;
+            ce = InitSuit(currSuit);
         }
-        else
+        if (ce)
         {
             time = Time.time;
         }

@@ -198,9 +198,13 @@ public class NPCIntelligence : MonoBehaviour
                         if(npc[k].npc_hobby1 == ferine || npc[k].npc_hobby2 == ferine) {
                             cur.GetChild(flag).GetComponent<Image>().sprite = Singleton<AssetsBundleManage>.Instance.LoadAbundleNpcPic(npc[k].npc_npc_head);
                             cur.GetChild(flag).GetChild(0).GetComponent<Text>().text = npc[k].npc_firstname;
+                            cur.GetChild(flag).gameObject.SetActive(true);
                             flag++;
                         }
                     }
+                }
+                for(; flag < 7; flag++) {
+                    cur.GetChild(flag).gameObject.SetActive(false);
                 }
             });
 

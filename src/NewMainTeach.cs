@@ -64,6 +64,7 @@ public class NewMainTeach : MonoBehaviour
         {
                 // Step 0 builds the backdrop and lifts both buttons above it; the player must
                 // press the first one, then Accept, which saves step 1.
+                if (teachobj != null) Destroy(teachobj.gameObject);
                 teachobj = HttpInitCreat.InitHttpInitCreat("Prefab/NewPlayerTeach/TeachBack", GameObject.Find("ForeCanvas").transform.GetChild(1), Vector3.zero);
                 SetOrder(Mother.gameObject);
                 Mother.onClick.AddListener(() => {
@@ -94,6 +95,7 @@ public class NewMainTeach : MonoBehaviour
             mainMenu.transform.GetChild(1).gameObject.SetActive(true);
             mainMenu.transform.GetChild(5).gameObject.SetActive(true);
 
+            if (teachobj != null) Destroy(teachobj.gameObject);
             teachobj = HttpInitCreat.InitHttpInitCreat("Prefab/NewPlayerTeach/TeachBack", GameObject.Find("ForeCanvas").transform.GetChild(1), Vector3.zero);
             SetOrder(mainMenu.transform.GetChild(5).gameObject);
             // The lambda reads child 5 again at click time, so reordering the menu between setup
@@ -280,8 +282,8 @@ public class NewMainTeach : MonoBehaviour
 
     private void PlayDia(string treeid, NpcModle npc, PartyTaskDialog.PartyTaskDialogDelegate partyevent)
     {
-        // Destroys teachobj with no null check, so every caller must have made an overlay first.
-        Destroy(teachobj.gameObject);
+        // Destroys teachobj when an overlay exists.
+        if (teachobj != null) Destroy(teachobj.gameObject);
         changeDialog = PartyTaskDialog.Instance;
         if (changeDialog == null)
         {

@@ -24,11 +24,12 @@ public class NewTeach : MonoBehaviour
         new HttpTeachInfoGet(UserPlayer.Instance.uid);
         //赋值
         panle = GameObject.Find("MainMenu_Panle").transform;
-        // Destroy takes effect at the end of the frame, so CheckStep still runs once after this.
+        // Destroy takes effect at the end of the frame, so return here to skip CheckStep.
         if (SaveTeachInfo.TeachInfoDic["all_finish"] == 1)
         {
             //这个类需要手动销毁
             Destroy(this.gameObject);
+            return;
         }
         CheckStep();
     }

@@ -58,13 +58,13 @@ public class NpcModleMgr : Singleton<NpcModleMgr>
         {
             sex = model.npc_sex;
         }
-        // Loops until enough matches are found, so it never ends when fewer eligible NPCs exist
-        // than nNum. If id is unknown, sex stays empty and only NPCs whose npc_sex is empty can
-        // match.
-        while (nNum>0)
+        // Loops until enough matches are found or every NPC has been tried; when fewer eligible
+        // NPCs exist than nNum, the arrays are shortened to the matches found. If id is unknown,
+        // sex stays empty and only NPCs whose npc_sex is empty can match.
+        while (nNum>0 && ml_dic_rangeNum.Count < ml_Count)
         {
             ml_Random = UnityEngine.Random.Range(0, ml_Count);
-            // The dictionary is used as a set of chosen indices so no NPC is returned twice.
+            // The dictionary is used as a set of tried indices so no NPC is returned twice.
             if (!ml_dic_rangeNum.ContainsKey(ml_Random)
                 && npc[ml_Random].npc_sex == sex && npc[ml_Random].npc_id!=id
 				&& npc[ml_Random].mTypeFavor != 2
@@ -78,6 +78,16 @@ public class NpcModleMgr : Singleton<NpcModleMgr>
                 arr[nNum] = npc[ml_Random].npc_familyname;
                 selId[nNum] = npc[ml_Random].npc_firstname;
             }
+            else if (!ml_dic_rangeNum.ContainsKey(ml_Random))
+            {
+                ml_dic_rangeNum.Add(ml_Random, 1);
+            }
+        }
+
+        if (nNum > 0)
+        {
+            arr = new List<string>(arr).GetRange(nNum, arr.Length - nNum).ToArray();
+            selId = new List<string>(selId).GetRange(nNum, selId.Length - nNum).ToArray();
         }
 
         return arr;

@@ -137,6 +137,7 @@ public class OverdoWhole : MonoBehaviour
                 ImgFlowerLoad[currFlowerLoad].color = new Color(1f, 1f, 1f, 0.3f + loadpro * 0.7f);
                 yield return ODWwaitFram;
             }
+            yield return null;
         }
         // The remaining 90 to 100 percent is animated without waiting on the loader. At exactly
         // 100, loadpro is 1 on the last flower, which needs ImgFlowerLoad to have 5 entries.

@@ -918,7 +918,7 @@ public class PartManage : MonoBehaviour {
         // Background layers (26, -26, -126) are moved under this transform while their sprite
         // changes. Further down they are moved back to the parent, so they sit outside the zoomed
         // body.
-        if (value == 26 || value == -26 || value == -126)
+        if (val == 26 || val == -26 || val == -126)
         {
             _gameObject.transform.SetParent(transform);
 			_gameObject.transform.localScale = Vector3.one;
@@ -996,7 +996,7 @@ public class PartManage : MonoBehaviour {
         ShowOrHideBody(_gameObject.GetComponent<BodyItem>(),_string != "Perfume");
 
         //当改变后将非滚动背景和尖叫框调整到panel层级下；
-        if (value == 26 || value == -26 || value == -126)
+        if (val == 26 || val == -26 || val == -126)
         {
             _gameObject.transform.SetParent(transform.parent);
 			_gameObject.transform.localScale = Vector3.one;

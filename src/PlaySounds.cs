@@ -93,6 +93,7 @@ public class PlaySounds : MonoBehaviour {
             {
                 back_audioSources.volume = back_audioSource.volume;
             }
+            back_audioSource = back_audioSources;
         }
         else if(GameObject.Find("ISoundMusic") != null)
         {
@@ -155,9 +156,9 @@ public class PlaySounds : MonoBehaviour {
         }
         for (int i = 0; i < btnList.Count; i++)
         {
-            // Convert.ToInt32 throws on a non-numeric tag and stops the loop, so every button tag
-            // must be a number. The TryParse below then falls back to 0.
-            int ll = Convert.ToInt32(btnList[i].gameObject.tag);
+            // A non-numeric tag does not stop the loop; the TryParse below then falls back to 0.
+            int ll = 0;
+            int.TryParse(btnList[i].gameObject.tag, out ll);
             int groupId = 0;
             int.TryParse(btnList[i].gameObject.tag, out groupId);
             // groupId is declared inside the loop, so each lambda keeps its own value.

@@ -432,7 +432,11 @@ public class PlayerInfoPlane : PlayerInfoBase, IPlayerInfo
         length = itemDic.Count / 3;
         for (int i = 1; i < length + 1; i++)
         {
-            string type = itemDic["quest_activation_item" + i + "_type"];
+            string type;
+            if (!itemDic.TryGetValue("activation_item" + i + "_type", out type))
+            {
+                type = itemDic["quest_activation_item" + i + "_type"];
+            }
             string id = itemDic["activation_item" + i + "_id"];
             string num = itemDic["activation_item" + i + "_num"];
             // A "set" reward is expanded into one cloth reward per suit part, each carrying the

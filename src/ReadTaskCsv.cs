@@ -88,6 +88,10 @@ public class ReadTasks : Singleton<ReadTasks>
         for (int i = 2; i < length1-1; i++)
         {
             title = content[i];
+            if (title.Trim().Length == 0)
+            {
+                continue;
+            }
             // This is always true inside the loop, so every data row loses its last character, the
             // same line-end character removed from the header.
             if (i != length1 - 1)

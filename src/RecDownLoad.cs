@@ -144,6 +144,7 @@ public class RecDownLoad : MonoBehaviour
 
         Scrollbar barTran = downPrompt.transform.GetChild(1).GetComponent<Scrollbar>();
         int length = downRecDic.Count;
+        bool allSaved = true;
 
         Text[] text = downPrompt.GetComponentsInChildren<Text>();
         text[2].text = "/ " + GetDownloadSize((float)downloadTotalSize) + " )";
@@ -153,19 +154,23 @@ public class RecDownLoad : MonoBehaviour
             WWW download = new WWW(mRecPath + downRecDic[i]);
             yield return download;
 
-            if (download.error == null)
+            if (download.error == null && SaveAssets(Application.persistentDataPath, downRecDic[i], download.bytes))
             {
-                SaveAssets(Application.persistentDataPath, downRecDic[i], download.bytes);
                 downloadcurrSize += (float)download.bytes.Length / 1024;
                 text[1].text = "( " + GetDownloadSize((float)downloadcurrSize);
                 barTran.size = (float)downloadcurrSize / (float)downloadTotalSize;
+            }
+            else
+            {
+                allSaved = false;
             }
             download.Dispose();
         }
 
         // 把服务端的文件存储到本地
         // 保存版本资源
-        VersionSvaeMD5(fileLoad);
+        if (allSaved)
+            VersionSvaeMD5(fileLoad);
         // 删除无用文件
         foreach (KeyValuePair<string, string> a in oldRecDic)
         {

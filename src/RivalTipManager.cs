@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Game.Tool;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,6 +14,8 @@ public class RivalTipManager : MonoBehaviour
     public NpcModle npcTip;
 
     public Button btnclose;
+
+    private readonly Dictionary<Image, Sprite> markDefaultSprites = new Dictionary<Image, Sprite>();
 
     void Awake()
     {
@@ -78,10 +81,17 @@ public class RivalTipManager : MonoBehaviour
     {
         // One flower is lit per point, so the count can be no larger than the number of children
         // under child 1.
-        for (int i = 0; i < flowernum; i++)
+        for (int i = 0; i < nature.GetChild(1).childCount; i++)
         {
-            nature.GetChild(1).GetChild(i).gameObject.SetActive(true);
+            nature.GetChild(1).GetChild(i).gameObject.SetActive(i < flowernum);
         }
+        Image mark = nature.GetChild(2).GetComponent<Image>();
+        if (!markDefaultSprites.ContainsKey(mark))
+        {
+            markDefaultSprites[mark] = mark.sprite;
+        }
+        mark.sprite = markDefaultSprites[mark];
+        nature.GetChild(2).gameObject.SetActive(false);
         if (flowernum == strong)
         {
             nature.GetChild(2).gameObject.SetActive(true);

@@ -51,13 +51,13 @@ public class SeeView : MonoBehaviour
 	}
 	IEnumerator BeginPosAnchoredSlerp()
 	{
-		// Each routine jumps 10 times every 0.2s to the same spot, one tenth of the way from its
-		// start end.
+		// Each routine steps 10 times every 0.2s, one tenth of the way each time, from its
+		// start end to the other end.
 		Vector3 v3 = SlerpPos(0.1f);
 		for (int i = 0; i < 10; i++)
 		{
 			yield return new WaitForSeconds(0.2f);
-			rect.anchoredPosition = BeginPos + v3;
+			rect.anchoredPosition = BeginPos + v3 * (i + 1);
 		}
 	}
 	
@@ -67,7 +67,7 @@ public class SeeView : MonoBehaviour
 		for (int i = 0; i < 10; i++)
 		{
 			yield return new WaitForSeconds(0.2f);
-			rect.anchoredPosition = endPos - v3;
+			rect.anchoredPosition = endPos - v3 * (i + 1);
 		}
 	}	
 	Vector3 SlerpPos(float t)

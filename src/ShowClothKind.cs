@@ -21,7 +21,8 @@ public class ShowClothKind : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        // This listener is never removed, and mSelectBtn is never assigned in this class.
+        // This listener is never removed.
+        mSelectBtn = GetComponent<Button>();
         Singleton<EventDispatch>.Instance.AddEvent<int>("CreatSelect", OnClickCall);
     }
 

@@ -50,13 +50,13 @@ public class ShowClothType : MonoBehaviour
 
         ClothType = 1;
         arrClothTypeClick[0].interactable = false;
-        // This listener is never removed in OnDestroy.
+        // Removed again in OnDestroy.
         Singleton<EventDispatch>.Instance.AddEvent<eCreatType>("ChangeScene", OnClickReset);
     }
 
     private void OnDestroy()
     {
-
+        Singleton<EventDispatch>.Instance.RemoveEvent<eCreatType>("ChangeScene", OnClickReset);
         int nLength = arrClothTypeClick.Length;
         for (int nIndex = 0; nIndex < nLength; nIndex++)
         {

@@ -84,6 +84,7 @@ public class ShowCostMoney : MonoBehaviour
             {
                 eType = eCostType.CostIngot;
                 mMoneyIcon.sprite = HttpInitCreat.LoadSprite("UI/UIPartyMain/UITask/1_huobi_5");
+                mMoneyHold.text = user.Ingot.ToString();
                 transform.GetChild(4).gameObject.SetActive(false);
                 transform.GetChild(5).gameObject.SetActive(false);
                 // Ingot mode also hides children 4 and 5 and disables the panel's own button.
@@ -118,7 +119,10 @@ public class ShowCostMoney : MonoBehaviour
     void CoinShow()
     {
         mCoinTex.text = user.Masonry.ToString();
-        mMoneyHold.text = user.Coin.ToString();
+        if (eType == eCostType.CostGold)
+        {
+            mMoneyHold.text = user.Coin.ToString();
+        }
     }
 
 }

@@ -240,21 +240,25 @@ public class DancePvp :SuitShow
         // from eftlistcloth.
         ArraySuit = new ClothModle[listCloth.Count];
         listCloth.CopyTo(ArraySuit, 0);
+        if (suitRoutine != null)
+        {
+            StopCoroutine(suitRoutine);
+        }
         if (nAddrSence == 0)
         {
-            StartCoroutine(UpdataSuitShow(EftInit));
+            suitRoutine = StartCoroutine(UpdataSuitShow(EftInit));
         }
         else if (nAddrSence == 1)
         {
-            StartCoroutine(UpdataSuitShow(null));
+            suitRoutine = StartCoroutine(UpdataSuitShow(null));
         }
         else if(nAddrSence == 14)
         {
-            StartCoroutine(UpdataSuitShow(aClothEnd));
+            suitRoutine = StartCoroutine(UpdataSuitShow(aClothEnd));
         }
         else if (nAddrSence == 2 || nAddrSence == 3 || nAddrSence >= 10)
         {
-            StartCoroutine(UpdataSuitShow(EftInit));
+            suitRoutine = StartCoroutine(UpdataSuitShow(EftInit));
         }
     }
 

@@ -63,7 +63,11 @@ public class SuitShow : MonoBehaviour
             listSuitPartModle[i].pv.PartModleIgm.material = null;
         }
         Resources.UnloadUnusedAssets();
-        StartCoroutine(UpdataSuitShow(null));
+        if (suitRoutine != null)
+        {
+            StopCoroutine(suitRoutine);
+        }
+        suitRoutine = StartCoroutine(UpdataSuitShow(null));
     }
     public void SetSuitShow(Action action)
     {
@@ -77,9 +81,14 @@ public class SuitShow : MonoBehaviour
             listSuitPartModle[i].pv.PartModleIgm.material = null;
         }
         Resources.UnloadUnusedAssets();
-        StartCoroutine(UpdataSuitShow(action));
+        if (suitRoutine != null)
+        {
+            StopCoroutine(suitRoutine);
+        }
+        suitRoutine = StartCoroutine(UpdataSuitShow(action));
     }
     private static WaitForEndOfFrame frame = new WaitForEndOfFrame();
+    protected Coroutine suitRoutine;
     protected IEnumerator UpdataSuitShow(Action action = null)
     {
         // The pool cursor is reset, and layers are reused from index 0 on each rebuild. Anything

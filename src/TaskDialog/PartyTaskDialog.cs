@@ -234,6 +234,7 @@ namespace TaskDialog {
                 if (tree_current == null || tree_current.Direct_id == strZero)
                 {
                     isFan = false;
+                    GameObjectDont.GDInstance.Mute(false);
                     Is_finish = true;
                     Destroy(gameObject.GetComponent<AudioSource>());
                     isFinShow = false;
@@ -321,10 +322,9 @@ namespace TaskDialog {
             dialog_player_option.gameObject.SetActive (true);
             is_option = true;
             // Options are placed on the left if the left side is showing, otherwise on the right.
-            // If neither side is showing, none are built, yet is_option stays true.
             if (dialog_player_left.is_left_right) {
                 dialog_player_option.TGOMoptionInst (option, GenOption.LeftGN);
-            } else if (dialog_player_right.is_left_right) {
+            } else {
                 dialog_player_option.TGOMoptionInst (option, GenOption.RightGN);
             }
         }
@@ -338,12 +338,11 @@ namespace TaskDialog {
             // Zero or one term is not treated as a branch.
             if (terms == null || terms.Length <= 1)
                 return;
-            is_terms = true;
-
-            // The choice overlay is only built in review mode. Outside it, is_terms stays true and
-            // blocks the next-line button.
+            // The choice overlay is only built in review mode, and only then does is_terms block
+            // the next-line button.
             if (isReviewMode == true)
             {
+                is_terms = true;
                 GameObject termBack = HttpInitCreat.InitHttpInitCreat("Prefab/TaskView/TermBack", transform.parent, Vector3.zero, 0);
                 // Sorting order 800 with its own raycaster keeps the overlay above the dialogue
                 // and lets it take clicks.
@@ -520,6 +519,7 @@ namespace TaskDialog {
                 // The CG only closes if the id matches the one last opened.
                 if (CGID == CGNumber)
                 {
+                    CancelInvoke("CGAlphaAdd");
                     InvokeRepeating("CGAlphaLess", 0, 0.02f);
                 }
             }

@@ -215,24 +215,25 @@ namespace TaskDialog
                         taskTabl.Type = 1;
                     }
                     TaskBriefly taskBrif = null;
-                    if (sut_brif.Count <= i)
+                    int slot = nTaskNum;
+                    if (sut_brif.Count <= slot)
                     {
                         taskBrif = TaskInstantiate(BrieflyGame).GetComponent<TaskBriefly>();
                         sut_brif.Add(taskBrif);
                         //必须先处置索引后使用
-                        int scr_index = i;
+                        int scr_index = slot;
                         taskBrif.sub_Brif.onClick.AddListener(() => OnclickBrieflyCheck(taskBrif, scr_index));
                     }
                     else
                     {
-                        taskBrif = sut_brif[i];
+                        taskBrif = sut_brif[slot];
                         taskBrif.gameObject.SetActive(true);
                     }
                     string[] nCondition = { "2", "0", "0", "0", "0" };
                     taskBrif.ust_brifState.text = string.Empty;
                     taskBrif.taskImage.sprite = Resources.Load("UI/UIPartyMain/UITask/1_renwu_9", typeof(Sprite)) as Sprite;
                     TasksBrieflyTable(taskBrif, taskTabl);
-                    DetailsText(ref i, taskTabl, nCondition, 18);
+                    DetailsText(ref slot, taskTabl, nCondition, 18);
                     nTaskNum++;
                 }
                 taskTexNum[0].text = Singleton<Language>.Instance.Get("21345") + nTaskNum;

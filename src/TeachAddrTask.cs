@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -47,11 +48,12 @@ public class TeachAddrTask : MonoBehaviour
     {
         // Removes the raised sort order added by SetOrder so the caster drops back under the
         // overlay.
+        addrCaster.onClick.RemoveListener(FirstClickCaster);
         DestroyComponent(addrCaster.gameObject);
         if (GameObject.Find("GameEnter") == null)
         {
-            // Retries immediately in the same frame until the object exists.
-            FirstClickCaster();
+            // Retries on a later frame once the object exists.
+            StartCoroutine(WaitForObject("GameEnter", FirstClickCaster));
             return;
         }
 
@@ -63,9 +65,11 @@ public class TeachAddrTask : MonoBehaviour
 
     public void FirstClickTaskTitle()
     {
+        var enter = GameObject.Find("GameEnter");
+        if (enter != null) enter.GetComponent<Button>().onClick.RemoveListener(FirstClickTaskTitle);
         if (GameObject.Find("InvitationAddr") == null)
         {
-            FirstClickTaskTitle();
+            StartCoroutine(WaitForObject("InvitationAddr", FirstClickTaskTitle));
             return;
         }
 
@@ -84,6 +88,12 @@ public class TeachAddrTask : MonoBehaviour
         obj.gameObject.GetComponent<Canvas>().overrideSorting = true;
         obj.gameObject.GetComponent<Canvas>().sortingOrder    = 1501;
         obj.gameObject.AddComponent<GraphicRaycaster>();
+    }
+
+    private IEnumerator WaitForObject(string name, System.Action next)
+    {
+        while (GameObject.Find(name) == null) yield return null;
+        next();
     }
 
     private void DestroyComponent(GameObject obj)

@@ -77,7 +77,7 @@ public class TeachEchantTask : MonoBehaviour
 
         SetOrder(LBKenum.gameObject);
         SetPosition(new Vector3(-327, -213, 0f), new Vector3(0, 272, 0), Language.Instance.Get("21112"));
-        DMenum.onClick.AddListener(selectzewpart);
+        LBKenum.onClick.AddListener(selectzewpart);
     }
     void selectlbkenum()
     {
@@ -89,12 +89,11 @@ public class TeachEchantTask : MonoBehaviour
         teachobj.transform.GetChild(2).gameObject.SetActive(false);
         SetOrder(LBKenum.gameObject);
         SetPosition(new Vector3(-327, -213, 0f), new Vector3(0, 272, 0), Language.Instance.Get("21113"));
-        DMenum.onClick.AddListener(selectlbkpart);
+        LBKenum.onClick.AddListener(selectlbkpart);
     }
     void selectlbkpart()
     {
-        // Handlers are added to DMenum but removed from LBKenum here, so the DMenum listener
-        // remains.
+        // Handlers are added to LBKenum and removed from LBKenum here, so none remains.
         LBKenum.onClick.RemoveListener(selectlbkpart);
         DestroyComponent(LBKenum.gameObject);
         LBKpart.transform.parent.gameObject.SetActive(true);
@@ -120,7 +119,7 @@ public class TeachEchantTask : MonoBehaviour
         // raised buttons and no hand.
         try
         {
-            LBKenum.onClick.RemoveListener(selectlbkpart);
+            LBKenum.onClick.RemoveListener(selectzewpart);
             DestroyComponent(LBKenum.gameObject);
             LBKpart.transform.parent.gameObject.SetActive(true);
             SetOrder(LBKpart.transform.parent.gameObject);

@@ -91,7 +91,7 @@ public class TeachInviTask : MonoBehaviour
                 addr.gameObject.SetActive(true);
                 // The key is checked first because task 2020400 may be absent even when a later
                 // task is listed.
-                if (TaskListSave.tasklistDic.ContainsKey("2020400") &&
+                if (ta == "2020400" && TaskListSave.tasklistDic.ContainsKey("2020400") &&
                     TaskListSave.tasklistDic["2020400"] == (int) GameEnum.Task.Tasking)
                 {
                     teachobj = Game.Tool.HttpInitCreat.InitHttpInitCreat(

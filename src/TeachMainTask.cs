@@ -325,6 +325,10 @@ public class TeachMainTask : MonoBehaviour
                 {
                     mainMenu.transform.GetChild(6).gameObject.SetActive(true);
                     mainMenu.transform.GetChild(5).gameObject.SetActive(true);
+                    if (teachobj != null)
+                    {
+                        Destroy(teachobj.gameObject);
+                    }
                     teachobj = HttpInitCreat.InitHttpInitCreat("Prefab/NewPlayerTeach/TeachBack", GameObject.Find("UI_MainMenu_View_Foreground").transform, Vector3.zero);
                     SetOrder(mainMenu.transform.GetChild(5).gameObject);
                     SetPosition(mainMenu.transform.GetChild(5).position, new Vector3(0, 150f, 0), Singleton<Language>.Instance.Get("21122"));
@@ -775,8 +779,8 @@ public class TeachMainTask : MonoBehaviour
     }
     IEnumerator IChouJiangLight()
     {
-        // goods is looked up once; if the lottery view is not open at this moment, goods is null,
-        // and every pass of the loop below throws into the catch.
+        // goods is looked up here and again on each pass of the loop below, so a lottery view
+        // that opens later is still found.
         GameObject goods = GameObject.Find("LotteryGoods(Clone)");
         // The hint is reparented to ForeCanvas so it draws above the lottery view; z is then
         // zeroed on the hint and the hand so they stay on the canvas plane after the move.
@@ -794,6 +798,7 @@ public class TeachMainTask : MonoBehaviour
                 // The deep child path may not exist yet while the lottery view builds; an
                 // exception here is caught and the loop retries every 0.1 seconds until the target
                 // is found.
+                goods = GameObject.Find("LotteryGoods(Clone)");
                 tar = goods.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(1).GetChild(3).gameObject;
             }
             catch

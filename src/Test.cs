@@ -256,7 +256,7 @@ public class Test : MonoBehaviour {
                     strBuilder = null;
                 }
             }
-            if (!CalculatePageInfo(pageEndLine + 1))
+            if (pageEndLine + 1 >= lines.Length)
             {
                 IsFinish = false;
             }
@@ -280,7 +280,7 @@ public class Test : MonoBehaviour {
         {
             strBuilder = new StringBuilder();
             int pos = currentCharIndex;
-            for (int i = pos; i < pos + 8; i++)
+            for (int i = pos; i < pos + 8 && i < wordStr.Length; i++)
             {
                 if (wordStr[i] == '\0')
                 {
@@ -288,7 +288,7 @@ public class Test : MonoBehaviour {
                 }
                 strBuilder.Append(wordStr[i]);
             }
-            if (strBuilder.ToString() != m_Builder)
+            if (strBuilder.ToString() != m_Builder || pos + 15 > wordStr.Length)
             {
                 strBuilder = null;
             }

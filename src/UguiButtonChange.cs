@@ -53,11 +53,11 @@ public class UguiButtonChange : MonoBehaviour {
 			for (int i = 0; i < count; i++) {
 				Button btn = buttonArray [i];
 				if (btn != null) {
-					// Meeting a button with this name hides it and returns, so later buttons get
+					// Meeting a button with this name hides it and skips it, so that button gets
 					// no click listener.
 					if (btn.name == "UIScheme_Btn") {
 						btn.gameObject.SetActive (false);
-						return;
+						continue;
 					}
 				}
 				// Copying i keeps each closure bound to its own index rather than the loop's final

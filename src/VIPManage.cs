@@ -218,7 +218,7 @@ public class VIPManage : MonoBehaviour
         }
         Debug.Log(viplevel);
         // currlevel tracks the shown level, which is what BtnSetShow previews.
-        currlevel = viplevel + 1;
+        currlevel = viplevel + 1 > 10 ? 10 : viplevel + 1;
         int setNum = UserVip.Instance.GetTotalCount(22, currlevel);
 
         btnSet.gameObject.SetActive(setNum != 0);
@@ -247,7 +247,7 @@ public class VIPManage : MonoBehaviour
         }
         else
         {
-            if (vip.RMBexp >= vip.GetTotalCount(1, viplevel + 1))
+            if (vip.RMBexp >= vip.GetTotalCount(1, viplevel + 1 > 10 ? 10 : viplevel + 1))
             {
                 textArray[2].text = Language.Instance.Get("21077");
                 textArray[3].text = vip.RMBexp.ToString() + "/" + vip.GetTotalCount(1, viplevel + 1 > 10 ? 10 : viplevel + 1).ToString();
@@ -255,9 +255,9 @@ public class VIPManage : MonoBehaviour
             }
             else
             {
-                textArray[2].text = string.Format(Language.Instance.Get("21078"), (vip.GetTotalCount(1, viplevel + 1) - vip.RMBexp).ToString());
+                textArray[2].text = string.Format(Language.Instance.Get("21078"), (vip.GetTotalCount(1, viplevel + 1 > 10 ? 10 : viplevel + 1) - vip.RMBexp).ToString());
                 textArray[3].text = vip.RMBexp.ToString() + "/" + vip.GetTotalCount(1, viplevel + 1 > 10 ? 10 : viplevel + 1).ToString();
-                bar.sizeDelta = new Vector2(barwidth * vip.RMBexp / vip.GetTotalCount(1, viplevel + 1), barheight);
+                bar.sizeDelta = new Vector2(barwidth * vip.RMBexp / vip.GetTotalCount(1, viplevel + 1 > 10 ? 10 : viplevel + 1), barheight);
             }
             textArray[7].transform.parent.gameObject.SetActive(false);
         }

@@ -73,11 +73,10 @@ namespace View.Party
             {
                 this.DellListener(35, 7);
             });
-            // Buttons 8 and 9 pass _index 0, so a click on them clears button 0's badge, not their
-            // own.
+            // Buttons 8 and 9 pass their own _index, so a click on them clears their own badge.
             this.menu[8].onClick.AddListener(delegate
             {
-                this.DellListener(36, 0);
+                this.DellListener(36, 8);
             });
 
             this.SetNewGet(this.menu[8].transform, 36);
@@ -85,7 +84,7 @@ namespace View.Party
 
             this.menu[9].onClick.AddListener(delegate
             {
-                this.DellListener(37, 0);
+                this.DellListener(37, 9);
             });
 
             this.SetNewGet(this.menu[9].transform, 37);

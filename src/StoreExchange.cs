@@ -138,7 +138,7 @@ public class StoreExchange : UIBaseMono
         background = transform.Find("MusicLotteryCloth/Image").GetComponent<Image>();
         background.material = Singleton<AssetsBundleManage>.Instance.LoadAbundleMateBack(string.Empty, "bg_44");
 
-        // RewardShow runs on every BuyNMatch, including the one OnDestroy fires.
+        // RewardShow runs on every BuyNMatch, including the one OnDestroy fires before removing it.
         Singleton<EventDispatch>.Instance.AddEvent("BuyNMatch", RewardShow);
 
         // Enter uses verCloth and verMateria, so the listener setup calls above have to run first.
@@ -190,6 +190,7 @@ public class StoreExchange : UIBaseMono
         // AddListenerExitAndExchange.
         Singleton<EventDispatch>.Instance.RemoveEvent("NMatch", SetMatch);
         Singleton<EventDispatch>.Instance.TriggerEvent("BuyNMatch");
+        Singleton<EventDispatch>.Instance.RemoveEvent("BuyNMatch", RewardShow);
 
         Singleton<EventDispatch>.Instance.RemoveEvent<string, int>("StorePrompt", StorePromptBuy);
     }

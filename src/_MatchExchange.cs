@@ -107,6 +107,7 @@ public class _MatchExchange : UIBaseMono
         // Fires the buy event on destruction; RewardShow only acts when a purchase is pending,
         // otherwise it does nothing unless the last stored code was non-zero.
         Singleton<EventDispatch>.Instance.TriggerEvent("BuyNMatch");
+        Singleton<EventDispatch>.Instance.RemoveEvent("BuyNMatch", RewardShow);
     }
 
     public override void Enter(UIContent content)

@@ -142,6 +142,21 @@ public class TaskTests
         Play.Sees("PlayerInfo/Coin  \"5200\"");
     }
 
+    /// <summary>
+    /// A tap on Next while the exp bar still fills skips it: the level-up shows the level reached.
+    /// </summary>
+    [Fact]
+    public void SkippingTheExpBarShowsTheLevelReached()
+    {
+        Tasks(p => p.tasks["2020204"] = new[] { 1, 0, 0 });
+        Play.Click(Card("Ballroom Gossip"));
+        Host.Step(1);
+        Host.Click(Card("Ballroom Gossip") + "Task_Finish");
+        Assert.True(Play.Until(() => Play.Shown(Plane + "Task_Finish(Clone)/Next")));
+        Host.Click(Plane + "Task_Finish(Clone)/Next");
+        Play.Sees("Reached Lv.2!");
+    }
+
     [Fact]
     public void GivingUpATaskRemovesIt()
     {
@@ -179,5 +194,25 @@ public class TaskTests
         // a story task held and a friendship task on offer: a chapter opens
         Play.Click(book + "Chapters/List/#0");
         Play.Sees("You went to your first tea party.");
+    }
+
+    /// <summary>
+    /// A friendship task chosen at the giver: the story book still counts the chapter of the story
+    /// task held and opens it.
+    /// </summary>
+    [Fact]
+    public void AFriendshipTaskChosenAtTheGiverLeavesTheChapters()
+    {
+        HubTests.ToHub(p => { p.complete_tasks["2020101"] = DateTime.Today; p.tasks["2020102"] = new[] { 0, 0, 0 }; p.level = 3; });
+        string book = "ForeCanvas/ForeLayer/TaskLayer/TaskViewBackGround(Clone)/";
+        Play.Click(Giver + "TaskPush");
+        Play.Click("ForeCanvas/PartyMainBack/MainMenu_Panle/AcceptThreadBranchLine(Clone)/Friends/#0");
+        Play.Sees("Silk for the Artisan");
+        Play.Click(book + "Close");
+        Play.Click(Giver + "TaskBook");
+        Play.Sees("Chapter Two");
+        Assert.Equal("1", Play.Find(book + "Chapters/List/#1/Done").GetComponent<Text>().text);
+        Play.Click(book + "Chapters/List/#1");
+        Play.Sees("You met Julian at the tea party.");
     }
 }

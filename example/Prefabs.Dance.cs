@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Dancing at a party (jobs J63-J64): the dance game and the pieces it makes of Prefab/Debut, the
+/// Dancing at a party: the dance game and the pieces it makes of Prefab/Debut, the
 /// duel's result.
 /// </summary>
 public static partial class Prefabs

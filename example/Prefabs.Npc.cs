@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// NPC relations (jobs J68-J71): the intel and NPC panel of the hub's button 8 (Gen_Plane), the NPC
+/// NPC relations: the intel and NPC panel of the hub's button 8 (Gen_Plane), the NPC
 /// list, an NPC's page, its favor levels, the intel investigation and its award, the trade offer
 /// and the favor popup.
 /// </summary>

@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The prefabs of the shops, the mall, the paid packs and the lottery (jobs J39-J50).
+/// The prefabs of the shops, the mall, the paid packs and the lottery.
 /// </summary>
 public static partial class Prefabs
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The task screens and the mailbox (jobs J30-J38): the scripts their prefabs hold, the children the
+/// The task screens and the mailbox: the scripts their prefabs hold, the children the
 /// scripts find by index, and the inspector values and calls they read.
 /// </summary>
 public static partial class Prefabs

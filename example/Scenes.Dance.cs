@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Dancing at a party (jobs J63-J64): what the party scene ("GameDebut", Scenes.Party.cs) holds for
+/// Dancing at a party: what the party scene ("GameDebut", Scenes.Party.cs) holds for
 /// the duel.
 /// </summary>
 public static partial class Scenes

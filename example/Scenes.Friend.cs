@@ -2,7 +2,7 @@ using Game.Tool;
 using UnityEngine;
 
 /// <summary>
-/// The friends screen ("GameFriend"), opened by the main menu's Friends (jobs J79).
+/// The friends screen ("GameFriend"), opened by the main menu's Friends.
 /// </summary>
 public static partial class Scenes
 {

@@ -75,7 +75,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// Server discovery, version check, notice and sign-in (jobs.md 0.2).
+    /// Server discovery, version check, notice and sign-in.
     /// </summary>
     [Scene("GameLogin")]
     static void GameLogin()

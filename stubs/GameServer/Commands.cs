@@ -1,7 +1,7 @@
 // Part of the game server stand-in (not the real server): the commands. Every public method
 // "public JsonNode <command>(Request r)" of the partial class Commands answers the command of that name:
 // it returns the reply's data (null = {}) or throws ServerError(result). Features add theirs in their own files.
-// This file: start-up, account and session (jobs.md J1-J4, J9).
+// This file: start-up, account and session.
 using System;
 using System.Text.Json.Nodes;
 

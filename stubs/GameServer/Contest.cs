@@ -1,4 +1,4 @@
-// Part of the game server stand-in (not the real server): the dress contest (jobs.md J72-J77): the player's
+// Part of the game server stand-in (not the real server): the dress contest: the player's
 // contest wardrobe and entry, judging pairs of entries, friends' entries and the ranking by votes, pushes and
 // the contest shop (AbundleShop/CompetitionStore.csv). Besides the players, the stand-in holds a few contest
 // players of its own (Contestants), dressed from Cloth.csv; with no friend list on the stand-in, every other

@@ -1,4 +1,4 @@
-// Part of the game server stand-in (not the real server): dancing at a party (jobs.md J63, J64): the duel
+// Part of the game server stand-in (not the real server): dancing at a party: the duel
 // with an NPC, the PvP rival matched, the dance mini-game's result kept with the party.
 using System;
 using System.Collections.Generic;

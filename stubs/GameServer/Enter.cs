@@ -1,4 +1,4 @@
-// Part of the game server stand-in (not the real server): entering the game (jobs.md J5-J8): the
+// Part of the game server stand-in (not the real server): entering the game: the
 // tutorial steps, the player's data, the unfinished party, the first name and the feedback box.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Part of the game server stand-in (not the real server): the main menu hub (jobs.md J21-J24):
+// Part of the game server stand-in (not the real server): the main menu hub:
 // red dots, month cards, the event entry and the support gift.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Part of the game server stand-in (not the real server): the lottery (jobs.md J46-J50). Pools, prices,
+// Part of the game server stand-in (not the real server): the lottery. Pools, prices,
 // free-draw times, points and prize lists come from the tables the client reads: Lottery.csv (its
 // lottery_list names the pool's AbundleLottery/gift_list_*.csv), ticket.csv; prizes are drawn at random
 // by the list's gift_list_weight.

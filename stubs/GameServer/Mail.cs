@@ -1,4 +1,4 @@
-// Part of the game server stand-in (not the real server): the mailbox (jobs.md J37-J38). Each player keeps
+// Part of the game server stand-in (not the real server): the mailbox. Each player keeps
 // its mail; a new account starts with a welcome mail carrying an attachment and a letter without one.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Part of the game server stand-in (not the real server): NPC relations (jobs.md J68-J71): favor and its
+// Part of the game server stand-in (not the real server): NPC relations: favor and its
 // levels (friendgift.csv lvN_exp), intel unlocks (NpcIntelUnlock.csv), the player's gens (FileCSV/GenList.txt)
 // and NPC trades (NpcTrade.csv).
 using System;

@@ -1,4 +1,4 @@
-// Part of the game server stand-in (not the real server): parties (jobs.md J59-J62, J65-J67): the
+// Part of the game server stand-in (not the real server): parties: the
 // invitations and special locations, entering a party, talking with its NPCs, its counters, its
 // targets, its loot and leaving it. The party played is Player.chapter (continue_chapter and
 // abandon_chapter of the enter area read it).

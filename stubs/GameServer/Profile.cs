@@ -1,5 +1,5 @@
-// Part of the game server stand-in (not the real server): the player profile and currencies
-// (jobs.md J11-J20): name, introduction, portrait, gift codes, skill summary, buying coins and power.
+// Part of the game server stand-in (not the real server): the player profile and currencies:
+// name, introduction, portrait, gift codes, skill summary, buying coins and power.
 using System;
 using System.Collections.Generic;
 using System.IO;

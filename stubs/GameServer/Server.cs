@@ -1,5 +1,5 @@
 // Part of the game server stand-in (not the real server): the HTTP listener, the routing of commands,
-// the state of all players and the data tables. Protocol: jobs.md §2.
+// the state of all players and the data tables.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,5 @@
 // Part of the game server stand-in (not the real server): the NPC shops, the diamond mall, real-money
-// recharge and growth packs (jobs.md J39-J45). Goods, prices and rewards come from the tables the client
+// recharge and growth packs. Goods, prices and rewards come from the tables the client
 // reads: AbundleShop/Store.csv and the goods table of each store, Mall.csv, BigBag.csv, RMB_shop.csv,
 // GrowingBag.csv. A real-money order made by create_goods_id stays unpaid: only Player.PayOrder, which a
 // test calls in place of the billing platform's notice, marks it paid.

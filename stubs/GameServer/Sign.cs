@@ -1,6 +1,6 @@
 // Part of the game server stand-in (not the real server): the daily sign-in and 7-day reward, the activity
-// panel's rewards, the event centre, the limited-time event and the friend requests (jobs.md J26-J29,
-// J78-J79). Rewards come from the tables the client reads (Checkin7Days.csv, ActivePiontGift.csv,
+// panel's rewards, the event centre, the limited-time event and the friend requests.
+// Rewards come from the tables the client reads (Checkin7Days.csv, ActivePiontGift.csv,
 // ActiveTable.csv, LevelGift.csv, DayGift.csv, TimetGift.csv, ActiveCenter.csv, PkEvent.csv, VIP.csv) and
 // from Checkin.csv, the calendar rows only the server reads. A day is the server's calendar day.
 using System;

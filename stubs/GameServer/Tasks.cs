@@ -1,4 +1,4 @@
-// Part of the game server stand-in (not the real server): tasks (jobs.md J30-J36), read from Quest.csv.
+// Part of the game server stand-in (not the real server): tasks, read from Quest.csv.
 // A task held by the player keeps the counts of its three targets; it can be handed in once every target
 // with a goal (quest_target_num) is reached. Random tasks come back the day after they are handed in.
 using System;

@@ -1,5 +1,5 @@
-// Part of the game server stand-in (not the real server): the dressing room and the suit collection
-// (jobs.md J51-J54): the worn outfit (Player.dress "0"), the named outfits ("1"-"20"), sharing, suit
+// Part of the game server stand-in (not the real server): the dressing room and the suit collection:
+// the worn outfit (Player.dress "0"), the named outfits ("1"-"20"), sharing, suit
 // collection awards.
 using System;
 using System.Collections.Generic;

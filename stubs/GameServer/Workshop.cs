@@ -1,4 +1,4 @@
-// Part of the game server stand-in (not the real server): the clothing workshop (jobs.md J55-J58): crafting from
+// Part of the game server stand-in (not the real server): the clothing workshop: crafting from
 // blueprints (Blueprint.csv), recolouring and restyling (TransformColor.csv / TransformStyle.csv), enchanting
 // (EnchantPrice.csv) and taking clothes apart (TakeApart.csv). Each is refused when something is short; a
 // craft (dress_make) and a recolour (transform_color) count for the tasks held.

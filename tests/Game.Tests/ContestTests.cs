@@ -2,7 +2,7 @@ using GameServer;
 using Xunit;
 
 /// <summary>
-/// The dress contest (jobs J72-J77): the hub, the contest outfit, judging, friends and ranking,
+/// The dress contest: the hub, the contest outfit, judging, friends and ranking,
 /// pushes and the contest shop. The stand-in's own contest players are Amelie, Bianca and Colette.
 /// </summary>
 public class ContestTests

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Dancing at a party (jobs J63-J64): the duel with a guest and the dance game with one.
+/// Dancing at a party: the duel with a guest and the dance game with one.
 /// </summary>
 public class DanceTests
 {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Entering the game (jobs J5-J8, J10): loading the player in "GameStart", the unfinished party,
+/// Entering the game: loading the player in "GameStart", the unfinished party,
 /// the new player's intro and first name in "GameNewName", the tutorial steps kept by the server,
 /// the hub's tutorial played to the whole menu, and logging out.
 /// </summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The main menu hub (jobs J21-J25): its buttons and red dots, the month cards, the event entry and
+/// The main menu hub: its buttons and red dots, the month cards, the event entry and
 /// posters, the support gift and the forum.
 /// </summary>
 public class HubTests

@@ -3,7 +3,7 @@ using GameServer;
 using Xunit;
 
 /// <summary>
-/// The lottery (jobs J46-J50): its pools, draws once and ten times, tickets, the points exchange and
+/// The lottery: its pools, draws once and ten times, tickets, the points exchange and
 /// the material inventory.
 /// </summary>
 public class LotteryTests

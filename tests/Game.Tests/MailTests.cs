@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The mailbox (jobs J37-J38): reading a mail and claiming its attachments, deleting mail.
+/// The mailbox: reading a mail and claiming its attachments, deleting mail.
 /// </summary>
 public class MailTests
 {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// NPC relations (jobs J68-J71): the NPC list with favor levels, investigating an NPC's intel, the
+/// NPC relations: the NPC list with favor levels, investigating an NPC's intel, the
 /// intel (gen) list and the NPC trade; all from the hub's intel button (8) and trade button (12).
 /// </summary>
 public class NpcTests

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Parties (jobs J59-J62, J65-J67): the invitations, the special locations, entering a party in the
+/// Parties: the invitations, the special locations, entering a party in the
 /// outfit worn, talking with its guests, its counters, its loot and its end.
 /// </summary>
 public class PartyTests

@@ -2,7 +2,7 @@ using GameServer;
 using Xunit;
 
 /// <summary>
-/// The player's profile and currencies (jobs J11-J20), from the top bar of the hub: the player info
+/// The player's profile and currencies, from the top bar of the hub: the player info
 /// window (name, introduction, portrait, gift code, attributes, feedback, VIP) and buying coins and
 /// power.
 /// </summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The shops, the diamond mall and the paid packs (jobs J39-J45): NPC shop goods, the paid refresh,
+/// The shops, the diamond mall and the paid packs: NPC shop goods, the paid refresh,
 /// buying, big bags, real-money recharge, special offers and the growth pack.
 /// </summary>
 public class ShopTests

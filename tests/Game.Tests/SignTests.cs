@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The daily sign-in and 7-day reward, the activity panel, the event centre, the limited-time event
-/// and the friend requests (jobs J26-J29, J78-J79).
+/// and the friend requests.
 /// </summary>
 public class SignTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The start (jobs J1-J4, J9): server discovery, version check and notice, then sign-in through
+/// The start: server discovery, version check and notice, then sign-in through
 /// the publisher's SDK or the dev login panel. That panel shows only in a dev build (dev_pc,
 /// dev_test), whose server addresses are fixed LAN addresses, so the tests open it as the editor does.
 /// </summary>

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The task screens (jobs J30-J36): the task list and its tabs, the task giver, accepting, handing
+/// The task screens: the task list and its tabs, the task giver, accepting, handing
 /// in, giving up, the counters a dialog moves and the tasks handed in.
 /// </summary>
 public class TaskTests

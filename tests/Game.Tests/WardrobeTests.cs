@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The dressing room and the suit collection (jobs J51-J54).
+/// The dressing room and the suit collection.
 /// </summary>
 public class WardrobeTests
 {

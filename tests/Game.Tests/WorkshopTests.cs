@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The clothing workshop (jobs J55-J58): craft, recolour, enchant, take apart.
+/// The clothing workshop: craft, recolour, enchant, take apart.
 /// </summary>
 public class WorkshopTests
 {

@@ -1,16 +1,16 @@
 using System.Collections;
 using System.Collections.Generic;
 
-public static class MiniJSONsExtensions
+public static class MiniJsonExtensions
 {
     public static string toJson(this Hashtable obj)
     {
-        return MiniJSONs.jsonEncode(obj);
+        return MiniJSON.jsonEncode(obj);
     }
 
     public static string toJson(this Dictionary<string, string> obj)
     {
-        return MiniJSONs.jsonEncode(obj);
+        return MiniJSON.jsonEncode(obj);
     }
 
     /// <summary>
@@ -19,11 +19,11 @@ public static class MiniJSONsExtensions
     /// </summary>
     public static ArrayList arrayListFromJson(this string json)
     {
-        return MiniJSONs.jsonDecode(json) as ArrayList;
+        return MiniJSON.jsonDecode(json) as ArrayList;
     }
 
     public static Hashtable hashtableFromJson(this string json)
     {
-        return MiniJSONs.jsonDecode(json) as Hashtable;
+        return MiniJSON.jsonDecode(json) as Hashtable;
     }
 }

@@ -1,13 +1,13 @@
-// A small replacement of the MiniJSON library (renamed MiniJSONs in the game), written from the game's calls
-// (MiniJSONsExtensions.cs). jsonDecode turns JSON text into Hashtable (object), ArrayList (array), string,
-// double (every number), bool or null, and gives null when the text is not JSON. jsonEncode writes
-// dictionaries, lists, strings, numbers, bools and null as JSON text.
+// A small replacement of the MiniJSON library, written from the game's calls (MiniJsonExtensions.cs).
+// jsonDecode turns JSON text into Hashtable (object), ArrayList (array), string, double (every number),
+// bool or null, and gives null when the text is not JSON. jsonEncode writes dictionaries, lists,
+// strings, numbers, bools and null as JSON text.
 using System;
 using System.Collections;
 using System.Globalization;
 using System.Text;
 
-public static class MiniJSONs
+public static class MiniJSON
 {
     public static object jsonDecode(string json)
     {

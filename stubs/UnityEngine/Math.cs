@@ -126,10 +126,10 @@ namespace UnityEngine
 
         public static implicit operator Color32(Color c)
         {
-            return new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
+            return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
         }
 
-        static byte B(float v) { return (byte)Math.Round(Math.Max(0, Math.Min(1, v)) * 255); }
+        static byte ToByte(float v) { return (byte)Math.Round(Math.Max(0, Math.Min(1, v)) * 255); }
     }
 
     public struct Rect

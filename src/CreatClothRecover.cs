@@ -66,13 +66,8 @@ public class CreatClothRecover:MonoBehaviour,IHttpCreat
     {
         mCurrIcon = mIcon;
         mCreatEnchant.interactable = true;
-        int mType = mIcon.kindId;
-        // This maps kind 31 to 5, while CostEnchantGet maps 31 to 6 and HttpCreatSend passes the
-        // raw kind. The shown price is looked up with the raw kind so it matches the amount charged.
-        if (mType == 31)
-        {
-            mType = 5;
-        }
+        // CostEnchantGet maps kind 31 to 6 and HttpCreatSend passes the raw kind, so the shown price
+        // is looked up with the raw kind and matches the amount charged.
         int cost = mEnchantMgr.CostEnchantGet(mIcon.kindId);
         Singleton<EventDispatch>.Instance.TriggerEvent<eCostType, int>("CreatCostMoney", eCostType.CostGold, cost);
 

@@ -59,11 +59,16 @@ namespace Game.Sockets
 
             JSONClass jmode = (jn != null ? jn[HttpKeys.Key_data] : null) as JSONClass;
 
+            if (jmode == null)
+            {
+                jmode = new JSONClass();
+            }
+
             Dictionary<string, string> dicData = new Dictionary<string, string>();
 
-            int len = jmode != null ? jmode.Count : 0;
+            int len = jmode.Count;
 
-            string[] keys = jmode != null ? jmode.Keys() : new string[0];
+            string[] keys = jmode.Keys();
 
             // Every key in data is passed through as a string value.
             foreach (string key in keys)

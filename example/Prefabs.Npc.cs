@@ -98,8 +98,7 @@ public static partial class Prefabs
     [Prefab("Prefab/MainMenu/Dance_List")]
     static void Dance_List(GameObject go)
     {
-        Host.Make("Content", go.transform);
-        go.AddComponent<ScrollRect>();
+        go.AddComponent<ScrollRect>().content = (RectTransform)Host.Make("Content", go.transform).transform;
         go.AddComponent<DanceGame.DanceListController>();
         go.AddComponent<DanceItemController>();
     }

@@ -89,13 +89,13 @@ public class DanceItemController : MonoBehaviour
     void UpdateiCon(Vector2 date)
     {
         int x = (int)handRect.offsetMax.y / 268;//每268个像素更新一次
-        if (x < 0)
-        {
-            x = 0;
-        }
         if (x > (containerList.Count + 3) / 4 - 6)//6是总显示数
         {
             x = (containerList.Count + 3) / 4 - 6;
+        }
+        if (x < 0)
+        {
+            x = 0;
         }
         SetiCon(x);
     }

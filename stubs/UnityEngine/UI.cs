@@ -320,11 +320,13 @@ namespace UnityEngine.UI
         public float elasticity = 0.1f;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 
-        /// A drag moves the content by the pointer's movement along the directions the view scrolls (no bounds, no inertia).
+        /// A drag moves the content by the pointer's movement along the directions the view scrolls (no bounds, no inertia),
+        /// then raises onValueChanged with the content's position (there is no viewport here to normalise it by).
         public void OnDrag(PointerEventData eventData)
         {
             if (content == null) return;
             content.localPosition += new Vector3(horizontal ? eventData.delta.x : 0, vertical ? eventData.delta.y : 0, 0);
+            onValueChanged.Invoke(content.anchoredPosition);
         }
     }
 

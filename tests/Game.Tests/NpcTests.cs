@@ -115,8 +115,8 @@ public class NpcTests
     }
 
     /// <summary>
-    /// The dances tab lists the sections of DanceSection.csv; a tapped one shows its name and marks
-    /// its points (the Turn 2-3-4-5, the Bow 1 and 8).
+    /// The dances tab lists the sections of DanceSection.csv (fewer than a screen: a scroll moves
+    /// none); a tapped one shows its name and marks its points (the Turn 2-3-4-5, the Bow 1 and 8).
     /// </summary>
     [Fact]
     public void DancesTabShowsADancesPoints()
@@ -125,6 +125,8 @@ public class NpcTests
         Play.Click(Plane + "Gen_Tab/Gen_Dance_Btn");
         Play.Sees("Curtsy");
         const string Dances = Plane + "Dance_List(Clone)/Content/";
+        Play.Drag(Dances + "#0", 0, 300);
+        Assert.DoesNotContain(UnityEngine.EngineHost.Errors, e => e.Contains("Exception"));
         const string Info = Plane + "Dance_Infomation(Clone)/";
         System.Func<string> marked = () => string.Join(" ", Enumerable.Range(0, 10)
             .Where(i => Play.Shown(Info + "Dance_Main/Point_Infomation/#" + i + "/Right")).Select(i => i + 1));

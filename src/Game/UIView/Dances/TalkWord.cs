@@ -99,11 +99,11 @@ namespace Game.UIView.Dances
                 word = word.Replace("玛格达", UserPlayer.Instance.Nick).Replace("Magda", UserPlayer.Instance.Nick).Replace("마그다", UserPlayer.Instance.Nick);
             }
 
+			gameObject.SetActive(true);
+
             wordWaitRoutine = StartCoroutine (WordWaitNext());
 
 			isWordWait = false;
-
-			gameObject.SetActive(true);
 
 			WordNext.SetActive(false);
 			// Only these jump types show the next-page arrow.

@@ -133,7 +133,7 @@ public class PartyTests
     /// <summary>
     /// get_chapter_list gives the parties open at the player's level (Party.csv up to a star above
     /// it) and the random ones of PartyHen.csv; the cards go back and forth, a TaskInvi.csv party
-    /// shows its cover.
+    /// shows its cover; a guest's page opens its favor levels.
     /// </summary>
     [Fact]
     public void BrowseInvitations()
@@ -152,6 +152,18 @@ public class PartyTests
         Play.Sees("Grand Soiree");
         Play.Click(Invi + "Last");
         Play.Sees("- 4/6 -");
+        // a guest's page: its favor levels open in its place, each time
+        const string Guest = "Canvas/Npc_Infomation(Clone)/Details/Mount/";
+        Play.Click(Invi + "Guests");
+        Play.Click("Canvas/Npc_Infomation(Clone)/Talk_Find_Table(Clone)/View/Grid/#0/Head");
+        Play.Sees("Julian Ashford");
+        for (int i = 0; i < 2; i++)
+        {
+            Play.Click(Guest + "Npc_Infomation(Clone)/Reward");
+            Play.Sees("Acquaintance");
+            Assert.False(Play.Shown(Guest + "Npc_Infomation(Clone)"));
+            Play.Click(Guest + "Npc_Favor_Reward(Clone)/Close");
+        }
     }
 
     /// <summary>
@@ -319,15 +331,34 @@ public class PartyTests
 
     /// <summary>
     /// A word of a talk names a loot group (get_loots): its exp (the exp bar shows) and diamonds
-    /// are given.
+    /// are given, and its intel (three here) shown one by one.
     /// </summary>
     [Fact]
     public void CollectLoot()
     {
         ToParty();
+        lock (Play.Server.Sync)
+        {
+            Table loots = Play.Server.Table("LootGroup.csv");
+            loots.Row("3300002")[loots.Column("loot_intelligence")] = "4005002|4005003|4005009";
+        }
         Play.Click(Main + "Player_Main_Windows/Stroll");
         Play.Sees("Julian Ashford");
-        Chat(0, true);
+        Play.Click(Npc + "Chat");
+        Play.Until(() => Play.Shown(Main + "Dance_Diclog/Choices/#0"));
+        Play.Click(Main + "Dance_Diclog/Choices/#0");
+        Words(Talk);
+        Topic(true);
+        Play.Click(Talk, 5);
+        Play.Click(Talk + "/Next");
+        // each intel found shows until tapped, then the next
+        const string Gen = Main + "Loots/Loots_Gen(Clone)";
+        Play.Click(Gen);
+        Assert.Equal("Military Rare", Text(Gen + "/Kind/Text"));
+        Play.Click(Gen);
+        Assert.Equal("Military Common", Text(Gen + "/Kind/Text"));
+        Assert.True(Play.Shown(Gen));
+        Words(Talk);
         Play.Sees("Next level in: 90");
         Assert.Equal(10, Play.Player.exp);
         Assert.Equal(105, Play.Player.diamond);

@@ -179,9 +179,8 @@ namespace Npc.Favor
                     {
                         this.gameObject.SetActive(true);
                     });
-
-                    this.gameObject.SetActive(false);
                 }
+                this.gameObject.SetActive(false);
                 m_Check.gameObject.SetActive(true);
 
                 //Set_Npc_Check

@@ -94,11 +94,11 @@ public class NetLoots : HttpCheck
             my_loot[0] = Loots_Instantiate("Loots_Gen");
 			Debug.Log(my_loot[0]);
             current_game = my_loot[0];
+			// Added once, when the icon is made: a click runs SetNorAction once however often
+			// the icon is reused.
+			current_game.GetComponent<Button>().onClick.AddListener(SetNorAction);
         }
         LootsGen Icon = current_game.GetComponent<LootsGen>();
-		// A listener is added on every call and never removed, so clicks on a reused icon run
-		// SetNorAction once per earlier show.
-		current_game.GetComponent<Button>().onClick.AddListener(SetNorAction);
         Icon.LootsInf(id, null,1);
         gen_num++;
 		if(LootsEvent!=null){
@@ -227,7 +227,9 @@ public class NetLoots : HttpCheck
 
     protected sealed override void ReceiveMessage(string smg, int type)
     {
-        // Stops any pending auto advance before the new reply refills the queues.
+        // Stops any pending auto advance before the new reply refills the queues, and hides the
+        // icon it would have hidden.
+        if (IsInvoking(invoke)) { current_game.SetActive(false); }
         CancelInvoke(invoke);
         Debug.Log(smg);
         //服务器收到一次消息
@@ -247,9 +249,9 @@ public class NetLoots : HttpCheck
         //经验动画
         if (_exp != null)
         {
-            // Dictionary.Add throws if an exp entry from an earlier reply is still queued; the
-            // same holds for coin and diamond.
-            m_Loots_Dic.Add("exp", _exp.ToString());
+            // An entry of an earlier reply still queued is replaced; the same holds for coin and
+            // diamond.
+            m_Loots_Dic["exp"] = _exp.ToString();
             int exp = _exp[HttpKeys.Key_currentexp].AsInt;
             int upexp = _exp[HttpKeys.Key_upexp].AsInt;
             int levels = _exp[HttpKeys.Key_level].AsInt;
@@ -264,12 +266,12 @@ public class NetLoots : HttpCheck
                 // All coin entries are summed into one display, e.g. [50, 30] shows 80.
                 num += _coinsArray[i].AsInt;
             }
-            m_Loots_Dic.Add("coin", num.ToString());
+            m_Loots_Dic["coin"] = num.ToString();
         }
         //钻石动画
         if (_diamond != null)
         {
-            m_Loots_Dic.Add("diamond", _diamond.ToString());
+            m_Loots_Dic["diamond"] = _diamond.ToString();
         }
         //行动点动画
 		if (_inter != null) {

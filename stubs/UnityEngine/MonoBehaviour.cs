@@ -30,6 +30,7 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
+        public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -426,6 +427,11 @@ namespace UnityEngine
         {
             foreach (Invocation i in invokes)
                 if (i.owner == owner && (name == null || i.name == name)) i.cancelled = true;
+        }
+
+        internal static bool IsInvoking(MonoBehaviour owner, string name)
+        {
+            return invokes.Exists(i => !i.cancelled && i.owner == owner && i.name == name);
         }
 
         static void RunInvokes()

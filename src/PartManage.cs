@@ -790,8 +790,8 @@ public class PartManage : MonoBehaviour {
     /// <param name="img">Img.</param>
     private void SetSprite(string _path,int str, Image img = null,string name=null){
 
-        // Id 0 and non-bundle mode both go to the Resources path below. There, name must not be
-        // null, or Equals throws.
+        // Id 0 and non-bundle mode both go to the Resources path below, where a null name (the
+        // partner's stand) is not body_00.
         if ( HttpPublishClient.loadMode == eLoadMode.Abundle && str != 0 )
         {
             // 9999 and -9999 are special markers in place of a cloth id: 9999 picks a background
@@ -833,7 +833,7 @@ public class PartManage : MonoBehaviour {
         else
         {
             Debug.Log(name);
-            if (name.Equals("body_00"))
+            if (name == "body_00")
             {
                 img.sprite = null;
                 img.material = Resources.Load<Material>("TestMate");

@@ -70,8 +70,15 @@ public class WardrobeTests
     [Fact]
     public void ChangeClothesAndLeaveSavesTheWornOutfit()
     {
-        Player p = ToMain(null, 1000131, 1000411);
+        Player p = ToMain(null, 1000131, 1000411, 1000451);
         ToDressingRoom();
+        // the partner stands beside her
+        Play.Click(UI + "Menu/Level1/More");
+        Play.Click(UI + "Menu/Level2/Partner");
+        ClickCell(UI + "Icons/Grid", "Dance Partner", "Frame");
+        Assert.Equal(1, Play.Find("Canvas/UI_Root/Player/Body/NpcObject(Clone)").GetComponent<BodyItem>().wear);
+        Play.Click(UI + "Icons/Back");
+        Play.Click(UI + "Menu/Level2/Back");
         Play.Click(UI + "Menu/Level1/Trousers");
         ClickCell(UI + "Icons/Grid", "Pleated Skirt", "Frame");
         Assert.Contains(31, Drawn());

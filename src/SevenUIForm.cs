@@ -88,7 +88,7 @@ public class SevenUIForm : MonoBehaviour {
 			}
 			else
 			{
-                HttpInitCreat.LoadSprite(string.Concat("AbundleIcon/", FontTool.GetClothesType(clothModle.CCDType), "/", clothModle.CCDIcon));
+                iconDay[i].iconImage.sprite = HttpInitCreat.LoadSprite(string.Concat("AbundleIcon/", FontTool.GetClothesType(clothModle.CCDType), "/", clothModle.CCDIcon));
             }
             int _u = 0;
             // Rarity 3 to 4 uses frame_1, rarity 5 and above uses frame_2, and anything lower uses

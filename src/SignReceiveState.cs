@@ -125,7 +125,7 @@ public class SignReceiveState : MonoBehaviour
                 if (HttpPublishClient.loadMode == eLoadMode.Abundle)
                     CCDMaterial = Singleton<AssetsBundleManage>.Instance.LoadAbundleIcon(dict.AbundleName, dict.CCDIcon, dict.CCDType);
                 else
-                    HttpInitCreat.LoadSprite("AbundleIcon/" + FontTool.GetClothesType(dict.CCDType) + "/" + dict.CCDIcon);
+                    transform.GetChild(0).GetComponent<IconView>().iconImage.sprite = HttpInitCreat.LoadSprite("AbundleIcon/" + FontTool.GetClothesType(dict.CCDType) + "/" + dict.CCDIcon);
 
                 int framType = 0;
 

@@ -31,6 +31,7 @@ public class SignTests
         string week = Panels + "WeekSignUIForm(Clone)/";
         Assert.True(Play.Shown(week + "Day1/Get"));
         Assert.False(Play.Shown(week + "Day2/Get"));
+        Assert.Equal("icon_1000121", Play.Find(week + "Day1/Icon/Icon").GetComponent<UnityEngine.UI.Image>().sprite?.name);
         // a quick double tap: the second check-in of the day is refused
         Host.Click(week + "Day1/Get");
         Play.Click(week + "Day1/Get");
@@ -57,6 +58,7 @@ public class SignTests
         Play.Click(Menu + "Checkin");
         string sign = Panels + "SignUIForm(Clone)/";
         Play.Sees(sign + "FillCount/Text  \"Make-up check-ins: 2/2\"");
+        Assert.Equal("icon_1000191", Play.Find(sign + "Days/Grid/Row1/SignItem5/Icon/Icon").GetComponent<UnityEngine.UI.Image>().sprite?.name);
         Play.Click(sign + "Days/Grid/Row1/SignItem1");
         Play.Sees("\"x 1000\"");
         Assert.Equal(6000, p.coin);

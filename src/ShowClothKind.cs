@@ -21,9 +21,14 @@ public class ShowClothKind : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        // This listener is never removed.
+        // This listener is removed in OnDestroy.
         mSelectBtn = GetComponent<Button>();
         Singleton<EventDispatch>.Instance.AddEvent<int>("CreatSelect", OnClickCall);
+    }
+
+    void OnDestroy()
+    {
+        Singleton<EventDispatch>.Instance.RemoveEvent<int>("CreatSelect", OnClickCall);
     }
 
 

@@ -35,15 +35,12 @@ public class NoticeUIForm : MonoBehaviour
 	void Start()
 	{
 		// Only one instance is kept in Inistance; when an older one exists, the older one is
-		// destroyed and this one is not registered in its place.
+		// destroyed and this one is registered in its place.
 		if (Inistance != null && Inistance != this)
 		{
-			Destroy(Inistance);
+			Destroy(Inistance.gameObject);
 		}
-		else
-		{
-			Inistance = this;
-		}
+		Inistance = this;
 		Button exit = transform.GetChild(1).GetChild(0).GetComponent<Button>();
 		exit.onClick.AddListener(() =>
         {

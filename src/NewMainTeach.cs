@@ -269,6 +269,8 @@ public class NewMainTeach : MonoBehaviour
     }
     private void FirstClickFree()
     {
+        // Removed first so a later draw does not save step 7 again or add the exit listeners twice.
+        GameObject.Find("LotteryGoods(Clone)").transform.GetChild(1).GetChild(0).GetChild(3).GetComponent<Button>().onClick.RemoveListener(FirstClickFree);
         // Saves step 7, then the exit button re-runs CheckStep, which starts the step-7 dialog.
         new HttpTeachInfoSet(UserPlayer.Instance.uid, "step2", 7);
         GameObject.Find("MateriaExit").GetComponent<Button>().onClick.AddListener(CheckStep);

@@ -122,11 +122,19 @@ public class PartyTests
     /// </summary>
     internal static void Chat(int choice, bool hobby)
     {
+        Greeting(choice);
+        Topic(hobby);
+        Words(Talk);
+    }
+
+    /// <summary>
+    /// Chatting with the guest met: his greeting and its choice, up to the topics.
+    /// </summary>
+    static void Greeting(int choice)
+    {
         Play.Click(Npc + "Chat");
         Play.Until(() => Play.Shown(Main + "Dance_Diclog/Choices/#" + choice));
         Play.Click(Main + "Dance_Diclog/Choices/#" + choice);
-        Words(Talk);
-        Topic(hobby);
         Words(Talk);
     }
 
@@ -344,10 +352,7 @@ public class PartyTests
         }
         Play.Click(Main + "Player_Main_Windows/Stroll");
         Play.Sees("Julian Ashford");
-        Play.Click(Npc + "Chat");
-        Play.Until(() => Play.Shown(Main + "Dance_Diclog/Choices/#0"));
-        Play.Click(Main + "Dance_Diclog/Choices/#0");
-        Words(Talk);
+        Greeting(0);
         Topic(true);
         Play.Click(Talk, 5);
         Play.Click(Talk + "/Next");
